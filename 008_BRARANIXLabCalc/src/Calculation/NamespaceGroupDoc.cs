@@ -1,0 +1,12 @@
+using System.Runtime.CompilerServices;
+
+namespace BRARANIX.LabCalc.Calculation
+{
+    /// <summary>
+    /// No summary is given for this namespace group.
+    /// </summary>
+    [CompilerGenerated]
+    class NamespaceGroupDoc
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRARANIX.LabCalc.Environment.Enums
+{
+    /// <summary>
+    /// Класс-обертка для XML документации пространства имен
+    /// </summary>
+    class NamespaceDoc { }
+}

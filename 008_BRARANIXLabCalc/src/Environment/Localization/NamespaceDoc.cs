@@ -1,0 +1,7 @@
+namespace BRARANIX.LabCalc.Environment.Localization
+{
+    /// <summary>
+    /// Класс-обертка для XML документации пространства имен
+    /// </summary>
+    class NamespaceDoc { }
+}

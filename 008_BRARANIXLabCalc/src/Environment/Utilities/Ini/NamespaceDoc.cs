@@ -1,0 +1,7 @@
+namespace BRARANIX.LabCalc.Environment.Utilities.Ini {
+    /// <summary>
+    ///     The ini.
+    /// </summary>
+    internal class NamespaceDoc {
+    }
+}

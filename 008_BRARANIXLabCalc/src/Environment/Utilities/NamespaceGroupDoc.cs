@@ -1,0 +1,6 @@
+namespace BRARANIX.LabCalc.Environment.Utilities
+{
+	class NamespaceGroupDoc
+	{
+	}
+}

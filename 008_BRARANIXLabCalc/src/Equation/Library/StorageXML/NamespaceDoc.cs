@@ -1,0 +1,9 @@
+namespace BRARANIX.LabCalc.Equation.Library.StorageXML
+{
+    /// <summary>
+    /// Serializers
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

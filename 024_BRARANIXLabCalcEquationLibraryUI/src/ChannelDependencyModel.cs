@@ -1,0 +1,53 @@
+namespace BRARANIX.LabCalc.Equation.Library.UI
+{
+    using System;
+    using System.Drawing;
+
+    using BRARANIX.LabCalc.Environment.Localizaton;
+    using BRARANIX.LabCalc.Environment.Utilities;
+    using BRARANIX.LabCalc.TestData.DataModel;
+
+    using DevExpress.XtraTreeList.Nodes;
+
+    /// <summary>
+    /// This has the same shape as ChannelDependencyGroupingModel without TypeOfExpression. Its
+    /// captions come from the same resource keys.
+    /// </summary>
+    public class ChannelDependencyModel
+    {
+        public ChannelDependencyModel(Image icon, String name, string unit, DataType dataType, Boolean isLeaf, Boolean isPatterned)
+        {
+            this.Icon = icon;
+		    this.Name = name;
+		    this.Unit = unit;
+		    this.DataType = dataType;
+		    this.IsLeaf = isLeaf;
+            this.IsPatterned = isPatterned;
+        }
+
+        /// <summary>
+        /// AutoGenerateField is false, so no column is created for the icon.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Display(AutoGenerateField = false, Description = "This column isn't created")]
+        public Image Icon { get; }
+
+        [System.ComponentModel.DataAnnotations.Display(Name = @"CaptionName", ResourceType = typeof(Strings))]
+        public String Name { get; }
+
+        [System.ComponentModel.DataAnnotations.Display(Name = @"CaptionUnit", ResourceType = typeof(Strings))]
+        public String Unit { get; }
+
+        [System.ComponentModel.DataAnnotations.Display(Name = @"CaptionDataType", ResourceType = typeof(Strings))]
+        public DataType DataType { get; }
+
+        /// <summary>
+        /// Browsable(false) keeps IsLeaf out of the generated columns.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Display(Name = @"CaptionIsLeaf", ResourceType = typeof(Strings))]
+        [System.ComponentModel.Browsable(false)]
+        public Boolean IsLeaf { get; }
+
+        [System.ComponentModel.DataAnnotations.Display(Name = @"CaptionIsPatterned", ResourceType = typeof(Strings))]
+        public Boolean IsPatterned { get; }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace BRARANIX.LabCalc.Utilities.ResourceSatelliteAssemblyGenerator
+{
+    public static class Constants
+    {
+        /// <summary>
+        /// Relative to the folder two levels above the executable, see GetDefaultAssembly.
+        /// </summary>
+        public const string SourceAssembly =  @"Binary\Shared\BRARANIX.LabCalc.dll"; 
+
+        /// <summary>
+        /// Extensions are compared with ordinal, case-sensitive equality throughout, so these must
+        /// be lowercase.
+        /// </summary>
+        public const string TxtResourceExtension = ".txt";
+        public const string RestextResourceExtension = ".restext";
+        public const string ResxResourceExtension = ".resx";
+        public const string ResourcesExtension = ".resources";
+        public const string ExeExtension = ".exe";
+        public const string DllExtension = ".dll";
+        public const string OutputFolder = "Output";
+        public const string ResgenToolName = "Resgen.exe";
+        public const string AlToolName = "Al.exe";
+
+        public const string SourceFileArg = "-s";
+        public const string ResourceNameArg = "-r";
+        public const string TargetCultureArg = "-c";
+        public const string ValueModifierArg = "-m";
+        public const string OutputArg = "-out";
+        public const string TargetAssemblyNameArg = "-t";
+        public const string ToolFolderArg = "-tools";
+
+        /// <summary>
+        /// These values are the process exit codes returned from Main, so changing them affects
+        /// calling scripts.
+        /// </summary>
+        public enum ErrorCode: ushort
+        {
+            NoError = 0,
+            InputParametersIssue = 1,
+            CannotGenerateTextResourceModified = 2,
+            CannotGenerateResourceAssembly = 3,
+            CannotGenerateSatelliteAssembly = 4,
+            UnexpectedException = 100
+        } ;
+    }
+}
