@@ -1,5 +1,5 @@
 using BRARANIX.LabCalc.Calculation.Tracker.UI.Base;
-using BRARANIX.LabCalc.Environment.Core;
+using static BRARANIX.LabCalc.Environment.Core;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;

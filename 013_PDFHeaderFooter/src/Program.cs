@@ -52,13 +52,13 @@ namespace PDFHeaderFooter
         {
             // Only a path that starts with the folder followed by a separator is shortened; any
             // other path is returned whole. The match ignores case, as Windows paths do.
-            if (!FullPath.StartsWith(RelativeTo + "\\", StringComparison.InvariantCultureIgnoreCase))
+            if (!FullPath.StartsWith(RelativeTo + Path.DirectorySeparatorChar, StringComparison.InvariantCultureIgnoreCase))
                 return FullPath;
 
             string s = FullPath.Substring(RelativeTo.Length + 1);
             // Extra leading separators are stripped, for example when the folder argument itself
-            // ends with a backslash.
-            while (s.Length > 0 && '\\' == s[0])
+            // ends with a separator.
+            while (s.Length > 0 && Path.DirectorySeparatorChar == s[0])
             {
                 s = s.Substring(1);
             }

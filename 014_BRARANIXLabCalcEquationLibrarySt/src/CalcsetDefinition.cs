@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using BRARANIX.LabCalc.Environment.Licensing;
 using BRARANIX.LabCalc.Environment.Localizaton;
-using BRARANIX.LabCalc.Environment.Persistence;
 using BRARANIX.LabCalc.Environment.Settings;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.Equation.Library.DataModel;

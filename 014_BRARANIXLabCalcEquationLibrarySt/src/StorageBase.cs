@@ -7,7 +7,6 @@ using BRARANIX.LabCalc.Equation.Library.Storage;
 using BRARANIX.LabCalc.TestData;
 using BRARANIX.LabCalc.TestData.Cache;
 using BRARANIX.LabCalc.TestData.DataModel;
-using BRARANIX.LabCalc.TestData.Serialization;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,7 +91,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                 // calls reuse the cached array.
                 if (parent.HashTagsReadFromDecription == null)
                 {
-                    HashtagParser.Parse(parent.Decription, ref parent.HashTagsReadFromDecription, ref selOut);
+                    HashtagParser.Parse(parent.Decription, out parent.HashTagsReadFromDecription, out selOut);
                 }
 
                 items.Add(new EquationPropertyValue("Tags", true, DataType.String, parent.HashTagsReadFromDecription));

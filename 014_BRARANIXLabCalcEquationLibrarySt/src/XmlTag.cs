@@ -7,11 +7,9 @@ using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Settings;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.Equation.Library.Storage;
-using BRARANIX.LabCalc.FormulaEvaluator;
 using BRARANIX.LabCalc.TestData;
 using BRARANIX.LabCalc.TestData.Cache;
 using BRARANIX.LabCalc.TestData.DataModel;
-using BRARANIX.LabCalc.TestData.Serialization;
 
 namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 {

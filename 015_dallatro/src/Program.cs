@@ -122,7 +122,7 @@ namespace dallatro
 		static bool GetZipListing(string sFilePath, ref string sListing)
 		{
 			// Call UTF-8 API of the 7-Zip command line
-			ProcessStartInfo psi = new ProcessStartInfo("7z.exe", string.Format("l -slt -scsUTF-8 \"{0}\"", sFilePath));
+			ProcessStartInfo psi = new ProcessStartInfo("7z", string.Format("l -slt -scsUTF-8 \"{0}\"", sFilePath));
 			psi.UseShellExecute = false;
 			psi.RedirectStandardOutput = true;
 			psi.StandardOutputEncoding = Encoding.UTF8;

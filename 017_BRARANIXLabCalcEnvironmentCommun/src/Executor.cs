@@ -358,7 +358,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                         }
 
                         string resultN = null;
-                        if (Deployment.ResolveUtilitiesAutoValueKeyN(arguments[Constants.Uri.KeyN], resultS, ref resultN))
+                        if (Deployment.ResolveUtilitiesAutoValueKeyN(arguments[Constants.Uri.KeyN], resultS, out resultN))
                         {
                             arguments[Constants.Uri.KeyN] = resultN;
                         }
@@ -371,7 +371,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                         if (ResolveExporterShortPathKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], out resultT))
                         {
                             arguments[Constants.Uri.KeyT] = resultT;
-                            if (Deployment.ResolveExporterAutoValueKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyCS], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], ref resultT))
+                            if (Deployment.ResolveExporterAutoValueKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyCS], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], out resultT))
                             {
                                 arguments[Constants.Uri.KeyT] = resultT;
                             }
@@ -430,7 +430,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                         if (ResolveExporterShortPathKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], out resultT1))
                         {
                             arguments[Constants.Uri.KeyT] = resultT1;
-                            if (Deployment.ResolveExporterAutoValueKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyCS], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], ref resultT1))
+                            if (Deployment.ResolveExporterAutoValueKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyCS], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], out resultT1))
                             {
                                 arguments[Constants.Uri.KeyT] = resultT1;
                             }
@@ -526,7 +526,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                         {
                             // Based on operational convention, the default folder structure is.
                             // <CalculationSets>\<dll name>\Binary\<dllname.dll>
-                            resultFour = resultTwo + @"\" + Constants.FrameworkProperties.BinaryFolderDefaultName + ((resolvedAutoValueKeyN) ? @"\" + resultThree + Constants.FrameworkProperties.DllFileDefaultExtension : string.Empty);
+                            resultFour = Path.Combine(resultTwo, Constants.FrameworkProperties.BinaryFolderDefaultName, (resolvedAutoValueKeyN) ? resultThree + Constants.FrameworkProperties.DllFileDefaultExtension : string.Empty);
                         }
 
                         outStream.WriteLine("    Running sequence: " + arguments[Constants.Uri.KeyTid]);
@@ -593,7 +593,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                         if (ResolveExporterShortPathKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], out resultT3))
                         {
                             arguments[Constants.Uri.KeyT] = resultT3;
-                            if (Deployment.ResolveExporterAutoValueKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyCS], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], ref resultT3))
+                            if (Deployment.ResolveExporterAutoValueKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyCS], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], out resultT3))
                             {
                                 arguments[Constants.Uri.KeyT] = resultT3;
                             }
@@ -723,10 +723,10 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                     valueCS = valueCS + Constants.FrameworkProperties.DllFileDefaultExtension;
 
                 // Always default folder names under Calculation Sets structure.
-                partOne = string.Format(@"\Data\{0}\CalculationSets\{1}\Binary", instanceName, Path.GetFileNameWithoutExtension(valueCS));
+                partOne = string.Format(Deployment.LocationCalcSetBinaryFolder, instanceName, Path.GetFileNameWithoutExtension(valueCS));
                 // Example: instance "Inst" and value "Abc" give
                 // <root>\Data\Inst\CalculationSets\Abc\Binary\Abc.dll.
-                valueCS = Deployment.PathToRootFolderLabCalc + partOne + '\\' + valueCS;
+                valueCS = Path.Combine(Deployment.PathToRootFolderLabCalc + partOne, valueCS);
 
                 // When the expected library is not found, the single library inside the folder is taken instead.
                 partTwo = Path.GetDirectoryName(valueCS);
@@ -807,7 +807,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                     valueS = valueS + Constants.FrameworkProperties.ADefaultImporterExtension;
 
                 // ITest:: Always after "Raw" deployment folder uses "iTest"
-                valueS = Deployment.GetPathToImportFolder(instanceName, Constants.FrameworkProperties.DefaultImportDestinationTool) + '\\' + valueS;
+                valueS = Path.Combine(Deployment.GetPathToImportFolder(instanceName, Constants.FrameworkProperties.DefaultImportDestinationTool), valueS);
 
                 result = valueS;
                 return true;
@@ -909,8 +909,8 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                     valueS = valueS + ".xml";
 
                 // Always default folder names under Calculation Sets structure.
-                partOne = string.Format(@"\Data\{0}\CalculationSets\{1}\XML", instanceName, Path.GetFileNameWithoutExtension(valueS));
-                valueS = Deployment.PathToRootFolderLabCalc + partOne + '\\' + valueS;
+                partOne = string.Format(Deployment.LocationCalculationSetDefinitionFile, instanceName, Path.GetFileNameWithoutExtension(valueS));
+                valueS = Path.Combine(Deployment.PathToRootFolderLabCalc + partOne, valueS);
 
                 // Check proper file.
                 if (!File.Exists(valueS))
@@ -987,7 +987,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                 if (string.IsNullOrWhiteSpace(instanceName))
                     return false;
 
-                string tmp = string.Format(@"\Data\{0}", instanceName);
+                string tmp = string.Format(Deployment.ApplicationInstanceFolder, instanceName);
                 valueT = Path.Combine(Deployment.PathToRootFolderLabCalc + tmp, Constants.FrameworkProperties.CalculationSetsFolderName, valueT);
 
                 result = valueT;
@@ -1125,7 +1125,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
             try
             {
                 string exporterName = GetExporterName();
-                string binaryPath = Path.GetFullPath(string.Format(@"{0}\{1}\", Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName)) + Deployment.LabCalcAssemblyPaths[exporterName] + exporterName + ".exe";
+                string binaryPath = Path.GetFullPath(Path.Combine(Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName) + Path.DirectorySeparatorChar) + Deployment.LabCalcAssemblyPaths[exporterName] + exporterName + ".exe";
                 outStream.WriteLine("    Exporter        : " + binaryPath);
 
                 const string seqName = "ReCalc";
@@ -1197,7 +1197,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
             try
             {
                 string importerName = GetImporterName();
-                string binaryPath = Path.GetFullPath(string.Format(@"{0}\{1}\", Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName)) + Deployment.LabCalcAssemblyPaths[importerName] + importerName + ".exe";
+                string binaryPath = Path.GetFullPath(Path.Combine(Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName) + Path.DirectorySeparatorChar) + Deployment.LabCalcAssemblyPaths[importerName] + importerName + ".exe";
                 outStream.WriteLine("    Importer        : " + binaryPath);
 
                 const string seqName = "ImportOnly";
@@ -1245,7 +1245,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
             try
             {
                 string exporterName = GetExporterName();
-                string binaryPath = Path.GetFullPath(string.Format(@"{0}\{1}\", Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName)) + Deployment.LabCalcAssemblyPaths[exporterName] + exporterName + ".exe";
+                string binaryPath = Path.GetFullPath(Path.Combine(Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName) + Path.DirectorySeparatorChar) + Deployment.LabCalcAssemblyPaths[exporterName] + exporterName + ".exe";
                 outStream.WriteLine("    Exporter        : " + binaryPath);
 
                 const string seqName = "ExportOnly";
@@ -1302,7 +1302,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                 string importerName = GetImporterName();
                 string exporterName = GetExporterName();
 
-                string binaryPath = Path.GetFullPath(string.Format(@"{0}\{1}\", Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName));
+                string binaryPath = Path.GetFullPath(Path.Combine(Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName) + Path.DirectorySeparatorChar);
                 string importerPath = binaryPath + Deployment.LabCalcAssemblyPaths[importerName] + importerName + ".exe";
                 string exporterPath = binaryPath + Deployment.LabCalcAssemblyPaths[exporterName] + exporterName + ".exe";
 
@@ -1798,7 +1798,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                 }
 
                 //Build new execution path: /../LabCalc/Binary/assemblyFolder/assemblyName
-                string appFullName = Path.GetFullPath(string.Format(@"{0}\{1}\", Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName)) + Deployment.LabCalcAssemblyPaths[appName] + appName + ".exe";
+                string appFullName = Path.GetFullPath(Path.Combine(Deployment.PathToRootFolderLabCalc, Constants.FrameworkProperties.BinaryFolderDefaultName) + Path.DirectorySeparatorChar) + Deployment.LabCalcAssemblyPaths[appName] + appName + ".exe";
 
                 // Check whether the executables are in place.
                 if (!File.Exists(appFullName))
@@ -1920,7 +1920,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                     string.Format(Localizaton.Strings.ExecutorTerminated, appName, (int)exitCode, exitCode.ToString()));
                 // The binary path is built relative to the log location's parent folder. An
                 // appName missing from the path map throws, and that is only logged.
-                string appBinaryPath = Path.GetFullPath(Path.Combine(LocalCore.Logger.LogLocation, @"..\")) + Deployment.LabCalcAssemblyPaths[appName];
+                string appBinaryPath = Path.GetFullPath(Path.Combine(LocalCore.Logger.LogLocation, "..") + Path.DirectorySeparatorChar) + Deployment.LabCalcAssemblyPaths[appName];
                 string strAppNameMappedPath = string.Format(Localizaton.Strings.ExecutorTerminatedDetails, appName, appBinaryPath);
                 LocalCore.Logger.WriteLogMessage(Logging.LogMessageType.Error, Logging.LogLevel.Debug, strAppNameMappedPath);
             }

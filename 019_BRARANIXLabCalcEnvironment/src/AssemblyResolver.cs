@@ -24,7 +24,7 @@ namespace BRARANIX.LabCalc.Environment
         /// general shared and binary folders so its copies take precedence.
         /// </summary>
         public static readonly List<string> PathsToAssemblies =
-            new List<string>() { "Binary\\Shared\\CustomMath\\", "Binary\\Shared\\", "Binary\\" };
+            new List<string>() { Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar, Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar, "Binary" + Path.DirectorySeparatorChar };
 
         public static Assembly LoadedAssembly { private get; set; }
 
@@ -40,14 +40,14 @@ namespace BRARANIX.LabCalc.Environment
                 // enumerates it without this lock.
                 lock (PathsToAssemblies)
                 {
-                    PathsToAssemblies.Insert(0, "Data\\" + value + "\\");
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }
        
         /// <summary>
         /// Handler for AppDomain.AssemblyResolve. The root path is taken relative to the
-        /// application base directory; for the executor's "..\..\" that is two levels up.
+        /// application base directory; for the executor's ".." twice that is two levels up.
         /// </summary>
         public Assembly OnAssemblyResolve(object sender, ResolveEventArgs e)
             {

@@ -2,8 +2,6 @@ using System;
 using BRARANIX.LabCalc.Calculation;
 using BRARANIX.LabCalc.Calculation.Tracker;
 using BRARANIX.LabCalc.Environment;
-using BRARANIX.LabCalc.Equation.Data;
-using BRARANIX.LabCalc.TDL;
 using BRARANIX.LabCalc.TestData;
 using BRARANIX.LabCalc.TestData.DataModel;
 
@@ -39,7 +37,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         /// </summary>
         public static Channel DEFINE(double size, double value)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Double, Double)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Double, Double)");
             try
             {
                 // Math.Round uses banker's rounding, so 2.5 gives 2 and 3.5 gives 4. The checked
@@ -50,7 +48,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // unlike RESIZE, which accepts zero.
                 if (isize < 1)
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} Invalid size for new vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for new vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
                     return null;
                 }
 
@@ -62,7 +60,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
 
             return null;
@@ -73,14 +71,14 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         /// </summary>
         public static Channel DEFINE(double size)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Double)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Double)");
             try
             {
                 return DEFINE(size, 0);
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
                 
             return null;
@@ -92,14 +90,14 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         /// </summary>
         public static Channel DEFINE(double size, string value)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Double, String)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Double, String)");
             try
             {
                 // Same rounding and overflow rules as the numeric overload.
                 int isize = checked((int) System.Math.Round(size));
                 if (isize < 1)
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} Invalid size for new vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for new vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
                     return null;
                 }
 
@@ -111,7 +109,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
 
             return null;
@@ -123,13 +121,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         /// </summary>
         public static Channel DEFINE(Channel vsize)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Channel)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Channel)");
             try
             {
                 double size = Utilities.InputChannelToScalarDouble(vsize);
                 if (double.IsNaN(size))
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Fail);
                     return null;
                 }
 
@@ -137,7 +135,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
                 
             return null;
@@ -145,13 +143,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 
         public static Channel DEFINE(Channel vsize, double value)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Channel, Double)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Channel, Double)");
             try
             {
                 double size = Utilities.InputChannelToScalarDouble(vsize);
                 if (double.IsNaN(size))
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Fail);
                     return null;
                 }
 
@@ -159,7 +157,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
                 
             return null;
@@ -167,13 +165,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 
         public static Channel DEFINE(Channel vsize, string value)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Channel, String)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Channel, String)");
             try
             {
                 double size = Utilities.InputChannelToScalarDouble(vsize);
                 if (double.IsNaN(size))
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Fail);
                     return null;
                 }
 
@@ -181,7 +179,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
                 
             return null;
@@ -193,7 +191,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         /// </summary>
         public static Channel DEFINE(double size, Channel vval)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Double, Channel)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Double, Channel)");
             try
             {
                 // NaN here is taken to mean the value channel is not numeric, so the code falls
@@ -206,7 +204,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                     // a valid fill value.
                     if (sval == null)
                     {
-                        Core.Instance.Tracker.MessageError(String.Format("{0} For param 'value' casting channel to Scalar Double or Scalar Striing failed.", msgPrefixMethod), ContextResult.Fail);
+                        Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'value' casting channel to Scalar Double or Scalar Striing failed.", msgPrefixMethod), ContextResult.Fail);
                         return null;
                     }
 
@@ -217,7 +215,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
                 
             return null;
@@ -229,7 +227,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         /// </summary>
         public static Channel DEFINE(Channel vsize, Channel vval)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Channel, Channel)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "DEFINE(Channel, Channel)");
             try
             {
                 double val = Utilities.InputChannelToScalarDouble(vval);
@@ -238,7 +236,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                     string sval = Utilities.InputChannelToScalarString(vval);
                     if (sval == null)
                     {
-                        Core.Instance.Tracker.MessageError(String.Format("{0} For param 'value' casting channel to Scalar Double or Scalar Striing failed.", msgPrefixMethod), ContextResult.Fail);
+                        Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'value' casting channel to Scalar Double or Scalar Striing failed.", msgPrefixMethod), ContextResult.Fail);
                         return null;
                     }
 
@@ -249,7 +247,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
                 
             return null;
@@ -266,7 +264,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             {
                 if (v == null)
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Fail);
                     return null;
                 }
 
@@ -279,7 +277,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
                 
             return null;
@@ -292,19 +290,19 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         /// </summary>
         public static Channel RESIZE(Channel v, double size, double value)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "RESIZE(Channel, Double, Double)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "RESIZE(Channel, Double, Double)");
             try
             {
                 if (v == null)
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Fail);
                     return null;
                 }
 
                 int isize = checked((int) System.Math.Round(size));
                 if (isize < 0)
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} Invalid size for resized vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for resized vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
                     return null;
                 }
 
@@ -328,7 +326,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
                 
             return null;
@@ -340,18 +338,18 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         /// </summary>
         public static Channel RESIZE(Channel v, double size, string value)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "RESIZE(Channel, Double, String)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "RESIZE(Channel, Double, String)");
             try
             {
                 if (v == null)
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Fail);
                     return null;
                 }
                 int isize = checked((int) System.Math.Round(size));
                 if (isize < 0)
                 {
-                    Core.Instance.Tracker.MessageError(String.Format("{0} Invalid size for resized vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for resized vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
                     return null;
                 }
 
@@ -370,7 +368,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
                 
             return null;
@@ -382,7 +380,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         /// </summary>
         public static int SIZEOF(Channel v)
         {
-            string msgPrefixMethod = String.Format("{0}{1} :", Transformation.msgPrefixClass, "SIZEOF(Channel)");
+            string msgPrefixMethod = System.String.Format("{0}{1} :", Transformation.msgPrefixClass, "SIZEOF(Channel)");
             try
             {
                 // A non-null channel whose Vector is null throws here, is logged, and gives -1.
@@ -390,7 +388,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
             }
 
             return -1;

@@ -23,7 +23,7 @@ using BRARANIX.LabCalc.Environment.Logging;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Options;
 using BRARANIX.LabCalc.Environment.Settings;
-using BRARANIX.LabCalc.Environment.Settings.Constants;
+using static BRARANIX.LabCalc.Environment.Settings.Constants;
 using BRARANIX.LabCalc.Environment.Settings.Constants.EL;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.TestData.DataModel;

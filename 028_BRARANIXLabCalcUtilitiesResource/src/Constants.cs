@@ -7,7 +7,7 @@ namespace BRARANIX.LabCalc.Utilities.ResourceSatelliteAssemblyGenerator
         /// <summary>
         /// Relative to the folder two levels above the executable, see GetDefaultAssembly.
         /// </summary>
-        public const string SourceAssembly =  @"Binary\Shared\BRARANIX.LabCalc.dll"; 
+        public static readonly string SourceAssembly =  System.IO.Path.Combine("Binary", "Shared", "BRARANIX.LabCalc.dll"); 
 
         /// <summary>
         /// Extensions are compared with ordinal, case-sensitive equality throughout, so these must
@@ -20,8 +20,8 @@ namespace BRARANIX.LabCalc.Utilities.ResourceSatelliteAssemblyGenerator
         public const string ExeExtension = ".exe";
         public const string DllExtension = ".dll";
         public const string OutputFolder = "Output";
-        public const string ResgenToolName = "Resgen.exe";
-        public const string AlToolName = "Al.exe";
+        public const string ResgenToolName = "resgen.exe";
+        public const string AlToolName = "al.exe";
 
         public const string SourceFileArg = "-s";
         public const string ResourceNameArg = "-r";

@@ -26,7 +26,7 @@ namespace BRARANIX.LabCalc.Utilities.ResourceSatelliteAssemblyGenerator
                 {
                     // Combining keeps the "..\..\" segments unresolved. For example,
                     // "C:\App\Bin\..\..\Binary\Shared\BRARANIX.LabCalc.dll".
-                    return Path.Combine(Path.Combine(executablePath, @"..\..\"), Constants.SourceAssembly);
+                    return Path.Combine(executablePath, "..", "..", Constants.SourceAssembly);
                 }
 
                 error = "Cannot get application current execution folder in order to get default assembly path";

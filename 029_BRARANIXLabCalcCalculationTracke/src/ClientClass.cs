@@ -453,7 +453,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer
                             ConnectionRequestMessage requestMessage = new ConnectionRequestMessage(e.AccumulatedItem);
                             //If trackerProtocol used from registering client doesn't conform to the server application instance using protocol,
                             //it is stated.
-                            if (requestMessage.ClientProtocol != ServerProtocolVersion.Undefined)
+                            if (requestMessage.ClientProtocol != ServerClass.MaximumSupportedProtocol)
                             {
                                 sendingError = Send(new ConnectionRequestResponseMessage(ServerProtocolVersion.Undefined, TransactionErrorCode.ConnectionRequest_ProtocolMissmatch, "The requested protocol version isn't supported by the server!"));
                                 if (sendingError != TransactionErrorCode.NoError) PostLog("Error on sending rejection response for ConnectionRequestMssage caused by protocol mismatch: " + sendingError.ToString(), LogEventArgs.MessageType.Warning);

@@ -16,9 +16,9 @@ namespace BRARANIX.LabCalc.Environment
         /// </summary>
         public static readonly List<string> PathsToAssemblies = new List<string>
         {
-            { "Binary\\Shared\\CustomMath\\" },
-            { "Binary\\Shared\\" },
-            { "Binary\\" }
+            { Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar },
+            { Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar },
+            { "Binary" + Path.DirectorySeparatorChar }
         };
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace BRARANIX.LabCalc.Environment
                 // this insert; OnAssemblyResolve iterates the list without it.
                 lock (PathsToAssemblies)
                 {
-                    PathsToAssemblies.Insert(0, $"Data\\{value}\\");
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }

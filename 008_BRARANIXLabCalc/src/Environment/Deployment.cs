@@ -50,24 +50,24 @@ namespace BRARANIX.LabCalc.Environment
         public const string ConfigFileNameTemplate = "{0}Config.ini";
         public const string SharedPrefixConfigFileName = "BRARANIX.LabCalc.Environment";
         /// <summary>
-        /// The location templates begin with a backslash and are appended straight to
+        /// The location templates begin with a directory separator and are appended straight to
         /// PathToRootFolderLabCalc, which carries no trailing separator.
         /// </summary>
-        public const string ApplicationInstanceFolder = "\\Data\\{0}";
+        public static readonly string ApplicationInstanceFolder = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}");
         public const string CalculationSetsFolderName = "CalculationSets";
-        public const string LocationCalculationSetDefinitionFile = "\\Data\\{0}\\CalculationSets\\{1}\\XML";
-        public const string LocationImportFolder = "\\Data\\{0}\\Import\\{1}";
-        public const string LocationExportFolder = "\\Data\\{0}\\Export\\{1}";
+        public static readonly string LocationCalculationSetDefinitionFile = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}", CalculationSetsFolderName, "{1}", XMLFolderName);
+        public static readonly string LocationImportFolder = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}", "Import", "{1}");
+        public static readonly string LocationExportFolder = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}", "Export", "{1}");
 
         public const string ImporterTypeiTest = "iTest";
         public const string ExporterTypeiTest = "iTest";
 
-        public const string LocationCalcSetBinaryFolder = "\\Data\\{0}\\CalculationSets\\{1}\\Binary";
-        public const string LocationCalcSetSourcesFolder = "\\Data\\{0}\\CalculationSets\\{1}\\Source";
-        public const string LocationCalculationResultsFolder = "\\Data\\{0}\\CalculationResults";
-        public const string LocationCalculationSetsFolder = "\\Data\\{0}\\CalculationSets";
-        public const string LocationCalculationLibraryFolder = "\\Data\\{0}\\CalculationLibrary";
-        public const string LocationTrackerLogFolder = "\\Data\\{0}\\CalculationResults\\{1}\\TrackerLog";
+        public static readonly string LocationCalcSetBinaryFolder = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}", CalculationSetsFolderName, "{1}", BinaryFolderName);
+        public static readonly string LocationCalcSetSourcesFolder = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}", CalculationSetsFolderName, "{1}", SourceFolderName);
+        public static readonly string LocationCalculationResultsFolder = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}", "CalculationResults");
+        public static readonly string LocationCalculationSetsFolder = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}", CalculationSetsFolderName);
+        public static readonly string LocationCalculationLibraryFolder = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}", CalculationLibraryFolderName);
+        public static readonly string LocationTrackerLogFolder = Path.DirectorySeparatorChar + Path.Combine(DataFolderName, "{0}", "CalculationResults", "{1}", "TrackerLog");
 		
 		public const string TestData = "TestData";
         public const string StructureDat = "Structure.dat";
@@ -128,31 +128,31 @@ namespace BRARANIX.LabCalc.Environment
         /// </summary>
         public static readonly IDictionary<string, string> LabCalcAssemblyPaths = new Dictionary<string,string> 
 		{
-            { "BRARANIX.LabCalc", "Shared\\" }, 
-            { "BRARANIX.LabCalc.Cache", "Cache\\" }, 
-            { "BRARANIX.LabCalc.Calculation.Compiler", "Compiler\\" }, 
-            { "BRARANIX.LabCalc.Calculation.Tracker.TCPClient", "Shared\\" }, 
-            { "BRARANIX.LabCalc.Calculation.Tracker.File", "Shared\\" }, 
-            { "BRARANIX.LabCalc.Calculator", "Calculator\\" }, 
-            { "BRARANIX.LabCalc.Environment.Communication.Executor", "CalculationExecutor\\" }, 
-            { "BRARANIX.LabCalc.Environment.Logging", "Shared\\" }, 
-            { "BRARANIX.LabCalc.Equation.Library", "Shared\\" }, 
-            { "BRARANIX.LabCalc.Equation.Library.StorageXML", "Shared\\" }, 
-            { "BRARANIX.LabCalc.Equation.Math.Native", "Shared\\NativeMath\\" }, 
-            { "Irony", "Shared\\" }, 
-            { "BRARANIX.LabCalc.TestData.Transformation.UnitProviderDummy", "Shared\\" }, 
-            { "BRARANIX.LabCalc.TestData.Transformation.UnitProviderITest", "Shared\\" }, 
-            { "BRARANIX.LabCalc.TestData.Transformation.UnitProviderTest", "Shared\\" },
-			{ "BRARANIX.LabCalc.Compiler", "Compiler\\" },
-            { "BRARANIX.LabCalc.Executor", "CalculationExecutor\\" },
-            { "BRARANIX.LabCalc.CalculationTracker", "CalculationTracker\\" },
-            { "BRARANIX.LabCalc.LaunchPad", "LaunchPad\\" },
-            { "BRARANIX.LabCalc.EquationLibraryEditor", "EquationLibraryEditor\\" },
-            { "BRARANIX.LabCalc.ExporterITest", "Exporter\\ITest\\"},
-            { "BRARANIX.LabCalc.ImporterITest", "Importer\\iTest\\"},
-            { "BRARANIX.LabCalc.ImporterASCII", "Importer\\ASCII\\"},
-            { "BRARANIX.LabCalc.ExporterASCII", "Exporter\\ASCII\\"},
-            { "BRARANIX.LabCalc.Calculation.TrackerServer", "CalculationTrackerServer\\" }
+            { "BRARANIX.LabCalc", "Shared" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Cache", "Cache" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Calculation.Compiler", "Compiler" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Calculation.Tracker.TCPClient", "Shared" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Calculation.Tracker.File", "Shared" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Calculator", "Calculator" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Environment.Communication.Executor", "CalculationExecutor" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Environment.Logging", "Shared" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Equation.Library", "Shared" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Equation.Library.StorageXML", "Shared" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.Equation.Math.Native", Path.Combine("Shared", "NativeMath") + Path.DirectorySeparatorChar }, 
+            { "Irony", "Shared" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.TestData.Transformation.UnitProviderDummy", "Shared" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.TestData.Transformation.UnitProviderITest", "Shared" + Path.DirectorySeparatorChar }, 
+            { "BRARANIX.LabCalc.TestData.Transformation.UnitProviderTest", "Shared" + Path.DirectorySeparatorChar },
+			{ "BRARANIX.LabCalc.Compiler", "Compiler" + Path.DirectorySeparatorChar },
+            { "BRARANIX.LabCalc.Executor", "CalculationExecutor" + Path.DirectorySeparatorChar },
+            { "BRARANIX.LabCalc.CalculationTracker", "CalculationTracker" + Path.DirectorySeparatorChar },
+            { "BRARANIX.LabCalc.LaunchPad", "LaunchPad" + Path.DirectorySeparatorChar },
+            { "BRARANIX.LabCalc.EquationLibraryEditor", "EquationLibraryEditor" + Path.DirectorySeparatorChar },
+            { "BRARANIX.LabCalc.ExporterITest", Path.Combine("Exporter", "ITest") + Path.DirectorySeparatorChar},
+            { "BRARANIX.LabCalc.ImporterITest", Path.Combine("Importer", "iTest") + Path.DirectorySeparatorChar},
+            { "BRARANIX.LabCalc.ImporterASCII", Path.Combine("Importer", "ASCII") + Path.DirectorySeparatorChar},
+            { "BRARANIX.LabCalc.ExporterASCII", Path.Combine("Exporter", "ASCII") + Path.DirectorySeparatorChar},
+            { "BRARANIX.LabCalc.Calculation.TrackerServer", "CalculationTrackerServer" + Path.DirectorySeparatorChar }
         };
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace BRARANIX.LabCalc.Environment
                 if (assembly == null)
                 {
                     // Entry Assembly is null, we are a test and neither LabCalc folder is standard.
-                    _folderPathToExecutedAssembly = Path.GetFullPath(System.Environment.CurrentDirectory + @"\..\..\") + BinaryFolderName + Path.DirectorySeparatorChar;
+                    _folderPathToExecutedAssembly = Path.GetFullPath(Path.Combine(System.Environment.CurrentDirectory, "..", "..") + Path.DirectorySeparatorChar) + BinaryFolderName + Path.DirectorySeparatorChar;
                     _exeAssemblyName = "test";
                 }
                 else
@@ -263,7 +263,7 @@ namespace BRARANIX.LabCalc.Environment
                 }
 
                 //  Entry Assembly is the Visual Studio Host Process of some kind.
-                _folderPathToExecutedAssembly = Path.Combine(Path.GetFullPath(System.Environment.CurrentDirectory + @"\..\..\"), 
+                _folderPathToExecutedAssembly = Path.Combine(Path.GetFullPath(Path.Combine(System.Environment.CurrentDirectory, "..", "..") + Path.DirectorySeparatorChar), 
                     BinaryFolderName) + string.Format(@"{0}{1}", Path.DirectorySeparatorChar,
                     LabCalcAssemblyPaths[EntryAssemblyName]);
                 _exeAssemblyName = EntryAssemblyName;
@@ -553,6 +553,23 @@ namespace BRARANIX.LabCalc.Environment
         }
 
         /// <summary>
+        /// The instance name of a file inside the LabCalc data deployment ("NoInstance" when outside).
+        /// </summary>
+        public static string GetInstanceByPath(string filePath)
+        {
+            GetInstanceNameFromFilePath(filePath, out string instanceName);
+            return instanceName;
+        }
+
+        /// <summary>
+        /// The instance the running application was started for.
+        /// </summary>
+        public static string CurrentInstanceName
+        {
+            get { return Core.Instance.ApplicationSettings.KeyInstanceName; }
+        }
+
+        /// <summary>
         /// Determines if the absolut path to the file is in the LabCalc data folder.
         /// and strips off the instance name part off, and leaving part after.
         /// ex. absolutepath: c:\\LabCalc\\Data\\INSTNAMCE\\CalcSets
@@ -716,7 +733,7 @@ namespace BRARANIX.LabCalc.Environment
                 var pathToExport = Deployment.GetPathToExportFolder(instanceName, Deployment.ExporterTypeiTest);
                 // For example valueN "N1" and valueCS "C:\sets\Alpha.xml" give "<export
                 // folder>\N1_Alpha". Resolving the export folder may create it on disk.
-                result = pathToExport + "\\" + valueN + "_" + dir;
+                result = Path.Combine(pathToExport, valueN + "_" + dir);
 
                 return true;
             }
@@ -798,7 +815,7 @@ namespace BRARANIX.LabCalc.Environment
         /// <returns></returns>
         public static string GetDataFileListPath(string instName)
         {
-            return string.Format("{0}\\Data\\{1}\\DataFileList.dat", PathToRootFolderLabCalc, instName);
+            return Path.Combine(PathToRootFolderLabCalc, DataFolderName, instName, "DataFileList.dat");
         }
 
         /// <summary>

@@ -13,9 +13,9 @@ namespace BRARANIX.LabCalc.Environment
         // List of paths where following assemblies must be found.
         public static readonly List<string> PathsToAssemblies = new List<string>
         {
-            "Binary\\Shared\\CustomMath\\",
-            "Binary\\Shared\\",
-            "Binary\\",
+            Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar,
+            Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar,
+            "Binary" + Path.DirectorySeparatorChar,
         };
 
         public AssemblyResolver(string pathToDeploymentRoot)
@@ -34,7 +34,7 @@ namespace BRARANIX.LabCalc.Environment
                     // Inserted at the front, so the instance data folder is searched before the
                     // shared and binary folders; each assignment adds another entry and nothing
                     // removes it.
-                    PathsToAssemblies.Insert(0, "Data\\" + value + "\\");
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }
@@ -42,7 +42,7 @@ namespace BRARANIX.LabCalc.Environment
         // External deployment
         public Assembly OnAssemblyResolve(object sender, ResolveEventArgs e)
         {
-            // The root is relative to the application base, so with "..\\..\\" the search starts
+            // The root is relative to the application base, so with ".." twice the search starts
             // two folders above the executable.
             string baseDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, this.pathToDeploymentRoot);
 

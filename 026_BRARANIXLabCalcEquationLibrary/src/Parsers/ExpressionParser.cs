@@ -1,6 +1,7 @@
 using BRARANIX.LabCalc.Environment.Localizaton;
 using EL = BRARANIX.LabCalc.Environment.Settings.Constants.EL;
 using BRARANIX.LabCalc.Environment.Utilities;
+using LogMessage = Irony.LogMessage;
 using Irony.Parsing;
 using System;
 using System.IO;
@@ -11,9 +12,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
 	using System.Collections.Generic;
 	using Environment;
 	using DataModel;
-	using DefaultWorkingSet;
 	using System.Reflection;
-	using BRARANIX.LabCalc.Equation.Library.DefaultWorkingSet.VBInterpreter;
 	using System.Text.RegularExpressions;
 	using static BRARANIX.LabCalc.Environment.Localizaton.Strings;
 	using System.Threading.Tasks;

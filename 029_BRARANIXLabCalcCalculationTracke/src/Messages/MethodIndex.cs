@@ -12,5 +12,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer.Messages
         Message = 0x0002,
         AddDependency = 0x0003,
         DumpVector = 0x0004,
+        Set_FrameContext = Framework_SetContext,
+        AddMessage = Message,
+        Framework_AddDependency = AddDependency,
+        DumpChannelValues = DumpVector,
     }
 }

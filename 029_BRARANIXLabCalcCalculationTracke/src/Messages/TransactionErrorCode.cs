@@ -28,6 +28,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer.Messages
         General_SocketError = 13,
         General_InvalidMessage = 14,
         General_ConnectionBusy = 15,
+        MessageDecoding = General_MessageParsingFailed,
+        MessageContentTooShort = General_MessageSizeMismatch,
+        FailedWrongFormat = General_MessageSizeMismatch,
+        MessageParserCalledWithWrongMessage = General_InvalidMessage,
+        FailedFormatError = General_InvalidMessage,
 
         // 100-199: ConnectionRequest Errors
         ConnectionRequest_InvalidHost = 100,
@@ -45,6 +50,19 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer.Messages
         ConnectionRequest_InvalidServerName = 112,
         ConnectionRequest_InvalidTrackerFileUrl = 113,
         ConnectionRequest_InvalidErrorDescription = 114,
+        ConnectionRequest_ProtocolMissmatch = ConnectionRequest_ProtocolVersionMismatch,
+        FailedNotSupportingClientProtocol = ConnectionRequest_ProtocolVersionMismatch,
+        MessageParserServerProtocolUndefined = ConnectionRequest_ProtocolVersionMismatch,
+        ConnectionRequest_RepeatedRegistrationAttempt = ConnectionRequest_ClientAlreadyRegistered,
+        FailedApplicationTypeNotSupported = ConnectionRequest_InvalidApplicationType,
+        FailedUnknownTrackerFileLogLevel = ConnectionRequest_InvalidLogLevel,
+        FailedApplicationNameNotSupported = ConnectionRequest_InvalidApplicationName,
+        FailedInstanceNameNotSupported = ConnectionRequest_InvalidInstanceName,
+        FailedSsidNotSupported = ConnectionRequest_InvalidSSID,
+        FailedTestNameNotSupported = ConnectionRequest_InvalidTestName,
+        MessageParserHandshakeDecodingServerName = ConnectionRequest_InvalidServerName,
+        MessageParserHandshakeDecodingSideloadMethod = ConnectionRequest_InvalidTrackerFileUrl,
+        MessageParserHandshakeStringDecoding = ConnectionRequest_InvalidErrorDescription,
 
         // 300-399: MethodInvocation Errors
         MethodInvocation_InvalidMethodId = 300,
@@ -54,6 +72,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer.Messages
         MethodInvocation_ArgumentMismatch = 304,
         MethodInvocation_ArgumentTypeMismatch = 305,
         MethodInvocation_ProcessingException = 306,
+        RemoteControlNotImplemented = MethodInvocation_InvalidMethodId,
+        RemoteControlParametersInvalid = MethodInvocation_InvalidArgument,
+        NumOfArgsNotValid = MethodInvocation_ArgumentMismatch,
+        MethodNotImplemeneted = MethodInvocation_SubMethodNotFound,
+        InternalCodeError = MethodInvocation_ProcessingException,
 
         Undefined = 65535
     }

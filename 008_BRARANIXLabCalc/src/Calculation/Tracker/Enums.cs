@@ -8,7 +8,17 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
 
         Warning,
 
-        Failed
+        Failed,
+        Inconclusive = Undefined,
+        Success = Ok,
+        Failure = Failed,
+        Fail = Failed,
+        IrresolvableInputError = Failed,
+        UNKNOWN = Undefined,
+        None = Undefined,
+        PASS = Ok,
+        OK = Ok,
+        Error = Failed
     }
 
     /// <summary>
@@ -20,6 +30,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         Undefined = 0,
 
         Info,
+        AdditionalResultTag = Info,
 
         Warning,
 
@@ -101,7 +112,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
 
         UnitMultiplier,
 
-        UnitOffset
+        UnitOffset,
+        ChannelUnitFactor = UnitMultiplier,
+        ChannelUnitOffset = UnitOffset
     }
 
     public enum ContextType : ushort
@@ -120,7 +133,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
 
         ChannelImportExport,
 
-        TestCalculation
+        TestCalculation,
+        FrameworkCalculator = TestCalculation,
+        TestData = TestImportExport
     }
 
     public enum ApplicationType : ushort
@@ -227,6 +242,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
 
         Instance,
 
-        CommandLine
+        CommandLine,
+        CalculationTime = Duration,
+        TestDataBase = TestDBLocation,
+        UnitConverterBase = UnitDBLocation,
+        InstallationFolderForCalculationRun = Instance,
+        StartParameters = CommandLine
     }
 }

@@ -23,7 +23,25 @@ namespace BRARANIX.LabCalc.Environment.Logging
         /// <summary>
         /// Log to advanced local file and Calculation Tracker.
         /// </summary>
-        AdvancedLocalAndCalculationTracker = 3
+        AdvancedLocalAndCalculationTracker = 3,
+
+        NoLogging = None,
+
+        Verbose = CalculationTrackerOnly,
+
+        Debug = AdvancedLocalAndCalculationTracker,
+
+        ForceLog = CalculationTrackerOnly,
+
+        Warn = StandardLocalAndCalculationTracker,
+
+        Profiling = AdvancedLocalAndCalculationTracker,
+
+        Detailed = AdvancedLocalAndCalculationTracker,
+
+        Info = StandardLocalAndCalculationTracker,
+
+        Basic = StandardLocalAndCalculationTracker
     }
 
     /// <summary>
@@ -54,6 +72,27 @@ namespace BRARANIX.LabCalc.Environment.Logging
         /// <summary>
         /// Exception message.
         /// </summary>
-        Exception = 300
+        Exception = 300,
+
+        System = Info,
+
+        InfoToFile = Info,
+
+        UserError = Error,
+
+        FatalError = Exception,
+
+        /// <summary>
+        /// Info message that is also meant for the Calculation Tracker.
+        /// </summary>
+        TrackerMessage = 1,
+
+        TrackerMessageWarning = Warning,
+
+        Method = Info,
+
+        Other = Info,
+
+        InputFileError = Error
     }
 }

@@ -4,11 +4,9 @@ using System.IO;
 using BRARANIX.LabCalc.Environment.Utilities.Ini;
 using System.Linq;
 using System.Windows.Forms;
-using BRARANIX.LabCalc.Environment.Serializations;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Utilities;
 using LabCalcException = BRARANIX.LabCalc.Environment.Utilities.LabCalcException;
-using BRARANIX.LabCalc.Environment.UserManagerClasses;
 using Strings = BRARANIX.LabCalc.Environment.Localizaton.Strings;
 
 namespace BRARANIX.LabCalc.Environment.Settings

@@ -1460,6 +1460,18 @@ namespace BRARANIX.LabCalc.Environment.Settings
             public static readonly string CleanDB = string.Format(ParameterKeyUri, Editor.SectionKey, "-cleanUpTest");
 
             /// <summary>
+            /// The programs that the Executor starts, named as in Deployment.LabCalcAssemblyPaths.
+            /// </summary>
+            public const string CacheName = Deployment.AssemblyName.Cache;
+            public const string AssemblyCompiler = Deployment.AssemblyName.Compiler;
+            public const string ApplicationCalculator = Deployment.AssemblyName.Calculator;
+            public const string ImporterITest = Deployment.AssemblyName.ImporterITest;
+            public const string ExporterITest = Deployment.AssemblyName.ExporterITest;
+            public const string ImporterASCII = Deployment.AssemblyName.ImporterASCII;
+            public const string ExporterASCII = Deployment.AssemblyName.ExporterASCII;
+            public const string CalculationTrackerServer = Deployment.AssemblyName.TrackerServer;
+
+            /// <summary>
             /// The list last opened files URI.
             /// </summary>
             public static readonly string ListLastOpenedFilesUri =
@@ -2050,6 +2062,8 @@ namespace BRARANIX.LabCalc.Environment.Settings
             /// The root element name.
             /// </summary>
             public static string ROOT = "ROOT";
+
+            public static readonly Utilities.ELtagsInXML EL_CHANEL = Utilities.ELtagsInXML.ch;
 
             /// <summary>
             /// The else expression.
@@ -2926,6 +2940,52 @@ namespace BRARANIX.LabCalc.Environment.Settings
             /// The undefined different size.
             /// </summary>
             public const string UndefinedDifferentSize = "UndefinedDifferentSize";
+        }
+
+        /// <summary>
+        ///     Names of the ini sections that several components read.
+        /// </summary>
+        public static class Sections
+        {
+            public const string Settings = Editor.SectionKey;
+        }
+
+        /// <summary>
+        ///     Folder names, file extensions and values of the deployment that the Executor builds paths with.
+        /// </summary>
+        public static class FrameworkProperties
+        {
+            public const string AutoValueKeyXml = AutoValue;
+            public const string BinaryFolderDefaultName = Deployment.BinaryFolderName;
+            public const string SharedFolderDefaultName = Deployment.SharedFolderName;
+            public const string CalculationSetsFolderName = Deployment.CalculationSetsFolderName;
+            public const string DllFileDefaultExtension = Deployment.AssemblyLibraryExtension;
+            public const string ExeFileDefaultExtension = ".exe";
+            public const string ADefaultImporterExtension = Deployment.GeneratedTestDataFileExtension;
+            public const string DefaultImportDestinationTool = Deployment.ImporterTypeiTest;
+            public const string FileNameTerminationProxy = Deployment.AssemblyName.TerminationProxy;
+        }
+
+        /// <summary>
+        ///     The command line switches named in the Executor's messages.
+        /// </summary>
+        public static class CommandLineSwitches
+        {
+            public const string CSFile = OptionCS;
+            public const string SourceLocation = OptionS;
+            public const string OutputLocation = OptionT;
+            public const string TestName = OptionN;
+            public const string CalculationSetName = OptionN;
+            public const string EncodingMode = OptionEncoding;
+        }
+
+        /// <summary>
+        ///     Name parts of result folders and file search patterns.
+        /// </summary>
+        public static class NameSpaces
+        {
+            public const string ResultsOutputFolder = "Results";
+            public static readonly string Wildcard = StarSeparator.ToString();
         }
     }
 }

@@ -21,7 +21,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities
 	 /// <param name="ctorArgs">An array of objects that contains the constructor arguments.</param>
 	 /// <returns>An instance of the specified type.</returns>
 		public static TBase InstantiateDescendant<TBase>(
-			Assembly assembly, string typeName, params object[] ctorArgs)
+			Assembly assembly, string typeName = null, params object[] ctorArgs)
 			where TBase : class
 		{
 			// Only the assembly is checked here; a null or missing type name is resolved by

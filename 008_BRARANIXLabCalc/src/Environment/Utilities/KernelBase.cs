@@ -113,8 +113,8 @@ Application is running under instance: {1}
 
 			// The folder name comes from the file name without ".dll", so "Calc1" resolves to
 			// "...\\Data\\<instance>\\CalculationSets\\Calc1\\Binary\\Calc1.dll".
-			var relativeFolder = string.Format("\\Data\\{0}\\CalculationSets\\{1}\\Binary", instanceName, Path.GetFileNameWithoutExtension(valueCS));
-			valueCS = Deployment.PathToRootFolderLabCalc + relativeFolder + "\\" + valueCS;
+			var relativeFolder = string.Format(Deployment.LocationCalcSetBinaryFolder, instanceName, Path.GetFileNameWithoutExtension(valueCS));
+			valueCS = Path.Combine(Deployment.PathToRootFolderLabCalc + relativeFolder, valueCS);
 
 			var folder = Path.GetDirectoryName(valueCS);
 			if (!Directory.Exists(folder))

@@ -1,9 +1,7 @@
 using BRARANIX.LabCalc.Calculation;
 using BRARANIX.LabCalc.Environment;
-using BRARANIX.LabCalc.Environment.Generics;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
-using BRARANIX.LabCalc.Environment.Managers.PermutationMethod;
 using BRARANIX.LabCalc.Environment.Settings;
 using BRARANIX.LabCalc.Equation.Library.DataModel;
 using BRARANIX.LabCalc.Equation.Library.Parsers;
@@ -201,7 +199,7 @@ namespace BRARANIX.LabCalc.Equation.Library
                 writerCSD.WriteAttributeString("unit", outputChannel.Unit);
                 // patmeth is only written for permuted channels. The value is "Permute." followed
                 // by the enum name.
-                if (outputChannel.PermutationType != PermutationMapMemberType.None)
+                if (outputChannel.PermutationType != PatternPermutationType.None)
                 {
                     writerCSD.WriteAttributeString("patmeth", $"Permute.{outputChannel.PermutationType.ToString()}");
                 }
@@ -240,7 +238,7 @@ namespace BRARANIX.LabCalc.Equation.Library
                         writerCSD.WriteAttributeString("name", eqChannel.Name);
                         writerCSD.WriteAttributeString("dtype", eqChannel.DataType.ToString());
                         writerCSD.WriteAttributeString("unit", eqChannel.Unit);
-                        if (eqChannel.PermutationType != PermutationMapMemberType.None)
+                        if (eqChannel.PermutationType != PatternPermutationType.None)
                         {
                             writerCSD.WriteAttributeString("patmeth", $"Permute.{eqChannel.PermutationType.ToString()}");
                         }
@@ -341,7 +339,7 @@ namespace BRARANIX.LabCalc.Equation.Library
                                 writerCSD.WriteAttributeString("name", eqChannel.Name);
                                 writerCSD.WriteAttributeString("dtype", eqChannel.DataType.ToString());
                                 writerCSD.WriteAttributeString("unit", eqChannel.Unit);
-                                if (eqChannel.PermutationType != PermutationMapMemberType.None)
+                                if (eqChannel.PermutationType != PatternPermutationType.None)
                                 {
                                     writerCSD.WriteAttributeString("patmeth", $"Permute.{eqChannel.PermutationType.ToString()}");
                                 }

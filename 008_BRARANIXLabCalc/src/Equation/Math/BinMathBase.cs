@@ -1,7 +1,7 @@
 using BRARANIX.LabCalc.Calculation.Tracker;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
-using BRARANIX.LabCalc.Environment.Settings.Constants;
+using static BRARANIX.LabCalc.Environment.Settings.Constants;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.TestData.Cache;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using BRARANIX.LabCalc.Environment.Settings.Constants;
+using static BRARANIX.LabCalc.Environment.Settings.Constants;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Calculation.Tracker;
 using BRARANIX.LabCalc.Environment.Logging;

@@ -7,17 +7,8 @@ using BRARANIX.LabCalc.Environment.Localizaton;
 using System.Diagnostics;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.Calculation.Tracker;
-using BRARANIX.LabCalc.Environment.CInterface;
 using BRARANIX.LabCalc.Environment;
-using BRARANIX.LabCalc.Output.DisplayablePackage;
-using BRARANIX.LabCalc.Output.EventArgs;
-using BRARANIX.LabCalc.Calculation.EquationSet;
 using BRARANIX.LabCalc.Equation.Math;
-using BRARANIX.LabCalc.Calculation.EquationSet.EquationNode;
-using BRARANIX.LabCalc.Calculation.DataProcExchange;
-using BRARANIX.LabCalc.Calculation.DataProc;
-using BRARANIX.LabCalc.Calculation.DataProc.Builtins;
-using BRARANIX.LabCalc.Calculation.DataProcExchange.QueryUtilities;
 using BRARANIX.LabCalc.TestData.Cache;
 using BRARANIX.LabCalc.TestData.DataModel;
 namespace BRARANIX.LabCalc.TestData.DataModel
@@ -421,7 +412,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
 
             // A vector larger than one chunk is rejected before anything is written, so the loop
             // below runs at most once with data.
-            if(vectorBase.Size > Channel.MaximumChunkSize)
+            if(vectorBase.Size > this.MaximumChunkSize)
             {
                 ConsoleExitCode errorCode = ConsoleExitCode.StoringChannelSizeBiggerThanMaxChunkSize;
                 throw new LabCalcException(errorCode.GetDescription(), errorCode);
@@ -462,11 +453,11 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             }
 
             // Every chunk is written under the same key with the same mode.
-            for (Int64 offset = 0; offset < vectorBase.Size; offset += Channel.MaximumChunkSize)
+            for (Int64 offset = 0; offset < vectorBase.Size; offset += this.MaximumChunkSize)
             {
                 var property = this.CreatePropertyValue("Vector");
 
-                object value = vectorBase.GetSubArrayAsObject(offset, Channel.MaximumChunkSize);                
+                object value = vectorBase.GetSubArrayAsObject(offset, this.MaximumChunkSize);                
 
                 string unit1 = unit == null?string.Empty:unit; 
                 property.Unit = unit1;
@@ -612,7 +603,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                 if (howToStore == SetMode.Reset)
                 {
                     this._vector = (this.TestDBAccessor == null) ? vector
-                        : vector.GetSubVector(0, Channel.MaximumChunkSize);
+                        : vector.GetSubVector(0, this.MaximumChunkSize);
                     this._dataType = vector.ElementType;
                     this._currentOffset = 0;
                     this._contextDataType = vector.ElementType;
@@ -640,7 +631,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                 if (!this.ContextUnit.Equals(unit, StringComparison.OrdinalIgnoreCase) &&
                     !string.IsNullOrEmpty(unit))
                 {
-                    UnitProvider.UnitConversionDirective directive;
+                    Transformation.UnitProvider.UnitConversionDirective directive;
                     response = Core.Instance.UnitProvider.GetDirective(unit, this.ContextUnit, out directive);
                     if (!string.IsNullOrEmpty(response))
                     {
@@ -782,7 +773,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     if (!this.ContextUnit.Equals(unit, StringComparison.OrdinalIgnoreCase)
                         && !string.IsNullOrEmpty(unit))
                     {
-                        UnitProvider.UnitConversionDirective directive;
+                        Transformation.UnitProvider.UnitConversionDirective directive;
                         error = Core.Instance.UnitProvider.GetDirective(
                             this.ContextUnit,
                             unit,
@@ -990,7 +981,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
 
                 // The window is moved when the index lies more than one chunk past the current
                 // offset; the vector is then read again.
-                if(this.CurrentOffset + Channel.MaximumChunkSize < index)
+                if(this.CurrentOffset + this.MaximumChunkSize < index)
                 {
                     this.CurrentOffset = index;
                 }
@@ -1044,7 +1035,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     return;
                 }
 
-                if (this.CurrentOffset + Channel.MaximumChunkSize < index)
+                if (this.CurrentOffset + this.MaximumChunkSize < index)
                 {
                     this.CurrentOffset = index;
                 }
@@ -1214,9 +1205,9 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                         if (this._vector != null)
                         {
                             this.StoreVectorToCacheDbByChunk(this._vector, this.ContextUnit, SetMode.Reset, -1);
-                            if (this._vector.Size > Channel.MaximumChunkSize)
+                            if (this._vector.Size > this.MaximumChunkSize)
                             {
-                                this._vector = this._vector.GetSubVector(this.CurrentOffset, Channel.MaximumChunkSize);
+                                this._vector = this._vector.GetSubVector(this.CurrentOffset, this.MaximumChunkSize);
                             }
                         }
                         break;

@@ -1,7 +1,6 @@
 using BRARANIX.LabCalc.Environment;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
-using BRARANIX.LabCalc.Environment.PermanentData;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.TestData.Cache;
 using System;

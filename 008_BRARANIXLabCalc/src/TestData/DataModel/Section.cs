@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRARANIX.LabCalc.Environment.Localizaton;
-using BRARANIX.LabCalc.Environment.Profiling;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.TestData.Cache;
 

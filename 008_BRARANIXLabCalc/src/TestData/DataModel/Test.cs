@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using BRARANIX.LabCalc.Environment.Localizaton;
-using BRARANIX.LabCalc.Environment.Profiling;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.TestData.Cache;
 

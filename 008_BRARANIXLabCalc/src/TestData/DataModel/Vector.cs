@@ -5,7 +5,6 @@ namespace BRARANIX.LabCalc.TestData.DataModel
     using System.Globalization;
     using System.Linq;
 
-    using BRARANIX.LabCalc.Environment.Profiling;
     using BRARANIX.LabCalc.Environment.Utilities;
 
     /// <summary>
@@ -108,7 +107,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                 typeof(int?[]) == internalArray.GetType() ||
                 typeof(double?[]) == internalArray.GetType())
             {
-                throw new NotSupportedException(Environment.Localizaton.Strings.NotSupportedNullableValueTypeByVector);
+                throw new NotSupportedException(LabCalc.Environment.Localizaton.Strings.NotSupportedNullableValueTypeByVector);
             }
 
             this.ElementType = typeof(T).ToDataType();

@@ -172,7 +172,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
 
       // Numbers are added as doubles and then narrowed to the wider input type. Int 2 + int 3
       // gives 5.0, which goes back to int 5.
-      var added = IterateVectors(v1.Cast<double>(), v2.Cast<double>(), (a, b, i) => ReportAddOperation(a, b, i));
+      VectorBase added = IterateVectors(v1.Cast<double>(), v2.Cast<double>(), (a, b, i) => ReportAddOperation(a, b, i));
       if (!VectorBase.IsNull(added))
         added = ConvertToWidestDataType(added, v1.ElementType, v2.ElementType);
 

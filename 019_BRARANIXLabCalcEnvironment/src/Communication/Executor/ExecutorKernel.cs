@@ -81,7 +81,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                 {
                     string sliceStr = arguments[Uri.KeySlice];
                     int[] includeArr = Array.Empty<int>();
-                    var validationString = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(sliceStr, ref includeArr);
+                    var validationString = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(sliceStr, out includeArr);
                     if (!string.IsNullOrWhiteSpace(validationString))
                     {
                         var errorString = string.Format("Error: {0}", validationString);
@@ -387,7 +387,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
             {
                 string sliceStr = presetSettings[Uri.KeySlice];
                 int[] includeArr = Array.Empty<int>();
-                var validationString = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(sliceStr, ref includeArr);
+                var validationString = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(sliceStr, out includeArr);
                 if (!string.IsNullOrWhiteSpace(validationString))
                 {
                     // Unlike the execution path, this returns without printing or logging the
@@ -397,17 +397,17 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
             }
 
             OutputToConsole(Localizaton.Strings.SavePresetValues);
-            var trace = new StringBuilder(Localizaton.Strings.SavePresetValues);
+            var savedTrace = new StringBuilder(Localizaton.Strings.SavePresetValues);
             foreach (KeyValuePair<string, string> param in presetSettings)
             {
                 Parameter parameter = new Parameter(param.Key);
                 this.OutputToConsole(ParamNameValue, parameter.Name, param.Value);
-                trace.Append(parameter.Name + ":" + param.Value + ";");
+                savedTrace.Append(parameter.Name + ":" + param.Value + ";");
             }
             Core.Instance.Logger.WriteLogMessage(
                     Logging.LogMessageType.Other,
                     Logging.LogLevel.Detailed,
-                    trace.ToString());
+                    savedTrace.ToString());
 
             // Written only after every validation has passed; only the keys collected above are
             // updated.

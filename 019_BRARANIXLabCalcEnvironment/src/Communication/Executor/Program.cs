@@ -33,7 +33,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
         {
             // The handler must be attached before MainKernel touches any type from the shared
             // binaries; otherwise those loads fail before resolution can run.
-            AssemblyResolver assemblyResolver = new AssemblyResolver(@"..\..\");
+            AssemblyResolver assemblyResolver = new AssemblyResolver(System.IO.Path.Combine("..", ".."));
             AppDomain.CurrentDomain.AssemblyResolve += assemblyResolver.OnAssemblyResolve;
             Int32 result;
             try

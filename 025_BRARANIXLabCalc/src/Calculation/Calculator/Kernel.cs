@@ -512,7 +512,7 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
                 // Stopwatch started earlier also covers assembly loading and the cache connection.
                 long timeStart = DateTime.Now.Ticks;
 
-                string id = BaseUriHandler<TestData.Cache.Entity>.ConstructPart(TestData.Cache.Entity.CalcSet, arguments[Constants.Uri.KeyN]);
+                string id = BaseUriHandler<TestData.Cache.Entity>.ConstructPart(TestData.Cache.Entity.Test, arguments[Constants.Uri.KeyN]);
 
                 string error = calcSet.DoCalculation(id, pdbExists);
 
@@ -576,7 +576,7 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
                 double time = (timeEnd - timeStart) / TimeSpan.TicksPerMillisecond;
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.TrackerMessage, LogLevel.Profiling, string.Format(Strings.CalculationFinishedIn0Ms, time));
 
-                string testId = BaseUriHandler<TestData.Cache.Entity>.ConstructPart(TestData.Cache.Entity.CalcSet, arguments[Constants.Uri.KeyN]);
+                string testId = BaseUriHandler<TestData.Cache.Entity>.ConstructPart(TestData.Cache.Entity.Test, arguments[Constants.Uri.KeyN]);
                 Core.Instance.Tracker.Framework_SetContext(testId, ContextType.FrameworkCalculator, ContextResult.Inconclusive);
                 Core.Instance.Tracker.AddMessage(TestPropertyType.CalculationTime.ToString(), time.ToString());
                 Core.Instance.Tracker.MessageInfo(Strings.CalculationTrackerCalculationFinished, ContextResult.Success);
@@ -602,7 +602,7 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
                 string valueUdb = arguments[Constants.Uri.KeyUdb];
                 string valueI = arguments[Constants.Uri.KeyI];
 
-                string testId = BaseUriHandler<TestData.Cache.Entity>.ConstructPart(TestData.Cache.Entity.CalcSet, arguments[Constants.Uri.KeyN]);
+                string testId = BaseUriHandler<TestData.Cache.Entity>.ConstructPart(TestData.Cache.Entity.Test, arguments[Constants.Uri.KeyN]);
                 Core.Instance.Tracker.Framework_SetContext(testId, ContextType.FrameworkCalculator, ContextResult.Inconclusive);
                 Core.Instance.Tracker.MessageInfo(Strings.CalculationTrackerCalculationStarted, ContextResult.Success);
 

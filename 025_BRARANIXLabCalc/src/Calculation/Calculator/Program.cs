@@ -35,7 +35,7 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
         public static int Main(string[] args)
         {
             // we want to be notified when an assembly needs to be loaded, but cannot be found.
-            AssemblyResolver asmResolve = new AssemblyResolver("..\\..\\");
+            AssemblyResolver asmResolve = new AssemblyResolver(System.IO.Path.Combine("..", ".."));
             // Subscribed before MainCore runs, so types from embedded or deployed libraries used
             // by Kernel and the logging code can already be resolved.
             AppDomain.CurrentDomain.AssemblyResolve += asmResolve.OnEmbeddedAssemblyResolve;

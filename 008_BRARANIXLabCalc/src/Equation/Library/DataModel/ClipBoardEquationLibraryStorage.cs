@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BRARANIX.LabCalc.Environment.ProductSecurity;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
 

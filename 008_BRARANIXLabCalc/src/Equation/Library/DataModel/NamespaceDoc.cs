@@ -1,8 +1,5 @@
-using BRARANIX.LabCalc.Environment.ProductSecurity;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
-using BRARANIX.LabCalc.Environment.Generics;
-using BRARANIX.LabCalc.Environment.Managers.PermutationMethod;
 using BRARANIX.LabCalc.Equation.Library.Parsers;
 
 

@@ -1,5 +1,6 @@
 using BRARANIX.LabCalc.Calculation;
-using BRARANIX.LabCalc.Environment.Core;
+using static BRARANIX.LabCalc.Environment.Core;
+using Core = BRARANIX.LabCalc.Environment.Core;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Settings;
 using BRARANIX.LabCalc.Environment.Utilities;

@@ -262,8 +262,8 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             var node = this.adjacencyList[target];
             // Keeps the longest path seen; a node reached from several leaves ends up with its
             // largest distance from any leaf.
-            node.Height = Math.Max(node.Height, height);
-            this.height = Math.Max(node.Height + 1, this.height);
+            node.Height = System.Math.Max(node.Height, height);
+            this.height = System.Math.Max(node.Height + 1, this.height);
             // A height above 30 is taken as a circular dependency, because a cycle makes the climb
             // from a leaf go on without end. A real tree deeper than 31 levels is also rejected.
             if (this.height > 30)

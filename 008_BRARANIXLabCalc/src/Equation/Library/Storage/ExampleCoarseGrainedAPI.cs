@@ -11,7 +11,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Storage
             // The accessors in these examples are null, so calling the methods throws. They only
             // show the call order: Connect, edit, Save, Disconnect.
             IEquationAccessor my = null;
-            my.Connect("D:\\LabCalc\\Data\\_Instance_\\CalculationSets\\_CalcSetDefinitionName_\\XML\\_CalcSetDefinitionName_.xml", makeCopy: true);
+            my.Connect("D:\\LabCalc\\Data\\_Instance_\\CalculationSets\\_CalcSetDefinitionName_\\XML\\_CalcSetDefinitionName_.xml", createIfNotExisting: true);
             int[] indices;
             string[] uris;
             ChangedURICollection colllector;
@@ -31,7 +31,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Storage
         {
             // Reading from local file
             IEquationAccessor my = null;
-            my.Connect("D:\\LabCalc\\Data\\_Instance_\\CalculationSets\\_CalcSetDefinitionName_\\XML\\_CalcSetDefinitionName_.xml", makeCopy: false); // Type This for Read-Only connection
+            my.Connect("D:\\LabCalc\\Data\\_Instance_\\CalculationSets\\_CalcSetDefinitionName_\\XML\\_CalcSetDefinitionName_.xml", createIfNotExisting: false); // Type This for Read-Only connection
 
             string[] uris;
             my.ListChildren("/[sect]Conditional/[ch]EqualsConditionArrayEquals", "", EquationEntity.Condition, out uris);

@@ -1,0 +1,608 @@
+// Stands in for DevExpress.XtraEditors (.Controls, .Repository): forms, buttons, labels, panels and editors,
+// written from the project's callers. Each editor wraps the plain System.Windows.Forms control that does its work.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+using DevExpress.Utils;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public interface IStyleController { }
+
+    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+    public enum ImageLocation { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight }
+    public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
+    public enum DropDownArrowStyle { Default, SplitButton, Show, Hide }
+    public enum HighlightStyle { Default, Standard, Skinned }
+    public enum FormBorderEffect { Default, None, Shadow, Glow }
+
+    public class XtraForm : Form
+    {
+        public FormBorderEffect FormBorderEffect { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+    }
+
+    public class XtraUserControl : UserControl
+    {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+    }
+
+    public class XtraScrollableControl : ScrollableControl
+    {
+        public XtraScrollableControl() { AutoScroll = true; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool FireScrollEventOnMouseWheel { get; set; }
+        protected override void OnCreateControl() { Appearance.ApplyTo(this); base.OnCreateControl(); }
+    }
+
+    /// <summary>Image settings of a button or label; the owner shows the image chosen by Image or by ImageList/ImageIndex.</summary>
+    public class ImageOptions
+    {
+        internal Action Changed;
+        Image image; object list; int index = -1;
+        public Image Image { get => image; set { image = value; Changed?.Invoke(); } }
+        public object ImageList { get => list; set { list = value; Changed?.Invoke(); } }
+        public int ImageIndex { get => index; set { index = value; Changed?.Invoke(); } }
+        public ImageAlignToText ImageToTextAlignment { get; set; }
+        public ImageLocation Location { get; set; }
+        public DefaultBoolean AllowGlyphSkinning { get; set; }
+        internal Image Resolve() => image ?? ImageFrom(list, index);
+
+        internal static Image ImageFrom(object list, int index)
+        {
+            if (index < 0) return null;
+            if (list is ImageCollection c && index < c.Images.Count) return c.Images[index];
+            if (list is ImageList l && index < l.Images.Count) return l.Images[index];
+            return null;
+        }
+    }
+
+    public class SimpleButton : Button
+    {
+        readonly ToolTip tip = new ToolTip();
+        public SimpleButton() { ImageOptions.Changed = () => Image = ImageOptions.Resolve(); }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+        public BorderStyles ButtonStyle { get; set; }
+        public bool AutoWidthInLayoutControl { get; set; }
+        public DefaultBoolean ShowFocusRectangle { get; set; }
+        public IStyleController StyleController { get; set; }
+        public string ToolTip { get => tip.GetToolTip(this); set => tip.SetToolTip(this, value); }
+        protected override void OnCreateControl() { Appearance.ApplyTo(this); base.OnCreateControl(); }
+    }
+
+    public class ShowDropDownControlEventArgs : EventArgs { }
+    public delegate void ShowDropDownControlEventHandler(object sender, ShowDropDownControlEventArgs e);
+
+    /// <summary>A button that shows its drop-down menu when clicked.</summary>
+    public class DropDownButton : SimpleButton
+    {
+        public object DropDownControl { get; set; }
+        public DropDownArrowStyle DropDownArrowStyle { get; set; }
+        public event ShowDropDownControlEventHandler ShowDropDownControl;
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            if (DropDownControl == null) return;
+            ShowDropDownControl?.Invoke(this, new ShowDropDownControlEventArgs());
+            if (DropDownControl is DXPopupMenu menu) menu.ShowPopup(this, new Point(0, Height));
+            else if (DropDownControl is XtraBars.PopupMenu bars) bars.ShowPopup(PointToScreen(new Point(0, Height)));
+        }
+    }
+
+    public class LabelControl : Label
+    {
+        public LabelControl() { base.AutoSize = true; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public LabelAutoSizeMode AutoSizeMode { get; set; }
+        public ImageAlignToText ImageAlignToText { get; set; }
+        public IStyleController StyleController { get; set; }
+
+        protected override void OnCreateControl()
+        {
+            Appearance.ApplyTo(this);
+            if (AutoSizeMode == LabelAutoSizeMode.Vertical || AutoSizeMode == LabelAutoSizeMode.None) base.AutoSize = false;
+            Image = Appearance.Image ?? ImageOptions.ImageFrom(Appearance.ImageList, Appearance.ImageIndex);
+            base.OnCreateControl();
+        }
+    }
+
+    public class PanelControl : Panel
+    {
+        public new BorderStyles BorderStyle { set => base.BorderStyle = value.ToWin(); }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+    }
+
+    public class SplitGroupPanel : PanelControl
+    {
+        internal Action<int> MinSizeChanged;
+        int minSize;
+        public int MinSize { get => minSize; set { minSize = value; MinSizeChanged?.Invoke(value); } }
+    }
+
+    /// <summary>Two panels with a movable splitter between them (a SplitContainer).</summary>
+    public class SplitContainerControl : SplitContainer
+    {
+        public SplitContainerControl()
+        {
+            base.Panel1.Controls.Add(Panel1 = new SplitGroupPanel { Dock = DockStyle.Fill });
+            base.Panel2.Controls.Add(Panel2 = new SplitGroupPanel { Dock = DockStyle.Fill });
+            Panel1.MinSizeChanged = v => Panel1MinSize = v;
+            Panel2.MinSizeChanged = v => Panel2MinSize = v;
+            base.SplitterMoved += (s, e) => SplitterMoved?.Invoke(this, EventArgs.Empty);
+        }
+        public new SplitGroupPanel Panel1 { get; }
+        public new SplitGroupPanel Panel2 { get; }
+        public bool Horizontal { get => Orientation == Orientation.Vertical; set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
+        public int SplitterPosition { get => SplitterDistance; set => SplitterDistance = value; }
+        public new event EventHandler SplitterMoved;
+    }
+
+    public class SplitterControl : Splitter { }
+
+    /// <summary>An editor: a control holding the plain control that edits its EditValue.</summary>
+    public abstract class BaseControl : Control
+    {
+        readonly ToolTip tip = new ToolTip();
+        public IStyleController StyleController { get; set; }
+        public string ToolTip { get => tip.GetToolTip(this); set => tip.SetToolTip(this, value); }
+    }
+
+    public abstract class BaseEdit : BaseControl
+    {
+        object editValue;
+        protected readonly Control Inner;
+
+        protected BaseEdit(Control inner, RepositoryItem properties)
+        {
+            Inner = inner;
+            Properties = properties;
+            properties.Owner = this;
+            inner.Dock = DockStyle.Fill;
+            Controls.Add(inner);
+            inner.KeyDown += (s, e) => OnKeyDown(e);
+            inner.KeyPress += (s, e) => OnKeyPress(e);
+            inner.KeyUp += (s, e) => OnKeyUp(e);
+            inner.PreviewKeyDown += (s, e) => OnPreviewKeyDown(e);
+            inner.MouseDown += (s, e) => OnMouseDown(e);
+            inner.DoubleClick += (s, e) => OnDoubleClick(e);
+            inner.Click += (s, e) => OnClick(e);
+        }
+
+        public RepositoryItem Properties { get; }
+        public object OldEditValue { get; private set; }
+        static readonly ErrorProvider errors = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
+        /// <summary>The error shown beside the editor (empty: none).</summary>
+        public string ErrorText { get => errors.GetError(this); set => errors.SetError(this, value ?? string.Empty); }
+        public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
+        public BorderStyles BorderStyle { get; set; }
+        public event ChangingEventHandler EditValueChanging;
+        public event EventHandler EditValueChanged;
+
+        public object EditValue
+        {
+            get => editValue;
+            set
+            {
+                if (Equals(editValue, value)) return;
+                var e = new ChangingEventArgs(editValue, value);
+                EditValueChanging?.Invoke(this, e);
+                if (e.Cancel) { ShowValue(editValue); return; }
+                OldEditValue = editValue;
+                editValue = e.NewValue;
+                ShowValue(editValue);
+                EditValueChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>Shows the value in the inner control.</summary>
+        protected abstract void ShowValue(object value);
+
+        public bool DoValidate()
+        {
+            var e = new CancelEventArgs();
+            OnValidating(e);
+            if (!e.Cancel) OnValidated(EventArgs.Empty);
+            return !e.Cancel;
+        }
+
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Inner.Focus(); }
+
+        bool layoutReadOnly;
+        internal bool IsReadOnly => Properties.ReadOnly || layoutReadOnly;
+        internal void SetLayoutReadOnly(bool value) { layoutReadOnly = value; ApplyProperties(); }
+
+        internal virtual void ApplyProperties()
+        {
+            Properties.Appearance.ApplyTo(Inner);
+        }
+
+        protected override void OnCreateControl() { ApplyProperties(); base.OnCreateControl(); }
+    }
+
+    public class TextEdit : BaseEdit
+    {
+        public TextEdit() : this(new TextBox(), new RepositoryItemTextEdit()) { }
+        protected TextEdit(TextBoxBase box, RepositoryItemTextEdit properties) : base(box, properties)
+        {
+            box.TextChanged += (s, e) => { EditValue = box.Text; OnTextChanged(e); };
+            Height = box.PreferredHeight;
+        }
+        public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
+        TextBoxBase Box => (TextBoxBase)Inner;
+        public override string Text { get => Box.Text; set => Box.Text = value ?? string.Empty; }
+        public int SelectionStart { get => Box.SelectionStart; set => Box.SelectionStart = value; }
+        public void DeselectAll() => Box.DeselectAll();
+        public void SelectAll() => Box.SelectAll();
+        public event EventHandler ReadOnlyChanged;
+        protected override void ShowValue(object value) { var t = value?.ToString() ?? string.Empty; if (Box.Text != t) Box.Text = t; }
+        internal override void ApplyProperties()
+        {
+            base.ApplyProperties();
+            if (Box.ReadOnly != IsReadOnly) { Box.ReadOnly = IsReadOnly; ReadOnlyChanged?.Invoke(this, EventArgs.Empty); }
+        }
+    }
+
+    public class MemoEdit : TextEdit
+    {
+        public MemoEdit() : base(new TextBox { Multiline = true, ScrollBars = System.Windows.Forms.ScrollBars.Vertical }, new RepositoryItemMemoEdit()) { }
+        public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
+    }
+
+    public class ButtonEdit : TextEdit
+    {
+        public ButtonEdit() : base(new TextBox(), new RepositoryItemButtonEdit()) { }
+        public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
+    }
+
+    public class TokenEdit : TextEdit
+    {
+        public List<object> CheckedItems { get; } = new List<object>();
+    }
+
+    public class TokenEditToken { }
+    public class TokenEditTokenInfo { public Rectangle Bounds { get; internal set; } public object Token { get; internal set; } }
+    public class TokenEditValidateTokenEventArgs : EventArgs { public bool IsValid { get; set; } }
+    public class TokenEditCustomDrawTokenBackgroundEventArgs : EventArgs
+    {
+        public Graphics Graphics { get; internal set; }
+        public TokenEditTokenInfo Info { get; internal set; }
+    }
+
+    /// <summary>A text editor with a drop-down list of Properties.Items (a ComboBox).</summary>
+    public class ComboBoxEdit : BaseEdit
+    {
+        public ComboBoxEdit() : base(new ComboBox(), new RepositoryItemComboBox())
+        {
+            Combo.DropDown += (s, e) => Fill();
+            Combo.SelectionChangeCommitted += (s, e) => { EditValue = Combo.SelectedItem; SelectedIndexChanged?.Invoke(this, EventArgs.Empty); };
+            Combo.TextChanged += (s, e) => { if (Combo.SelectedIndex < 0 && Properties.TextEditStyle == TextEditStyles.Standard) EditValue = Combo.Text; };
+            Height = Combo.PreferredHeight;
+        }
+        ComboBox Combo => (ComboBox)Inner;
+        public new RepositoryItemComboBox Properties => (RepositoryItemComboBox)base.Properties;
+        public override string Text { get => EditValue?.ToString() ?? string.Empty; set => EditValue = value; }
+        public event EventHandler SelectedIndexChanged;
+
+        public int SelectedIndex
+        {
+            get => Properties.Items.IndexOf(EditValue);
+            set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
+        }
+
+        public object SelectedItem { get => SelectedIndex >= 0 ? EditValue : null; set => SelectedIndex = Properties.Items.IndexOf(value); }
+
+        void Fill()
+        {
+            Combo.BeginUpdate();
+            Combo.Items.Clear();
+            Combo.Items.AddRange(Properties.Sorted ? Properties.Items.Cast<object>().OrderBy(o => o?.ToString()).ToArray() : Properties.Items.Cast<object>().ToArray());
+            Combo.EndUpdate();
+        }
+
+        protected override void ShowValue(object value) { Fill(); Combo.SelectedItem = value; if (Combo.SelectedIndex < 0) Combo.Text = value?.ToString() ?? string.Empty; }
+
+        internal override void ApplyProperties()
+        {
+            base.ApplyProperties();
+            Combo.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard && !IsReadOnly ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+            Combo.Enabled = !IsReadOnly;
+            Combo.MaxDropDownItems = Math.Max(1, Properties.DropDownRows);
+        }
+    }
+
+    public class CheckEdit : BaseEdit
+    {
+        public CheckEdit() : base(new CheckBox(), new RepositoryItemCheckEdit())
+        {
+            Box.CheckedChanged += (s, e) => { EditValue = Box.Checked; CheckedChanged?.Invoke(this, EventArgs.Empty); };
+        }
+        CheckBox Box => (CheckBox)Inner;
+        public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
+        public bool Checked { get => Box.Checked; set => Box.Checked = value; }
+        public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
+        public event EventHandler CheckedChanged;
+        protected override void ShowValue(object value) => Box.Checked = value is bool b && b;
+        internal override void ApplyProperties() { base.ApplyProperties(); Box.Text = Properties.Caption; Box.Enabled = !IsReadOnly; }
+    }
+
+    public class ListBoxDrawItemEventArgs : EventArgs
+    {
+        public int Index { get; internal set; }
+        public DrawItemState State { get; internal set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool Handled { get; set; }
+    }
+    public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
+
+    public class ListBoxControl : ListBox
+    {
+        ToolTipController toolTipController;
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public DefaultBoolean AllowHtmlDraw { get; set; }
+        public DefaultBoolean AllowHtmlTextInToolTip { get; set; }
+        public HighlightStyle HighlightedItemStyle { get; set; }
+        public object HtmlImages { get; set; }
+        public bool ItemAutoHeight { get; set; }
+        public int ItemCount => Items.Count;
+        public IStyleController StyleController { get; set; }
+        public ToolTipController ToolTipController { get => toolTipController; set { toolTipController = value; value?.Attach(this); } }
+        readonly ToolTip tip = new ToolTip();
+        public SuperToolTip SuperTip { set => tip.SetToolTip(this, value?.ToString()); }
+        ListBoxDrawItemEventHandler drawItem;
+
+        /// <summary>Handlers set the appearance of each item before it is drawn.</summary>
+        public new event ListBoxDrawItemEventHandler DrawItem { add { drawItem += value; DrawMode = DrawMode.OwnerDrawFixed; } remove { drawItem -= value; } }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            if (e.Index < 0) return;
+            var args = new ListBoxDrawItemEventArgs { Index = e.Index, State = e.State };
+            drawItem?.Invoke(this, args);
+            Color back = (e.State & DrawItemState.Selected) != 0 ? SystemColors.Highlight : args.Appearance.BackColor.IsEmpty ? BackColor : args.Appearance.BackColor;
+            Color fore = (e.State & DrawItemState.Selected) != 0 ? SystemColors.HighlightText : args.Appearance.ForeColor.IsEmpty ? ForeColor : args.Appearance.ForeColor;
+            using (var b = new SolidBrush(back)) e.Graphics.FillRectangle(b, e.Bounds);
+            TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), args.Appearance.Font ?? Font, e.Bounds, fore, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+        }
+    }
+
+    public class XtraMessageShowingArgs : EventArgs
+    {
+        public XtraMessageBoxForm Form { get; internal set; }
+    }
+
+    public class XtraMessageBoxForm : XtraForm { }
+
+    public class XtraDialogArgs
+    {
+        public string Caption { get; set; }
+        public string Text { get; set; }
+    }
+
+    public class XtraMessageBoxArgs : XtraDialogArgs
+    {
+        public Icon Icon { get; set; }
+        public DialogResult[] Buttons { get; set; } = { DialogResult.OK };
+        public event EventHandler<XtraMessageShowingArgs> Showing;
+        internal void OnShowing(XtraMessageShowingArgs e) => Showing?.Invoke(this, e);
+    }
+
+    public static class XtraMessageBox
+    {
+        public static DialogResult Show(string text) => MessageBox.Show(text);
+        public static DialogResult Show(string text, string caption) => MessageBox.Show(text, caption);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(text, caption, buttons);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(text, caption, buttons, icon);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) => MessageBox.Show(text, caption, buttons, icon, defaultButton);
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(owner, text, caption, buttons, icon);
+
+        /// <summary>Shows a dialog with the text and one button per result in args.Buttons; returns the result of the button pressed.</summary>
+        public static DialogResult Show(XtraMessageBoxArgs args)
+        {
+            using (var form = new XtraMessageBoxForm { Text = args.Caption, Icon = args.Icon, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, ShowInTaskbar = false })
+            {
+                var flow = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(12) };
+                var buttons = new FlowLayoutPanel { AutoSize = true };
+                flow.Controls.Add(new Label { Text = args.Text, AutoSize = true, MaximumSize = new Size(500, 0) });
+                foreach (var r in args.Buttons) buttons.Controls.Add(new Button { Text = r.ToString(), DialogResult = r });
+                flow.Controls.Add(buttons);
+                form.Controls.Add(flow);
+                args.OnShowing(new XtraMessageShowingArgs { Form = form });
+                if (form.Appearance.FontStyleDelta != FontStyle.Regular) flow.Controls[0].Font = new Font(form.Font, form.Appearance.FontStyleDelta);
+                return form.ShowDialog();
+            }
+        }
+    }
+
+    public enum TileControlScrollMode { Default, None, ScrollBar, ScrollButtons }
+    public enum TileItemContentAlignment { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight, Manual }
+    public enum TileItemBorderVisibility { Auto, Always, Never }
+
+    public class TileItemAppearances
+    {
+        public AppearanceObject Normal { get; } = new AppearanceObject();
+        public AppearanceObject Selected { get; } = new AppearanceObject();
+        public AppearanceObject Hovered { get; } = new AppearanceObject();
+    }
+
+    public class TileItemElementImageOptions : ImageOptions
+    {
+        public TileItemContentAlignment ImageAlignment { get; set; }
+        public int ImageToTextIndent { get; set; }
+    }
+
+    public class TileItemElement
+    {
+        public string Text { get; set; }
+        public TileItemAppearances Appearance { get; } = new TileItemAppearances();
+        public TileItemElementImageOptions ImageOptions { get; } = new TileItemElementImageOptions();
+    }
+
+    public class TileItemEventArgs : EventArgs
+    {
+        public TileItemEventArgs(XtraBars.Navigation.TileBarItem item) { Item = item; }
+        public XtraBars.Navigation.TileBarItem Item { get; }
+    }
+    public delegate void TileItemClickEventHandler(object sender, TileItemEventArgs e);
+
+    namespace Controls
+    {
+        public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+
+        public static class BorderStylesExtensions
+        {
+            internal static BorderStyle ToWin(this BorderStyles style) => style == BorderStyles.NoBorder ? BorderStyle.None : style == BorderStyles.Style3D ? BorderStyle.Fixed3D : BorderStyle.FixedSingle;
+        }
+        public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, Ellipsis, Combo, Delete, Plus, Minus, OK, Undo, Redo, Search, Clear }
+        public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+
+        public class ChangingEventArgs : CancelEventArgs
+        {
+            public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
+            public object OldValue { get; }
+            public object NewValue { get; set; }
+        }
+        public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+
+        public class EditorButtonImageOptions : ImageOptions { }
+
+        public class EditorButton
+        {
+            public EditorButton(ButtonPredefines kind) { Kind = kind; }
+            public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, EditorButtonImageOptions imageOptions,
+                KeyShortcut shortcut, SerializableAppearanceObject appearance, SerializableAppearanceObject appearanceHovered, SerializableAppearanceObject appearancePressed,
+                SerializableAppearanceObject appearanceDisabled, string toolTip, object tag, object superTip, ToolTipAnchor toolTipAnchor)
+            {
+                Kind = kind; Caption = caption; Enabled = enabled; Visible = visible; ToolTip = toolTip; Tag = tag;
+            }
+            public ButtonPredefines Kind { get; set; }
+            public string Caption { get; set; }
+            public bool Enabled { get; set; } = true;
+            public bool Visible { get; set; } = true;
+            public string ToolTip { get; set; }
+            public object Tag { get; set; }
+        }
+
+        public class EditorButtonCollection : List<EditorButton> { }
+
+        public class ComboBoxItemCollection : List<object>
+        {
+            public void BeginUpdate() { }
+            public void EndUpdate() { }
+            public new void AddRange(IEnumerable items) { foreach (var i in items) Add(i); }
+        }
+    }
+
+    namespace Repository
+    {
+        /// <summary>The settings of an editor; an editor reads them when it is created and when they change.</summary>
+        public class RepositoryItem : Component, ISupportInitialize
+        {
+            void ISupportInitialize.BeginInit() { }
+            void ISupportInitialize.EndInit() { }
+            bool readOnly;
+            internal BaseEdit Owner;
+            public string Name { get; set; }
+            public bool AutoHeight { get; set; } = true;
+            public bool ReadOnly { get => readOnly; set { readOnly = value; Owner?.ApplyProperties(); } }
+            public AppearanceObject Appearance { get; } = new AppearanceObject();
+            public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
+            public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
+            public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
+        }
+
+        public class RepositoryItemTextEdit : RepositoryItem { }
+
+        public class RepositoryItemButtonEdit : RepositoryItemTextEdit
+        {
+            public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
+            public TextEditStyles TextEditStyle { get; set; }
+            public DefaultBoolean AllowGlyphSkinning { get; set; }
+            public ImageOptions ContextImageOptions { get; } = new ImageOptions();
+            public event EventHandler Click;
+            internal void OnClick(object sender) => Click?.Invoke(sender, EventArgs.Empty);
+        }
+
+        public class RepositoryItemComboBox : RepositoryItemButtonEdit
+        {
+            public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
+            public DefaultBoolean AllowNullInput { get; set; }
+            public bool AutoComplete { get; set; } = true;
+            public bool CaseSensitiveSearch { get; set; }
+            public int DropDownRows { get; set; } = 7;
+            public bool Sorted { get; set; }
+        }
+
+        public class RepositoryItemMemoEdit : RepositoryItemTextEdit
+        {
+            public bool WordWrap { get; set; } = true;
+            public ScrollBars ScrollBars { get; set; }
+        }
+
+        public class RepositoryItemCheckEdit : RepositoryItem
+        {
+            string caption;
+            public string Caption { get => caption; set { caption = value; Owner?.ApplyProperties(); } }
+            public bool FullFocusRect { get; set; }
+        }
+
+        public class RepositoryItemHypertextLabel : RepositoryItem { }
+
+        public class RepositoryItemCollection : List<RepositoryItem> { }
+    }
+}
+
+namespace DevExpress.Utils
+{
+    using DevExpress.XtraEditors;
+
+    public class FlyoutPanelOptions { }
+    public class BeakFlyoutPanelOptions : FlyoutPanelOptions { }
+
+    /// <summary>A panel shown in its own small window next to its owner.</summary>
+    public class FlyoutPanel : PanelControl
+    {
+        protected virtual Win.FlyoutPanelToolForm CreateFlyoutPanelBeakFormInstance(Control owner, FlyoutPanel content, BeakFlyoutPanelOptions beakOptions)
+            => new Win.FlyoutPanelBeakForm(owner, content, beakOptions);
+    }
+
+    namespace Win
+    {
+        public class FlyoutPanelToolForm : Form
+        {
+            readonly Control owner;
+            public FlyoutPanelToolForm(Control owner, FlyoutPanel flyoutPanel, FlyoutPanelOptions options)
+            {
+                this.owner = owner;
+                FormBorderStyle = FormBorderStyle.None;
+                ShowInTaskbar = false;
+                Controls.Add(flyoutPanel);
+            }
+            protected Form GetOwnerForm() => owner?.FindForm();
+        }
+
+        public class BeakFormViewInfo
+        {
+            public BeakFormViewInfo(FlyoutPanelBeakForm form) { Form = form; }
+            public FlyoutPanelBeakForm Form { get; }
+        }
+
+        public class FlyoutPanelBeakForm : FlyoutPanelToolForm
+        {
+            public FlyoutPanelBeakForm(Control owner, FlyoutPanel flyoutPanel, FlyoutPanelOptions options) : base(owner, flyoutPanel, options) { ViewInfo = CreateViewInfo(); }
+            internal BeakFormViewInfo ViewInfo { get; }
+            protected virtual BeakFormViewInfo CreateViewInfo() => new BeakFormViewInfo(this);
+        }
+    }
+}

@@ -1,0 +1,442 @@
+// Stands in for DevExpress.XtraGrid (.Views.Grid, .Views.Base, .Columns, .Views.WinExplorer) and DevExpress.XtraVerticalGrid
+// (.Rows, .Events), written from the project's callers. A GridControl shows its DataSource in a DataGridView laid out
+// by its main view's columns; a PropertyGridControl shows a row per property of its SelectedObject.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid
+{
+    public class GridLevelNode
+    {
+        public BaseView LevelTemplate { get; set; }
+        public string RelationName { get; set; }
+        public List<GridLevelNode> Nodes { get; } = new List<GridLevelNode>();
+    }
+
+    public class GridLevelTree : GridLevelNode { }
+
+    /// <summary>Shows the rows of its DataSource in a DataGridView, with the columns of its main view.</summary>
+    public class GridControl : Control, ISupportInitialize
+    {
+        internal readonly DataGridView Grid = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+        BaseView mainView;
+        object dataSource;
+        int lockCount;
+
+        public GridControl() { Controls.Add(Grid); }
+        public GridLevelTree LevelTree { get; } = new GridLevelTree();
+        public List<BaseView> ViewCollection { get; } = new List<BaseView>();
+        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+        public BaseView MainView { get => mainView; set { mainView = value; value.GridControl = this; } }
+        public object DataSource { get => dataSource; set { dataSource = value; RefreshDataSource(); } }
+
+        public void BeginUpdate() => lockCount++;
+        public void EndUpdate() { if (lockCount > 0) lockCount--; RefreshDataSource(); }
+
+        /// <summary>Binds the grid again to the DataSource; a view without columns gets one per property of the rows.</summary>
+        public void RefreshDataSource()
+        {
+            if (lockCount > 0) return;
+            Grid.DataSource = null;
+            var view = mainView as GridView;
+            if (dataSource != null && view != null && view.Columns.Count == 0)
+                foreach (PropertyDescriptor p in ListBindingHelper.GetListItemProperties(dataSource))
+                    if (p.IsBrowsable) view.Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, Visible = true, VisibleIndex = view.Columns.Count });
+            Grid.Columns.Clear();
+            if (view != null)
+                foreach (var c in view.Columns.Where(c => c.Visible || c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex))
+                    Grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = c.FieldName, HeaderText = c.Caption ?? c.FieldName, Name = c.FieldName, Tag = c, Width = c.Width, ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly,
+                        AutoSizeMode = c == view.AutoFillColumn ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.NotSet });
+            Grid.ReadOnly = view != null && (!view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly);
+            Grid.ColumnHeadersVisible = view?.OptionsView.ShowColumnHeaders ?? true;
+            Grid.DataSource = dataSource;
+        }
+
+        void ISupportInitialize.BeginInit() => BeginUpdate();
+        void ISupportInitialize.EndInit() => EndUpdate();
+    }
+
+    namespace Views.Base
+    {
+        public class CellValueChangedEventArgs : EventArgs
+        {
+            public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
+            public int RowHandle { get; }
+            public GridColumn Column { get; }
+            public object Value { get; }
+        }
+        public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+
+        public abstract class BaseView : Component, ISupportInitialize
+        {
+            GridControl grid;
+            public string Name { get; set; }
+            public GridControl GridControl { get => grid; set { if (grid == value) return; grid = value; if (value != null) Attach(value.Grid); } }
+            internal virtual void Attach(DataGridView view) { }
+            void ISupportInitialize.BeginInit() { }
+            void ISupportInitialize.EndInit() { }
+        }
+    }
+
+    namespace Views.Grid
+    {
+        /// <summary>The option flags of a grid view.</summary>
+        public class GridOptions
+        {
+            public bool AutoExpandAllGroups { get; set; }
+            public bool Editable { get; set; } = true;
+            public bool ReadOnly { get; set; }
+            public DefaultBoolean AllowCopy { get; set; }
+            public DefaultBoolean CopyCollapsedData { get; set; }
+            public DefaultBoolean CopyColumnHeaders { get; set; }
+            public bool AllowColumnMoving { get; set; } = true;
+            public bool AllowFilter { get; set; } = true;
+            public bool AllowGroup { get; set; } = true;
+            public bool AllowSort { get; set; } = true;
+            public bool EnableColumnMenu { get; set; } = true;
+            public bool EnableFooterMenu { get; set; } = true;
+            public bool EnableGroupPanelMenu { get; set; } = true;
+            public bool AutoFocusNewRow { get; set; }
+            public bool EnableAppearanceFocusedCell { get; set; } = true;
+            public bool EnableAppearanceFocusedRow { get; set; } = true;
+            public bool MultiSelect { get; set; }
+            public bool ResetSelectionClickOutsideCheckboxSelector { get; set; }
+            public bool ShowGroupPanel { get; set; } = true;
+            public bool ShowIndicator { get; set; } = true;
+            public bool ShowColumnHeaders { get; set; } = true;
+        }
+
+        public class GridViewAppearances
+        {
+            public AppearanceObject ColumnFilterButton { get; } = new AppearanceObject();
+        }
+
+        public class GridColumnCollection : List<GridColumn>
+        {
+            public GridColumn this[string fieldName] => Find(c => c.FieldName == fieldName);
+        }
+
+        /// <summary>Columns, focus, selection and editing of the rows its grid shows.</summary>
+        public class GridView : BaseView
+        {
+            DataGridView view;
+            public GridView() { }
+            public GridView(IContainer container) { container.Add(this); }
+            public GridColumnCollection Columns { get; } = new GridColumnCollection();
+            public GridOptions OptionsBehavior { get; } = new GridOptions();
+            public GridOptions OptionsView { get; } = new GridOptions();
+            public GridOptions OptionsSelection { get; } = new GridOptions();
+            public GridOptions OptionsCustomization { get; } = new GridOptions();
+            public GridOptions OptionsClipboard { get; } = new GridOptions();
+            public GridOptions OptionsMenu { get; } = new GridOptions();
+            public GridOptions OptionsNavigation { get; } = new GridOptions();
+            public GridViewAppearances Appearance { get; } = new GridViewAppearances();
+            /// <summary>The column that takes the width left over by the others.</summary>
+            public GridColumn AutoFillColumn { get; set; }
+            public event CellValueChangedEventHandler CellValueChanging;
+            public event EventHandler ShownEditor, HiddenEditor;
+            public event MouseEventHandler MouseDown;
+
+            internal override void Attach(DataGridView grid)
+            {
+                view = grid;
+                grid.MultiSelect = OptionsSelection.MultiSelect;
+                grid.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
+                grid.CellBeginEdit += (s, e) => grid.BeginInvoke((Action)(() => ShownEditor?.Invoke(this, EventArgs.Empty)));
+                grid.CellEndEdit += (s, e) => HiddenEditor?.Invoke(this, EventArgs.Empty);
+                grid.EditingControlShowing += (s, e) =>
+                {
+                    e.Control.TextChanged -= OnEditingTextChanged;
+                    e.Control.TextChanged += OnEditingTextChanged;
+                };
+            }
+
+            void OnEditingTextChanged(object sender, EventArgs e)
+            {
+                if (view?.CurrentCell != null && view.IsCurrentCellInEditMode)
+                    CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(view.CurrentCell.RowIndex, FocusedColumn, ((Control)sender).Text));
+            }
+
+            GridColumn ColumnOf(DataGridViewColumn c) => c?.Tag as GridColumn;
+
+            public GridColumn FocusedColumn
+            {
+                get => ColumnOf(view?.CurrentCell?.OwningColumn);
+                set
+                {
+                    var c = view?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(x => x.Tag == value);
+                    if (c != null && view.CurrentCell != null) view.CurrentCell = view.Rows[view.CurrentCell.RowIndex].Cells[c.Index];
+                }
+            }
+
+            public object FocusedValue => view?.CurrentCell?.Value;
+            public object EditingValue => view?.IsCurrentCellInEditMode == true ? view.EditingControl?.Text : view?.CurrentCell?.Value;
+            public bool IsEditing => view?.IsCurrentCellInEditMode == true;
+            public bool IsFirstRow => view?.CurrentCell?.RowIndex == 0;
+            public bool IsLastRow => view?.CurrentCell != null && view.CurrentCell.RowIndex == view.Rows.Count - 1;
+            public object GetFocusedRow() => view?.CurrentRow?.DataBoundItem;
+            public object GetFocusedRowCellValue(GridColumn column) => GetFocusedRowCellValue(column?.FieldName);
+            public object GetFocusedRowCellValue(string fieldName) => view?.CurrentRow == null || !view.Columns.Contains(fieldName) ? null : view.CurrentRow.Cells[fieldName].Value;
+            public void CloseEditor() => view?.EndEdit();
+            public void ClearSelection() => view?.ClearSelection();
+            public void SelectRow(int rowHandle) { if (view != null && rowHandle >= 0 && rowHandle < view.Rows.Count) view.Rows[rowHandle].Selected = true; }
+            public void MoveFirst() { if (view != null && view.Rows.Count > 0 && view.Columns.Count > 0) view.CurrentCell = view.Rows[0].Cells[view.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index]; }
+            public void ExpandGroupRow(int rowHandle) { }
+        }
+
+        namespace ViewInfo { public class GridHitInfo { } }
+    }
+
+    namespace Views.WinExplorer
+    {
+        public class WinExplorerView : BaseView
+        {
+            public WinExplorerView() { }
+            public WinExplorerView(IContainer container) { container.Add(this); }
+        }
+    }
+
+    namespace Columns
+    {
+        public class GridColumnOptions
+        {
+            public bool AllowEdit { get; set; } = true;
+            public bool AllowFocus { get; set; } = true;
+            public DefaultBoolean AllowGroup { get; set; }
+            public DefaultBoolean AllowMerge { get; set; }
+            public bool AllowMove { get; set; } = true;
+            public bool AllowShowHide { get; set; } = true;
+            public bool AllowSize { get; set; } = true;
+            public bool FixedWidth { get; set; }
+            public bool ReadOnly { get; set; }
+            public bool ShowInCustomizationForm { get; set; } = true;
+            public bool ShowInExpressionEditor { get; set; } = true;
+            public bool AllowAutoFilter { get; set; } = true;
+            public bool AllowFilter { get; set; } = true;
+        }
+
+        public class FormatInfo { public FormatType FormatType { get; set; } public string FormatString { get; set; } }
+
+        public class GridColumn : Component
+        {
+            public string Name { get; set; }
+            public string Caption { get; set; }
+            public string FieldName { get; set; }
+            public bool Visible { get; set; }
+            public int VisibleIndex { get; set; } = -1;
+            public int Width { get; set; } = 75;
+            public RepositoryItem ColumnEdit { get; set; }
+            public ColumnSortMode SortMode { get; set; }
+            public ColumnSortOrder SortOrder { get; set; }
+            public FormatInfo GroupFormat { get; } = new FormatInfo();
+            public GridColumnOptions OptionsColumn { get; } = new GridColumnOptions();
+            public GridColumnOptions OptionsFilter => OptionsColumn;
+        }
+    }
+}
+
+namespace DevExpress.XtraVerticalGrid
+{
+    using DevExpress.XtraVerticalGrid.Events;
+    using DevExpress.XtraVerticalGrid.Rows;
+
+    public enum PropertySort { NoSort, Alphabetical, Categorized, CategorizedAlphabetical }
+
+    public class PropertyGridOptions
+    {
+        public PropertySort PropertySort { get; set; } = PropertySort.Categorized;
+        public bool ResizeHeaderPanel { get; set; } = true;
+        public bool EnableContextMenu { get; set; } = true;
+    }
+
+    /// <summary>Shows a row (caption and value) per browsable property of SelectedObject in a two-column DataGridView.</summary>
+    public class PropertyGridControl : Control, ISupportInitialize
+    {
+        readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, ColumnHeadersVisible = false, ReadOnly = true, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+        object selected;
+
+        public PropertyGridControl()
+        {
+            grid.Columns.Add("caption", string.Empty);
+            grid.Columns.Add("value", string.Empty);
+            grid.Columns[1].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            grid.Columns[1].DefaultCellStyle.WrapMode = DataGridViewTriState.True;
+            grid.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
+            grid.CellFormatting += FormatCell;
+            Controls.Add(grid);
+        }
+
+        public List<BaseRow> Rows { get; } = new List<BaseRow>();
+        public bool AutoGenerateRows { get; set; } = true;
+        protected virtual bool CanDisableAutoGenerateRows => true;
+        public int RecordWidth { get; set; }
+        public int RowHeaderWidth { get => grid.Columns[0].Width; set => grid.Columns[0].Width = Math.Max(value, 10); }
+        public PropertyGridOptions OptionsBehavior { get; } = new PropertyGridOptions();
+        public PropertyGridOptions OptionsMenu { get; } = new PropertyGridOptions();
+        public BaseRow FocusedRow => grid.CurrentRow?.Tag as BaseRow;
+        public event GetCustomRowCellEditEventHandler CustomRecordCellEdit;
+        public event CustomDrawRowHeaderCellEventHandler CustomDrawRowHeaderCell;
+        public event CustomDrawRowValueCellEventHandler CustomDrawRowValueCell;
+
+        public object SelectedObject
+        {
+            get => selected;
+            set
+            {
+                selected = value;
+                if (AutoGenerateRows)
+                {
+                    Rows.Clear();
+                    if (value != null)
+                    {
+                        var props = TypeDescriptor.GetProperties(value).Cast<PropertyDescriptor>().Where(p => p.IsBrowsable);
+                        if (OptionsBehavior.PropertySort != PropertySort.NoSort) props = props.OrderBy(p => p.Category).ThenBy(p => p.DisplayName);
+                        foreach (var p in props) Rows.Add(new EditorRow { Name = "row" + p.Name, Properties = { Caption = p.DisplayName, Value = p.GetValue(value) } });
+                    }
+                }
+                Fill();
+            }
+        }
+
+        void Fill()
+        {
+            grid.Rows.Clear();
+            foreach (var row in Rows)
+            {
+                CustomRecordCellEdit?.Invoke(this, new GetCustomRowCellEditEventArgs(row));
+                if (!row.Visible) continue;
+                int i = grid.Rows.Add(row.Properties.Caption, row.Properties.Value?.ToString());
+                grid.Rows[i].Tag = row;
+                if (row.Height > 0) grid.Rows[i].MinimumHeight = Math.Min(row.Height, 65536);
+            }
+        }
+
+        void FormatCell(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.RowIndex < 0 || !(grid.Rows[e.RowIndex].Tag is BaseRow row)) return;
+            var appearance = new AppearanceObject();
+            if (e.ColumnIndex == 0) CustomDrawRowHeaderCell?.Invoke(this, new CustomDrawRowHeaderCellEventArgs(row, appearance));
+            else CustomDrawRowValueCell?.Invoke(this, new CustomDrawRowValueCellEventArgs(row, appearance));
+            if (!appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = appearance.ForeColor;
+            if (!appearance.BackColor.IsEmpty) e.CellStyle.BackColor = appearance.BackColor;
+        }
+
+        public void BestFit() => grid.AutoResizeColumn(0, DataGridViewAutoSizeColumnMode.AllCells);
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() => Fill();
+    }
+
+    namespace Rows
+    {
+        public class RowProperties
+        {
+            public string Caption { get; set; }
+            public string FieldName { get; set; }
+            public object Value { get; set; }
+        }
+
+        public abstract class BaseRow
+        {
+            public string Name { get; set; }
+            public bool Visible { get; set; } = true;
+            public int Height { get; set; }
+            public RowProperties Properties { get; } = new RowProperties();
+        }
+
+        public class EditorRow : BaseRow { }
+    }
+
+    namespace Events
+    {
+        public class GetCustomRowCellEditEventArgs : EventArgs
+        {
+            public GetCustomRowCellEditEventArgs(BaseRow row) { Row = row; }
+            public BaseRow Row { get; }
+            public RepositoryItem RepositoryItem { get; set; }
+        }
+        public delegate void GetCustomRowCellEditEventHandler(object sender, GetCustomRowCellEditEventArgs e);
+
+        public class CustomDrawRowHeaderCellEventArgs : EventArgs
+        {
+            public CustomDrawRowHeaderCellEventArgs(BaseRow row, AppearanceObject appearance) { Row = row; Appearance = appearance; }
+            public BaseRow Row { get; }
+            public AppearanceObject Appearance { get; }
+        }
+        public delegate void CustomDrawRowHeaderCellEventHandler(object sender, CustomDrawRowHeaderCellEventArgs e);
+
+        public class CustomDrawRowValueCellEventArgs : CustomDrawRowHeaderCellEventArgs
+        {
+            public CustomDrawRowValueCellEventArgs(BaseRow row, AppearanceObject appearance) : base(row, appearance) { }
+        }
+        public delegate void CustomDrawRowValueCellEventHandler(object sender, CustomDrawRowValueCellEventArgs e);
+    }
+}
+
+namespace DevExpress.XtraSplashScreen
+{
+    /// <summary>The wait form: a small borderless window with a caption and a description.</summary>
+    public class WaitForm : Form
+    {
+        readonly Label caption = new Label { Dock = DockStyle.Top, Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold), Height = 24 };
+        readonly Label description = new Label { Dock = DockStyle.Fill };
+        public WaitForm()
+        {
+            FormBorderStyle = FormBorderStyle.FixedToolWindow;
+            StartPosition = FormStartPosition.CenterParent;
+            ShowInTaskbar = false;
+            ControlBox = false;
+            Size = new Size(260, 90);
+            Controls.Add(description);
+            Controls.Add(caption);
+            caption.Text = "Please wait";
+            description.Text = "Loading ...";
+        }
+        public virtual void SetCaption(string text) => caption.Text = text;
+        public virtual void SetDescription(string text) => description.Text = text;
+    }
+
+    public class SplashScreenManagerProperties { public bool UseFadeInEffect { get; set; } public bool UseFadeOutEffect { get; set; } }
+
+    /// <summary>Shows and closes a wait form over its parent form.</summary>
+    public class SplashScreenManager : Component
+    {
+        readonly Form parent;
+        readonly Type formType;
+        WaitForm form;
+
+        public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut)
+        {
+            parent = parentForm;
+            formType = splashFormType;
+            Properties.UseFadeInEffect = useFadeIn;
+            Properties.UseFadeOutEffect = useFadeOut;
+        }
+
+        public SplashScreenManagerProperties Properties { get; } = new SplashScreenManagerProperties();
+        public bool IsSplashFormVisible => form != null && form.Visible;
+
+        public void ShowWaitForm()
+        {
+            if (IsSplashFormVisible) throw new InvalidOperationException("The wait form is already shown.");
+            form = (WaitForm)Activator.CreateInstance(formType);
+            if (parent != null && parent.IsHandleCreated) form.Show(parent); else form.Show();
+            form.Update();
+        }
+
+        public void CloseWaitForm() { form?.Close(); form?.Dispose(); form = null; }
+        public void SetWaitFormCaption(string caption) => form?.SetCaption(caption);
+        public void SetWaitFormDescription(string description) => form?.SetDescription(description);
+        protected override void Dispose(bool disposing) { if (disposing) CloseWaitForm(); base.Dispose(disposing); }
+    }
+}

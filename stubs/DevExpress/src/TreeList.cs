@@ -1,0 +1,746 @@
+// Stands in for DevExpress.XtraTreeList (.Nodes, .Columns, .ViewInfo, .Menu), written from the project's callers.
+// A TreeList holds TreeListNode objects with a value per column, raises the events the project handles, and shows
+// its nodes by mirroring them into a System.Windows.Forms.TreeView.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Menu;
+using DevExpress.XtraTreeList.Nodes;
+
+namespace DevExpress.XtraTreeList
+{
+    public enum TreeListState { Regular, Editing, MouseDown, Dragging }
+    public enum HitInfoType { None, Empty, Cell, Row, RowIndicator, Button, NodeCheckBox }
+    public enum TreeListEditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused, DoubleClick }
+    public enum ScrollVisibility { Never, Always, Auto }
+    public enum TreeListMultiSelectMode { RowSelect, CellSelect }
+    public enum DragNodesMode { None, Single, Multiple }
+    public enum NodeMoveDirection { Up, Down }
+
+    /// <summary>The option flags of a tree list (behavior, view, selection, customization, clipboard ...).</summary>
+    public class TreeListOptions
+    {
+        public bool AllowRecursiveNodeChecking { get; set; }
+        public bool AutoChangeParent { get; set; } = true;
+        public bool AutoSelectAllInEditor { get; set; } = true;
+        public bool CloseEditorOnLostFocus { get; set; } = true;
+        public bool Editable { get; set; } = true;
+        public bool ReadOnly { get; set; }
+        public TreeListEditorShowMode EditorShowMode { get; set; }
+        public bool ResizeNodes { get; set; }
+        public bool SmartMouseHover { get; set; }
+        public bool ShowCheckBoxes { get; set; }
+        public bool ShowColumns { get; set; } = true;
+        public bool ShowHorzLines { get; set; } = true;
+        public bool ShowVertLines { get; set; } = true;
+        public bool ShowIndicator { get; set; } = true;
+        public bool MultiSelect { get; set; }
+        public TreeListMultiSelectMode MultiSelectMode { get; set; }
+        public bool InvertSelection { get; set; }
+        public bool KeepSelectedOnClick { get; set; }
+        public bool SelectNodesOnRightClick { get; set; }
+        public bool AllowColumnMoving { get; set; }
+        public bool AllowColumnResizing { get; set; }
+        public bool AllowFilter { get; set; }
+        public bool AllowSort { get; set; }
+        public DefaultBoolean AllowCopy { get; set; }
+        public DefaultBoolean AllowCsvFormat { get; set; }
+        public DefaultBoolean AllowExcelFormat { get; set; }
+        public DefaultBoolean CopyColumnHeaders { get; set; }
+        public bool AllowFilterEditor { get; set; }
+        public bool AllowMRUFilterList { get; set; }
+        public bool AddNewColumns { get; set; }
+        public bool ShowAutoFilterRowItem { get; set; }
+        public bool UseBandsAdvHorzNavigation { get; set; }
+        public bool UseBandsAdvVertNavigation { get; set; }
+        public DragNodesMode DragNodesMode { get; set; }
+    }
+
+    public class TreeListAppearanceCollection
+    {
+        public AppearanceObject Empty { get; } = new AppearanceObject();
+        public AppearanceObject Row { get; } = new AppearanceObject();
+    }
+
+    public class NodeEventArgs : EventArgs
+    {
+        public NodeEventArgs(TreeListNode node) { Node = node; }
+        public TreeListNode Node { get; }
+    }
+    public delegate void NodeEventHandler(object sender, NodeEventArgs e);
+
+    public class FocusedNodeChangedEventArgs : NodeEventArgs
+    {
+        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
+        public TreeListNode OldNode { get; }
+    }
+    public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
+
+    public class BeforeExpandEventArgs : NodeEventArgs
+    {
+        public BeforeExpandEventArgs(TreeListNode node) : base(node) { }
+        public bool CanExpand { get; set; } = true;
+    }
+    public delegate void BeforeExpandEventHandler(object sender, BeforeExpandEventArgs e);
+
+    public class CellValueChangedEventArgs : NodeEventArgs
+    {
+        public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(node) { Column = column; Value = value; }
+        public TreeListColumn Column { get; }
+        public object Value { get; }
+    }
+    public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+
+    public class CustomRowFilterEventArgs : NodeEventArgs
+    {
+        public CustomRowFilterEventArgs(TreeListNode node) : base(node) { }
+        public bool Visible { get; set; } = true;
+        public bool Handled { get; set; }
+    }
+    public delegate void CustomRowFilterEventHandler(object sender, CustomRowFilterEventArgs e);
+
+    public class GetCustomNodeCellStyleEventArgs : NodeEventArgs
+    {
+        public GetCustomNodeCellStyleEventArgs(TreeListColumn column, TreeListNode node, AppearanceObject appearance) : base(node) { Column = column; Appearance = appearance; }
+        public TreeListColumn Column { get; }
+        public AppearanceObject Appearance { get; }
+    }
+    public delegate void GetCustomNodeCellStyleEventHandler(object sender, GetCustomNodeCellStyleEventArgs e);
+
+    public class CustomDrawNodeCellEventArgs : GetCustomNodeCellStyleEventArgs
+    {
+        public CustomDrawNodeCellEventArgs(GraphicsCache cache, Rectangle bounds, TreeListColumn column, TreeListNode node, AppearanceObject appearance, string text)
+            : base(column, node, appearance) { Cache = cache; Bounds = bounds; CellText = text; }
+        public GraphicsCache Cache { get; }
+        public Graphics Graphics => Cache.Graphics;
+        public Rectangle Bounds { get; }
+        public string CellText { get; set; }
+        public bool Handled { get; set; }
+    }
+    public delegate void CustomDrawNodeCellEventHandler(object sender, CustomDrawNodeCellEventArgs e);
+
+    public class PopupMenuShowingEventArgs : EventArgs
+    {
+        public PopupMenuShowingEventArgs(TreeListMenu menu, Point point) { Menu = menu; Point = point; }
+        public TreeListMenu Menu { get; }
+        public Point Point { get; }
+        public bool Allow { get; set; } = true;
+    }
+    public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
+
+    public class TreeListHitInfo
+    {
+        public TreeListNode Node { get; internal set; }
+        public TreeListColumn Column { get; internal set; }
+        public HitInfoType HitInfoType { get; internal set; }
+        public Point MousePoint { get; internal set; }
+        public bool InRow => Node != null;
+    }
+
+    public class RowClickEventArgs : MouseEventArgs
+    {
+        public RowClickEventArgs(MouseEventArgs e, TreeListNode node) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { Node = node; }
+        public TreeListNode Node { get; }
+    }
+
+    public class TreeListCellToolTipInfo
+    {
+        public TreeListCellToolTipInfo(TreeListNode node, TreeListColumn column, object obj) { Node = node; Column = column; Object = obj; }
+        public TreeListNode Node { get; }
+        public TreeListColumn Column { get; }
+        public object Object { get; }
+    }
+
+    public class TreeListColumnCollection : List<TreeListColumn>
+    {
+        readonly TreeList owner;
+        internal TreeListColumnCollection(TreeList owner) { this.owner = owner; }
+        public TreeListColumn this[string fieldName] => Find(c => c.FieldName == fieldName) ?? Find(c => c.Name == fieldName);
+        public new void AddRange(IEnumerable<TreeListColumn> columns) { foreach (var c in columns) Add(c); }
+        public new void Add(TreeListColumn column) { column.TreeList = owner; base.Add(column); owner.Changed(); }
+    }
+
+    /// <summary>A tree of nodes with a value per column, shown in a TreeView, with in-place editing, checking, filtering and selection.</summary>
+    public class TreeList : Control, ISupportInitialize
+    {
+        readonly TreeView view = new TreeView { Dock = DockStyle.Fill, HideSelection = false, DrawMode = TreeViewDrawMode.OwnerDrawText };
+        TreeListNode focused;
+        int lockCount, nextId;
+        bool rebuildPosted, syncing;
+        object dataSource;
+        ToolTipController toolTipController;
+
+        public TreeList()
+        {
+            Columns = new TreeListColumnCollection(this);
+            Nodes = new TreeListNodes(this, null);
+            Selection = new TreeListMultiSelection(this);
+            Controls.Add(view);
+            view.AfterSelect += (s, e) => { if (!syncing) OnUserSelect(e.Node?.Tag as TreeListNode); };
+            view.BeforeExpand += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) { n.Expanded = true; e.Cancel = !n.Expanded; } };
+            view.BeforeCollapse += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) n.Expanded = false; };
+            view.AfterCheck += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) SetCheckedByUser(n, e.Node.Checked); };
+            view.DrawNode += DrawNode;
+            view.NodeMouseClick += (s, e) => { if (e.Button == MouseButtons.Left && e.Node.Tag == focused && focused != null && OptionsBehavior.EditorShowMode != TreeListEditorShowMode.DoubleClick) ShowEditor(); };
+            view.NodeMouseDoubleClick += (s, e) => { if (OptionsBehavior.EditorShowMode == TreeListEditorShowMode.DoubleClick) ShowEditor(); };
+            view.MouseDown += (s, e) => { State = TreeListState.MouseDown; OnMouseDown(e); };
+            view.MouseUp += (s, e) => { State = ActiveEditor != null ? TreeListState.Editing : TreeListState.Regular; OnMouseUp(e); if (e.Button == MouseButtons.Right) ShowMenu(e.Location); };
+            view.MouseMove += (s, e) => OnMouseMove(e);
+            view.DoubleClick += (s, e) => OnDoubleClick(e);
+            view.KeyDown += (s, e) => OnKeyDown(e);
+            view.KeyPress += (s, e) => OnKeyPress(e);
+            view.KeyUp += (s, e) => OnKeyUp(e);
+            view.ItemDrag += (s, e) => OnItemDrag();
+        }
+
+        public TreeListColumnCollection Columns { get; }
+        public TreeListNodes Nodes { get; }
+        public TreeListMultiSelection Selection { get; }
+        public TreeListOptions OptionsBehavior { get; } = new TreeListOptions();
+        public TreeListOptions OptionsView { get; } = new TreeListOptions();
+        public TreeListOptions OptionsSelection { get; } = new TreeListOptions();
+        public TreeListOptions OptionsCustomization { get; } = new TreeListOptions();
+        public TreeListOptions OptionsClipboard { get; } = new TreeListOptions();
+        public TreeListOptions OptionsFilter { get; } = new TreeListOptions();
+        public TreeListOptions OptionsLayout { get; } = new TreeListOptions();
+        public TreeListOptions OptionsMenu { get; } = new TreeListOptions();
+        public TreeListOptions OptionsNavigation { get; } = new TreeListOptions();
+        public TreeListOptions OptionsDragAndDrop { get; } = new TreeListOptions();
+        public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
+        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+        public TreeListColumn TreeViewColumn { get; set; }
+        public TreeListColumn FocusedColumn { get; set; }
+        public TreeListState State { get; private set; }
+        public BaseEdit ActiveEditor { get; private set; }
+        public ScrollVisibility HorzScrollVisibility { get; set; }
+        public int HorzScrollStep { get; set; }
+        public int TreeLevelWidth { get => view.Indent; set => view.Indent = Math.Max(value, 1); }
+        public int FixedLineWidth { get; set; }
+        public int MinWidth { get; set; }
+        public Rectangle CustomizationFormBounds { get; set; }
+        public object SelectImageList { get => view.ImageList; set => view.ImageList = value as ImageList; }
+        public string CheckBoxFieldName { get; set; }
+        public XtraEditors.Controls.BorderStyles BorderStyle { set => view.BorderStyle = value.ToWin(); }
+        public ToolTipController ToolTipController { get => toolTipController; set { toolTipController = value; value?.Attach(view); } }
+
+        public event FocusedNodeChangedEventHandler FocusedNodeChanged;
+        public event EventHandler SelectionChanged;
+        public event NodeEventHandler AfterCheckNode, AfterExpand, AfterCollapse;
+        public event BeforeExpandEventHandler BeforeExpand;
+        public event CellValueChangedEventHandler CellValueChanging, CellValueChanged;
+        public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
+        public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
+        public event CustomRowFilterEventHandler CustomRowFilter;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event CancelEventHandler ShowingEditor;
+        public event EventHandler ShownEditor, HiddenEditor;
+        public event KeyEventHandler EditorKeyDown;
+
+        /// <summary>Binds to a list of objects: a node per object, its property values as the cell values, and the objects of its "Nodes" list as child nodes.</summary>
+        public object DataSource
+        {
+            get => dataSource;
+            set
+            {
+                dataSource = value;
+                BeginUpdate();
+                ClearNodes();
+                if (value is IEnumerable items) AddBound(items, null);
+                EndUpdate();
+            }
+        }
+
+        void AddBound(IEnumerable items, TreeListNode parent)
+        {
+            foreach (var item in items)
+            {
+                if (item == null) continue;
+                var node = AppendNode(null, parent, item);
+                foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(item))
+                {
+                    var v = p.GetValue(item);
+                    if (p.Name == "Nodes" && v is IEnumerable children && !(v is string)) AddBound(children, node);
+                    else node.SetValue(p.Name, v);
+                }
+            }
+        }
+
+        public TreeListNode FocusedNode
+        {
+            get => focused;
+            set
+            {
+                if (focused == value) return;
+                if (ActiveEditor != null) CloseEditor();
+                var old = focused;
+                focused = value;
+                for (var p = value?.ParentNode; p != null; p = p.ParentNode) p.Expanded = true;
+                SyncSelection();
+                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
+            }
+        }
+
+        public object FocusedValue => focused?.GetValue(FocusedColumn ?? ShownColumns().FirstOrDefault());
+
+        public void SetFocusedNode(TreeListNode node) => FocusedNode = node;
+
+        void OnUserSelect(TreeListNode node)
+        {
+            if (node == null) return;
+            bool add = OptionsSelection.MultiSelect && (ModifierKeys & Keys.Control) != 0;
+            if (!add) Selection.Clear();
+            if (!Selection.Contains(node)) Selection.Add(node);
+            FocusedNode = node;
+            SelectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void SelectNode(TreeListNode node) { if (node != null && !Selection.Contains(node)) { if (!OptionsSelection.MultiSelect) Selection.Clear(); Selection.Add(node); SelectionChanged?.Invoke(this, EventArgs.Empty); } }
+        public void UnselectNode(TreeListNode node) { if (Selection.Remove(node)) SelectionChanged?.Invoke(this, EventArgs.Empty); }
+        public void ClearSelection() { if (Selection.Count == 0) return; Selection.Clear(); SelectionChanged?.Invoke(this, EventArgs.Empty); }
+
+        /// <summary>Adds a node with the given cell values (an object[] in column order, or null) under parentNode (null: a root node).</summary>
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode) => AppendNode(nodeData, parentNode, null);
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, object tag)
+        {
+            var owner = parentNode?.Nodes ?? Nodes;
+            var node = CreateNode(nextId++, owner, tag);
+            node.owner = owner;
+            if (tag != null) node.Tag = tag;
+            owner.Add(node);
+            if (nodeData is object[] values) for (int i = 0; i < values.Length; i++) node.SetValue(i, values[i]);
+            Changed();
+            return node;
+        }
+
+        protected virtual TreeListNode CreateNode(int nodeId, TreeListNodes owner, object tag) => new TreeListNode(nodeId, owner);
+
+        public void DeleteNode(TreeListNode node)
+        {
+            if (node?.owner == null) return;
+            if (ActiveEditor != null && node == focused) HideEditor();
+            bool wasFocused = focused != null && (focused == node || IsAncestor(node, focused));
+            foreach (var n in Flatten(new[] { node })) Selection.Remove(n);
+            node.owner.Remove(node);
+            if (wasFocused) FocusedNode = node.ParentNode;
+            Changed();
+        }
+
+        static bool IsAncestor(TreeListNode ancestor, TreeListNode node) { for (var p = node.ParentNode; p != null; p = p.ParentNode) if (p == ancestor) return true; return false; }
+
+        public void ClearNodes() { HideEditor(); Selection.Clear(); Nodes.Clear(); FocusedNode = null; Changed(); }
+
+        public void BeginUpdate() => lockCount++;
+        public void EndUpdate() { if (lockCount > 0) lockCount--; Changed(); }
+        public void BeginDelete() => BeginUpdate();
+        public void EndDelete() => EndUpdate();
+        public void BeginInit() => BeginUpdate();
+        public void EndInit() => EndUpdate();
+
+        public void ExpandAll() { BeginUpdate(); foreach (var n in GetNodeList()) n.Expanded = true; EndUpdate(); }
+        public void CollapseAll() { BeginUpdate(); foreach (var n in GetNodeList()) n.Expanded = false; EndUpdate(); }
+        public void BestFitColumns() { }
+        public void RefreshCell(TreeListNode node, TreeListColumn column) => Changed();
+
+        public List<TreeListNode> GetNodeList() => Flatten(Nodes).ToList();
+        internal static IEnumerable<TreeListNode> Flatten(IEnumerable<TreeListNode> nodes) { foreach (var n in nodes) { yield return n; foreach (var c in Flatten(n.Nodes)) yield return c; } }
+
+        public TreeListNode FindNode(Predicate<TreeListNode> match) => Flatten(Nodes).FirstOrDefault(n => match(n));
+        public TreeListNode FindNodeByID(int id) => FindNode(n => n.Id == id);
+        public TreeListNode FindNodeByFieldValue(string fieldName, object value) => FindNode(n => Equals(n.GetValue(fieldName), value));
+        public List<TreeListNode> GetAllCheckedNodes() => Flatten(Nodes).Where(n => n.Checked).ToList();
+        public void CheckAll() => SetAllChecked(true);
+        public void UncheckAll() => SetAllChecked(false);
+        void SetAllChecked(bool value) { foreach (var n in Flatten(Nodes)) n.CheckState = value ? CheckState.Checked : CheckState.Unchecked; Changed(); }
+        public bool IsRootNode(TreeListNode node) => node?.ParentNode == null;
+        public int GetNodeIndex(TreeListNode node) => node?.owner?.IndexOf(node) ?? -1;
+
+        public void SetNodeIndex(TreeListNode node, int index)
+        {
+            var list = node.owner;
+            list.Remove(node);
+            list.Insert(Math.Max(0, Math.Min(index, list.Count)), node);
+            Changed();
+        }
+
+        /// <summary>Moves the focus to the next shown node.</summary>
+        public void MoveNext()
+        {
+            var shown = Flatten(Nodes).Where(IsShown).ToList();
+            int i = shown.IndexOf(focused);
+            if (i + 1 < shown.Count) FocusedNode = shown[i + 1];
+        }
+
+        bool IsShown(TreeListNode n) { if (!n.Visible) return false; for (var p = n.ParentNode; p != null; p = p.ParentNode) if (!p.Visible || !p.Expanded) return false; return true; }
+
+        /// <summary>Asks CustomRowFilter for the visibility of every node.</summary>
+        public void FilterNodes()
+        {
+            foreach (var n in Flatten(Nodes))
+            {
+                var e = new CustomRowFilterEventArgs(n);
+                CustomRowFilter?.Invoke(this, e);
+                n.visible = !e.Handled || e.Visible;
+            }
+            Changed();
+        }
+
+        void SetCheckedByUser(TreeListNode node, bool value)
+        {
+            node.CheckState = value ? CheckState.Checked : CheckState.Unchecked;
+            if (OptionsBehavior.AllowRecursiveNodeChecking)
+            {
+                foreach (var c in Flatten(node.Nodes)) c.CheckState = node.CheckState;
+                for (var p = node.ParentNode; p != null; p = p.ParentNode)
+                    p.CheckState = p.Nodes.All(c => c.CheckState == CheckState.Checked) ? CheckState.Checked : p.Nodes.All(c => c.CheckState == CheckState.Unchecked) ? CheckState.Unchecked : CheckState.Indeterminate;
+            }
+            AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
+            Changed();
+        }
+
+        internal bool OnExpanding(TreeListNode node, bool expand)
+        {
+            if (!expand) return true;
+            var e = new BeforeExpandEventArgs(node);
+            BeforeExpand?.Invoke(this, e);
+            return e.CanExpand;
+        }
+
+        internal void OnExpanded(TreeListNode node, bool expanded)
+        {
+            (expanded ? AfterExpand : AfterCollapse)?.Invoke(this, new NodeEventArgs(node));
+            Changed();
+        }
+
+        internal void OnValueChanged(TreeListNode node) => Changed();
+
+        public TreeListHitInfo CalcHitInfo(Point point)
+        {
+            var info = new TreeListHitInfo { MousePoint = point };
+            var hit = view.HitTest(point);
+            info.Node = hit.Node?.Tag as TreeListNode;
+            info.Column = info.Node == null ? null : FocusedColumn ?? ShownColumns().FirstOrDefault();
+            switch (hit.Location)
+            {
+                case TreeViewHitTestLocations.Label: case TreeViewHitTestLocations.Image: info.HitInfoType = HitInfoType.Cell; break;
+                case TreeViewHitTestLocations.PlusMinus: info.HitInfoType = HitInfoType.Button; break;
+                case TreeViewHitTestLocations.StateImage: info.HitInfoType = HitInfoType.NodeCheckBox; break;
+                case TreeViewHitTestLocations.Indent: info.HitInfoType = OptionsView.ShowIndicator ? HitInfoType.RowIndicator : HitInfoType.Row; break;
+                default: info.HitInfoType = info.Node != null ? HitInfoType.Row : HitInfoType.Empty; break;
+            }
+            return info;
+        }
+
+        /// <summary>Opens a text editor over the focused cell, unless ShowingEditor cancels it.</summary>
+        public void ShowEditor()
+        {
+            var column = FocusedColumn ?? ShownColumns().FirstOrDefault();
+            if (focused == null || ActiveEditor != null || !OptionsBehavior.Editable || OptionsBehavior.ReadOnly || (column != null && !column.OptionsColumn.AllowEdit)) return;
+            var e = new CancelEventArgs();
+            ShowingEditor?.Invoke(this, e);
+            if (e.Cancel) return;
+            var editor = new TextEdit { Text = focused.GetDisplayText(column) };
+            var bounds = focused.view?.Bounds ?? new Rectangle(0, 0, Width, 20);
+            editor.Bounds = new Rectangle(bounds.X, bounds.Y, Math.Max(bounds.Width + 40, 120), Math.Max(bounds.Height, editor.Height));
+            editor.KeyDown += (s, k) =>
+            {
+                EditorKeyDown?.Invoke(this, k);
+                if (k.Handled) return;
+                if (k.KeyCode == Keys.Enter) CloseEditor(); else if (k.KeyCode == Keys.Escape) HideEditor();
+            };
+            editor.Leave += (s, a) => { if (OptionsBehavior.CloseEditorOnLostFocus) CloseEditor(); };
+            ActiveEditor = editor;
+            editorColumn = column;
+            State = TreeListState.Editing;
+            view.Controls.Add(editor);
+            editor.Focus();
+            if (OptionsBehavior.AutoSelectAllInEditor) editor.SelectAll();
+            ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
+
+        TreeListColumn editorColumn;
+
+        /// <summary>Posts the editor's text to the focused cell and closes the editor.</summary>
+        public void CloseEditor()
+        {
+            var editor = ActiveEditor;
+            if (editor == null) return;
+            var node = focused;
+            object value = editor.EditValue;
+            HideEditor();
+            if (node != null && !Equals(node.GetDisplayText(editorColumn), value?.ToString()))
+            {
+                var args = new CellValueChangedEventArgs(editorColumn, node, value);
+                CellValueChanging?.Invoke(this, args);
+                node.SetValue(editorColumn, value);
+                CellValueChanged?.Invoke(this, args);
+            }
+        }
+
+        /// <summary>Closes the editor without posting its text.</summary>
+        public void HideEditor()
+        {
+            var editor = ActiveEditor;
+            if (editor == null) return;
+            ActiveEditor = null;
+            State = TreeListState.Regular;
+            view.Controls.Remove(editor);
+            editor.Dispose();
+            HiddenEditor?.Invoke(this, EventArgs.Empty);
+        }
+
+        void ShowMenu(Point location)
+        {
+            var hit = CalcHitInfo(location);
+            if (hit.Node != null && OptionsSelection.SelectNodesOnRightClick) OnUserSelect(hit.Node);
+            var menu = hit.Node != null ? new TreeListNodeMenu(this, hit.Node) : new TreeListMenu(this);
+            var e = new PopupMenuShowingEventArgs(menu, location);
+            PopupMenuShowing?.Invoke(this, e);
+            if (e.Allow && menu.Items.Count > 0) menu.ShowPopup(view, location);
+        }
+
+        void OnItemDrag() { if (ActiveEditor == null) State = TreeListState.Dragging; }
+
+        internal IEnumerable<TreeListColumn> ShownColumns()
+        {
+            var shown = Columns.Where(c => c.Visible || c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
+            if (TreeViewColumn != null && shown.Remove(TreeViewColumn)) shown.Insert(0, TreeViewColumn);
+            return shown.Count > 0 || Columns.Count == 0 ? shown : Columns.Take(1);
+        }
+
+        internal string TextOf(TreeListNode node) => string.Join("    ", ShownColumns().Select(c => node.GetDisplayText(c)).DefaultIfEmpty(node.GetDisplayText(0)));
+
+        internal void Changed()
+        {
+            if (lockCount > 0 || rebuildPosted || !IsHandleCreated) return;
+            rebuildPosted = true;
+            BeginInvoke((Action)Rebuild);
+        }
+
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Changed(); }
+        protected override void OnInvalidated(InvalidateEventArgs e) { base.OnInvalidated(e); Changed(); }
+
+        /// <summary>Mirrors the shown nodes into the TreeView.</summary>
+        void Rebuild()
+        {
+            rebuildPosted = false;
+            if (lockCount > 0 || IsDisposed) return;
+            syncing = true;
+            view.BeginUpdate();
+            view.CheckBoxes = OptionsView.ShowCheckBoxes;
+            if (!Appearance.Empty.BackColor.IsEmpty) view.BackColor = Appearance.Empty.BackColor;
+            view.Nodes.Clear();
+            Fill(view.Nodes, Nodes);
+            SyncSelection();
+            view.EndUpdate();
+            syncing = false;
+        }
+
+        void Fill(TreeNodeCollection target, TreeListNodes nodes)
+        {
+            foreach (var n in nodes)
+            {
+                if (!n.Visible) continue;
+                var t = new TreeNode(TextOf(n)) { Tag = n, Checked = n.Checked, ImageIndex = n.ImageIndex, SelectedImageIndex = n.SelectImageIndex < 0 ? n.ImageIndex : n.SelectImageIndex };
+                n.view = t;
+                target.Add(t);
+                if (n.Expanded) Fill(t.Nodes, n.Nodes);
+                else if (n.HasChildren) t.Nodes.Add(new TreeNode());
+                if (n.Expanded && t.Nodes.Count > 0) t.Expand();
+            }
+        }
+
+        void SyncSelection()
+        {
+            if (focused?.view?.TreeView != view) return;
+            bool was = syncing;
+            syncing = true;
+            view.SelectedNode = focused.view;
+            syncing = was;
+        }
+
+        void DrawNode(object sender, DrawTreeNodeEventArgs e)
+        {
+            if (!(e.Node.Tag is TreeListNode node) || e.Bounds.IsEmpty) { e.DrawDefault = true; return; }
+            var column = ShownColumns().FirstOrDefault();
+            var appearance = new AppearanceObject { Font = view.Font, ForeColor = view.ForeColor };
+            if (!Appearance.Row.BackColor.IsEmpty) appearance.BackColor = Appearance.Row.BackColor;
+            bool selected = (e.State & TreeNodeStates.Selected) != 0 || Selection.Contains(node);
+            if (selected) { appearance.BackColor = SystemColors.Highlight; appearance.ForeColor = SystemColors.HighlightText; }
+            NodeCellStyle?.Invoke(this, new GetCustomNodeCellStyleEventArgs(column, node, appearance));
+            var args = new CustomDrawNodeCellEventArgs(new GraphicsCache(e.Graphics), e.Bounds, column, node, appearance, e.Node.Text);
+            CustomDrawNodeCell?.Invoke(this, args);
+            if (args.Handled) return;
+            if (!appearance.BackColor.IsEmpty) using (var b = new SolidBrush(appearance.BackColor)) e.Graphics.FillRectangle(b, e.Bounds);
+            TextRenderer.DrawText(e.Graphics, args.CellText, appearance.Font ?? view.Font, e.Bounds, appearance.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+        }
+
+        void ISupportInitialize.BeginInit() => BeginInit();
+        void ISupportInitialize.EndInit() => EndInit();
+    }
+
+    public class TreeListMultiSelection : List<TreeListNode>
+    {
+        readonly TreeList owner;
+        internal TreeListMultiSelection(TreeList owner) { this.owner = owner; }
+        public void SelectNode(TreeListNode node) => owner.SelectNode(node);
+        public void UnselectAll() => owner.ClearSelection();
+    }
+
+    namespace Nodes
+    {
+        public class TreeListNodes : List<TreeListNode>
+        {
+            internal TreeListNodes(TreeList treeList, TreeListNode parent) { TreeList = treeList; ParentNode = parent; }
+            public TreeList TreeList { get; }
+            public TreeListNode ParentNode { get; }
+            public TreeListNode FirstNode => Count > 0 ? this[0] : null;
+            public TreeListNode LastNode => Count > 0 ? this[Count - 1] : null;
+            public new void Add(TreeListNode node) { node.owner = this; base.Add(node); }
+            public new void Insert(int index, TreeListNode node) { node.owner = this; base.Insert(index, node); }
+            public new bool Remove(TreeListNode node) { bool r = base.Remove(node); TreeList?.OnValueChanged(node); return r; }
+        }
+
+        /// <summary>A node: its cell values by column, its child nodes, and its expanded, checked and shown states.</summary>
+        public class TreeListNode
+        {
+            internal TreeListNodes owner;
+            internal TreeNode view;
+            internal bool visible = true;
+            readonly Dictionary<object, object> values = new Dictionary<object, object>();
+            bool expanded, hasChildren;
+            CheckState checkState;
+
+            public TreeListNode(int id, TreeListNodes owner)
+            {
+                Id = id;
+                this.owner = owner;
+                Nodes = new TreeListNodes(owner?.TreeList, this);
+            }
+
+            public int Id { get; }
+            public TreeListNodes Nodes { get; }
+            public TreeList TreeList => owner?.TreeList;
+            public TreeListNode ParentNode => owner?.ParentNode;
+            public TreeListNode RootNode { get { var n = this; while (n.ParentNode != null) n = n.ParentNode; return n; } }
+            public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
+            public virtual object Tag { get; set; }
+            public int ImageIndex { get; set; } = -1;
+            public int SelectImageIndex { get; set; } = -1;
+            public int StateImageIndex { get; set; } = -1;
+            public bool Focused => TreeList?.FocusedNode == this;
+            public bool Selected { get => TreeList?.Selection.Contains(this) == true; set { if (value) TreeList?.SelectNode(this); else TreeList?.UnselectNode(this); } }
+            public bool Visible { get => visible; set { visible = value; TreeList?.OnValueChanged(this); } }
+            public bool HasChildren { get => hasChildren || Nodes.Count > 0; set { hasChildren = value; TreeList?.OnValueChanged(this); } }
+            public CheckState CheckState { get => checkState; set { checkState = value; TreeList?.OnValueChanged(this); } }
+            public bool Checked { get => checkState == CheckState.Checked; set => CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
+
+            public bool Expanded
+            {
+                get => expanded;
+                set
+                {
+                    if (expanded == value) return;
+                    if (TreeList != null && !TreeList.OnExpanding(this, value)) return;
+                    expanded = value;
+                    TreeList?.OnExpanded(this, value);
+                }
+            }
+
+            public void Expand() => Expanded = true;
+            public void Collapse() => Expanded = false;
+
+            /// <summary>The key a cell value is kept under: the column's field name (or index), or the given name.</summary>
+            object Key(object columnID)
+            {
+                var columns = TreeList?.Columns;
+                if (columnID is Enum) columnID = Convert.ToInt32(columnID);
+                if (columnID is string s && columns != null) columnID = columns.Find(c => c.FieldName == s) ?? columns.Find(c => c.Name == s) ?? (object)s;
+                if (columnID is int i && columns != null && i >= 0 && i < columns.Count) columnID = columns[i];
+                if (columnID is TreeListColumn column) return string.IsNullOrEmpty(column.FieldName) ? (object)(columns?.IndexOf(column) ?? -1) : column.FieldName;
+                return columnID ?? string.Empty;
+            }
+
+            public virtual object GetValue(object columnID) => values.TryGetValue(Key(columnID), out var v) ? v : null;
+
+            public void SetValue(object columnID, object value)
+            {
+                values[Key(columnID)] = value;
+                TreeList?.OnValueChanged(this);
+            }
+
+            public virtual string GetDisplayText(object columnID) => GetValue(columnID)?.ToString() ?? string.Empty;
+        }
+    }
+
+    namespace Columns
+    {
+        public class TreeListColumnOptions
+        {
+            public bool AllowEdit { get; set; } = true;
+            public bool AllowFocus { get; set; } = true;
+            public bool AllowGroup { get; set; }
+            public bool AllowMerge { get; set; }
+            public bool AllowMove { get; set; } = true;
+            public bool AllowMoveToCustomizationForm { get; set; } = true;
+            public bool AllowShowHide { get; set; } = true;
+            public bool AllowSize { get; set; } = true;
+            public bool AllowSort { get; set; } = true;
+            public bool ReadOnly { get; set; }
+            public bool FixedWidth { get; set; }
+            public bool ShowInCustomizationForm { get; set; } = true;
+            public bool ShowInExpressionEditor { get; set; } = true;
+            public bool AllowAutoFilter { get; set; } = true;
+            public bool AllowFilter { get; set; } = true;
+        }
+
+        public class TreeListColumn : Component
+        {
+            public TreeList TreeList { get; internal set; }
+            public string Name { get; set; }
+            public string Caption { get; set; }
+            public string FieldName { get; set; }
+            public object Tag { get; set; }
+            public bool Visible { get; set; }
+            public int VisibleIndex { get; set; } = -1;
+            public int Width { get; set; } = 75;
+            public int MinWidth { get; set; }
+            public int AbsoluteIndex => TreeList?.Columns.IndexOf(this) ?? -1;
+            public SortOrder SortOrder { get; set; }
+            public XtraGrid.ColumnFilterMode FilterMode { get; set; }
+            public RepositoryItem ColumnEdit { get; set; }
+            public TreeListColumnOptions OptionsColumn { get; } = new TreeListColumnOptions();
+            public TreeListColumnOptions OptionsFilter => OptionsColumn;
+        }
+    }
+
+    namespace Menu
+    {
+        public class TreeListMenu : DXPopupMenu
+        {
+            public TreeListMenu(TreeList treeList) { TreeList = treeList; }
+            public TreeList TreeList { get; }
+        }
+
+        public class TreeListNodeMenu : TreeListMenu
+        {
+            public TreeListNodeMenu(TreeList treeList, TreeListNode node) : base(treeList) { Node = node; }
+            public TreeListNode Node { get; }
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid
+{
+    public enum ColumnFilterMode { Value, DisplayText }
+    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+}

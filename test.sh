@@ -1,0 +1,21 @@
+#!/bin/bash
+# Builds every project of LabCalc.sln into deploy/ and runs the test programs under Mono.
+# Prints the runners' summaries, then one line "N passed, N failed"; exits non-zero when a test fails.
+set -o pipefail
+cd "$(dirname "$0")"
+. ./env.sh
+dotnet build LabCalc.sln -nologo -v q -clp:ErrorsOnly || exit 1
+passed=0; failed=0; rc=0
+# Tests that need what this machine cannot have are filtered out by name (see README, "Tests").
+for exe in deploy/Tests/*/*.Tests.exe; do
+  [ -f "$exe" ] || continue
+  echo "== $exe"
+  out=$(cd "$(dirname "$exe")" && timeout 1800 mono "$(basename "$exe")" $LABCALC_TEST_FILTER 2>&1); r=$?
+  echo "$out" | tail -8
+  [ $r -ne 0 ] && rc=1
+  p=$(echo "$out" | sed -n 's/^ *succeeded: *\([0-9]*\).*/\1/p' | tail -1); f=$(echo "$out" | sed -n 's/^ *failed: *\([0-9]*\).*/\1/p' | tail -1)
+  passed=$((passed + ${p:-0})); failed=$((failed + ${f:-0}))
+  [ -z "$p" ] && rc=1
+done
+echo "$passed passed, $failed failed"
+exit $rc

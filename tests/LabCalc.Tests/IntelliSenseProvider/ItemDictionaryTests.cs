@@ -1,0 +1,41 @@
+namespace LabCalc.Tests.IntelliSenseProvider
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using BRARANIX.LabCalc.Environment.IntelliSenseProvider;
+    using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+    /// <summary>039: the completion tree behind the IntelliSense popup.</summary>
+    [TestClass]
+    public class ItemDictionaryTests
+    {
+        static ItemDictionary Tree()
+        {
+            var root = new ItemDictionary(string.Empty, string.Empty, null);
+            root.AddItems(new List<string> { "Fuel.Mass", "Fuel.Flow", "Fan", "Torque", "Fuel.Mass" }, ".");
+            return root;
+        }
+
+        static string Labels(IEnumerable<IntelliSenseListItem> items)
+        {
+            return string.Join(",", items.Select(i => i.ItemType + ":" + i.ItemLabel));
+        }
+
+        [TestMethod]
+        public void GetListItems_FiltersByPrefix_TerminalsFirst()
+        {
+            Assert.AreEqual("Terminal:Fan,NonTerminal:Fuel", Labels(Tree().GetListItems("f", false)));
+            Assert.AreEqual("Terminal:Fan,Terminal:Torque,NonTerminal:Fuel", Labels(Tree().GetListItems("", false)));
+            Assert.AreEqual("", Labels(Tree().GetListItems("F", true))); // labels are lower-cased before a case-sensitive compare
+        }
+
+        [TestMethod]
+        public void DeTokenize_WalksIntoTheChildAndKeepsTheTail()
+        {
+            List<IntelliSenseListItem> items = Tree().DeTokenize("fuel.m", false, out string tail);
+            Assert.AreEqual("m", tail);
+            Assert.AreEqual("Terminal:Mass", Labels(items)); // duplicate "Fuel.Mass" stored once
+            Assert.AreEqual("Fuel.", items[0].OwningDictionary.GetItemString());
+        }
+    }
+}
