@@ -12,7 +12,7 @@ namespace BRARANIX.LabCalc.CalcSet_HDDT_DEMO
 	using BRARANIX.LabCalc.TestData.DataModel;
 	using BRARANIX.LabCalc.TestData.Transformation;
 	using BRARANIX.LabCalc.Equation.Math.Native;
-	using BRARANIX.LabCalc.Equation.Math.Native.Numeric;
+	using Bin = BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin;
 
 	public class Main : CalcSet
 	{

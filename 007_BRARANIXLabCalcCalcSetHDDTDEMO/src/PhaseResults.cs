@@ -12,6 +12,7 @@ namespace BRARANIX.LabCalc.CalcSet_HDDT_DEMO
 	using BRARANIX.LabCalc.Environment.Utilities;
 	using BRARANIX.LabCalc.TestData.DataModel;
 	using BRARANIX.LabCalc.TestData.Transformation;
+	using UnitProvider = BRARANIX.LabCalc.TestData.Transformation.UnitProvider;
 	using BRARANIX.LabCalc.Equation.Math.Native;
 
 	/// <summary>
@@ -53,8 +54,8 @@ public Channel Temp_Fuel_Mean
 				   if ( withBlock.Unit != null && withBlock.Unit != "" && withBlock.Unit != "°C" )
 				   {
 					   UnitProvider.UnitConversionDirective directive = null;
-					   Core.Instance.UnitProvider.GetDirective(channel_Temp_Fuel_Mean.Unit, "°C", ref directive);
-					   directive.Convert(channel_Temp_Fuel_Mean, ref channel_Temp_Fuel_Mean);
+					   Core.Instance.UnitProvider.GetDirective(channel_Temp_Fuel_Mean.Unit, "°C", out directive);
+					   directive.Convert(channel_Temp_Fuel_Mean, out channel_Temp_Fuel_Mean);
 				   }
 			   }
 		   }
@@ -81,8 +82,8 @@ public Channel Temp_Fuel_Mean
 		   if ( withBlock.Unit != null && withBlock.Unit != "" && withBlock.Unit != "°C" )
 		   {
 			   UnitProvider.UnitConversionDirective directive = null;
-			   Core.Instance.UnitProvider.GetDirective(value.Unit, "°C", ref directive);
-			   directive.Convert(value, ref value);
+			   Core.Instance.UnitProvider.GetDirective(value.Unit, "°C", out directive);
+			   directive.Convert(value, out value);
 		   }
 				   		// The name is set here, so the getter's lookup by name finds this channel.
 				   		withBlock.Description = "Recorder descriptionTemp_Fuel_Mean";				withBlock.Unit = "°C";				withBlock.Name = "Temp_Fuel_Mean";				channel_Temp_Fuel_Mean = value;
@@ -117,8 +118,8 @@ public Channel Temp_Fuel_Min
 			   if ( withBlock.Unit != null && withBlock.Unit != "" && withBlock.Unit != "°C" )
 			   {
 				   UnitProvider.UnitConversionDirective directive1 = null;
-				   Core.Instance.UnitProvider.GetDirective(channel_Temp_Fuel_Min.Unit, "°C", ref directive1);
-				   directive1.Convert(channel_Temp_Fuel_Min, ref channel_Temp_Fuel_Min);
+				   Core.Instance.UnitProvider.GetDirective(channel_Temp_Fuel_Min.Unit, "°C", out directive1);
+				   directive1.Convert(channel_Temp_Fuel_Min, out channel_Temp_Fuel_Min);
 			   }
 		   }
 	   }
@@ -143,8 +144,8 @@ public Channel Temp_Fuel_Min
 		   if ( withBlock1.Unit != null && withBlock1.Unit != "" && withBlock1.Unit != "°C" )
 		   {
 			   UnitProvider.UnitConversionDirective directive1 = null;
-			   Core.Instance.UnitProvider.GetDirective(value.Unit, "°C", ref directive1);
-			   directive1.Convert(value, ref value);
+			   Core.Instance.UnitProvider.GetDirective(value.Unit, "°C", out directive1);
+			   directive1.Convert(value, out value);
 		   }
 				   		withBlock1.Description = "Recorder descriptionTemp_Fuel_Min";				withBlock1.Unit = "°C";				withBlock1.Name = "Temp_Fuel_Min";				channel_Temp_Fuel_Min = value;
 			Section.Channels.Add(value);
@@ -175,8 +176,8 @@ public Channel Temp_Fuel_Max
 			   if ( withBlock1.Unit != null && withBlock1.Unit != "" && withBlock1.Unit != "°C" )
 			   {
 				   UnitProvider.UnitConversionDirective directive2 = null;
-				   Core.Instance.UnitProvider.GetDirective(channel_Temp_Fuel_Max.Unit, "°C", ref directive2);
-				   directive2.Convert(channel_Temp_Fuel_Max, ref channel_Temp_Fuel_Max);
+				   Core.Instance.UnitProvider.GetDirective(channel_Temp_Fuel_Max.Unit, "°C", out directive2);
+				   directive2.Convert(channel_Temp_Fuel_Max, out channel_Temp_Fuel_Max);
 			   }
 		   }
 	   }
@@ -201,8 +202,8 @@ public Channel Temp_Fuel_Max
 		   if ( withBlock2.Unit != null && withBlock2.Unit != "" && withBlock2.Unit != "°C" )
 		   {
 			   UnitProvider.UnitConversionDirective directive2 = null;
-			   Core.Instance.UnitProvider.GetDirective(value.Unit, "°C", ref directive2);
-			   directive2.Convert(value, ref value);
+			   Core.Instance.UnitProvider.GetDirective(value.Unit, "°C", out directive2);
+			   directive2.Convert(value, out value);
 		   }
 				   		withBlock2.Description = "Recorder descriptionTemp_Fuel_Max";				withBlock2.Unit = "°C";				withBlock2.Name = "Temp_Fuel_Max";				channel_Temp_Fuel_Max = value;
 			Section.Channels.Add(value);

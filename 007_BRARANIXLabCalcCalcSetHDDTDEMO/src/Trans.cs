@@ -12,6 +12,7 @@ namespace BRARANIX.LabCalc.CalcSet_HDDT_DEMO
 	using BRARANIX.LabCalc.Environment.Utilities;
 	using BRARANIX.LabCalc.TestData.DataModel;
 	using BRARANIX.LabCalc.TestData.Transformation;
+	using UnitProvider = BRARANIX.LabCalc.TestData.Transformation.UnitProvider;
 	using BRARANIX.LabCalc.Equation.Math.Native;
 
 	public class Trans
@@ -52,10 +53,10 @@ public Channel tEng1FuelInlet
 			   if ( withBlock.Unit != null && withBlock.Unit != "" && withBlock.Unit != "°C" )
 			   {
 				   UnitProvider.UnitConversionDirective directive = null;
-				   Core.Instance.UnitProvider.GetDirective(channel_tEng1FuelInlet.Unit, "°C", ref directive);
+				   Core.Instance.UnitProvider.GetDirective(channel_tEng1FuelInlet.Unit, "°C", out directive);
 				   // Convert may replace the cached reference with the converted channel, so every
 				   // later read gets values in °C.
-				   directive.Convert(channel_tEng1FuelInlet, ref channel_tEng1FuelInlet);
+				   directive.Convert(channel_tEng1FuelInlet, out channel_tEng1FuelInlet);
 			   }
 		   }
 	   }

@@ -508,9 +508,9 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
               }
 
               dataTypes.Add((int)dataType);
-              PatternPermutationType patternPermutationType = PatternPermutationType.EmptyValue;
+              PatternPermutationType patternPermutationType = PatternPermutationType.None;
               string permStr = child["patmeth"];
-              // A missing patmeth means EmptyValue. The value may be a plain enum name or take the
+              // A missing patmeth means None. The value may be a plain enum name or take the
               // form "Permute.X"; any other dotted form is parsed whole and fails.
               if(!string.IsNullOrWhiteSpace(permStr))
               {

@@ -2843,7 +2843,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
             }
 
             // Condition changes are reported against their owning channel's URI.
-            if (fatherUri.EntityType == ELtagsInXML.Condition)
+            if (fatherUri.EntityType == ELtagsInXML.cond)
             {
                 fatherUri = UriELHandler.Create(fatherUri.GetEntityUri(Constants.EL.EL_CHANEL));
             }

@@ -99,9 +99,9 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
             if (MatchKind(propertyKindsToFilter, "Permute"))
             {
-                PatternPermutationType type = PatternPermutationType.Original;
+                PatternPermutationType type = PatternPermutationType.None;
                 string strType = parent["patmeth"];
-                // A missing "patmeth" means Original. A value of the form "Permute.X" is reduced
+                // A missing "patmeth" means None. A value of the form "Permute.X" is reduced
                 // to "X" before parsing, and any other dotted form is parsed whole.
                 if (!string.IsNullOrWhiteSpace(strType))
                 {

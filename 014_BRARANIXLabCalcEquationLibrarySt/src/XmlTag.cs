@@ -69,6 +69,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
                 _parent = value;
                 _uri = null;
+                DestroyUri(this);
             }
         }
 
@@ -245,7 +246,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                 {
                     continue;
                 }
-                if (curChieldCondition.XmlTagType != ELtagsInXML.condition)
+                if (curChieldCondition.XmlTagType != ELtagsInXML.cond)
                 {
                     continue;
                 }

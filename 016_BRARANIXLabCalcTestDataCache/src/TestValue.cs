@@ -8,8 +8,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
   using System.Runtime.Serialization.Formatters.Binary;
   using System.Security.Permissions;
   using BRARANIX.LabCalc.Environment.Localizaton;
-  using BRARANIX.LabCalc.Environment.Logging.LabCalcEvents;
-  using BRARANIX.LabCalc.Environment.Logging.LabCalcEvents.OutputParameters;
+  using BRARANIX.LabCalc.TestData.Cache.COM;
   using BRARANIX.LabCalc.Environment.Utilities;
   using BRARANIX.LabCalc.TestData.DataModel;
 
@@ -127,7 +126,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
 
     internal static string GetTestFolder(InstanceValue instance, string uri)
     {
-      return string.Format("{0}\\CalculationResults\\{1}\\TestData", instance._instanceFolder, UriHandler.GetCompatibleFolderName(uri, false, false));
+      return Path.Combine(instance._instanceFolder, "CalculationResults", UriHandler.GetCompatibleFolderName(uri, false, false), "TestData");
     }
 
     internal void LeaveTest(SsidContext context)

@@ -6,8 +6,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
   using System.Runtime.Serialization.Formatters.Binary;
   using System.Security;
   using BRARANIX.LabCalc.Environment.Localizaton;
-  using BRARANIX.LabCalc.Environment.Logging.LabCalcEvents;
-  using BRARANIX.LabCalc.Environment.Logging.LabCalcEvents.OutputParameters;
+  using BRARANIX.LabCalc.TestData.Cache.COM;
   using BRARANIX.LabCalc.Environment.Utilities;
   using BRARANIX.LabCalc.TestData.DataModel;
   using BRARANIX.LabCalc.TestData.Transformation;

@@ -1589,7 +1589,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                 ConsoleExitCode exitCode;
                 // Reuses any already running cache with this process name, even one started by
                 // another application. In that case no wait is done and no arguments are passed.
-                Process[] cacheProcesses = Process.GetProcessesByName(Constants.Uri.CacheName);
+                Process[] cacheProcesses = GetProcessesByName(Constants.Uri.CacheName);
                 if (null != cacheProcesses && cacheProcesses.Length > 0 && null != cacheProcesses[0])
                 {
                     cacheProcess = cacheProcesses[0];
@@ -1651,7 +1651,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
             try
             {
                 ConsoleExitCode exitCode = ConsoleExitCode.AssemblyExecutedSuccessfully;
-                Process[] calcTrackerServerProcesses = Process.GetProcessesByName(Constants.Uri.CalculationTrackerServer);
+                Process[] calcTrackerServerProcesses = GetProcessesByName(Constants.Uri.CalculationTrackerServer);
                 if (null != calcTrackerServerProcesses && calcTrackerServerProcesses.Length > 0 && null != calcTrackerServerProcesses[0])
                 {
                     LocalCore.Logger.WriteLogMessage(Logging.LogMessageType.Method, Logging.LogLevel.Debug, Localizaton.Strings.Executor_TrackerServerIsRunning);
@@ -1676,7 +1676,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                 // may even be the success code.
                 if (calcTrackerServerProcess.HasExited)
                 {
-                    exitCode = (ConsoleExitCode)calcTrackerServerProcess.ExitCode;
+                    exitCode = (ConsoleExitCode)GetExitCode(calcTrackerServerProcess);
                     return exitCode;
                 }
                 if (exitCode == ConsoleExitCode.AssemblyExecutedSuccessfully)
@@ -1895,7 +1895,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
             try
             {
                 outStream.WriteLine("    Cache terminated unexpectedly!");
-                ConsoleExitCode exitCode = (ConsoleExitCode)cacheProcess.ExitCode;
+                ConsoleExitCode exitCode = (ConsoleExitCode)GetExitCode(cacheProcess);
                 // A cache that exited with the success code still counts as unexpected, so it is
                 // mapped to SharedLibExitedUnexpectedly. This keeps the sequence from being
                 // reported as successful.
@@ -1997,7 +1997,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                 if (proc.WaitForExit(10000))
                 {
                     outStream.WriteLine(string.Format("{0} shut down successfully.", appName));
-                    exitCode = proc.ExitCode;
+                    exitCode = GetExitCode(proc);
                 }
                 else
                 {
@@ -2061,7 +2061,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                 // When a close signal or cancellation arrived, the child is stopped through the
                 // termination proxy and the proxy's outcome becomes the exit code. Otherwise the
                 // child's own exit code is used unchanged.
-                int exitCode = (exitSignal) ? TerminateOnSignal(proc, appName) : proc.ExitCode;
+                int exitCode = (exitSignal) ? TerminateOnSignal(proc, appName) : GetExitCode(proc);
 
                 // A child exit code of 99 is reported as CanceledByUser, so callers see a
                 // cancellation rather than an ordinary failure.
@@ -2082,6 +2082,35 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                 }
                 return (int)ConsoleExitCode.GenericErrorReturnedByExecutor;
             }
+        }
+        /// <summary>
+        /// A POSIX exit status keeps only the low byte of the code a child returned: the ConsoleExitCode
+        /// with that low byte is the one meant. Other codes are returned as they are.
+        /// </summary>
+        private static int GetExitCode(Process proc)
+        {
+            foreach (int value in Enum.GetValues(typeof(ConsoleExitCode)))
+                if ((value & 0xFF) == proc.ExitCode) return value;
+            return proc.ExitCode;
+        }
+        /// <summary>
+        /// Under Mono a program runs as "mono &lt;name&gt;.exe" and bears mono's process name: such a
+        /// process is found by the program its command line starts.
+        /// </summary>
+        private static Process[] GetProcessesByName(string appName)
+        {
+            List<Process> found = new List<Process>(Process.GetProcessesByName(appName));
+            foreach (Process proc in Process.GetProcesses())
+            {
+                try
+                {
+                    string[] cmdLine = File.ReadAllText("/proc/" + proc.Id + "/cmdline").Split('\0');
+                    if (cmdLine.Length > 1 && Path.GetFileName(cmdLine[0]).StartsWith("mono") && Path.GetFileName(cmdLine[1]) == appName + Constants.FrameworkProperties.ExeFileDefaultExtension)
+                        found.Add(proc);
+                }
+                catch { }
+            }
+            return found.ToArray();
         }
         private TaskName GetTaskName(string taskType)
         {

@@ -361,25 +361,25 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				if (data_xCO2IntDryAsArray == null || data_xCO2IntDryAsArray.Length == 0) {
 					data_xCO2IntDryAsArray = new double[checked(nRows + 1)];
 					data_xCO2IntDryAsArray = GetVectorWithPropagatedValue(0.000375, nRows);
-				} else if (data_xCO2IntDryAsArray.Length == 1 & !(data_xCO2IntDryAsArray.Length == nRows)) {
+				} else if (data_xCO2IntDryAsArray.Length == 1 & !(data_xCO2IntDryAsArray.Length == nRows + 1)) {
 					data_xCO2IntDryAsArray = GetVectorWithPropagatedValue(data_xCO2IntDryAsArray[0], nRows);
 				}
 				if (data_xCO2DilDryAsArray == null || data_xCO2DilDryAsArray.Length == 0) {
 					data_xCO2DilDryAsArray = new double[checked(nRows + 1)];
 					data_xCO2DilDryAsArray = GetVectorWithPropagatedValue(0.375, nRows);
-				} else if (data_xCO2DilDryAsArray.Length == 1 & !(data_xCO2DilDryAsArray.Length == nRows)) {
+				} else if (data_xCO2DilDryAsArray.Length == 1 & !(data_xCO2DilDryAsArray.Length == nRows + 1)) {
 					data_xCO2DilDryAsArray = GetVectorWithPropagatedValue(data_xCO2DilDryAsArray[0], nRows);
 				}
-				if (data_alphaAsArray.Length == 1 & !(data_alphaAsArray.Length == nRows)) {
+				if (data_alphaAsArray.Length == 1 & !(data_alphaAsArray.Length == nRows + 1)) {
 					data_alphaAsArray = GetVectorWithPropagatedValue(data_alphaAsArray[0], nRows);
 				}
-				if (data_betaAsArray.Length == 1 & !(data_betaAsArray.Length == nRows)) {
+				if (data_betaAsArray.Length == 1 & !(data_betaAsArray.Length == nRows + 1)) {
 					data_betaAsArray = GetVectorWithPropagatedValue(data_betaAsArray[0], nRows);
 				}
-				if (data_gammaAsArray.Length == 1 & !(data_gammaAsArray.Length == nRows)) {
+				if (data_gammaAsArray.Length == 1 & !(data_gammaAsArray.Length == nRows + 1)) {
 					data_gammaAsArray = GetVectorWithPropagatedValue(data_gammaAsArray[0], nRows);
 				}
-				if (data_deltaAsArray.Length == 1 & !(data_deltaAsArray.Length == nRows)) {
+				if (data_deltaAsArray.Length == 1 & !(data_deltaAsArray.Length == nRows + 1)) {
 					data_deltaAsArray = GetVectorWithPropagatedValue(data_deltaAsArray[0], nRows);
 				}
 				// An absent water-gas coefficient uses 3.5 for every row, matching the earlier
@@ -387,7 +387,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				if (data_kH2OGasAsArray == null || data_kH2OGasAsArray.Length == 0) {
 					data_kH2OGasAsArray = new double[checked(nRows + 1)];
 					data_kH2OGasAsArray = GetVectorWithPropagatedValue(3.5, nRows);
-				} else if (data_kH2OGasAsArray.Length == 1 & !(data_kH2OGasAsArray.Length == nRows)) {
+				} else if (data_kH2OGasAsArray.Length == 1 & !(data_kH2OGasAsArray.Length == nRows + 1)) {
 					data_kH2OGasAsArray = GetVectorWithPropagatedValue(data_kH2OGasAsArray[0], nRows);
 				}
 				bool be_initial_value_2_reuse = true;

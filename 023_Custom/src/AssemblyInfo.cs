@@ -1,5 +1,3 @@
-using MathBase.Common;
-using MathBase.Equation.Math;
 using System;
 using System.Reflection;
 using System.Runtime.InteropServices;

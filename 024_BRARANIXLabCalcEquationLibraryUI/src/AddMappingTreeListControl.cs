@@ -2,7 +2,6 @@ using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Settings;
 using BRARANIX.LabCalc.Environment;
 using BRARANIX.LabCalc.ITest.DatFileSupport.Import;
-using BRARANIX.LabCalc.ITest.DatFileSupport.Import.Extractor;
 using BRARANIX.LabCalc.ITest.DatFileSupport.Mapping;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;

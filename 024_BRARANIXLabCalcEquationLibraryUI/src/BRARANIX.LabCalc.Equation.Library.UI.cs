@@ -9,11 +9,8 @@ using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.Equation.Library.DataModel;
 using BRARANIX.LabCalc.Equation.Library.Storage;
 using DevExpress.XtraBars;
-using BRARANIX.LabCalc.Wizard;
 using BRARANIX.LabCalc.Calculation;
-using BRARANIX.LabCalc.Environment.Filters.UI;
 using DevExpress.XtraSplashScreen;
-using BRARANIX.LabCalc.Environment.Cursors;
 
 namespace BRARANIX.LabCalc.Equation.Library.UI
 {

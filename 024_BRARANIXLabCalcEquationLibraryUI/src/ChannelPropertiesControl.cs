@@ -1,5 +1,4 @@
 using BRARANIX.LabCalc.Environment;
-using BRARANIX.LabCalc.Environment.UserInterface;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
@@ -21,10 +20,9 @@ using BRARANIX.LabCalc.Equation.Library.Storage;
 using BRARANIX.LabCalc.Equation.Library.UI.Models;
 using BRARANIX.LabCalc.Environment.Logging;
 using BRARANIX.LabCalc.Environment.Localizaton;
-using BRARANIX.LabCalc.Environment.Options;
 using BRARANIX.LabCalc.Environment.Settings;
 using static BRARANIX.LabCalc.Environment.Settings.Constants;
-using BRARANIX.LabCalc.Environment.Settings.Constants.EL;
+using static BRARANIX.LabCalc.Environment.Settings.Constants.EL;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.TestData.DataModel;
 using DevExpress.XtraEditors.DXErrorProvider;
@@ -247,6 +245,15 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         }
 
         /// <summary>
+        /// Fills the data type box with the types a channel can hold.
+        /// </summary>
+        private void InitializeDataTypeComboBox()
+        {
+            DataTypeComboBoxEdit.Properties.Items.Clear();
+            DataTypeComboBoxEdit.Properties.Items.AddRange(new object[] { DataType.Boolean, DataType.Int32, DataType.Double, DataType.String });
+        }
+
+        /// <summary>
         /// Set the initialization parameters for all the controls.
         /// </summary>
         private void InitializeControls()
@@ -358,7 +365,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 };
 
                 Dictionary<EquationStorageEntity, string> messages = new Dictionary<EquationStorageEntity, string>();
-                var parseError = ELReusableOperations.UpdateProperties(propertiesToBeChanged, ref messages);
+                var parseError = ELReusableOperations.UpdateProperties(propertiesToBeChanged, out messages);
                 // Success means UpdateProperties left no message for this channel. Any entry, even
                 // an empty one, counts as a failure and opens the confirmation box.
                 if (!messages.ContainsKey(equationChannel))
@@ -444,7 +451,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 };
 
                 Dictionary<EquationStorageEntity, string> messages = new Dictionary<EquationStorageEntity, string>();
-                ELReusableOperations.UpdateProperties(propertiesToBeChanged, ref messages);
+                ELReusableOperations.UpdateProperties(propertiesToBeChanged, out messages);
                 (equationNode.TreeList as EquationEntityTreeList).IsChanged = true;
 
                 equationNode.TreeList.FilterNodes();
@@ -474,7 +481,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     };
 
                 Dictionary<EquationStorageEntity, string> messages = new Dictionary<EquationStorageEntity, string>();
-                ELReusableOperations.UpdateProperties(propertiesToBeChanged, ref messages);
+                ELReusableOperations.UpdateProperties(propertiesToBeChanged, out messages);
                 equationNode.TreeList.Invalidate();
                 (equationNode.TreeList as EquationEntityTreeList).IsChanged = true;
             }
@@ -503,7 +510,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 };
 
                 Dictionary<EquationStorageEntity, string> messages = new Dictionary<EquationStorageEntity, string>();
-                var parseError = ELReusableOperations.UpdateProperties(propertiesToBeChanged, ref messages);
+                var parseError = ELReusableOperations.UpdateProperties(propertiesToBeChanged, out messages);
                 if (!messages.ContainsKey(equationChannel))
                 {
                     e.Cancel = false;
@@ -561,7 +568,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     };
 
                 Dictionary<EquationStorageEntity, string> messages = new Dictionary<EquationStorageEntity, string>();
-                var parseError = ELReusableOperations.UpdateProperties(propertiesToBeChanged, ref messages);
+                var parseError = ELReusableOperations.UpdateProperties(propertiesToBeChanged, out messages);
                 // Same rule as for the data type. Only a missing message entry for this channel
                 // counts as success.
                 if (!messages.ContainsKey(equationChannel))

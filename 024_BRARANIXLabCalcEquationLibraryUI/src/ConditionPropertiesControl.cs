@@ -9,9 +9,7 @@ using BRARANIX.LabCalc.Environment;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Equation.Library.Storage;
 using DevExpress.Utils;
-using EquationLibraryEditor;
 using BRARANIX.LabCalc.Equation.Library.DataModel;
-using BRARANIX.LabCalc.Equation.Library.Storage.Extension;
 using BRARANIX.LabCalc.Environment.Utilities;
 
 namespace BRARANIX.LabCalc.Equation.Library.UI
@@ -476,7 +474,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // wrap about error storage
             var errorTuples = new Dictionary<EquationStorageEntity, string>();
             // trying to rename condition.
-            ELReusableOperations.UpdateProperties(dict, ref errorTuples);
+            ELReusableOperations.UpdateProperties(dict, out errorTuples);
 
             // can rename
             if (!errorTuples.ContainsKey(equationCondition))
@@ -549,7 +547,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // wrap about error storage
             var errorTuples = new Dictionary<EquationStorageEntity, string>();
             // trying to update condition.
-            ELReusableOperations.UpdateProperties(dict, ref errorTuples);
+            ELReusableOperations.UpdateProperties(dict, out errorTuples);
 
             // can update
             if (!errorTuples.ContainsKey(equationCondition))
@@ -615,7 +613,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // wrap about error storage
             var errorTuples = new Dictionary<EquationStorageEntity, string>();
             // trying to update condition.
-            ELReusableOperations.UpdateProperties(dict, ref errorTuples);
+            ELReusableOperations.UpdateProperties(dict, out errorTuples);
 
             // can update
             if (!errorTuples.ContainsKey(equationCondition))
@@ -686,7 +684,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // wrap about error storage
             var errorTuples = new Dictionary<EquationStorageEntity, string>();
             // trying to update.
-            ELReusableOperations.UpdateProperties(dict, ref errorTuples);
+            ELReusableOperations.UpdateProperties(dict, out errorTuples);
             // set changes flag in true
             (equationNode.TreeList as EquationEntityTreeList).IsChanged = true;
 
@@ -722,7 +720,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // wrap about error storage
             var errorTuples = new Dictionary<EquationStorageEntity, string>();
             // trying to update.
-            ELReusableOperations.UpdateProperties(dict, ref errorTuples);
+            ELReusableOperations.UpdateProperties(dict, out errorTuples);
 
             // can update
             if (!errorTuples.ContainsKey(equationCondition))

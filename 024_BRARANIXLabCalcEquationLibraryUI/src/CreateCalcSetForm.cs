@@ -503,7 +503,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         {
             // The last non-empty segment of the LabCalc root path, for example "LabCalc" from
             // "C:\Apps\LabCalc\", is the folder name looked for before "Data" in the library path.
-            var rootFolders = Deployment.PathToRootFolderLabCalc.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+            var rootFolders = Deployment.PathToRootFolderLabCalc.Split(new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
             var stm = string.Empty;
             if (rootFolders.Length != 0)
             {
@@ -512,12 +512,12 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
             // A library outside "\<root>\Data" gets its calc sets created next to the library file
             // itself.
-            if (!path.Contains('\\' + stm + "\\" + CreateCalcSetForm.DataName))
+            if (!path.Contains(Path.DirectorySeparatorChar + stm + Path.DirectorySeparatorChar + CreateCalcSetForm.DataName))
             {
                 return Path.GetDirectoryName(path);
             }
 
-            List<string> parts = new List<string>(path.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries));
+            List<string> parts = new List<string>(path.Split(new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries));
             var indexOfEL = parts.LastIndexOf(stm);
             var indexOfData = parts.LastIndexOf(CreateCalcSetForm.DataName);
             // Only when the root name is directly followed by Data is the segment after Data used
@@ -578,7 +578,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 // The compiler path is the LabCalc root's Binary folder plus the relative folder
                 // registered for the compiler in LabCalcAssemblyPaths; a missing key throws here
                 // and comes back as the exception message.
-                string applicationPath = Path.GetFullPath($"{Deployment.PathToRootFolderLabCalc}\\Binary\\") + Deployment.LabCalcAssemblyPaths[appName] + appName + ".exe";
+                string applicationPath = Path.GetFullPath(Path.Combine(Deployment.PathToRootFolderLabCalc, "Binary") + Path.DirectorySeparatorChar) + Deployment.LabCalcAssemblyPaths[appName] + appName + ".exe";
 
                 // Argument order and flags are read by the external compiler: -i instance, -s XML
                 // path, -p 1 or 0 for keeping generated sources, -l 2. Every value is quoted so

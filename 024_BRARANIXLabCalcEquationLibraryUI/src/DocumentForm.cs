@@ -195,7 +195,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
                 // Dependency errors are collected but do not stop the tree from loading. They are
                 // logged, and the returned text points to the trace folder.
-                storage.InitializeDependencies(ref errMsgs);
+                storage.InitializeDependencies(out errMsgs);
                 // Patches on the accessor mean the storage comes from several files.
                 isMultipleFileStorage = accessor.StackOfPatches.Length > 0;
 
@@ -699,7 +699,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     CurrentNodeChanged?.Invoke(this,
                                                new EntityNodeEventArgs(nextNode as EquationEntityTreeListNode,
                                                                         intelliSenseProvider,
-                                                                        isSingleNode: true,
+                                                                        oneNodeSelected: true,
                                                                         textToHighlight: textToHighlight));
                     break;
                 }
@@ -907,6 +907,21 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         internal void SetReadOnlyMode(bool isReadOnly)
         {
             isReadOnlyMode = isReadOnly;
+        }
+
+        /// <summary>
+        /// A new section goes under the storage only outside read-only mode; a new channel goes
+        /// under any section; a new condition only under an editable node.
+        /// </summary>
+        private bool IsNewAllowed()
+        {
+            var currentEntity = treeList.FocusedNode?.Tag as EquationStorageEntity;
+            if (currentEntity is EquationStorage)
+            {
+                return !isReadOnlyMode;
+            }
+
+            return currentEntity is EquationSection || IsNodeEditable();
         }
 
         /// <summary>
@@ -2142,14 +2157,13 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                         new EquationPropertyValue
                            {
                             Name = "Name",
-                            PType = false,
-                            VarType = DataType.String,
+                            IsArray = false,
                             Value = editor.Text
                            }
                     };
 
                     changedEntity.Add(storageEntity, vRename);
-                    res = ELReusableOperations.UpdateProperties(changedEntity, ref failedUpdates);
+                    res = ELReusableOperations.UpdateProperties(changedEntity, out failedUpdates);
 
                     if (failedUpdates.ContainsKey(storageEntity) && !string.IsNullOrEmpty(failedUpdates[storageEntity]))
                     {
@@ -2162,14 +2176,13 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                         new EquationPropertyValue
                            {
                                Name = "Condition",
-                               PType = false,
-                               VarType = DataType.String,
+                               IsArray = false,
                                Value = editor.Text
                            }
                     };
 
                     changedEntity.Add(storageEntity, vRename);
-                    res = ELReusableOperations.UpdateProperties(changedEntity, ref failedUpdates);
+                    res = ELReusableOperations.UpdateProperties(changedEntity, out failedUpdates);
 
                     if (failedUpdates.ContainsKey(storageEntity) && !string.IsNullOrEmpty(failedUpdates[storageEntity]))
                     {

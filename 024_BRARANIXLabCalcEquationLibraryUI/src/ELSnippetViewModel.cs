@@ -14,7 +14,6 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
     using BRARANIX.LabCalc.Environment.Settings;
     using BRARANIX.LabCalc.Environment.Utilities;
     using BRARANIX.LabCalc.Equation.Library.DataModel;
-    using BRARANIX.LabCalc.Equation.Library.ITest.StorageXML.Xml.V401;
     using BRARANIX.LabCalc.Equation.Library.Storage;
     using BRARANIX.LabCalc.TestData.DataModel;
 

@@ -20,7 +20,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
     {
         private IntelliSenseProvider intelliSenseProvider;
 
-        public IntelliSenseProviderAccessor(IntelliSenseProvider intelliSenseProvider)
+        public IntelliSenseProviderAccessor(IntelliSenseProvider intelliSenseProvider = null)
         {
             this.intelliSenseProvider = intelliSenseProvider;
 
@@ -119,7 +119,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 {
                     // An empty point means the caret location could not be read, so the popup is
                     // not shown.
-                    Point carretPosition = Utilities.GetCarretPosition();
+                    Point carretPosition = BRARANIX.LabCalc.Environment.IntelliSenseProvider.Utilities.GetCarretPosition();
                     if (carretPosition == Point.Empty)
                     {
                         Core.Instance.Logger.WriteStdError("IntelliSenceProviderAccessor.Lexer_KeyPress: Error while getting the caret location for the IntelliSense control!");

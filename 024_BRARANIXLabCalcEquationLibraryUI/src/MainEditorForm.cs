@@ -2,9 +2,7 @@ using BRARANIX.LabCalc.Environment;
 using BRARANIX.LabCalc.Equation.Library.DataModel;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
-using BRARANIX.LabCalc.Environment.Security;
 using BRARANIX.LabCalc.Environment.Settings;
-using BRARANIX.LabCalc.Environment.UIControls;
 using BRARANIX.LabCalc.Environment.Utilities;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -2092,7 +2090,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
               messageForm.DetailsModel.Add(notFoundChannel);
               channelsNotFoundInELLog += notFoundChannel + "; ";
             }
-            messageForm.MessageIcon = BRARANIX.LabCalc.Environment.UIControls.IconSelector.Warning;
+            messageForm.MessageIcon = IconSelector.Warning;
             messageForm.Text = Strings.CreateCalcSetFromDll;
 
             BRARANIX.LabCalc.Environment.Core.Instance.Logger.WriteStdError(
@@ -2218,7 +2216,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         string currentInstanceName = ActiveDocument.Core.ApplicationSettings.KeyInstanceName;
         string message = string.Format(Strings.ValidationMapFileFailedDueTo0, error) + System.Environment.NewLine +
                                   string.Format(Strings.VerificationLogCanBeFoundAt0, ActiveDocument.Core.Logger.LogLocation) + System.Environment.NewLine +
-                                  string.Format(Strings.IfNoLogFileSetLogLevelInConfig0, Deployment.GetPathToConfiguratonApplicationFolder(currentInstanceName) + @"\BRARANIX.LabCalc.EquationLibraryEditorConfig.ini")  + System.Environment.NewLine + System.Environment.NewLine +
+                                  string.Format(Strings.IfNoLogFileSetLogLevelInConfig0, Path.Combine(Deployment.GetPathToConfiguratonApplicationFolder(currentInstanceName), "BRARANIX.LabCalc.EquationLibraryEditorConfig.ini"))  + System.Environment.NewLine + System.Environment.NewLine +
 
         Strings.PressOkToContinueCreateMapFile;
              

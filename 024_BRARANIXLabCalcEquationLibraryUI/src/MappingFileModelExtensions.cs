@@ -181,7 +181,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // An empty result from GetPropertyValue means success; a null from ?. when no file
             // holds the property also counts as empty, so valueString must be checked too.
             if (string.IsNullOrWhiteSpace(model.DatFileNames.Where(n => n.PropertyNames.Contains(channelName)).FirstOrDefault()?
-                .GetPropertyValue(channelName, ref valueString)) &&
+                .GetPropertyValue(channelName, out valueString)) &&
                 !string.IsNullOrWhiteSpace(valueString))
             {
                 return new string[] { valueString };
@@ -191,7 +191,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // Takes the first dat file whose vectors contain the name, using the same
             // empty-means-success rule as above.
             if (string.IsNullOrWhiteSpace(model.DatFileNames.Where(n => n.Vectors.Where(v => v.FindName(channelName)).FirstOrDefault() != null).FirstOrDefault()?
-                .GetVectorValues(channelName, ref valuesArray)) && valuesArray != null)
+                .GetVectorValues(channelName, out valuesArray)) && valuesArray != null)
             {
                 return valuesArray;
             }

@@ -249,7 +249,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 // array is refilled for each section by reference.
                 IList<string> channels = model.RegularChannels.Where(c => c.Item1.StartsWith(sect + ":")).Select(i => i.Item1).ToList();
                 // collect mapping for regular channels of the section
-                model.ListMappingItems(channels.ToArray(), MappingFieldSelector.Fields_DatName_LabCalcName, ref mappings);
+                model.ListMappingItems(channels.ToArray(), MappingFieldSelector.Fields_DatName_LabCalcName, out mappings);
                 foreach (var ch in channels)
                 {
                     var chnl = BRARANIX.LabCalc.Environment.Utilities.ELReusableOperations.GetChannelByName(ch, model.EquationStorage) as EquationChannel;
@@ -966,7 +966,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
        
             string[] removedNodesRes = new string[0];
             // Create permutation for provided channel with defferent arguments
-            var errors = this.model.PermutePatternedChannel(chnlId, arguments.ToArray(), channel.PermutationType, ref removedNodesRes);
+            var errors = this.model.PermutePatternedChannel(chnlId, arguments.ToArray(), channel.PermutationType, out removedNodesRes);
             if (errors.Length != 0)
             {
                 deletedNodesListener.AddRange(errors);
@@ -1049,7 +1049,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     else if (patternedNode.Nodes.Where(n => (n as MappingTreeListNode).Name.Equals(chId[1])).FirstOrDefault() == null)
                     {
                         var newNode = this.MappingTreeListControlAddNode(chId[1], chId[0], chSect, patternedNode);
-                        if (string.IsNullOrEmpty(this.model.ReadMapping(chPerm, string.Empty, ref mapping)) && mapping != MapItem.NullItem)
+                        if (string.IsNullOrEmpty(this.model.ReadMapping(chPerm, string.Empty, out mapping)) && mapping != MapItem.NullItem)
                         {
                             this.MappingTreeListControlAddNode(mapping, newNode);
                         }

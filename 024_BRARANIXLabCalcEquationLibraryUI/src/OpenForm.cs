@@ -442,7 +442,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                         // Item1 is the path relative to the library folder and starts with a
                         // backslash, so index 0 is empty and index 1 is the top folder. For
                         // example "\Custom\a.x" splits into "", "Custom", "a.x".
-                        string[] dirsInFileName = file.Item1.Split('\\');
+                        string[] dirsInFileName = file.Item1.Split(Path.DirectorySeparatorChar);
                         // A file lying directly in the library folder has its own name at index 1,
                         // matches none of these folders and is left out of the tree.
                         if (dirsInFileName[1].Equals("Custom", StringComparison.OrdinalIgnoreCase))
@@ -477,7 +477,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                             {
                                 // RemoveEmptyEntries drops the empty leading segment, so here
                                 // index 0 is the top folder, unlike the split above.
-                                string[] folderAndFileName = eFile.Item1.Split(new[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
+                                string[] folderAndFileName = eFile.Item1.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
                                 if (folderAndFileName == null || folderAndFileName.Length == 0)
                                 {
                                     continue;
@@ -503,9 +503,9 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                                 // as the root folder path, ending with a backslash.
                                 StringBuilder sbFolder = new StringBuilder();
                                 sbFolder.Append(calculationLibraryFolder.FullName);
-                                sbFolder.Append(@"\");
+                                sbFolder.Append(Path.DirectorySeparatorChar);
                                 sbFolder.Append(folderName);
-                                sbFolder.Append(@"\");
+                                sbFolder.Append(Path.DirectorySeparatorChar);
                                 
                                 // add the node if it did not exist before
                                 if (folder == null)
@@ -524,7 +524,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                                     sbFolder.Append(folderAndFileName[i]);
                                     if (i < folderAndFileName.Length - 1)
                                     {
-                                        sbFolder.Append(@"\");
+                                        sbFolder.Append(Path.DirectorySeparatorChar);
                                     }
 
                                     bool previouslyAdded = false;

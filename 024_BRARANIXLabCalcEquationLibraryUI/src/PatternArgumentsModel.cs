@@ -1,5 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using BRARANIX.LabCalc.TestData.DataModel;
+using DataType = BRARANIX.LabCalc.TestData.DataModel.DataType;
 
 namespace BRARANIX.LabCalc.Equation.Library.UI
 {

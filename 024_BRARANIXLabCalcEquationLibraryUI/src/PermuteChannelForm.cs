@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using BRARANIX.LabCalc.Environment.EquationLibrary;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Base;

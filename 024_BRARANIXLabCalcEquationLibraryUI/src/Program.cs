@@ -24,7 +24,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         {
             // The resolver is attached before InternalMain runs. It is kept in a separate method
             // so the assemblies it uses are resolved only once the handler is in place.
-            var assemblyResolver = new AssemblyResolver("..\\..\\");
+            var assemblyResolver = new AssemblyResolver(System.IO.Path.Combine("..", ".."));
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(assemblyResolver.OnAssemblyResolve);
             try
             {

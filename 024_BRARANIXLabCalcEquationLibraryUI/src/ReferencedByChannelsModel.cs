@@ -1,6 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using System.Drawing;
 using BRARANIX.LabCalc.TestData.DataModel;
+using DataType = BRARANIX.LabCalc.TestData.DataModel.DataType;
 
 namespace BRARANIX.LabCalc.Equation.Library.UI
 {

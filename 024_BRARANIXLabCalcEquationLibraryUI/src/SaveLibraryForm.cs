@@ -18,7 +18,6 @@ namespace BRARANIX.LabCalc.Equation.Library.UI {
 	using Environment.Utilities;
 	using Environment.Localizaton;
 
-	using Search;
 
 	using Equation.Library.Storage;
 	using Equation.Library.UI.Utilities;
@@ -147,7 +146,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI {
 					Deployment.GetLabCalcInstanceList(true)[selectedInstance],
 					LibraryLocationName));
 
-			                DirectoryInfo[] subFolders = Manager.Instance.SortRootDirectories(root.GetDirectories());
+			                var subFolders = Manager.Instance.SortRootDirectories(root.GetDirectories());
 
 			                foreach (DirectoryInfo subFolder in subFolders)
 			                {

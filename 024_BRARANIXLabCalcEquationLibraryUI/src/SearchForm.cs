@@ -1,6 +1,5 @@
 using BRARANIX.LabCalc.Environment;
 using BRARANIX.LabCalc.Environment.Localizaton;
-using Buzzer;
 using DevExpress.Utils;
 using DevExpress.XtraBars.Alerter;
 using DevExpress.XtraEditors;
@@ -100,7 +99,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             splashScreen = new SplashScreenManager(this, typeof(WaitForm), true, true);
 
             var appPath = System.AppDomain.CurrentDomain.BaseDirectory;
-            var imagesFolderPath = System.IO.Path.Combine(appPath, "Ico\\");
+            var imagesFolderPath = System.IO.Path.Combine(appPath, "Ico") + System.IO.Path.DirectorySeparatorChar;
 
             // The first designer image is kept as the fallback before the collection is cleared.
             // It is used for any icon file that cannot be loaded, so the image indexes stay
@@ -385,7 +384,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         {
             // Only odd rows are painted gray, giving alternating stripes. A row that is both
             // focused and selected keeps its normal highlight.
-            var quotient = Math.DivRem(e.Index, 2, out int remainder);
+            var quotient = System.Math.DivRem(e.Index, 2, out int remainder);
             if (remainder <= 0)
             {
                 return;

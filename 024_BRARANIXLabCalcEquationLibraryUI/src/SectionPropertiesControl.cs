@@ -245,7 +245,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             Dictionary<EquationStorageEntity, string> errorMap = new Dictionary<EquationStorageEntity, string>();
             // Any entry for the section in errorMap means the update failed. An entry with an
             // empty message still counts as a failure but shows no detail.
-            ELReusableOperations.UpdateProperties(toUpdate, ref errorMap);
+            ELReusableOperations.UpdateProperties(toUpdate, out errorMap);
 
             if (!errorMap.ContainsKey(this.equationSection))
             {
@@ -309,7 +309,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             Dictionary<EquationStorageEntity, string> errorMap = new Dictionary<EquationStorageEntity, string>();
             // The description has no error prompt. The tree is marked changed whatever errorMap
             // holds.
-            ELReusableOperations.UpdateProperties(toUpdate, ref errorMap);
+            ELReusableOperations.UpdateProperties(toUpdate, out errorMap);
             (equationNode.TreeList as EquationEntityTreeList).IsChanged = true;
         }
 
@@ -329,7 +329,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             Dictionary<EquationStorageEntity, EquationPropertyValue[]> toUpdate = new Dictionary<EquationStorageEntity, EquationPropertyValue[]>();
             toUpdate.Add(this.equationSection, epv);
             Dictionary<EquationStorageEntity, string> errorMap = new Dictionary<EquationStorageEntity, string>();
-            ELReusableOperations.UpdateProperties(toUpdate, ref errorMap);
+            ELReusableOperations.UpdateProperties(toUpdate, out errorMap);
 
             if (!errorMap.ContainsKey(this.equationSection))
             {

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Mutex = BRARANIX.LabCalc.TestData.Cache.COM.Mutex;
 
 namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
 {
@@ -364,7 +365,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
         static public int Main(string[] args)
         {
             // Assemblies that fail normal probing are looked up relative to two directories above.
-            AssemblyResolver resolver = new AssemblyResolver("..\\..\\");
+            AssemblyResolver resolver = new AssemblyResolver(System.IO.Path.Combine("..", ".."));
             AppDomain.CurrentDomain.AssemblyResolve += resolver.OnAssemblyResolve;
 
             // Both must run before any window is created, or SetCompatibleTextRenderingDefault

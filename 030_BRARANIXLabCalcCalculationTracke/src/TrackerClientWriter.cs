@@ -57,7 +57,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
             ApplicationType supported = 0;
 
             string errorDescription = string.Empty;
-            supported = e.Client.ApplicationType;
+            supported = (ApplicationType)e.Client.ApplicationType;
 
             if (supported == ApplicationType.NotSupported)
             {
@@ -65,11 +65,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
             }
             raiseExceptionOn(errorDescription, e);
 
-            raiseExceptionOn(TrackerFile.OpenOrCreate(e.Client.InstanceName, e.Client.TestName, e.Client.Ssid, ref this.writer), e);
+            raiseExceptionOn(TrackerFile.OpenOrCreate(e.Client.InstanceName, e.Client.TestName, e.Client.Ssid, out this.writer), e);
 
             if( this.currentSection == null)
             {
-                raiseExceptionOn(writer.CreateSection(supported, e.Client.SessionSeed, ref currentSection),e);
+                raiseExceptionOn(writer.CreateSection(supported, e.Client.SessionSeed, out currentSection),e);
             }
             this.currentSsid = e.Client.SessionSeed;
             e.Client.MessageReceived += ClientMessageReceived;
@@ -181,7 +181,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
                 if (currentContext == null && currentSection != null)
                 {
                     TrackerContext writtenContext = null;
-                    currentSection.CreateContext(ContextType.Undefined, "DummyContextForMergeSections", ContextResult.Undefined, 0, ref writtenContext);
+                    currentSection.CreateContext(ContextType.Undefined, "DummyContextForMergeSections", ContextResult.Undefined, 0, out writtenContext);
                     currentContext = writtenContext;
                 }
                 // Handle each sub methos at the server side seperately
@@ -255,19 +255,19 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
             if (messageContextPath != string.Empty)
             {
                 IList<TrackerContext> addMessageTo = null;
-                currentSection.GetContextSlice(0, currentSection.ContextSize, ref addMessageTo);
+                currentSection.GetContextSlice(0, currentSection.ContextSize, out addMessageTo);
                 foreach (var context in addMessageTo)
                 {
                     if (context.ContextUri == messageContextPath)
                     {
                         TrackerContext writtenContext = null;
-                        currentSection.CreateContext(context.ContextType, context.ContextUri, context.TrackerContextResult, 0, ref writtenContext);
+                        currentSection.CreateContext(context.ContextType, context.ContextUri, context.TrackerContextResult, 0, out writtenContext);
                         if (writtenContext != null)
                         {
                             writtenContext.Add(tag, message, (ContextResult)initTrackerResultCode, TransactionId);
                         }
 
-                        currentSection.CreateContext(currentContext.ContextType, currentContext.ContextUri, currentContext.TrackerContextResult, 0, ref writtenContext);
+                        currentSection.CreateContext(currentContext.ContextType, currentContext.ContextUri, currentContext.TrackerContextResult, 0, out writtenContext);
                         break;
                     }
                 }
@@ -298,19 +298,19 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
             {
                 // Locate the current message context according to messageContextPath and add the table into this context
                 IList<TrackerContext> addMessageTo = null;
-                currentSection.GetContextSlice(0, currentSection.ContextSize, ref addMessageTo);
+                currentSection.GetContextSlice(0, currentSection.ContextSize, out addMessageTo);
                 foreach (var context in addMessageTo)
                 {
                     if (context.ContextUri == messageContextPath)
                     {
                         TrackerContext writtenContext = null;
-                        currentSection.CreateContext(context.ContextType, context.ContextUri, context.TrackerContextResult, 0, ref writtenContext);
+                        currentSection.CreateContext(context.ContextType, context.ContextUri, context.TrackerContextResult, 0, out writtenContext);
                         if (writtenContext != null)
                         {
                             writtenContext.Add(tag, message, (ContextResult)initTrackerResultCode, TransactionId);
                         }
 
-                        currentSection.CreateContext(currentContext.ContextType, currentContext.ContextUri, currentContext.TrackerContextResult, 0, ref writtenContext);
+                        currentSection.CreateContext(currentContext.ContextType, currentContext.ContextUri, currentContext.TrackerContextResult, 0, out writtenContext);
                         break;
                     }
                 }
@@ -342,7 +342,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
                 if (currentContext == null && currentSection != null)
                 {
                     TrackerContext writtenContext = null;
-                    currentSection.CreateContext(ContextType.Undefined, "DummyContextForMergeSections", ContextResult.Undefined, 0, ref writtenContext);
+                    currentSection.CreateContext(ContextType.Undefined, "DummyContextForMergeSections", ContextResult.Undefined, 0, out writtenContext);
                     currentContext = writtenContext;
 
                 }
@@ -409,7 +409,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
             errorDescription = null;
 
             IList<TrackerContext> addDependencyTo = null;
-            currentSection.GetContextSlice(0, currentSection.ContextSize, ref addDependencyTo);
+            currentSection.GetContextSlice(0, currentSection.ContextSize, out addDependencyTo);
 
             if (currentContext !=null)
             {
@@ -514,7 +514,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
                 // Start a new context, the parent context is one before the last one
                 var previousSection = this.writer.Sections[this.writer.Sections.Count - 1];
                 TrackerContext writtenContext = null;
-                currentSection.CreateContext(contextType, contextAsamPath, (ContextResult)initTrackerResultCode, (long)(previousSection.ContextSize+1), ref writtenContext);
+                currentSection.CreateContext(contextType, contextAsamPath, (ContextResult)initTrackerResultCode, (long)(previousSection.ContextSize+1), out writtenContext);
                 currentContext = writtenContext;
             }
             return TransactionErrorCode.NoError;
@@ -537,7 +537,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
                 if (currentContext == null && currentSection != null)
                 {
                     TrackerContext writtenContext = null;
-                    currentSection.CreateContext(ContextType.Undefined, "DummyContextForMergeSections", ContextResult.Undefined, 0, ref writtenContext);
+                    currentSection.CreateContext(ContextType.Undefined, "DummyContextForMergeSections", ContextResult.Undefined, 0, out writtenContext);
                     currentContext = writtenContext;
 
                 }

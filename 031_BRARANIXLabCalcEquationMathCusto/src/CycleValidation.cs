@@ -3,7 +3,6 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
     using System;
     using System.Linq;
     using BRARANIX.LabCalc.TestData.DataModel;
-    using BRARANIX.LabCalc.Core;
     using ContextResult = BRARANIX.LabCalc.Calculation.Tracker.ContextResult;
 
     /// <summary>

@@ -14,7 +14,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
         Online = 0x1,
         Reset = 0x2,
         Finalizing = 0x3,
-        Finalized = 0x4
+        Finalized = 0x4,
+        Disconnected = Undefined
     }
 
     public enum ServerProtocolVersion : byte
@@ -79,7 +80,16 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient.Messages
         MethodInvocation_ArgumentMismatch               = 0x0130,
         MethodInvocation_ArgumentTypeMismatch           = 0x0131,
 
-        Undefined                                       = 0xFFFF
+        Undefined                                       = 0xFFFF,
+        InvalidArgument = General_MessageSizeMismatch,
+        InvalidState = General_InvalidMessage,
+        InvalidProtocol = ConnectionRequest_ProtocolVersionMismatch,
+        InvalidPortableManagerType = ConnectionRequest_InvalidApplicationType,
+        InvalidLogLevel = ConnectionRequest_InvalidLogLevel,
+        InvalidLogFile = ConnectionRequest_InvalidApplicationName,
+        InvalidLogFileName = ConnectionRequest_InvalidInstanceName,
+        InvalidSsid = ConnectionRequest_InvalidSSID,
+        InvalidTestName = ConnectionRequest_InvalidTestName
     }
 
     public enum MethodIndex : ushort

@@ -1,6 +1,4 @@
 using System;
-using MathBase;
-using MathBase.Core;
 using BRARANIX.LabCalc.TestData.DataModel;
 
 
@@ -685,7 +683,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             // Only a warning is raised for these lengths; the calculation still runs.
             if (values.Length >= 1199 && values.Length <= 1200)
             {
-                Tracker.MessageWarning("TimeDelay(): Warning: The length of data vector for TimeDelay may not be 1200 or 1199", Calculation.Tracker.ContextResult.Warning);
+                Core.Tracker.MessageWarning("TimeDelay(): Warning: The length of data vector for TimeDelay may not be 1200 or 1199", Calculation.Tracker.ContextResult.Warning);
             }
            
             t = Convert.ToInt32(System.Math.Round(delay / scan));
@@ -739,7 +737,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             catch (Exception ex)
             {
                 // message error
-                Tracker.MessageError(string.Format("{0} Exception occurred: {1}", test, ex.ToString()), Calculation.Tracker.ContextResult.Error);
+                Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", test, ex.ToString()), Calculation.Tracker.ContextResult.Error);
             }
             return null;
         }

@@ -159,31 +159,40 @@ static void on_signal(int sig)
     errno = saved;
 }
 
-/* Like Windows, the handlers run on a thread of their own, the last registered first, until
- * one returns TRUE; when none does, the process ends as the signal's default would end it. */
-static void *dispatch_signals(void *unused)
+/* Like Windows, each event gets a thread of its own that calls the handlers, the last
+ * registered first, until one returns TRUE; when none does, the process ends as the signal's
+ * default would end it. The thread ends afterwards, so the runtime does not wait for it. */
+static void *run_handlers(void *arg)
+{
+    int sig = (int)(intptr_t)arg, handled = 0;
+    pthread_mutex_lock(&handlers_lock);
+    size_t n = handler_count;
+    HandlerRoutine *copy = malloc((n + 1) * sizeof *copy);
+    if (copy != NULL && n > 0) memcpy(copy, handlers, n * sizeof *copy);
+    if (sig == SIGINT && ignore_ctrl_c) handled = 1;
+    pthread_mutex_unlock(&handlers_lock);
+    for (size_t i = n; copy != NULL && i > 0 && !handled; i--)
+        handled = copy[i - 1](CTRL_C_EVENT);
+    free(copy);
+    if (!handled) {
+        signal(sig, SIG_DFL);
+        kill(getpid(), sig);
+    }
+    return NULL;
+}
+
+static void *wait_for_signals(void *unused)
 {
     unsigned char c;
+    pthread_t thread;
     (void)unused;
     for (;;) {
         if (read(signal_pipe[0], &c, 1) != 1) {
             if (errno == EINTR) continue;
             return NULL;
         }
-        int sig = c, handled = 0;
-        pthread_mutex_lock(&handlers_lock);
-        size_t n = handler_count;
-        HandlerRoutine *copy = malloc((n + 1) * sizeof *copy);
-        if (copy != NULL) memcpy(copy, handlers, n * sizeof *copy);
-        if (sig == SIGINT && ignore_ctrl_c) handled = 1;
-        pthread_mutex_unlock(&handlers_lock);
-        for (size_t i = n; copy != NULL && i > 0 && !handled; i--)
-            handled = copy[i - 1](CTRL_C_EVENT);
-        free(copy);
-        if (!handled) {
-            signal(sig, SIG_DFL);
-            kill(getpid(), sig);
-        }
+        if (pthread_create(&thread, NULL, run_handlers, (void *)(intptr_t)c) == 0)
+            pthread_detach(thread);
     }
 }
 
@@ -198,7 +207,7 @@ EXPORT BOOL SetConsoleCtrlHandler(HandlerRoutine handler, BOOL add)
         sa.sa_handler = on_signal;
         sa.sa_flags = SA_RESTART;
         sigemptyset(&sa.sa_mask);
-        if (pipe(signal_pipe) != 0 || pthread_create(&thread, NULL, dispatch_signals, NULL) != 0) {
+        if (pipe(signal_pipe) != 0 || pthread_create(&thread, NULL, wait_for_signals, NULL) != 0) {
             pthread_mutex_unlock(&handlers_lock);
             return 0;
         }

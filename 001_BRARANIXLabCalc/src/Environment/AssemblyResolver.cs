@@ -43,9 +43,9 @@ namespace BRARANIX.LabCalc.Environment
         /// <value>Locations of assemblies</value>
         public static readonly List<string> PathsToAssemblies = new List<string>
         {
-            @"Binary\Shared\CustomMath\",
-            @"Binary\Shared\",
-            @"Binary\"
+            Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar,
+            Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar,
+            "Binary" + Path.DirectorySeparatorChar
         };
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace BRARANIX.LabCalc.Environment
                 {
                     // Each assignment inserts another entry at the front, so the most recently set
                     // instance folder is searched first; setting it twice adds two entries.
-                    PathsToAssemblies.Insert(0, @"Data\" + value + @"\");
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }

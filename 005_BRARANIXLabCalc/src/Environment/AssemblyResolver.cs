@@ -242,13 +242,13 @@ namespace BRARANIX.LabCalc.Environment
             new List<string>()
             {
                 // Used by CalculationManager
-                @"Binary\Shared\CustomMath\",
+                Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar,
 
                 // For other anomalies. etc.
-                @"Binary\Shared\",
+                Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar,
 
                 // For exe's, MTP2, etc.
-                @"Binary\"
+                "Binary" + Path.DirectorySeparatorChar
             };
 
 		/// <summary>   (Immutable) pathname of the assembly file extension. </summary>
@@ -272,7 +272,7 @@ namespace BRARANIX.LabCalc.Environment
                 // The list is shared static state, so the insert is locked.
                 lock (PathsToAssemblies)
                 {
-                    PathsToAssemblies.Insert(0, @"Data\" + value + @"\");
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace BRARANIX.LabCalc.Environment
 			imageList.Images.Clear();
 			// exeFolder must end with a directory separator, because paths are joined by plain
 			// concatenation.
-			string loc = exeFolder + @"Ico\";
+			string loc = exeFolder + "Ico" + System.IO.Path.DirectorySeparatorChar;
 
 			foreach (string imgName in imageNames)
 			{
@@ -56,7 +56,7 @@ namespace BRARANIX.LabCalc.Environment
 	        iconObject = null;
 	        try
 	        {
-                string iconFilePath = AppDomain.CurrentDomain.BaseDirectory + @"Ico\" + iconFileName;
+                string iconFilePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ico", iconFileName);
                 iconObject = new Icon(iconFilePath);
 	        }
 	        catch (Exception ex)

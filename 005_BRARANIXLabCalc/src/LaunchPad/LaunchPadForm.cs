@@ -416,7 +416,7 @@ namespace BRARANIX.LabCalc.LaunchPad
             #region Set Menu icons - hamburger
             // Icons are loaded from an "Ico" folder beside the executable and keyed by file name,
             // and UpdateRecentProjectsMenu looks them up by those keys.
-            string iconsFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ico\\");
+            string iconsFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ico");
             hamburgerIcons = new DevExpress.Utils.ImageCollection();
             hamburgerIcons.ImageSize = new Size(16, 16);
             for(int iconindex=0; iconindex < hamburgerIconsNames.Length; ++ iconindex)

@@ -1,3 +1,6 @@
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BRARANIX.LabCalc.Cache")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LabCalc.Tests")]
+
 namespace BRARANIX.LabCalc.Environment
 {
     using System;

@@ -687,9 +687,9 @@ namespace BRARANIX.LabCalc.Environment
             {
                 return false;
             }
-            // The leading separator is stripped first, so "\Data\x" counts as relative to the
-            // deployment root, not rooted on the current drive.
-            return Path.IsPathRooted(RemoveLeadingSlash(path.Trim()));
+            // Where paths have drives, the leading separator is stripped first, so "\Data\x" counts
+            // as relative to the deployment root, not rooted on the current drive.
+            return Path.IsPathRooted(Path.DirectorySeparatorChar == '\\' ? RemoveLeadingSlash(path.Trim()) : path.Trim());
         }
 
         /// <summary>

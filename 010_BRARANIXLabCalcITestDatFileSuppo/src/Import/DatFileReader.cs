@@ -281,7 +281,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
             }
         }
 
-        public DatFileReader(string fileName, System.Text.Encoding encoding, int numVals)
+        public DatFileReader(string fileName, System.Text.Encoding encoding, int maxVecLenForInitialDataRead = 0)
         {
             fileNameValue = fileName;
 
@@ -290,7 +290,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
                 currentEncodingValue = encoding;
             }
 
-            numValuesToCheck = numVals;
+            numValuesToCheck = maxVecLenForInitialDataRead;
         }
 
         public KeyValuePair<string, string>[] GetProperties()
@@ -833,7 +833,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
                     {
                         foreach (string line in fileLines)
                         {
-                            sw.WriteLine(line);
+                            sw.Write(line + "\r\n");
                         }
 
                         // The new content may be shorter than the old tail, so leftover bytes are
@@ -1225,7 +1225,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
                         // Two characters (CR LF) are taken off the line end when the line ended in
                         // CR, and none when the loop ended at end of file without a line break.
                         // This matches the two-char newline of the Windows platform.
-                        int chrCountEndlStyle = b == ParserConstants.cr ? System.Environment.NewLine.Length : 0;
+                        int chrCountEndlStyle = b == ParserConstants.cr ? "\r\n".Length : 0;
                         // Before both PARAMS and UNITS are seen, any row that is not itself a
                         // header row is a property line "name=value". The name ends at the first
                         // '=' recorded in currentTabOffset.

@@ -21,6 +21,12 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
         /// Flag values are powers of two, so several fields can be chosen at once, for example
         /// LabCalcName | DatName is 0x3.
         /// </summary>
-        LabCalcSectionName = 0x4
+        LabCalcSectionName = 0x4,
+
+        Fields_DatName_LabCalcName = LabCalcName,
+
+        VectorName = DatName,
+
+        DataArtifactName = LabCalcName
     }
 }

@@ -23,6 +23,8 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
         /// <summary>
         /// Mapping ignored (not used).
         /// </summary>
-        None = 3
+        None = 3,
+
+        LabCalc = Import
     }
 }

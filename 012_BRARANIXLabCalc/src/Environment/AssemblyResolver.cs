@@ -17,7 +17,7 @@ namespace BRARANIX.LabCalc.Environment {
         /// Earlier entries are searched first and the first match wins, so the more specific
         /// folders come before Binary.
         /// </summary>
-        public static readonly List<string> PathsToAssemblies = new List<string>() { @"Binary\Shared\CustomMath\", @"Binary\Shared\", @"Binary\" };
+        public static readonly List<string> PathsToAssemblies = new List<string>() { Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar, Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar, "Binary" + Path.DirectorySeparatorChar };
         private string pathToDeploymentRoot;
 
         #endregion Fields
@@ -43,7 +43,7 @@ namespace BRARANIX.LabCalc.Environment {
                     // Each name set here is inserted at the front, so its Data folder is searched
                     // before all others. Setting it twice keeps both entries, with the latest
                     // first.
-                    PathsToAssemblies.Insert(0, "Data\\" + value + "\\");
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace BRARANIX.LabCalc.LicenseChecker {
             // The resolver is registered before any licensing type is used, since the libraries
             // behind LicenseSupport are found through it. The root "..\..\" is taken relative to
             // the executable's base directory.
-            var asAssemblyResolver = new AssemblyResolver(@"..\..\");
+            var asAssemblyResolver = new AssemblyResolver(System.IO.Path.Combine("..", ".."));
             AppDomain.CurrentDomain.AssemblyResolve += asAssemblyResolver.OnAssemblyResolve;
 
             ReadLicenseStatus(args);

@@ -469,7 +469,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                                 if (setPropertiesHelper.ScalarValue != null)
                                 {
-                                    type = CacheHelper.ObjectToDataType(setPropertiesHelper.ScalarValue, ref message);
+                                    type = CacheHelper.ObjectToDataType(setPropertiesHelper.ScalarValue, out message);
                                 }
                                 else if (setPropertiesHelper.ArrayValue != null)
                                 {

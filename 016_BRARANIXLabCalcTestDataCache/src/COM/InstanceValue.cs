@@ -9,6 +9,7 @@ using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Utilities;
 using System.IO;
 using BRARANIX.LabCalc.Environment.Settings;
+using BRARANIX.LabCalc.Environment;
 
 namespace BRARANIX.LabCalc.TestData.Cache.COM
 {
@@ -23,7 +24,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
         /// <summary>
         /// C:\Data\{Instance}
         /// </summary>
-        public const string LocationInstanceFolder = @"{0}\Data\{1}";
+        public static readonly string LocationInstanceFolder = Path.Combine("{0}", "Data", "{1}");
 
         /// <summary>
         /// C:\Data\{TopName}\CalculationResults\{FileName}\TestData\{TestUri}
@@ -345,7 +346,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
             foreach (var folder in tests)
             {
-                string structureFile = Path.Combine(calcResFolder, folder) + @"\Structure.dat";
+                string structureFile = Path.Combine(calcResFolder, folder, "Structure.dat");
                 var testValue = TestValue.LoadFromFile(context, structureFile);
                 if (testValue != null)
                 {

@@ -824,7 +824,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 string typelibFileNameOnly = Path.GetFileNameWithoutExtension(assembly.Location) + ".tlb";
                 // The type library is always written beside the executing assembly, whatever
                 // assembly is exported, and any earlier file of that name is removed first.
-                string typelibFileNameWithFullPath = executablePath + @"\" + typelibFileNameOnly;
+                string typelibFileNameWithFullPath = Path.Combine(executablePath, typelibFileNameOnly);
 
                 File.Delete(typelibFileNameWithFullPath);
 

@@ -11,7 +11,7 @@ using BRARANIX.LabCalc.Environment.Logging;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.TestData;
 using System.IO;
-using BRARANIX.LabCalc.TestData.Cache.COM.Binn;
+using SectionProperty = BRARANIX.LabCalc.TestData.TestDataConstants.PropertyName;
 
 namespace BRARANIX.LabCalc.TestData.Cache.COM
 {

@@ -3,7 +3,6 @@ using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
 using BRARANIX.LabCalc.Environment.Settings;
 using BRARANIX.LabCalc.Environment.Utilities;
-using BRARANIX.LabCalc.TestData.Patch;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -364,7 +363,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
         /// Builds a short log description of a value, listing at most the first 15 elements of an
         /// array; any exception is turned into the returned text so logging never throws.
         /// </summary>
-        public static string PutArray(object values)
+        public static string PutArray(this object values)
         {
             try
             {
@@ -408,7 +407,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
             }
         }
 
-        public static string PutArray(VectorValue vector)
+        public static string PutArray(this VectorValue vector)
         {
             try
             {

@@ -252,9 +252,9 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                     // types such as the parent's own level. With && binding tighter than ||, the
                     // condition reads as "mismatch, or not one of the three types".
                     if (childType != entityType
-                        || entityType != Entity.ETest
-                           && entityType != Entity.ESection
-                           && entityType != Entity.EChannel)
+                        || entityType != Entity.Test
+                           && entityType != Entity.Section
+                           && entityType != Entity.Channel)
                     {
                         // A type mismatch fails every name with the same message, so failedIndices
                         // always covers the whole input.
@@ -287,12 +287,12 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                     // This makes the creation of sections and channels below them possible. The
                     // section lookup dereferences parentTest, so a URI that has a section part
                     // must also have a test part.
-                    UriHandler parentTestUri = UriHandler.Create(parent.GetEntityUri(BRARANIX.LabCalc.TestData.Entity.ETest));
+                    UriHandler parentTestUri = UriHandler.Create(parent.GetEntityUri(Entity.Test));
                     if (!parentTestUri.IsEmpty)
                     {
                         parentTest = InstanceData.GetOrCreateTestValue(_context, parentTestUri);
                     }
-                    UriHandler parentSectionUri = UriHandler.Create(parent.GetEntityUri(BRARANIX.LabCalc.TestData.Entity.ESection));
+                    UriHandler parentSectionUri = UriHandler.Create(parent.GetEntityUri(Entity.Section));
                     if (!parentSectionUri.IsEmpty)
                     {
                         parentSection = parentTest.GetOrCreateSection(_context, parentSectionUri);
@@ -313,7 +313,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                             // name, including an exception, is recorded against its index and the
                             // loop continues with the rest.
                             UriHandler child = parent.AddChild(args);
-                            if (child.EntityType == Entity.ETest)
+                            if (child.EntityType == Entity.Test)
                             {
                                 // Тест находится или создается
 
@@ -321,7 +321,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                                 continue;
                             }
-                            else if (child.EntityType == Entity.ESection)
+                            else if (child.EntityType == Entity.Section)
                             {
                                 if (parentTest == null)
                                 {
@@ -331,7 +331,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                                 continue;
                             }
-                            else if (child.EntityType == Entity.EChannel)
+                            else if (child.EntityType == Entity.Channel)
                             {
                                 if (parentSection == null)
                                 {
@@ -413,7 +413,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                             // -------------------------------------------------------------
 
-                            if (fullUri.EntityType == Entity.EChannel)
+                            if (fullUri.EntityType == Entity.Channel)
                             {
                                 UriHandler sectionUri = fullUri.Parent;
                                 UriHandler testUri = sectionUri.Parent;
@@ -431,7 +431,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                             // -------------------------------------------------------------
 
-                            if (fullUri.EntityType == Entity.ESection)
+                            if (fullUri.EntityType == Entity.Section)
                             {
                                 UriHandler testUri = fullUri.Parent;
 
@@ -442,7 +442,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                             // -------------------------------------------------------------
 
-                            if (fullUri.EntityType == Entity.ETest)
+                            if (fullUri.EntityType == Entity.Test)
                             {
                                 // Deleting a test reports failure through a returned message. A
                                 // channel or section delete reports failure only by throwing.
@@ -504,9 +504,9 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 // проверяем родительский узел
 
                 if (childType != entityType
-                    || entityType != Entity.ETest
-                       && entityType != Entity.ESection
-                       && entityType != Entity.EChannel)
+                    || entityType != Entity.Test
+                       && entityType != Entity.Section
+                       && entityType != Entity.Channel)
                 {
                     string erMsg = string.Format(Strings.Cannot_to_list_child_of_the_type_inside_parrent, entityType.ToString(), parent.EntityType.ToString());
 
@@ -519,12 +519,12 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 TestValue parentTest = null;
                 SectionValue parentSection = null;
 
-                UriHandler parentTestUri = UriHandler.Create(parent.GetEntityUri(BRARANIX.LabCalc.TestData.Entity.ETest));
+                UriHandler parentTestUri = UriHandler.Create(parent.GetEntityUri(Entity.Test));
                 if (!parentTestUri.IsEmpty)
                 {
                     parentTest = InstanceData.GetOrCreateTestValue(_context, parentTestUri);
                 }
-                UriHandler parentSectionUri = UriHandler.Create(parent.GetEntityUri(BRARANIX.LabCalc.TestData.Entity.ESection));
+                UriHandler parentSectionUri = UriHandler.Create(parent.GetEntityUri(Entity.Section));
                 if (!parentSectionUri.IsEmpty)
                 {
                     parentSection = parentTest.GetOrCreateSection(_context, parentSectionUri);
@@ -532,7 +532,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                 // -----------------------------------------------------------------
 
-                if (entityType == Entity.ETest)
+                if (entityType == Entity.Test)
                 {
                     try
                     {
@@ -576,7 +576,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                 // -----------------------------------------------------------------
 
-                if (entityType == Entity.ESection)
+                if (entityType == Entity.Section)
                 {
                     if (parentTest == null)
                     {
@@ -593,7 +593,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                 // -----------------------------------------------------------------
 
-                if (entityType == Entity.EChannel)
+                if (entityType == Entity.Channel)
                 {
                     if (parentSection == null)
                     {
@@ -676,12 +676,12 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 // The father's test and section are resolved once, before the loop, and shared by
                 // every child. fatherUri1_Section may then be replaced inside the loop, so later
                 // children see the replacement.
-                UriHandler testUri1_1 = UriHandler.Create(fatherUri1.GetEntityUri(BRARANIX.LabCalc.TestData.Entity.ETest));
+                UriHandler testUri1_1 = UriHandler.Create(fatherUri1.GetEntityUri(Entity.Test));
                 if (!testUri1_1.IsEmpty)
                 {
                     fatherUri1_Test = InstanceData.GetOrCreateTestValue(_context, testUri1_1);
                 }
-                UriHandler sectionUri1_1 = UriHandler.Create(fatherUri1.GetEntityUri(BRARANIX.LabCalc.TestData.Entity.ESection));
+                UriHandler sectionUri1_1 = UriHandler.Create(fatherUri1.GetEntityUri(Entity.Section));
                 if (!sectionUri1_1.IsEmpty)
                 {
                     fatherUri1_Section = fatherUri1_Test.GetOrCreateSection(_context, sectionUri1_1);
@@ -722,12 +722,12 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                         TestValue childUri1_Test = null;
                         SectionValue childUri1_Section = null;
 
-                        UriHandler testUri1_2 = UriHandler.Create(childUri1.GetEntityUri(BRARANIX.LabCalc.TestData.Entity.ETest));
+                        UriHandler testUri1_2 = UriHandler.Create(childUri1.GetEntityUri(Entity.Test));
                         if (!testUri1_2.IsEmpty)
                         {
                             childUri1_Test = InstanceData.GetOrCreateTestValue(_context, testUri1_2);
                         }
-                        UriHandler sectionUri1_2 = UriHandler.Create(childUri1.GetEntityUri(BRARANIX.LabCalc.TestData.Entity.ESection));
+                        UriHandler sectionUri1_2 = UriHandler.Create(childUri1.GetEntityUri(Entity.Section));
                         if (!sectionUri1_2.IsEmpty)
                         {
                             childUri1_Section = childUri1_Test.GetOrCreateSection(_context, sectionUri1_2);
@@ -736,7 +736,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                         // -------------------------------------------------------------
 
                         // Если нашли, что потомок - это Channel
-                        if (childUri1.EntityType == Entity.EChannel)
+                        if (childUri1.EntityType == Entity.Channel)
                         {
                             // Both sides resolve through GetOrCreateSection, and the reference
                             // comparison only means "same section" if that call returns the cached
@@ -762,7 +762,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                         }
 
                         // Если выяснилось, что потомок - это Section
-                        if (childUri1.EntityType == Entity.ESection)
+                        if (childUri1.EntityType == Entity.Section)
                         {
                             // Если у папаши вдруг не существует Section, то она
                             // создается внутри его Test с именем переносимой секции
@@ -968,7 +968,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                         // -------------------------------------------------------------
 
-                        if (entity.EntityType == Entity.EChannel)
+                        if (entity.EntityType == Entity.Channel)
                         {
                             UriHandler section = entity.Parent;
                             UriHandler test = section.Parent;
@@ -983,7 +983,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                         // -------------------------------------------------------------
 
-                        if (entity.EntityType == Entity.ESection)
+                        if (entity.EntityType == Entity.Section)
                         {
                             UriHandler testUri = entity.Parent;
 
@@ -998,7 +998,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                         // -------------------------------------------------------------
 
-                        if (entity.EntityType == Entity.ETest)
+                        if (entity.EntityType == Entity.Test)
                         {
                             TestValue testValu = InstanceData.GetOrCreateTestValue(_context, entity);
 
@@ -1058,7 +1058,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                     // -------------------------------------------------------------
 
-                    if (entity.EntityType == Entity.EChannel)
+                    if (entity.EntityType == Entity.Channel)
                     {
                         UriHandler section = entity.Parent;
                         UriHandler test = section.Parent;
@@ -1072,7 +1072,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                     // -------------------------------------------------------------
 
-                    if (entity.EntityType == Entity.ESection)
+                    if (entity.EntityType == Entity.Section)
                     {
                         UriHandler test = entity.Parent;
 
@@ -1085,7 +1085,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                     // -------------------------------------------------------------
 
-                    if (entity.EntityType == Entity.ETest)
+                    if (entity.EntityType == Entity.Test)
                     {
                         InstanceData.GetOrCreateTestValue(_context, entity).GetProperties(_context, propertyKindsToFilter, out propertyValues);
 
@@ -1121,7 +1121,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                 switch (entityType)
                 {
-                    case Entity.ETest:
+                    case Entity.Test:
 
                         // This hands out the shared constant array itself. When it is called
                         // in-process, a caller that changes it would change the names seen by
@@ -1131,14 +1131,14 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                         _context.total_GetPropertyNames += (DateTime.Now - t0);
                         break;
 
-                    case Entity.ESection:
+                    case Entity.Section:
 
                         propertyNames = TestDataConstants.SectionProperties;
 
                         _context.total_GetPropertyNames += (DateTime.Now - t0);
                         break;
 
-                    case Entity.EChannel:
+                    case Entity.Channel:
 
                         propertyNames = TestDataConstants.ChannelProperties;
 

@@ -20,7 +20,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
           || riid == new Guid("00020400-0000-0000-C000-000000000046")/*IDispatch*/
           || riid == new Guid("00000000-0000-0000-C000-000000000046")/*IUnknown*/)
       {
-        ppvObject = Marshal.GetComInterfaceForObject(new BRARANIX.LabCalc.TestData.Cache.TestDataAccessor(), typeof(ITestDataAccessor));
+        ppvObject = Marshal.GetComInterfaceForObject(new BRARANIX.LabCalc.TestData.Cache.COM.TestDataAccessor(), typeof(ITestDataAccessor));
       }
       else
       {

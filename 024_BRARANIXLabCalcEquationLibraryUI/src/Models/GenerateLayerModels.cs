@@ -41,17 +41,17 @@ namespace BRARANIX.LabCalc.Equation.Library.UI.Models
         /// <summary>
         /// The standard identification constant.
         /// </summary>
-        private static readonly string StandardTypeIdentifier = "\\CalculationLibrary\\Standard\\";
+        private static readonly string StandardTypeIdentifier = string.Join(Path.DirectorySeparatorChar.ToString(), "", "CalculationLibrary", "Standard", "");
 
         /// <summary>
         /// The patches identification constant.
         /// </summary>
-        private static readonly string PatchesTypeIdentifier = "\\CalculationLibrary\\Patches\\";
+        private static readonly string PatchesTypeIdentifier = string.Join(Path.DirectorySeparatorChar.ToString(), "", "CalculationLibrary", "Patches", "");
 
         /// <summary>
         /// The custom identification constant.
         /// </summary>
-        private static readonly string CustomTypeIdentifier = "\\CalculationLibrary\\Custom\\";
+        private static readonly string CustomTypeIdentifier = string.Join(Path.DirectorySeparatorChar.ToString(), "", "CalculationLibrary", "Custom", "");
 
         /// <summary>
         /// Gets the layered model. Splits paths. 
@@ -111,7 +111,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI.Models
         {
             // Takes the last segment of the deployment root, for example C:\Apps\LabCalc\ gives
             // LabCalc, and so the data folder is LabCalc\Data.
-            var lcAttempt = Deployment.PathToRootFolderLabCalc.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+            var lcAttempt = Deployment.PathToRootFolderLabCalc.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
             string lcFolderName = string.Empty;
 
             if (lcAttempt.Length != 0)
@@ -119,7 +119,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI.Models
                 lcFolderName = lcAttempt.GetValue(lcAttempt.Length - 1) as string;
             }
 
-            var dataFolder = lcFolderName + @"\Data";
+            var dataFolder = Path.Combine(lcFolderName, "Data");
 
             // A library path outside the deployment's own Data folder gives null.
             if (!channelPath.Contains(dataFolder))

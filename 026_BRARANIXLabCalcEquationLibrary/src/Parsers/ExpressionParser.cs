@@ -1353,7 +1353,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
 			}
 
 			switch (permutationType) {
-			case PatternPermutationType.Synchronous:
+			case PatternPermutationType.All:
 				if(!ValidatePatternedChannelNameForPermutation(patternedChannelName, core, out string errorText, out IExpressionParser parser)) {
 					return $"{ExpressionParser_Permute_InvalidPatternedChannelName} {errorText}";
 				}
@@ -1382,7 +1382,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
 					}
 				}
 				return string.Empty;
-			case PatternPermutationType.Parallel:
+			case PatternPermutationType.OneToOne:
 				if(!ValidatePatternedChannelNameForPermutation(patternedChannelName, core, out errorText, out parser)) {
 					return $"{ExpressionParser_Permute_InvalidPatternedChannelName} {errorText}";
 				}

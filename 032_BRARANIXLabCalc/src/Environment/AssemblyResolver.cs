@@ -28,7 +28,7 @@ namespace BRARANIX.LabCalc.Environment
                 lock (PathsToAssemblies)
                 {
                     //If instance path exists, be sure it is the first item in our paths, so the assembly is resolved from the instance path first.
-                    PathsToAssemblies.Insert(0, $@"Data\{value}\");
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }
@@ -39,9 +39,9 @@ namespace BRARANIX.LabCalc.Environment
         /// </summary>
         public static readonly List<string> PathsToAssemblies = new List<string>
         {
-            @"Binary\Shared\CustomMath\",
-            @"Binary\Shared\",
-            @"Binary\"
+            Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar,
+            Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar,
+            "Binary" + Path.DirectorySeparatorChar
         };
 
         public Assembly OnAssemblyResolve(object sender, ResolveEventArgs e)

@@ -15,9 +15,9 @@ namespace BRARANIX.LabCalc.Environment
         /// </summary>
         public static readonly List<string> PathsToAssemblies = new List<string>
         {
-            @"Binary\Shared\CustomMath\",
-            @"Binary\Shared\",
-            @"Binary\",
+            Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar,
+            Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar,
+            "Binary" + Path.DirectorySeparatorChar,
         };
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace BRARANIX.LabCalc.Environment
                 {
                     // Inserting at position 0 makes the instance data folder the first place
                     // searched; each assignment adds another entry, and the newest is tried first.
-                    PathsToAssemblies.Insert(0, String.Format(@"Data\{0}\", value));
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }

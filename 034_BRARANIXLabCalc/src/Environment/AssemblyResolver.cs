@@ -15,9 +15,9 @@ namespace BRARANIX.LabCalc.Environment
         /// </summary>
         public readonly static List<string> PathsToAssemblies = new List<string>()
             {
-                @"Binary\Shared\CustomMath\",
-                @"Binary\Shared\",
-                @"Binary\"
+                Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar,
+                Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar,
+                "Binary" + Path.DirectorySeparatorChar
             };
 
         private const string AssemblyFileExtension = ".dll";
@@ -43,7 +43,7 @@ namespace BRARANIX.LabCalc.Environment
                 // in the list.
                 lock (PathsToAssemblies)
                 {
-                    PathsToAssemblies.Insert(0, String.Format(@"Data\{0}\", value));
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }

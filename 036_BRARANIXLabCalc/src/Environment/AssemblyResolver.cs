@@ -19,9 +19,9 @@ namespace BRARANIX.LabCalc.Environment
     /// </summary>
     public static readonly List<string> PathsToAssemblies = new List<string>
     {
-      @"Binary\Shared\CustomMath\",
-      @"Binary\Shared\",
-      @"Binary\"
+      Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar,
+      Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar,
+      "Binary" + Path.DirectorySeparatorChar
     };
     /// <summary>
     ///		Установка ващного режима
@@ -37,7 +37,7 @@ namespace BRARANIX.LabCalc.Environment
         {
           // Each assignment puts one more folder at the front, so instance folders are searched
           // before the shared ones. The lock guards only this insert.
-          PathsToAssemblies.Insert(0, @"Data\" + value + @"\");
+          PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
         }
       }
     }

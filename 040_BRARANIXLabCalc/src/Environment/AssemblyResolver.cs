@@ -16,9 +16,9 @@ namespace BRARANIX.LabCalc.Environment
 
 		public static readonly List<string> PathsToAssemblies = new List<string>()
 		{
-			{ @"Binary\Shared\CustomMath\" },
-			{ @"Binary\Shared\" },
-			{ @"Binary\" }
+			{ Path.Combine("Binary", "Shared", "CustomMath") },
+			{ Path.Combine("Binary", "Shared") },
+			{ "Binary" }
 		};
 
 		public static Assembly LoadedAssembly { private get; set; }
@@ -31,7 +31,7 @@ namespace BRARANIX.LabCalc.Environment
 				{
 					// Each set puts its folder at the front, so the latest instance folder is
 					// searched first.
-					PathsToAssemblies.Insert(0, $@"Data\{value}\");
+					PathsToAssemblies.Insert(0, Path.Combine("Data", value));
 				}
 			}
 		}

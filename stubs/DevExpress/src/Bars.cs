@@ -29,20 +29,20 @@ namespace DevExpress.Utils
 
 namespace DevExpress.XtraBars
 {
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
-    [Flags] public enum BarCanDockStyle { Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
-    public enum BarButtonStyle { Default, Check, DropDown, CheckDropDown }
-    public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
+    public enum BarDockStyle { Top }
+    [Flags] public enum BarCanDockStyle { Left = 1, Top = 2 }
+    public enum BarButtonStyle { Default, Check }
+    public enum BarItemVisibility { Always, Never }
 
     public class BarShortcut
     {
         public BarShortcut(Keys key) { Key = key; }
-        public Keys Key { get; }
+        internal Keys Key { get; }
     }
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
+        internal ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
         public BarItem Item { get; }
         public BarItemLink Link { get; }
     }
@@ -51,15 +51,15 @@ namespace DevExpress.XtraBars
     public class BarItemLink
     {
         internal BarItemLink(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
-        public BarItem Item { get; }
-        public bool BeginGroup { get; set; }
+        internal BarItem Item { get; }
+        internal bool BeginGroup { get; }
     }
 
     public class LinkPersistInfo
     {
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Link = new BarItemLink(item, beginGroup); }
-        public BarItemLink Link { get; }
+        internal BarItemLink Link { get; }
     }
 
     public class BarItemImageOptions
@@ -80,9 +80,9 @@ namespace DevExpress.XtraBars
         Image glyph;
 
         public BarItem() { ImageOptions.Changed = Update; }
-        public BarItem(BarManager manager, string caption) : this() { Manager = manager; this.caption = caption; manager?.Items.Add(this); }
+        protected BarItem(BarManager manager, string caption) : this() { Manager = manager; this.caption = caption; manager?.Items.Add(this); }
 
-        public BarManager Manager { get; set; }
+        internal BarManager Manager { get; set; }
         public string Name { get; set; }
         public int Id { get; set; }
         public object Tag { get; set; }
@@ -119,14 +119,14 @@ namespace DevExpress.XtraBars
             return t;
         }
 
-        protected void Update() { shown.RemoveAll(t => t.IsDisposed); foreach (var t in shown) Update(t); }
+        internal void Update() { shown.RemoveAll(t => t.IsDisposed); foreach (var t in shown) Update(t); }
 
         internal virtual void Update(ToolStripItem t)
         {
             t.Text = caption;
             t.ToolTipText = hint;
             t.Enabled = enabled;
-            t.Available = visibility != BarItemVisibility.Never && visibility != BarItemVisibility.OnlyInCustomizing;
+            t.Available = visibility != BarItemVisibility.Never;
             t.Image = glyph ?? (Manager?.Images is ImageList list && ImageIndex >= 0 && ImageIndex < list.Images.Count ? list.Images[ImageIndex] : null);
             if (t is ToolStripMenuItem m) m.ShortcutKeyDisplayString = ShortcutKeyDisplayString ?? (ItemShortcut != null ? new KeysConverter().ConvertToString(ItemShortcut.Key) : null);
         }
@@ -213,10 +213,10 @@ namespace DevExpress.XtraBars
         public int DockRow { get; set; }
         public int Offset { get; set; }
         public BarDockStyle DockStyle { get; set; }
-        public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+        public BarCanDockStyle CanDockStyle { get; set; }
         public Point FloatLocation { get; set; }
         public DefaultBoolean HideWhenMerging { get; set; }
-        public bool Visible { get; set; } = true;
+        internal bool Visible { get; set; } = true;
         public BarOptions OptionsBar { get; } = new BarOptions();
         public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
         internal ToolStrip Strip;
@@ -226,8 +226,6 @@ namespace DevExpress.XtraBars
     {
         public BarManager Manager { get; set; }
     }
-
-    public class StandaloneBarDockControl : BarDockControl { }
 
     /// <summary>Builds the bars of a form as a MenuStrip (the main menu) and ToolStrips, and runs the items' shortcuts.</summary>
     public class BarManager : Component, ISupportInitialize
@@ -262,10 +260,11 @@ namespace DevExpress.XtraBars
             }
         }
 
-        public void BeginInit() => lockCount++;
-        public void EndInit() { if (--lockCount <= 0) { lockCount = 0; Build(); } }
+        public void CloseMenus() { foreach (var bar in Bars.Where(b => b.Strip != null)) foreach (var item in bar.Strip.Items.OfType<ToolStripDropDownItem>()) item.HideDropDown(); }
         public void BeginUpdate() => lockCount++;
-        public void EndUpdate() => EndInit();
+        public void EndUpdate() { if (--lockCount <= 0) { lockCount = 0; Build(); } }
+        void ISupportInitialize.BeginInit() => BeginUpdate();
+        void ISupportInitialize.EndInit() => EndUpdate();
 
         void Build()
         {
@@ -311,33 +310,21 @@ namespace DevExpress.XtraBars
         }
     }
 
-    /// <summary>A context menu of bar items, shown as a ContextMenuStrip.</summary>
+    /// <summary>A context menu of bar items (the project gives it none).</summary>
     public class PopupMenu : Component, ISupportInitialize
     {
-        public PopupMenu() { }
         public PopupMenu(IContainer container) { container.Add(this); }
         public BarManager Manager { get; set; }
         public string Name { get; set; }
-        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
-
-        public void ShowPopup(Point screenPoint)
-        {
-            var strip = new ContextMenuStrip();
-            BarManager.AddLinks(strip.Items, LinksPersistInfo.Select(i => i.Link), true);
-            strip.Show(screenPoint);
-        }
-
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
     }
-
-    public class TabFormControl : Control { }
 }
 
 namespace DevExpress.XtraBars.Docking
 {
-    public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
-    public enum DockVisibility { Visible, Hidden, AutoHide }
+    public enum DockingStyle { Float, Bottom, Right }
+    public enum DockVisibility { Visible, Hidden }
 
     public class DockPanelOptions
     {
@@ -366,10 +353,8 @@ namespace DevExpress.XtraBars.Docking
 
         public new DockingStyle Dock
         {
-            get => base.Dock == DockStyle.Top ? DockingStyle.Top : base.Dock == DockStyle.Bottom ? DockingStyle.Bottom : base.Dock == DockStyle.Left ? DockingStyle.Left
-                : base.Dock == DockStyle.Right ? DockingStyle.Right : base.Dock == DockStyle.Fill ? DockingStyle.Fill : DockingStyle.Float;
-            set => base.Dock = value == DockingStyle.Top ? DockStyle.Top : value == DockingStyle.Bottom ? DockStyle.Bottom : value == DockingStyle.Left ? DockStyle.Left
-                : value == DockingStyle.Right ? DockStyle.Right : value == DockingStyle.Fill ? DockStyle.Fill : DockStyle.None;
+            get => base.Dock == DockStyle.Bottom ? DockingStyle.Bottom : base.Dock == DockStyle.Right ? DockingStyle.Right : DockingStyle.Float;
+            set => base.Dock = value == DockingStyle.Bottom ? DockStyle.Bottom : value == DockingStyle.Right ? DockStyle.Right : DockStyle.None;
         }
 
         public DockVisibility Visibility
@@ -475,19 +460,32 @@ namespace DevExpress.XtraBars.Docking2010
 
     namespace Views
     {
-        public enum DockingViewStyle { Classic, Default, Light }
+        public enum DockingViewStyle { Light }
 
+        public class DocumentProperties
+        {
+            public DefaultBoolean AllowClose { get; set; }
+            public DefaultBoolean AllowActivate { get; set; }
+            public DefaultBoolean AllowFloat { get; set; }
+            public DefaultBoolean AllowDock { get; set; }
+        }
+
+        /// <summary>A document: an MDI child form; a user's close is refused while Properties.AllowClose is False.</summary>
         public class BaseDocument
         {
-            internal BaseDocument(Control control) { Control = control; }
+            internal BaseDocument(Control control)
+            {
+                Control = control;
+                if (control is Form form) form.FormClosing += (s, e) => e.Cancel |= e.CloseReason == CloseReason.UserClosing && Properties.AllowClose == DefaultBoolean.False;
+            }
             public Control Control { get; }
             public string Caption { get => Control.Text; set => Control.Text = value; }
-            public Form Form => Control as Form;
+            public DocumentProperties Properties { get; } = new DocumentProperties();
         }
 
         public class DocumentEventArgs : EventArgs
         {
-            public DocumentEventArgs(BaseDocument document) { Document = document; }
+            internal DocumentEventArgs(BaseDocument document) { Document = document; }
             public BaseDocument Document { get; }
         }
         public delegate void DocumentEventHandler(object sender, DocumentEventArgs e);
@@ -528,10 +526,10 @@ namespace DevExpress.XtraBars.Docking2010
 
 namespace DevExpress.XtraBars.Navigation
 {
-    public enum ScrollBarMode { Default, Auto, Touch, Hidden }
-    public enum ElementStyle { Group, Item }
-    public enum AccordionControlViewType { Standard, HamburgerMenu }
-    public enum TileBarItemSize { Default, Medium, Wide }
+    public enum ScrollBarMode { Touch }
+    public enum ElementStyle { Item }
+    public enum AccordionControlViewType { HamburgerMenu }
+    public enum TileBarItemSize { Default, Wide }
 
     public class AccordionOptionsMinimizing { public int NormalWidth { get; set; } }
 
@@ -552,7 +550,7 @@ namespace DevExpress.XtraBars.Navigation
         public ImageOptions ImageOptions { get; } = new ImageOptions();
         public ChangeNotifyingCollection<AccordionControlElement> Elements { get; } = new ChangeNotifyingCollection<AccordionControlElement>();
         public event EventHandler Click;
-        public void PerformClick() => Click?.Invoke(this, EventArgs.Empty);
+        internal void PerformClick() => Click?.Invoke(this, EventArgs.Empty);
         internal void SetOwner(AccordionControl owner) { Owner = owner; foreach (var e in Elements) e.SetOwner(owner); }
     }
 
@@ -623,7 +621,6 @@ namespace DevExpress.XtraBars.Navigation
         public TileBarItem() { Elements.Changed = () => Owner?.Changed(); }
         public string Name { get; set; }
         public int Id { get; set; }
-        public object Tag { get; set; }
         public string Text { get => Elements.Count > 0 ? Elements[0].Text : null; set { if (Elements.Count == 0) Elements.Add(new TileItemElement()); Elements[0].Text = value; Owner?.Changed(); } }
         public Image Image { get; set; }
         public Padding Padding { get; set; }
@@ -637,7 +634,7 @@ namespace DevExpress.XtraBars.Navigation
 
         public void PerformItemClick()
         {
-            ItemClick?.Invoke(this, new TileItemEventArgs(this));
+            ItemClick?.Invoke(this, new TileItemEventArgs());
             if (DropDownControl != null && Owner?.ButtonOf(this) is Control button && button.IsHandleCreated)
             {
                 var host = new ToolStripControlHost(DropDownControl) { AutoSize = false, Size = DropDownControl.Size };
@@ -653,7 +650,6 @@ namespace DevExpress.XtraBars.Navigation
         internal TileBar Owner;
         public TileBarGroup() { Items.Added = i => i.Owner = Owner; Items.Changed = () => Owner?.Changed(); }
         public string Name { get; set; }
-        public string Text { get; set; }
         public ChangeNotifyingCollection<TileBarItem> Items { get; } = new ChangeNotifyingCollection<TileBarItem>();
     }
 
@@ -719,8 +715,6 @@ namespace DevExpress.XtraBars.Navigation
     }
 
     public class TileBarDropDownContainer : Panel { }
-    public class OfficeNavigationBar : Control { }
-    public class TileNavPane : Control { }
 }
 
 namespace DevExpress.XtraBars.FluentDesignSystem

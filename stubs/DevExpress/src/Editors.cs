@@ -17,24 +17,30 @@ namespace DevExpress.XtraEditors
 {
     public interface IStyleController { }
 
-    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
-    public enum ImageLocation { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight }
-    public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
-    public enum DropDownArrowStyle { Default, SplitButton, Show, Hide }
-    public enum HighlightStyle { Default, Standard, Skinned }
-    public enum FormBorderEffect { Default, None, Shadow, Glow }
+    public enum LabelAutoSizeMode { Horizontal, Vertical }
+    public enum ImageLocation { MiddleCenter }
+    public enum ImageAlignToText { LeftCenter, TopLeft, TopCenter }
+    public enum DropDownArrowStyle { SplitButton, Show }
+    public enum HighlightStyle { Standard }
+    public enum FormBorderEffect { Shadow }
 
     public class XtraForm : Form
     {
         public FormBorderEffect FormBorderEffect { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+        public FormIconOptions IconOptions => new FormIconOptions(this);
     }
 
-    public class XtraUserControl : UserControl
+    /// <summary>The icon settings of a form.</summary>
+    public class FormIconOptions
     {
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        readonly Form form;
+        internal FormIconOptions(Form form) { this.form = form; }
+        public bool ShowIcon { get => form.ShowIcon; set => form.ShowIcon = value; }
     }
+
+    public class XtraUserControl : UserControl { }
 
     public class XtraScrollableControl : ScrollableControl
     {
@@ -66,19 +72,39 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class SimpleButton : Button
+    /// <summary>A push button (a Button inside); Click is raised when it is pressed or PerformClick is called.</summary>
+    public class SimpleButton : BaseControl, IButtonControl
     {
-        readonly ToolTip tip = new ToolTip();
-        public SimpleButton() { ImageOptions.Changed = () => Image = ImageOptions.Resolve(); }
+        readonly Button button = new Button { Dock = DockStyle.Fill, TextImageRelation = TextImageRelation.ImageBeforeText };
+
+        public SimpleButton()
+        {
+            Size = button.Size;
+            Controls.Add(button);
+            button.Click += (s, e) => PerformClick();
+            button.KeyDown += (s, e) => OnKeyDown(e);
+            ImageOptions.Changed = () => button.Image = ImageOptions.Resolve();
+        }
+
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public ImageOptions ImageOptions { get; } = new ImageOptions();
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public BorderStyles ButtonStyle { get; set; }
         public bool AutoWidthInLayoutControl { get; set; }
         public DefaultBoolean ShowFocusRectangle { get; set; }
-        public IStyleController StyleController { get; set; }
-        public string ToolTip { get => tip.GetToolTip(this); set => tip.SetToolTip(this, value); }
-        protected override void OnCreateControl() { Appearance.ApplyTo(this); base.OnCreateControl(); }
+        public DialogResult DialogResult { get; set; }
+        public override string Text { get => button.Text; set => button.Text = value; }
+        void IButtonControl.NotifyDefault(bool value) => button.NotifyDefault(value);
+
+        public void PerformClick()
+        {
+            if (!Enabled) return;
+            OnClick(EventArgs.Empty);
+            if (DialogResult != DialogResult.None && FindForm() is Form form) form.DialogResult = DialogResult;
+        }
+
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); button.Focus(); }
+        protected override void OnCreateControl() { Appearance.ApplyTo(button); base.OnCreateControl(); }
     }
 
     public class ShowDropDownControlEventArgs : EventArgs { }
@@ -97,7 +123,6 @@ namespace DevExpress.XtraEditors
             if (DropDownControl == null) return;
             ShowDropDownControl?.Invoke(this, new ShowDropDownControlEventArgs());
             if (DropDownControl is DXPopupMenu menu) menu.ShowPopup(this, new Point(0, Height));
-            else if (DropDownControl is XtraBars.PopupMenu bars) bars.ShowPopup(PointToScreen(new Point(0, Height)));
         }
     }
 
@@ -112,7 +137,7 @@ namespace DevExpress.XtraEditors
         protected override void OnCreateControl()
         {
             Appearance.ApplyTo(this);
-            if (AutoSizeMode == LabelAutoSizeMode.Vertical || AutoSizeMode == LabelAutoSizeMode.None) base.AutoSize = false;
+            if (AutoSizeMode == LabelAutoSizeMode.Vertical) base.AutoSize = false;
             Image = Appearance.Image ?? ImageOptions.ImageFrom(Appearance.ImageList, Appearance.ImageIndex);
             base.OnCreateControl();
         }
@@ -121,7 +146,6 @@ namespace DevExpress.XtraEditors
     public class PanelControl : Panel
     {
         public new BorderStyles BorderStyle { set => base.BorderStyle = value.ToWin(); }
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
 
     public class SplitGroupPanel : PanelControl
@@ -144,7 +168,6 @@ namespace DevExpress.XtraEditors
         }
         public new SplitGroupPanel Panel1 { get; }
         public new SplitGroupPanel Panel2 { get; }
-        public bool Horizontal { get => Orientation == Orientation.Vertical; set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
         public int SplitterPosition { get => SplitterDistance; set => SplitterDistance = value; }
         public new event EventHandler SplitterMoved;
     }
@@ -162,9 +185,9 @@ namespace DevExpress.XtraEditors
     public abstract class BaseEdit : BaseControl
     {
         object editValue;
-        protected readonly Control Inner;
+        private protected readonly Control Inner;
 
-        protected BaseEdit(Control inner, RepositoryItem properties)
+        private protected BaseEdit(Control inner, RepositoryItem properties)
         {
             Inner = inner;
             Properties = properties;
@@ -180,13 +203,15 @@ namespace DevExpress.XtraEditors
             inner.Click += (s, e) => OnClick(e);
         }
 
-        public RepositoryItem Properties { get; }
+        internal RepositoryItem Properties { get; }
         public object OldEditValue { get; private set; }
         static readonly ErrorProvider errors = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
         /// <summary>The error shown beside the editor (empty: none).</summary>
         public string ErrorText { get => errors.GetError(this); set => errors.SetError(this, value ?? string.Empty); }
         public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
-        public BorderStyles BorderStyle { get; set; }
+        /// <summary>Whether the value was changed since the editor opened.</summary>
+        public bool IsModified { get; set; }
+        public virtual void DeselectAll() { }
         public event ChangingEventHandler EditValueChanging;
         public event EventHandler EditValueChanged;
 
@@ -196,18 +221,22 @@ namespace DevExpress.XtraEditors
             set
             {
                 if (Equals(editValue, value)) return;
-                var e = new ChangingEventArgs(editValue, value);
+                var e = new ChangingEventArgs();
                 EditValueChanging?.Invoke(this, e);
                 if (e.Cancel) { ShowValue(editValue); return; }
                 OldEditValue = editValue;
-                editValue = e.NewValue;
+                editValue = value;
+                IsModified = true;
                 ShowValue(editValue);
                 EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
+        /// <summary>The height of a one-line editor (0: the editor takes the height it is given).</summary>
+        internal virtual int FixedHeight => Inner is TextBox box && box.Multiline ? 0 : Inner.PreferredSize.Height;
+
         /// <summary>Shows the value in the inner control.</summary>
-        protected abstract void ShowValue(object value);
+        private protected abstract void ShowValue(object value);
 
         public bool DoValidate()
         {
@@ -234,7 +263,7 @@ namespace DevExpress.XtraEditors
     public class TextEdit : BaseEdit
     {
         public TextEdit() : this(new TextBox(), new RepositoryItemTextEdit()) { }
-        protected TextEdit(TextBoxBase box, RepositoryItemTextEdit properties) : base(box, properties)
+        private protected TextEdit(TextBoxBase box, RepositoryItemTextEdit properties) : base(box, properties)
         {
             box.TextChanged += (s, e) => { EditValue = box.Text; OnTextChanged(e); };
             Height = box.PreferredHeight;
@@ -243,14 +272,13 @@ namespace DevExpress.XtraEditors
         TextBoxBase Box => (TextBoxBase)Inner;
         public override string Text { get => Box.Text; set => Box.Text = value ?? string.Empty; }
         public int SelectionStart { get => Box.SelectionStart; set => Box.SelectionStart = value; }
-        public void DeselectAll() => Box.DeselectAll();
-        public void SelectAll() => Box.SelectAll();
-        public event EventHandler ReadOnlyChanged;
-        protected override void ShowValue(object value) { var t = value?.ToString() ?? string.Empty; if (Box.Text != t) Box.Text = t; }
+        public override void DeselectAll() => Box.DeselectAll();
+        internal void SelectAll() => Box.SelectAll();
+        private protected override void ShowValue(object value) { var t = value?.ToString() ?? string.Empty; if (Box.Text != t) Box.Text = t; }
         internal override void ApplyProperties()
         {
             base.ApplyProperties();
-            if (Box.ReadOnly != IsReadOnly) { Box.ReadOnly = IsReadOnly; ReadOnlyChanged?.Invoke(this, EventArgs.Empty); }
+            Box.ReadOnly = IsReadOnly;
         }
     }
 
@@ -260,18 +288,11 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
     }
 
-    public class ButtonEdit : TextEdit
-    {
-        public ButtonEdit() : base(new TextBox(), new RepositoryItemButtonEdit()) { }
-        public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
-    }
-
     public class TokenEdit : TextEdit
     {
         public List<object> CheckedItems { get; } = new List<object>();
     }
 
-    public class TokenEditToken { }
     public class TokenEditTokenInfo { public Rectangle Bounds { get; internal set; } public object Token { get; internal set; } }
     public class TokenEditValidateTokenEventArgs : EventArgs { public bool IsValid { get; set; } }
     public class TokenEditCustomDrawTokenBackgroundEventArgs : EventArgs
@@ -311,7 +332,7 @@ namespace DevExpress.XtraEditors
             Combo.EndUpdate();
         }
 
-        protected override void ShowValue(object value) { Fill(); Combo.SelectedItem = value; if (Combo.SelectedIndex < 0) Combo.Text = value?.ToString() ?? string.Empty; }
+        private protected override void ShowValue(object value) { Fill(); Combo.SelectedItem = value; if (Combo.SelectedIndex < 0) Combo.Text = value?.ToString() ?? string.Empty; }
 
         internal override void ApplyProperties()
         {
@@ -333,7 +354,7 @@ namespace DevExpress.XtraEditors
         public bool Checked { get => Box.Checked; set => Box.Checked = value; }
         public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
         public event EventHandler CheckedChanged;
-        protected override void ShowValue(object value) => Box.Checked = value is bool b && b;
+        private protected override void ShowValue(object value) => Box.Checked = value is bool b && b;
         internal override void ApplyProperties() { base.ApplyProperties(); Box.Text = Properties.Caption; Box.Enabled = !IsReadOnly; }
     }
 
@@ -342,7 +363,6 @@ namespace DevExpress.XtraEditors
         public int Index { get; internal set; }
         public DrawItemState State { get; internal set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public bool Handled { get; set; }
     }
     public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
 
@@ -356,8 +376,9 @@ namespace DevExpress.XtraEditors
         public object HtmlImages { get; set; }
         public bool ItemAutoHeight { get; set; }
         public int ItemCount => Items.Count;
+        public object GetItemValue(int index) => Items[index];
         public IStyleController StyleController { get; set; }
-        public ToolTipController ToolTipController { get => toolTipController; set { toolTipController = value; value?.Attach(this); } }
+        public ToolTipController ToolTipController { get => toolTipController; set { toolTipController = value; value?.Attach(this, this); } }
         readonly ToolTip tip = new ToolTip();
         public SuperToolTip SuperTip { set => tip.SetToolTip(this, value?.ToString()); }
         ListBoxDrawItemEventHandler drawItem;
@@ -400,6 +421,7 @@ namespace DevExpress.XtraEditors
 
     public static class XtraMessageBox
     {
+        public static bool SmartTextWrap { get; set; }
         public static DialogResult Show(string text) => MessageBox.Show(text);
         public static DialogResult Show(string text, string caption) => MessageBox.Show(text, caption);
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(text, caption, buttons);
@@ -425,15 +447,14 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public enum TileControlScrollMode { Default, None, ScrollBar, ScrollButtons }
-    public enum TileItemContentAlignment { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight, Manual }
-    public enum TileItemBorderVisibility { Auto, Always, Never }
+    public enum TileControlScrollMode { ScrollButtons }
+    public enum TileItemContentAlignment { TopLeft, MiddleCenter }
+    public enum TileItemBorderVisibility { Always }
 
     public class TileItemAppearances
     {
         public AppearanceObject Normal { get; } = new AppearanceObject();
         public AppearanceObject Selected { get; } = new AppearanceObject();
-        public AppearanceObject Hovered { get; } = new AppearanceObject();
     }
 
     public class TileItemElementImageOptions : ImageOptions
@@ -451,27 +472,24 @@ namespace DevExpress.XtraEditors
 
     public class TileItemEventArgs : EventArgs
     {
-        public TileItemEventArgs(XtraBars.Navigation.TileBarItem item) { Item = item; }
-        public XtraBars.Navigation.TileBarItem Item { get; }
+        internal TileItemEventArgs() { }
     }
     public delegate void TileItemClickEventHandler(object sender, TileItemEventArgs e);
 
     namespace Controls
     {
-        public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+        public enum BorderStyles { NoBorder, Simple, UltraFlat }
 
-        public static class BorderStylesExtensions
+        internal static class BorderStylesExtensions
         {
-            internal static BorderStyle ToWin(this BorderStyles style) => style == BorderStyles.NoBorder ? BorderStyle.None : style == BorderStyles.Style3D ? BorderStyle.Fixed3D : BorderStyle.FixedSingle;
+            internal static BorderStyle ToWin(this BorderStyles style) => style == BorderStyles.NoBorder ? BorderStyle.None : BorderStyle.FixedSingle;
         }
-        public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, Ellipsis, Combo, Delete, Plus, Minus, OK, Undo, Redo, Search, Clear }
+        public enum ButtonPredefines { Combo, Delete }
         public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
         public class ChangingEventArgs : CancelEventArgs
         {
-            public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-            public object OldValue { get; }
-            public object NewValue { get; set; }
+            internal ChangingEventArgs() { }
         }
         public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
 
@@ -479,19 +497,10 @@ namespace DevExpress.XtraEditors
 
         public class EditorButton
         {
-            public EditorButton(ButtonPredefines kind) { Kind = kind; }
+            public EditorButton(ButtonPredefines kind) { }
             public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, EditorButtonImageOptions imageOptions,
                 KeyShortcut shortcut, SerializableAppearanceObject appearance, SerializableAppearanceObject appearanceHovered, SerializableAppearanceObject appearancePressed,
-                SerializableAppearanceObject appearanceDisabled, string toolTip, object tag, object superTip, ToolTipAnchor toolTipAnchor)
-            {
-                Kind = kind; Caption = caption; Enabled = enabled; Visible = visible; ToolTip = toolTip; Tag = tag;
-            }
-            public ButtonPredefines Kind { get; set; }
-            public string Caption { get; set; }
-            public bool Enabled { get; set; } = true;
-            public bool Visible { get; set; } = true;
-            public string ToolTip { get; set; }
-            public object Tag { get; set; }
+                SerializableAppearanceObject appearanceDisabled, string toolTip, object tag, object superTip, ToolTipAnchor toolTipAnchor) { }
         }
 
         public class EditorButtonCollection : List<EditorButton> { }
@@ -514,6 +523,7 @@ namespace DevExpress.XtraEditors
             bool readOnly;
             internal BaseEdit Owner;
             public string Name { get; set; }
+            public DefaultBoolean AllowHtmlDraw { get; set; }
             public bool AutoHeight { get; set; } = true;
             public bool ReadOnly { get => readOnly; set { readOnly = value; Owner?.ApplyProperties(); } }
             public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -582,7 +592,7 @@ namespace DevExpress.Utils
         public class FlyoutPanelToolForm : Form
         {
             readonly Control owner;
-            public FlyoutPanelToolForm(Control owner, FlyoutPanel flyoutPanel, FlyoutPanelOptions options)
+            protected FlyoutPanelToolForm(Control owner, FlyoutPanel flyoutPanel, FlyoutPanelOptions options)
             {
                 this.owner = owner;
                 FormBorderStyle = FormBorderStyle.None;
@@ -594,8 +604,7 @@ namespace DevExpress.Utils
 
         public class BeakFormViewInfo
         {
-            public BeakFormViewInfo(FlyoutPanelBeakForm form) { Form = form; }
-            public FlyoutPanelBeakForm Form { get; }
+            public BeakFormViewInfo(FlyoutPanelBeakForm form) { }
         }
 
         public class FlyoutPanelBeakForm : FlyoutPanelToolForm

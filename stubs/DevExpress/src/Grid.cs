@@ -14,6 +14,7 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid
 {
@@ -40,6 +41,7 @@ namespace DevExpress.XtraGrid
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public BaseView MainView { get => mainView; set { mainView = value; value.GridControl = this; } }
         public object DataSource { get => dataSource; set { dataSource = value; RefreshDataSource(); } }
+        public BaseView FocusedView => mainView;
 
         public void BeginUpdate() => lockCount++;
         public void EndUpdate() { if (lockCount > 0) lockCount--; RefreshDataSource(); }
@@ -50,8 +52,9 @@ namespace DevExpress.XtraGrid
             if (lockCount > 0) return;
             Grid.DataSource = null;
             var view = mainView as GridView;
-            if (dataSource != null && view != null && view.Columns.Count == 0)
-                foreach (PropertyDescriptor p in ListBindingHelper.GetListItemProperties(dataSource))
+            var props = dataSource == null ? null : ListBindingHelper.GetListItemProperties(dataSource);
+            if (props != null && view != null && view.Columns.Count == 0)
+                foreach (PropertyDescriptor p in props)
                     if (p.IsBrowsable) view.Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, Visible = true, VisibleIndex = view.Columns.Count });
             Grid.Columns.Clear();
             if (view != null)
@@ -59,8 +62,24 @@ namespace DevExpress.XtraGrid
                     Grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = c.FieldName, HeaderText = c.Caption ?? c.FieldName, Name = c.FieldName, Tag = c, Width = c.Width, ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly,
                         AutoSizeMode = c == view.AutoFillColumn ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.NotSet });
             Grid.ReadOnly = view != null && (!view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly);
-            Grid.ColumnHeadersVisible = view?.OptionsView.ShowColumnHeaders ?? true;
-            Grid.DataSource = dataSource;
+            Grid.DataSource = view == null || !(dataSource is IEnumerable rows) ? dataSource : Ordered(rows, props, view);
+        }
+
+        /// <summary>The rows ordered by the grouped columns, then by the sorted columns (the source itself when none is set).</summary>
+        static object Ordered(IEnumerable rows, PropertyDescriptorCollection props, GridView view)
+        {
+            var keys = view.Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).Concat(view.Columns.Where(c => c.GroupIndex < 0 && c.SortOrder != ColumnSortOrder.None))
+                .Where(c => props?[c.FieldName] != null).ToList();
+            if (keys.Count == 0) return rows;
+            IOrderedEnumerable<object> list = null;
+            foreach (var c in keys)
+            {
+                var p = props[c.FieldName];
+                Func<object, object> key = r => p.GetValue(r);
+                bool desc = c.SortOrder == ColumnSortOrder.Descending;
+                list = list == null ? (desc ? rows.Cast<object>().OrderByDescending(key) : rows.Cast<object>().OrderBy(key)) : (desc ? list.ThenByDescending(key) : list.ThenBy(key));
+            }
+            return list.ToList();
         }
 
         void ISupportInitialize.BeginInit() => BeginUpdate();
@@ -71,10 +90,7 @@ namespace DevExpress.XtraGrid
     {
         public class CellValueChangedEventArgs : EventArgs
         {
-            public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
-            public int RowHandle { get; }
-            public GridColumn Column { get; }
-            public object Value { get; }
+            internal CellValueChangedEventArgs() { }
         }
         public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 
@@ -114,7 +130,6 @@ namespace DevExpress.XtraGrid
             public bool ResetSelectionClickOutsideCheckboxSelector { get; set; }
             public bool ShowGroupPanel { get; set; } = true;
             public bool ShowIndicator { get; set; } = true;
-            public bool ShowColumnHeaders { get; set; } = true;
         }
 
         public class GridViewAppearances
@@ -124,16 +139,26 @@ namespace DevExpress.XtraGrid
 
         public class GridColumnCollection : List<GridColumn>
         {
-            public GridColumn this[string fieldName] => Find(c => c.FieldName == fieldName);
+            internal GridView Owner;
+            internal new void Add(GridColumn column) { column.View = Owner; base.Add(column); }
+            public new void AddRange(IEnumerable<GridColumn> columns) { foreach (var c in columns) Add(c); }
+        }
+
+        namespace ViewInfo
+        {
+            public class GridHitInfo
+            {
+                public bool InRow { get; internal set; }
+            }
         }
 
         /// <summary>Columns, focus, selection and editing of the rows its grid shows.</summary>
         public class GridView : BaseView
         {
             DataGridView view;
-            public GridView() { }
-            public GridView(IContainer container) { container.Add(this); }
-            public GridColumnCollection Columns { get; } = new GridColumnCollection();
+            public GridView() { Columns = new GridColumnCollection { Owner = this }; }
+            public GridColumnCollection Columns { get; }
+            internal DataGridView Grid => view;
             public GridOptions OptionsBehavior { get; } = new GridOptions();
             public GridOptions OptionsView { get; } = new GridOptions();
             public GridOptions OptionsSelection { get; } = new GridOptions();
@@ -165,7 +190,7 @@ namespace DevExpress.XtraGrid
             void OnEditingTextChanged(object sender, EventArgs e)
             {
                 if (view?.CurrentCell != null && view.IsCurrentCellInEditMode)
-                    CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(view.CurrentCell.RowIndex, FocusedColumn, ((Control)sender).Text));
+                    CellValueChanging?.Invoke(this, new CellValueChangedEventArgs());
             }
 
             GridColumn ColumnOf(DataGridViewColumn c) => c?.Tag as GridColumn;
@@ -181,13 +206,15 @@ namespace DevExpress.XtraGrid
             }
 
             public object FocusedValue => view?.CurrentCell?.Value;
+            public int RowCount => view?.Rows.Count ?? 0;
+            public string GetFocusedDisplayText() => view?.CurrentCell?.FormattedValue?.ToString() ?? string.Empty;
+            public GridHitInfo CalcHitInfo(int x, int y) => new GridHitInfo { InRow = view != null && view.HitTest(x, y).Type == DataGridViewHitTestType.Cell };
             public object EditingValue => view?.IsCurrentCellInEditMode == true ? view.EditingControl?.Text : view?.CurrentCell?.Value;
             public bool IsEditing => view?.IsCurrentCellInEditMode == true;
             public bool IsFirstRow => view?.CurrentCell?.RowIndex == 0;
             public bool IsLastRow => view?.CurrentCell != null && view.CurrentCell.RowIndex == view.Rows.Count - 1;
             public object GetFocusedRow() => view?.CurrentRow?.DataBoundItem;
-            public object GetFocusedRowCellValue(GridColumn column) => GetFocusedRowCellValue(column?.FieldName);
-            public object GetFocusedRowCellValue(string fieldName) => view?.CurrentRow == null || !view.Columns.Contains(fieldName) ? null : view.CurrentRow.Cells[fieldName].Value;
+            public object GetFocusedRowCellValue(GridColumn column) => view?.CurrentRow == null || column == null || !view.Columns.Contains(column.FieldName) ? null : view.CurrentRow.Cells[column.FieldName].Value;
             public void CloseEditor() => view?.EndEdit();
             public void ClearSelection() => view?.ClearSelection();
             public void SelectRow(int rowHandle) { if (view != null && rowHandle >= 0 && rowHandle < view.Rows.Count) view.Rows[rowHandle].Selected = true; }
@@ -195,16 +222,11 @@ namespace DevExpress.XtraGrid
             public void ExpandGroupRow(int rowHandle) { }
         }
 
-        namespace ViewInfo { public class GridHitInfo { } }
     }
 
     namespace Views.WinExplorer
     {
-        public class WinExplorerView : BaseView
-        {
-            public WinExplorerView() { }
-            public WinExplorerView(IContainer container) { container.Add(this); }
-        }
+        public class WinExplorerView : BaseView { }
     }
 
     namespace Columns
@@ -226,16 +248,25 @@ namespace DevExpress.XtraGrid
             public bool AllowFilter { get; set; } = true;
         }
 
-        public class FormatInfo { public FormatType FormatType { get; set; } public string FormatString { get; set; } }
+        public class FormatInfo { public FormatType FormatType { get; set; } }
 
         public class GridColumn : Component
         {
+            int width = 75, minWidth;
+            internal GridView View;
+            DataGridViewColumn Shown => View?.Grid?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == this);
             public string Name { get; set; }
             public string Caption { get; set; }
             public string FieldName { get; set; }
             public bool Visible { get; set; }
             public int VisibleIndex { get; set; } = -1;
-            public int Width { get; set; } = 75;
+            public int GroupIndex { get; set; } = -1;
+            public int Width { get => Shown?.Width ?? width; set { width = value; if (Shown != null) Shown.Width = value; } }
+            public int MinWidth { get => minWidth; set { minWidth = value; if (Shown != null) Shown.MinimumWidth = Math.Max(2, value); } }
+            public AppearanceObject AppearanceHeader { get; } = new AppearanceObject { Font = Control.DefaultFont };
+            public Type ColumnType => (View?.GridControl?.DataSource is object source ? ListBindingHelper.GetListItemProperties(source)[FieldName]?.PropertyType : null) ?? typeof(object);
+            public int GetBestWidth() => Shown?.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true) ?? width;
+            public void BestFit() => Width = GetBestWidth();
             public RepositoryItem ColumnEdit { get; set; }
             public ColumnSortMode SortMode { get; set; }
             public ColumnSortOrder SortOrder { get; set; }
@@ -251,16 +282,16 @@ namespace DevExpress.XtraVerticalGrid
     using DevExpress.XtraVerticalGrid.Events;
     using DevExpress.XtraVerticalGrid.Rows;
 
-    public enum PropertySort { NoSort, Alphabetical, Categorized, CategorizedAlphabetical }
+    public enum PropertySort { NoSort }
 
     public class PropertyGridOptions
     {
-        public PropertySort PropertySort { get; set; } = PropertySort.Categorized;
+        public PropertySort PropertySort { get; set; }
         public bool ResizeHeaderPanel { get; set; } = true;
         public bool EnableContextMenu { get; set; } = true;
     }
 
-    /// <summary>Shows a row (caption and value) per browsable property of SelectedObject in a two-column DataGridView.</summary>
+    /// <summary>Shows a row (caption and value) per browsable property of SelectedObject, under a row per category, in a two-column DataGridView.</summary>
     public class PropertyGridControl : Control, ISupportInitialize
     {
         readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, ColumnHeadersVisible = false, ReadOnly = true, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
@@ -285,6 +316,8 @@ namespace DevExpress.XtraVerticalGrid
         public PropertyGridOptions OptionsBehavior { get; } = new PropertyGridOptions();
         public PropertyGridOptions OptionsMenu { get; } = new PropertyGridOptions();
         public BaseRow FocusedRow => grid.CurrentRow?.Tag as BaseRow;
+        ToolTipController toolTipController;
+        public ToolTipController ToolTipController { get => toolTipController; set { toolTipController = value; value?.Attach(this, grid); } }
         public event GetCustomRowCellEditEventHandler CustomRecordCellEdit;
         public event CustomDrawRowHeaderCellEventHandler CustomDrawRowHeaderCell;
         public event CustomDrawRowValueCellEventHandler CustomDrawRowValueCell;
@@ -301,8 +334,12 @@ namespace DevExpress.XtraVerticalGrid
                     if (value != null)
                     {
                         var props = TypeDescriptor.GetProperties(value).Cast<PropertyDescriptor>().Where(p => p.IsBrowsable);
-                        if (OptionsBehavior.PropertySort != PropertySort.NoSort) props = props.OrderBy(p => p.Category).ThenBy(p => p.DisplayName);
-                        foreach (var p in props) Rows.Add(new EditorRow { Name = "row" + p.Name, Properties = { Caption = p.DisplayName, Value = p.GetValue(value) } });
+                        foreach (var category in props.GroupBy(p => p.Category))
+                        {
+                            var row = new CategoryRow { Name = "category" + category.Key, Properties = { Caption = category.Key } };
+                            foreach (var p in category) row.ChildRows.Add(new EditorRow { Name = "row" + p.Name, Properties = { Caption = p.DisplayName, Value = p.GetValue(value) } });
+                            Rows.Add(row);
+                        }
                     }
                 }
                 Fill();
@@ -312,13 +349,20 @@ namespace DevExpress.XtraVerticalGrid
         void Fill()
         {
             grid.Rows.Clear();
-            foreach (var row in Rows)
+            Fill(Rows);
+        }
+
+        void Fill(IEnumerable<BaseRow> rows)
+        {
+            foreach (var row in rows)
             {
-                CustomRecordCellEdit?.Invoke(this, new GetCustomRowCellEditEventArgs(row));
+                if (!(row is CategoryRow)) CustomRecordCellEdit?.Invoke(this, new GetCustomRowCellEditEventArgs(row));
                 if (!row.Visible) continue;
                 int i = grid.Rows.Add(row.Properties.Caption, row.Properties.Value?.ToString());
                 grid.Rows[i].Tag = row;
+                if (row is CategoryRow) grid.Rows[i].DefaultCellStyle.Font = new Font(Font, FontStyle.Bold);
                 if (row.Height > 0) grid.Rows[i].MinimumHeight = Math.Min(row.Height, 65536);
+                Fill(row.ChildRows);
             }
         }
 
@@ -332,7 +376,7 @@ namespace DevExpress.XtraVerticalGrid
             if (!appearance.BackColor.IsEmpty) e.CellStyle.BackColor = appearance.BackColor;
         }
 
-        public void BestFit() => grid.AutoResizeColumn(0, DataGridViewAutoSizeColumnMode.AllCells);
+        public void BestFit() { Fill(); grid.AutoResizeColumn(0, DataGridViewAutoSizeColumnMode.AllCells); }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() => Fill();
     }
@@ -342,7 +386,6 @@ namespace DevExpress.XtraVerticalGrid
         public class RowProperties
         {
             public string Caption { get; set; }
-            public string FieldName { get; set; }
             public object Value { get; set; }
         }
 
@@ -352,16 +395,18 @@ namespace DevExpress.XtraVerticalGrid
             public bool Visible { get; set; } = true;
             public int Height { get; set; }
             public RowProperties Properties { get; } = new RowProperties();
+            public List<BaseRow> ChildRows { get; } = new List<BaseRow>();
         }
 
         public class EditorRow : BaseRow { }
+        internal class CategoryRow : BaseRow { }
     }
 
     namespace Events
     {
         public class GetCustomRowCellEditEventArgs : EventArgs
         {
-            public GetCustomRowCellEditEventArgs(BaseRow row) { Row = row; }
+            internal GetCustomRowCellEditEventArgs(BaseRow row) { Row = row; }
             public BaseRow Row { get; }
             public RepositoryItem RepositoryItem { get; set; }
         }
@@ -369,7 +414,7 @@ namespace DevExpress.XtraVerticalGrid
 
         public class CustomDrawRowHeaderCellEventArgs : EventArgs
         {
-            public CustomDrawRowHeaderCellEventArgs(BaseRow row, AppearanceObject appearance) { Row = row; Appearance = appearance; }
+            internal CustomDrawRowHeaderCellEventArgs(BaseRow row, AppearanceObject appearance) { Row = row; Appearance = appearance; }
             public BaseRow Row { get; }
             public AppearanceObject Appearance { get; }
         }
@@ -377,15 +422,15 @@ namespace DevExpress.XtraVerticalGrid
 
         public class CustomDrawRowValueCellEventArgs : CustomDrawRowHeaderCellEventArgs
         {
-            public CustomDrawRowValueCellEventArgs(BaseRow row, AppearanceObject appearance) : base(row, appearance) { }
+            internal CustomDrawRowValueCellEventArgs(BaseRow row, AppearanceObject appearance) : base(row, appearance) { }
         }
         public delegate void CustomDrawRowValueCellEventHandler(object sender, CustomDrawRowValueCellEventArgs e);
     }
 }
 
-namespace DevExpress.XtraSplashScreen
+namespace DevExpress.XtraWaitForm
 {
-    /// <summary>The wait form: a small borderless window with a caption and a description.</summary>
+    /// <summary>The base of a project's wait form: a small borderless window with a caption and a description.</summary>
     public class WaitForm : Form
     {
         readonly Label caption = new Label { Dock = DockStyle.Top, Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold), Height = 24 };
@@ -402,11 +447,16 @@ namespace DevExpress.XtraSplashScreen
             caption.Text = "Please wait";
             description.Text = "Loading ...";
         }
-        public virtual void SetCaption(string text) => caption.Text = text;
-        public virtual void SetDescription(string text) => description.Text = text;
+        internal void SetCaption(string text) => caption.Text = text;
+        internal void SetDescription(string text) => description.Text = text;
     }
+}
 
-    public class SplashScreenManagerProperties { public bool UseFadeInEffect { get; set; } public bool UseFadeOutEffect { get; set; } }
+namespace DevExpress.XtraSplashScreen
+{
+    using DevExpress.XtraWaitForm;
+
+    public class SplashScreenManagerProperties { public bool UseFadeInEffect { get; set; } }
 
     /// <summary>Shows and closes a wait form over its parent form.</summary>
     public class SplashScreenManager : Component
@@ -420,7 +470,6 @@ namespace DevExpress.XtraSplashScreen
             parent = parentForm;
             formType = splashFormType;
             Properties.UseFadeInEffect = useFadeIn;
-            Properties.UseFadeOutEffect = useFadeOut;
         }
 
         public SplashScreenManagerProperties Properties { get; } = new SplashScreenManagerProperties();

@@ -13,21 +13,20 @@ using Padding = DevExpress.XtraLayout.Utils.Padding;
 
 namespace DevExpress.XtraLayout.Utils
 {
-    public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
+    public enum LayoutVisibility { Always, Never }
 
     public struct Padding
     {
-        public Padding(int all) : this(all, all, all, all) { }
         public Padding(int left, int right, int top, int bottom) { Left = left; Right = right; Top = top; Bottom = bottom; }
-        public int Left { get; set; }
-        public int Right { get; set; }
-        public int Top { get; set; }
-        public int Bottom { get; set; }
+        internal int Left { get; }
+        internal int Right { get; }
+        internal int Top { get; }
+        internal int Bottom { get; }
     }
 
     public class LayoutGroupCancelEventArgs : CancelEventArgs
     {
-        public LayoutGroupCancelEventArgs(LayoutControlGroup group) { Group = group; }
+        internal LayoutGroupCancelEventArgs(LayoutControlGroup group) { Group = group; }
         public LayoutControlGroup Group { get; }
     }
     public delegate void LayoutGroupCancelEventHandler(object sender, LayoutGroupCancelEventArgs e);
@@ -35,15 +34,10 @@ namespace DevExpress.XtraLayout.Utils
 
 namespace DevExpress.XtraLayout
 {
-    public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
-    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
-    public enum CustomizationModes { Default, Quick }
-    public enum SplitterItemFixedStyles { None, LeftTop, RightBottom }
-
-    public class LayoutAppearance
-    {
-        public AppearanceObject Options { get; } = new AppearanceObject();
-    }
+    public enum SizeConstraintsType { SupportHorzAlignment, Custom }
+    public enum TextAlignModeItem { AutoSize }
+    public enum CustomizationModes { Quick }
+    public enum SplitterItemFixedStyles { LeftTop }
 
     /// <summary>An item of a layout: its designed bounds within its group and its caption.</summary>
     public abstract class BaseLayoutItem : Component, ISupportInitialize
@@ -61,11 +55,10 @@ namespace DevExpress.XtraLayout
         public int X { get => Location.X; set => Location = new Point(value, Location.Y); }
         public int Y { get => Location.Y; set => Location = new Point(Location.X, value); }
         public int Height { get => Size.Height; set => Size = new Size(Size.Width, value); }
-        public int Width { get => Size.Width; set => Size = new Size(value, Size.Height); }
         public Size MinSize { get; set; }
         public Size MaxSize { get; set; }
         public SizeConstraintsType SizeConstraintsType { get; set; }
-        public Padding Padding { get; set; } = new Padding(2);
+        public Padding Padding { get; set; } = new Padding(2, 2, 2, 2);
         public Padding Spacing { get; set; }
         public bool TextVisible { get; set; } = true;
         public Size TextSize { get; set; }
@@ -78,7 +71,7 @@ namespace DevExpress.XtraLayout
         public bool StartNewLine { get; set; }
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
         public LayoutVisibility Visibility { get => visibility; set { visibility = value; Owner?.PerformLayout(); } }
-        internal bool Shown => visibility != LayoutVisibility.Never && visibility != LayoutVisibility.OnlyInCustomization && (Parent == null || Parent.ShowsChildren(this));
+        internal bool Shown => visibility != LayoutVisibility.Never && (Parent == null || Parent.ShowsChildren(this));
         internal LayoutControl Owner => Parent?.Owner ?? (this as LayoutControlGroup)?.owner;
 
         /// <summary>Places the item's controls in the given bounds (control coordinates).</summary>
@@ -138,7 +131,8 @@ namespace DevExpress.XtraLayout
             else base.Arrange(control, Rectangle.Empty);
             if (Control == null) return;
             if (Control.Parent != control) control.Controls.Add(Control);
-            Control.Bounds = new Rectangle(inner.X, inner.Y, Math.Max(inner.Width, 0), Math.Max(inner.Height, 0));
+            int height = Control is BaseEdit edit && edit.FixedHeight > 0 ? Math.Min(inner.Height, edit.FixedHeight) : inner.Height;
+            Control.Bounds = new Rectangle(inner.X, inner.Y, Math.Max(inner.Width, 0), Math.Max(height, 0));
             Control.Visible = Shown;
         }
 
@@ -149,7 +143,7 @@ namespace DevExpress.XtraLayout
     {
         readonly LayoutControlGroup owner;
         internal LayoutGroupItemCollection(LayoutControlGroup owner) { this.owner = owner; }
-        public new void Add(BaseLayoutItem item) { item.Parent = owner; base.Add(item); owner.Owner?.PerformLayout(); }
+        internal new void Add(BaseLayoutItem item) { item.Parent = owner; base.Add(item); owner.Owner?.PerformLayout(); }
         public new void AddRange(IEnumerable<BaseLayoutItem> items) { foreach (var i in items) Add(i); }
         public new void Clear() { foreach (var i in this) i.Hide(); base.Clear(); owner.Owner?.PerformLayout(); }
     }

@@ -20,12 +20,11 @@ using DevExpress.XtraTreeList.Nodes;
 namespace DevExpress.XtraTreeList
 {
     public enum TreeListState { Regular, Editing, MouseDown, Dragging }
-    public enum HitInfoType { None, Empty, Cell, Row, RowIndicator, Button, NodeCheckBox }
-    public enum TreeListEditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused, DoubleClick }
-    public enum ScrollVisibility { Never, Always, Auto }
-    public enum TreeListMultiSelectMode { RowSelect, CellSelect }
-    public enum DragNodesMode { None, Single, Multiple }
-    public enum NodeMoveDirection { Up, Down }
+    public enum HitInfoType { None, Cell, RowIndicator }
+    public enum TreeListEditorShowMode { MouseDownFocused, DoubleClick }
+    public enum ScrollVisibility { Never, Always }
+    public enum TreeListMultiSelectMode { CellSelect }
+    public enum DragNodesMode { Multiple }
 
     /// <summary>The option flags of a tree list (behavior, view, selection, customization, clipboard ...).</summary>
     public class TreeListOptions
@@ -74,28 +73,26 @@ namespace DevExpress.XtraTreeList
 
     public class NodeEventArgs : EventArgs
     {
-        public NodeEventArgs(TreeListNode node) { Node = node; }
+        internal NodeEventArgs(TreeListNode node) { Node = node; }
         public TreeListNode Node { get; }
     }
     public delegate void NodeEventHandler(object sender, NodeEventArgs e);
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
-        public TreeListNode OldNode { get; }
+        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { }
     }
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
 
     public class BeforeExpandEventArgs : NodeEventArgs
     {
-        public BeforeExpandEventArgs(TreeListNode node) : base(node) { }
-        public bool CanExpand { get; set; } = true;
+        internal BeforeExpandEventArgs(TreeListNode node) : base(node) { }
     }
     public delegate void BeforeExpandEventHandler(object sender, BeforeExpandEventArgs e);
 
     public class CellValueChangedEventArgs : NodeEventArgs
     {
-        public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(node) { Column = column; Value = value; }
+        internal CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(node) { Column = column; Value = value; }
         public TreeListColumn Column { get; }
         public object Value { get; }
     }
@@ -103,7 +100,7 @@ namespace DevExpress.XtraTreeList
 
     public class CustomRowFilterEventArgs : NodeEventArgs
     {
-        public CustomRowFilterEventArgs(TreeListNode node) : base(node) { }
+        internal CustomRowFilterEventArgs(TreeListNode node) : base(node) { }
         public bool Visible { get; set; } = true;
         public bool Handled { get; set; }
     }
@@ -111,30 +108,25 @@ namespace DevExpress.XtraTreeList
 
     public class GetCustomNodeCellStyleEventArgs : NodeEventArgs
     {
-        public GetCustomNodeCellStyleEventArgs(TreeListColumn column, TreeListNode node, AppearanceObject appearance) : base(node) { Column = column; Appearance = appearance; }
-        public TreeListColumn Column { get; }
+        internal GetCustomNodeCellStyleEventArgs(TreeListNode node, AppearanceObject appearance) : base(node) { Appearance = appearance; }
         public AppearanceObject Appearance { get; }
     }
     public delegate void GetCustomNodeCellStyleEventHandler(object sender, GetCustomNodeCellStyleEventArgs e);
 
     public class CustomDrawNodeCellEventArgs : GetCustomNodeCellStyleEventArgs
     {
-        public CustomDrawNodeCellEventArgs(GraphicsCache cache, Rectangle bounds, TreeListColumn column, TreeListNode node, AppearanceObject appearance, string text)
-            : base(column, node, appearance) { Cache = cache; Bounds = bounds; CellText = text; }
+        internal CustomDrawNodeCellEventArgs(GraphicsCache cache, Rectangle bounds, TreeListNode node, AppearanceObject appearance) : base(node, appearance) { Cache = cache; Bounds = bounds; }
         public GraphicsCache Cache { get; }
         public Graphics Graphics => Cache.Graphics;
         public Rectangle Bounds { get; }
-        public string CellText { get; set; }
         public bool Handled { get; set; }
     }
     public delegate void CustomDrawNodeCellEventHandler(object sender, CustomDrawNodeCellEventArgs e);
 
     public class PopupMenuShowingEventArgs : EventArgs
     {
-        public PopupMenuShowingEventArgs(TreeListMenu menu, Point point) { Menu = menu; Point = point; }
+        internal PopupMenuShowingEventArgs(TreeListMenu menu) { Menu = menu; }
         public TreeListMenu Menu { get; }
-        public Point Point { get; }
-        public bool Allow { get; set; } = true;
     }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 
@@ -144,21 +136,17 @@ namespace DevExpress.XtraTreeList
         public TreeListColumn Column { get; internal set; }
         public HitInfoType HitInfoType { get; internal set; }
         public Point MousePoint { get; internal set; }
-        public bool InRow => Node != null;
     }
 
     public class RowClickEventArgs : MouseEventArgs
     {
-        public RowClickEventArgs(MouseEventArgs e, TreeListNode node) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { Node = node; }
+        internal RowClickEventArgs(MouseEventArgs e, TreeListNode node) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { Node = node; }
         public TreeListNode Node { get; }
     }
 
     public class TreeListCellToolTipInfo
     {
-        public TreeListCellToolTipInfo(TreeListNode node, TreeListColumn column, object obj) { Node = node; Column = column; Object = obj; }
-        public TreeListNode Node { get; }
-        public TreeListColumn Column { get; }
-        public object Object { get; }
+        public TreeListCellToolTipInfo(TreeListNode node, TreeListColumn column, object obj) { }
     }
 
     public class TreeListColumnCollection : List<TreeListColumn>
@@ -167,7 +155,7 @@ namespace DevExpress.XtraTreeList
         internal TreeListColumnCollection(TreeList owner) { this.owner = owner; }
         public TreeListColumn this[string fieldName] => Find(c => c.FieldName == fieldName) ?? Find(c => c.Name == fieldName);
         public new void AddRange(IEnumerable<TreeListColumn> columns) { foreach (var c in columns) Add(c); }
-        public new void Add(TreeListColumn column) { column.TreeList = owner; base.Add(column); owner.Changed(); }
+        internal new void Add(TreeListColumn column) { column.TreeList = owner; base.Add(column); owner.Changed(); }
     }
 
     /// <summary>A tree of nodes with a value per column, shown in a TreeView, with in-place editing, checking, filtering and selection.</summary>
@@ -187,7 +175,7 @@ namespace DevExpress.XtraTreeList
             Selection = new TreeListMultiSelection(this);
             Controls.Add(view);
             view.AfterSelect += (s, e) => { if (!syncing) OnUserSelect(e.Node?.Tag as TreeListNode); };
-            view.BeforeExpand += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) { n.Expanded = true; e.Cancel = !n.Expanded; } };
+            view.BeforeExpand += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) n.Expanded = true; };
             view.BeforeCollapse += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) n.Expanded = false; };
             view.AfterCheck += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) SetCheckedByUser(n, e.Node.Checked); };
             view.DrawNode += DrawNode;
@@ -229,15 +217,17 @@ namespace DevExpress.XtraTreeList
         public int MinWidth { get; set; }
         public Rectangle CustomizationFormBounds { get; set; }
         public object SelectImageList { get => view.ImageList; set => view.ImageList = value as ImageList; }
+        public object StateImageList { get => view.StateImageList; set => view.StateImageList = value as ImageList; }
+        public bool UseDisabledStatePainter { get; set; } = true;
         public string CheckBoxFieldName { get; set; }
         public XtraEditors.Controls.BorderStyles BorderStyle { set => view.BorderStyle = value.ToWin(); }
-        public ToolTipController ToolTipController { get => toolTipController; set { toolTipController = value; value?.Attach(view); } }
+        public ToolTipController ToolTipController { get => toolTipController; set { toolTipController = value; value?.Attach(this, view); } }
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event EventHandler SelectionChanged;
-        public event NodeEventHandler AfterCheckNode, AfterExpand, AfterCollapse;
+        public event NodeEventHandler AfterCheckNode, AfterExpand;
         public event BeforeExpandEventHandler BeforeExpand;
-        public event CellValueChangedEventHandler CellValueChanging, CellValueChanged;
+        public event CellValueChangedEventHandler CellValueChanging;
         public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
         public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
         public event CustomRowFilterEventHandler CustomRowFilter;
@@ -282,11 +272,10 @@ namespace DevExpress.XtraTreeList
             {
                 if (focused == value) return;
                 if (ActiveEditor != null) CloseEditor();
-                var old = focused;
                 focused = value;
                 for (var p = value?.ParentNode; p != null; p = p.ParentNode) p.Expanded = true;
                 SyncSelection();
-                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
+                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(null, value));
             }
         }
 
@@ -347,7 +336,6 @@ namespace DevExpress.XtraTreeList
         public void EndInit() => EndUpdate();
 
         public void ExpandAll() { BeginUpdate(); foreach (var n in GetNodeList()) n.Expanded = true; EndUpdate(); }
-        public void CollapseAll() { BeginUpdate(); foreach (var n in GetNodeList()) n.Expanded = false; EndUpdate(); }
         public void BestFitColumns() { }
         public void RefreshCell(TreeListNode node, TreeListColumn column) => Changed();
 
@@ -355,7 +343,6 @@ namespace DevExpress.XtraTreeList
         internal static IEnumerable<TreeListNode> Flatten(IEnumerable<TreeListNode> nodes) { foreach (var n in nodes) { yield return n; foreach (var c in Flatten(n.Nodes)) yield return c; } }
 
         public TreeListNode FindNode(Predicate<TreeListNode> match) => Flatten(Nodes).FirstOrDefault(n => match(n));
-        public TreeListNode FindNodeByID(int id) => FindNode(n => n.Id == id);
         public TreeListNode FindNodeByFieldValue(string fieldName, object value) => FindNode(n => Equals(n.GetValue(fieldName), value));
         public List<TreeListNode> GetAllCheckedNodes() => Flatten(Nodes).Where(n => n.Checked).ToList();
         public void CheckAll() => SetAllChecked(true);
@@ -407,17 +394,11 @@ namespace DevExpress.XtraTreeList
             Changed();
         }
 
-        internal bool OnExpanding(TreeListNode node, bool expand)
-        {
-            if (!expand) return true;
-            var e = new BeforeExpandEventArgs(node);
-            BeforeExpand?.Invoke(this, e);
-            return e.CanExpand;
-        }
+        internal void OnExpanding(TreeListNode node, bool expand) { if (expand) BeforeExpand?.Invoke(this, new BeforeExpandEventArgs(node)); }
 
         internal void OnExpanded(TreeListNode node, bool expanded)
         {
-            (expanded ? AfterExpand : AfterCollapse)?.Invoke(this, new NodeEventArgs(node));
+            if (expanded) AfterExpand?.Invoke(this, new NodeEventArgs(node));
             Changed();
         }
 
@@ -429,14 +410,8 @@ namespace DevExpress.XtraTreeList
             var hit = view.HitTest(point);
             info.Node = hit.Node?.Tag as TreeListNode;
             info.Column = info.Node == null ? null : FocusedColumn ?? ShownColumns().FirstOrDefault();
-            switch (hit.Location)
-            {
-                case TreeViewHitTestLocations.Label: case TreeViewHitTestLocations.Image: info.HitInfoType = HitInfoType.Cell; break;
-                case TreeViewHitTestLocations.PlusMinus: info.HitInfoType = HitInfoType.Button; break;
-                case TreeViewHitTestLocations.StateImage: info.HitInfoType = HitInfoType.NodeCheckBox; break;
-                case TreeViewHitTestLocations.Indent: info.HitInfoType = OptionsView.ShowIndicator ? HitInfoType.RowIndicator : HitInfoType.Row; break;
-                default: info.HitInfoType = info.Node != null ? HitInfoType.Row : HitInfoType.Empty; break;
-            }
+            bool onText = hit.Location == TreeViewHitTestLocations.Label || hit.Location == TreeViewHitTestLocations.Image;
+            info.HitInfoType = onText ? HitInfoType.Cell : hit.Location == TreeViewHitTestLocations.Indent && OptionsView.ShowIndicator ? HitInfoType.RowIndicator : HitInfoType.None;
             return info;
         }
 
@@ -449,6 +424,7 @@ namespace DevExpress.XtraTreeList
             ShowingEditor?.Invoke(this, e);
             if (e.Cancel) return;
             var editor = new TextEdit { Text = focused.GetDisplayText(column) };
+            editor.IsModified = false;
             var bounds = focused.view?.Bounds ?? new Rectangle(0, 0, Width, 20);
             editor.Bounds = new Rectangle(bounds.X, bounds.Y, Math.Max(bounds.Width + 40, 120), Math.Max(bounds.Height, editor.Height));
             editor.KeyDown += (s, k) =>
@@ -477,17 +453,16 @@ namespace DevExpress.XtraTreeList
             var node = focused;
             object value = editor.EditValue;
             HideEditor();
-            if (node != null && !Equals(node.GetDisplayText(editorColumn), value?.ToString()))
+            if (node != null && editor.IsModified)
             {
                 var args = new CellValueChangedEventArgs(editorColumn, node, value);
                 CellValueChanging?.Invoke(this, args);
                 node.SetValue(editorColumn, value);
-                CellValueChanged?.Invoke(this, args);
             }
         }
 
         /// <summary>Closes the editor without posting its text.</summary>
-        public void HideEditor()
+        internal void HideEditor()
         {
             var editor = ActiveEditor;
             if (editor == null) return;
@@ -502,10 +477,9 @@ namespace DevExpress.XtraTreeList
         {
             var hit = CalcHitInfo(location);
             if (hit.Node != null && OptionsSelection.SelectNodesOnRightClick) OnUserSelect(hit.Node);
-            var menu = hit.Node != null ? new TreeListNodeMenu(this, hit.Node) : new TreeListMenu(this);
-            var e = new PopupMenuShowingEventArgs(menu, location);
-            PopupMenuShowing?.Invoke(this, e);
-            if (e.Allow && menu.Items.Count > 0) menu.ShowPopup(view, location);
+            var menu = hit.Node != null ? new TreeListNodeMenu(hit.Node) : new TreeListMenu();
+            PopupMenuShowing?.Invoke(this, new PopupMenuShowingEventArgs(menu));
+            if (menu.Items.Count > 0) menu.ShowPopup(view, location);
         }
 
         void OnItemDrag() { if (ActiveEditor == null) State = TreeListState.Dragging; }
@@ -571,17 +545,16 @@ namespace DevExpress.XtraTreeList
         void DrawNode(object sender, DrawTreeNodeEventArgs e)
         {
             if (!(e.Node.Tag is TreeListNode node) || e.Bounds.IsEmpty) { e.DrawDefault = true; return; }
-            var column = ShownColumns().FirstOrDefault();
             var appearance = new AppearanceObject { Font = view.Font, ForeColor = view.ForeColor };
             if (!Appearance.Row.BackColor.IsEmpty) appearance.BackColor = Appearance.Row.BackColor;
             bool selected = (e.State & TreeNodeStates.Selected) != 0 || Selection.Contains(node);
             if (selected) { appearance.BackColor = SystemColors.Highlight; appearance.ForeColor = SystemColors.HighlightText; }
-            NodeCellStyle?.Invoke(this, new GetCustomNodeCellStyleEventArgs(column, node, appearance));
-            var args = new CustomDrawNodeCellEventArgs(new GraphicsCache(e.Graphics), e.Bounds, column, node, appearance, e.Node.Text);
+            NodeCellStyle?.Invoke(this, new GetCustomNodeCellStyleEventArgs(node, appearance));
+            var args = new CustomDrawNodeCellEventArgs(new GraphicsCache(e.Graphics), e.Bounds, node, appearance);
             CustomDrawNodeCell?.Invoke(this, args);
             if (args.Handled) return;
             if (!appearance.BackColor.IsEmpty) using (var b = new SolidBrush(appearance.BackColor)) e.Graphics.FillRectangle(b, e.Bounds);
-            TextRenderer.DrawText(e.Graphics, args.CellText, appearance.Font ?? view.Font, e.Bounds, appearance.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+            TextRenderer.DrawText(e.Graphics, e.Node.Text, appearance.Font ?? view.Font, e.Bounds, appearance.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
         }
 
         void ISupportInitialize.BeginInit() => BeginInit();
@@ -601,12 +574,10 @@ namespace DevExpress.XtraTreeList
         public class TreeListNodes : List<TreeListNode>
         {
             internal TreeListNodes(TreeList treeList, TreeListNode parent) { TreeList = treeList; ParentNode = parent; }
-            public TreeList TreeList { get; }
-            public TreeListNode ParentNode { get; }
+            internal TreeList TreeList { get; }
+            internal TreeListNode ParentNode { get; }
             public TreeListNode FirstNode => Count > 0 ? this[0] : null;
-            public TreeListNode LastNode => Count > 0 ? this[Count - 1] : null;
-            public new void Add(TreeListNode node) { node.owner = this; base.Add(node); }
-            public new void Insert(int index, TreeListNode node) { node.owner = this; base.Insert(index, node); }
+            internal new void Add(TreeListNode node) { node.owner = this; base.Add(node); }
             public new bool Remove(TreeListNode node) { bool r = base.Remove(node); TreeList?.OnValueChanged(node); return r; }
         }
 
@@ -627,7 +598,7 @@ namespace DevExpress.XtraTreeList
                 Nodes = new TreeListNodes(owner?.TreeList, this);
             }
 
-            public int Id { get; }
+            internal int Id { get; }
             public TreeListNodes Nodes { get; }
             public TreeList TreeList => owner?.TreeList;
             public TreeListNode ParentNode => owner?.ParentNode;
@@ -650,7 +621,7 @@ namespace DevExpress.XtraTreeList
                 set
                 {
                     if (expanded == value) return;
-                    if (TreeList != null && !TreeList.OnExpanding(this, value)) return;
+                    TreeList?.OnExpanding(this, value);
                     expanded = value;
                     TreeList?.OnExpanded(this, value);
                 }
@@ -658,6 +629,7 @@ namespace DevExpress.XtraTreeList
 
             public void Expand() => Expanded = true;
             public void Collapse() => Expanded = false;
+            public void Remove() => TreeList?.DeleteNode(this);
 
             /// <summary>The key a cell value is kept under: the column's field name (or index), or the given name.</summary>
             object Key(object columnID)
@@ -678,6 +650,8 @@ namespace DevExpress.XtraTreeList
                 TreeList?.OnValueChanged(this);
             }
 
+            public object this[object columnID] { get => GetValue(columnID); set => SetValue(columnID, value); }
+
             public virtual string GetDisplayText(object columnID) => GetValue(columnID)?.ToString() ?? string.Empty;
         }
     }
@@ -688,16 +662,10 @@ namespace DevExpress.XtraTreeList
         {
             public bool AllowEdit { get; set; } = true;
             public bool AllowFocus { get; set; } = true;
-            public bool AllowGroup { get; set; }
-            public bool AllowMerge { get; set; }
             public bool AllowMove { get; set; } = true;
             public bool AllowMoveToCustomizationForm { get; set; } = true;
-            public bool AllowShowHide { get; set; } = true;
-            public bool AllowSize { get; set; } = true;
             public bool AllowSort { get; set; } = true;
             public bool ReadOnly { get; set; }
-            public bool FixedWidth { get; set; }
-            public bool ShowInCustomizationForm { get; set; } = true;
             public bool ShowInExpressionEditor { get; set; } = true;
             public bool AllowAutoFilter { get; set; } = true;
             public bool AllowFilter { get; set; } = true;
@@ -705,7 +673,7 @@ namespace DevExpress.XtraTreeList
 
         public class TreeListColumn : Component
         {
-            public TreeList TreeList { get; internal set; }
+            internal TreeList TreeList { get; set; }
             public string Name { get; set; }
             public string Caption { get; set; }
             public string FieldName { get; set; }
@@ -714,7 +682,6 @@ namespace DevExpress.XtraTreeList
             public int VisibleIndex { get; set; } = -1;
             public int Width { get; set; } = 75;
             public int MinWidth { get; set; }
-            public int AbsoluteIndex => TreeList?.Columns.IndexOf(this) ?? -1;
             public SortOrder SortOrder { get; set; }
             public XtraGrid.ColumnFilterMode FilterMode { get; set; }
             public RepositoryItem ColumnEdit { get; set; }
@@ -727,13 +694,12 @@ namespace DevExpress.XtraTreeList
     {
         public class TreeListMenu : DXPopupMenu
         {
-            public TreeListMenu(TreeList treeList) { TreeList = treeList; }
-            public TreeList TreeList { get; }
+            internal TreeListMenu() { }
         }
 
         public class TreeListNodeMenu : TreeListMenu
         {
-            public TreeListNodeMenu(TreeList treeList, TreeListNode node) : base(treeList) { Node = node; }
+            internal TreeListNodeMenu(TreeListNode node) { Node = node; }
             public TreeListNode Node { get; }
         }
     }
@@ -741,6 +707,6 @@ namespace DevExpress.XtraTreeList
 
 namespace DevExpress.XtraGrid
 {
-    public enum ColumnFilterMode { Value, DisplayText }
-    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+    public enum ColumnFilterMode { DisplayText }
+    public enum ColumnSortMode { Custom }
 }

@@ -13,30 +13,25 @@ namespace DevExpress.Utils
 {
     public enum DefaultBoolean { True, False, Default }
     public enum Locations { Default, Top, Bottom, Left, Right }
-    public enum WordWrap { Default, Wrap, NoWrap }
-    public enum HorzAlignment { Default, Near, Center, Far }
-    public enum VertAlignment { Default, Top, Center, Bottom }
-    public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
-    public enum FormatType { None, Numeric, DateTime, Custom }
-    public enum GroupStyle { Default, Title, Card, Light, Inherited }
-    public enum GroupElementLocation { Default, BeforeText, AfterText }
-    public enum ToolTipType { Default, Standard, SuperTip, Flyout }
-    public enum ToolTipAnchor { Default, Object, Cursor }
+    public enum WordWrap { Wrap, NoWrap }
+    public enum VertAlignment { Center }
+    public enum Trimming { Default, None }
+    public enum FormatType { None }
+    public enum GroupStyle { Title }
+    public enum GroupElementLocation { AfterText }
+    public enum ToolTipType { SuperTip }
+    public enum ToolTipAnchor { Default }
 
     public class TextOptions
     {
-        public HorzAlignment HAlignment { get; set; }
-        public VertAlignment VAlignment { get; set; }
         public WordWrap WordWrap { get; set; }
         public Trimming Trimming { get; set; }
 
         public StringFormat GetStringFormat()
         {
-            var f = new StringFormat();
-            f.Alignment = HAlignment == HorzAlignment.Center ? StringAlignment.Center : HAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
-            f.LineAlignment = VAlignment == VertAlignment.Top ? StringAlignment.Near : VAlignment == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center;
+            var f = new StringFormat { LineAlignment = StringAlignment.Center };
             if (WordWrap == WordWrap.NoWrap) f.FormatFlags |= StringFormatFlags.NoWrap;
-            if (Trimming != Trimming.Default) f.Trimming = (StringTrimming)((int)Trimming - 1);
+            if (Trimming == Trimming.None) f.Trimming = StringTrimming.None;
             return f;
         }
     }
@@ -91,11 +86,16 @@ namespace DevExpress.Utils
 
     public class GraphicsCache
     {
-        public GraphicsCache(Graphics g) { Graphics = g; }
-        public Graphics Graphics { get; }
+        internal GraphicsCache(Graphics g) { Graphics = g; }
+        internal Graphics Graphics { get; }
     }
 
-    public class ImageCollectionStreamer { }
+    /// <summary>The images of an ImageCollection as a form's resources keep them.</summary>
+    [Serializable]
+    public class ImageCollectionStreamer
+    {
+        internal Image[] images;
+    }
 
     /// <summary>Images kept by key, at one size.</summary>
     public class ImageCollection : Component
@@ -103,9 +103,9 @@ namespace DevExpress.Utils
         public ImageCollection() { }
         public ImageCollection(IContainer container) { container.Add(this); }
         public Size ImageSize { get; set; } = new Size(16, 16);
-        public ImageCollectionStreamer ImageStream { get; set; }
+        public ImageCollectionStreamer ImageStream { get => new ImageCollectionStreamer { images = Images.ToArray() }; set { Clear(); if (value?.images != null) Images.AddRange(value.images); } }
         public Images Images { get; } = new Images();
-        public void Clear() => Images.Clear();
+        public void Clear() { Images.Clear(); Images.Keys.Clear(); }
     }
 
     public class Images : List<Image>
@@ -115,13 +115,11 @@ namespace DevExpress.Utils
         public void Add(Image image, string key) { Add(image); keys.Add(key); while (keys.Count < Count) keys.Insert(Count - 1, null); }
         public void SetKeyName(int index, string key) { while (keys.Count <= index) keys.Add(null); keys[index] = key; }
         public Image this[string key] => keys.IndexOf(key) is int i && i >= 0 && i < Count ? this[i] : null;
-        public new void Clear() { base.Clear(); keys.Clear(); }
     }
 
     public class KeyShortcut
     {
-        public KeyShortcut(Keys key) { Key = key; }
-        public Keys Key { get; }
+        public KeyShortcut(Keys key) { }
     }
 
     public class ToolTipItem
@@ -144,9 +142,8 @@ namespace DevExpress.Utils
 
     public class ToolTipControlInfo
     {
-        public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
-        public object Object { get; }
-        public string Text { get; }
+        public ToolTipControlInfo(object obj, string text) { Text = text; }
+        internal string Text { get; }
     }
 
     public class ToolTipControllerEventArgsBase : EventArgs
@@ -174,14 +171,15 @@ namespace DevExpress.Utils
         public ToolTipType ToolTipType { get; set; }
         public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
 
-        internal void Attach(Control control)
+        /// <summary>Shows the tip for control, following the mouse over source (the control itself or the inner control that shows it).</summary>
+        internal void Attach(Control control, Control source)
         {
-            control.MouseMove += (s, e) =>
+            source.MouseMove += (s, e) =>
             {
                 var args = new ToolTipControllerGetActiveObjectInfoEventArgs { SelectedControl = control, ControlMousePosition = e.Location };
                 GetActiveObjectInfo?.Invoke(this, args);
                 string text = args.Info?.Text;
-                if (text != shown) { shown = text; tip.SetToolTip(control, text); }
+                if (text != shown) { shown = text; tip.SetToolTip(source, text); }
             };
         }
 
@@ -203,17 +201,17 @@ namespace DevExpress.Utils
         public class DXMenuItem
         {
             public DXMenuItem() { }
-            public DXMenuItem(string caption) { Caption = caption; }
+            protected DXMenuItem(string caption) { Caption = caption; }
             public DXMenuItem(string caption, EventHandler click) : this(caption) { Click += click; }
             public DXMenuItem(string caption, EventHandler click, Image image) : this(caption, click) { ImageOptions.Image = image; }
             public string Caption { get; set; }
             public bool Enabled { get; set; } = true;
             public bool BeginGroup { get; set; }
-            public object Tag { get; set; }
+            public bool Visible { get; set; } = true;
             public Shortcut Shortcut { get; set; }
             public DXMenuImageOptions ImageOptions { get; } = new DXMenuImageOptions();
             public event EventHandler Click;
-            public void PerformClick() { if (Enabled) Click?.Invoke(this, EventArgs.Empty); }
+            internal void PerformClick() { if (Enabled) Click?.Invoke(this, EventArgs.Empty); }
 
             internal virtual ToolStripMenuItem ToToolStrip()
                 => new ToolStripMenuItem(Caption, ImageOptions.Image, (s, e) => PerformClick()) { Enabled = Enabled, ShortcutKeys = (Keys)Shortcut };
@@ -227,7 +225,7 @@ namespace DevExpress.Utils
 
             internal void AddTo(ToolStripItemCollection target)
             {
-                foreach (var item in this)
+                foreach (var item in this.Where(i => i.Visible))
                 {
                     if (item.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
                     target.Add(item.ToToolStrip());
@@ -286,7 +284,7 @@ namespace DevExpress.Utils
         {
             public enum Storage { Registry, File }
 
-            public class PersistenceBehaviorProperties { public string Path { get; set; } public Storage Storage { get; set; } }
+            public class PersistenceBehaviorProperties { public string Path { get; set; } }
 
             /// <summary>Restores a form's bounds and state from an XML file at Properties.Path when it loads, and saves them when it closes.</summary>
             public class PersistenceBehavior : Behavior
@@ -298,7 +296,6 @@ namespace DevExpress.Utils
                 {
                     var b = new PersistenceBehavior();
                     b.Properties.Path = path;
-                    b.Properties.Storage = storage;
                     return b;
                 }
 
@@ -334,16 +331,17 @@ namespace DevExpress.Utils
 
 namespace DevExpress.LookAndFeel
 {
-    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
+    public enum LookAndFeelStyle { UltraFlat }
 
     /// <summary>Look-and-feel settings; the stand-in paints with the plain WinForms look and only keeps the values.</summary>
     public class UserLookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
-        public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
+        public LookAndFeelStyle Style { get; set; }
         public bool UseDefaultLookAndFeel { get; set; } = true;
-        public string SkinName { get; private set; }
+        internal string SkinName { get; private set; }
         public void SetSkinStyle(string skinName) { SkinName = skinName; }
+        public void Assign(UserLookAndFeel source) { Style = source.Style; UseDefaultLookAndFeel = source.UseDefaultLookAndFeel; SkinName = source.SkinName; }
     }
 }
 
@@ -355,7 +353,7 @@ namespace DevExpress.Skins
     public class SkinManager
     {
         public static SkinManager Default { get; } = new SkinManager();
-        public static bool FormSkinsEnabled { get; private set; }
+        internal static bool FormSkinsEnabled { get; private set; }
         public SkinCollection Skins { get; } = new SkinCollection();
         public static void EnableFormSkins() { FormSkinsEnabled = true; }
 
@@ -369,8 +367,8 @@ namespace DevExpress.Skins
 
     public class SkinContainer
     {
-        public SkinContainer(string name) { SkinName = name; }
-        public string SkinName { get; }
+        internal SkinContainer(string name) { SkinName = name; }
+        internal string SkinName { get; }
     }
 
     public class SkinCollection : List<SkinContainer>
@@ -379,7 +377,7 @@ namespace DevExpress.Skins
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class SkinAttribute : Attribute
+    internal class SkinAttribute : Attribute
     {
         public SkinAttribute(string name) { Name = name; }
         public string Name { get; }

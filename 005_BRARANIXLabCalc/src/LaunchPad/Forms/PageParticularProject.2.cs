@@ -1,13 +1,8 @@
 using BRARANIX.LabCalc.Environment;
-using BRARANIX.LabCalc.Environment.Extensions;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
-using BRARANIX.LabCalc.Environment.Model;
 using BRARANIX.LabCalc.Environment.Utilities;
-using BRARANIX.LabCalc.Environment.WinForms;
-using BRARANIX.LabCalc.Equation.Library.Collections.WorkingSet;
 using BRARANIX.LabCalc.LaunchPad.Models;
-using BRARANIX.LabCalc.LaunchPad.Workers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

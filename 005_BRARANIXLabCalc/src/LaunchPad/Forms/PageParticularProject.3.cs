@@ -2,14 +2,10 @@ using BRARANIX.LabCalc.Environment;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
 using BRARANIX.LabCalc.Environment.Utilities;
-using BRARANIX.LabCalc.Equation.Library.Interface;
-using BRARANIX.LabCalc.Extensions;
 using BRARANIX.LabCalc.LaunchPad.Models;
-using BRARANIX.LabCalc.LaunchPad.Properties;
 using BRARANIX.LabCalc.LaunchPad.Utilities;
 using BRARANIX.LabCalc.TestData.Cache;
 using BRARANIX.LabCalc.TestData.DataModel;
-using BRARANIX.LabCalc.TestData.DataModel.Equation;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraBars.Docking2010.Customization;
@@ -312,7 +308,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Forms
 
 
                 string[] testsUris;
-                testAccessor.ListChildren("\\", string.Empty, Entity.TestDataModel, out testsUris);
+                testAccessor.ListChildren("\\", string.Empty, Entity.Test, out testsUris);
 
                 if (testsUris.Length > 0)
                 {
@@ -563,8 +559,8 @@ namespace BRARANIX.LabCalc.LaunchPad.Forms
                 // Data\<instance>\CalculationSets\<name>\Binary\<name>.dll. With an empty instance
                 // name the warning is shown, but the path is still built and then fails the
                 // existence check.
-                string shortURI = String.Format("\\Data\\{0}\\CalculationSets\\{1}\\Binary", instanceName, calcSetFileURI);
-                calcSetFileURI = Deployment.PathToRootFolderLabCalc + shortURI + @"\" + calcSetFileURI + ".dll";
+                string shortURI = Path.Combine("Data", instanceName, "CalculationSets", calcSetFileURI, "Binary");
+                calcSetFileURI = Path.Combine(Deployment.PathToRootFolderLabCalc, shortURI, calcSetFileURI + ".dll");
             }
 
             if (!File.Exists(calcSetFileURI))

@@ -3,17 +3,11 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using BRARANIX.Communication.Environment.Controls;
 using BRARANIX.LabCalc.Environment;
-using BRARANIX.LabCalc.Environment.Deployment;
-using BRARANIX.LabCalc.Environment.Extensions;
 using BRARANIX.LabCalc.Environment.Localizaton;
-using BRARANIX.LabCalc.Generic.Utilities;
-using BRARANIX.LabCalc.FileDescriptor;
 using BRARANIX.LabCalc.ITest;
 using BRARANIX.LabCalc.LaunchPad.Models;
 using BRARANIX.LabCalc.LaunchPad.Utilities;
-using BRARANIX.LabCalc.Model.Exceptions;
 
 using DevExpress.XtraEditors;
 using DevExpress.Utils.Menu;

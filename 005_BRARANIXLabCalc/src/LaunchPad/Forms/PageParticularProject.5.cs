@@ -8,15 +8,9 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using System.IO;
 using System.Collections.Generic;
-using BRARANIX.LabCalc.LaunchPad.Interface;
-using BRARANIX.LabCalc.LaunchPad.Utils;
-using BRARANIX.LabCalc.LaunchPad.Utils.AdditionalClass;
-using BRARANIX.LabCalc.LaunchPad.UI;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraBars;
 using BRARANIX.LabCalc.Environment.Communication.Executor;
-using BRARANIX.LabCalc.Equation.Library.Storage.XML;
-using BRARANIX.LabCalc.LaunchPad.Config;
 using BRARANIX.LabCalc.LaunchPad;
 
 namespace BRARANIX.LabCalc.LaunchPad.Forms

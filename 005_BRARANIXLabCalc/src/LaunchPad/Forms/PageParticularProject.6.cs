@@ -1,7 +1,4 @@
 using BRARANIX.LabCalc.Environment.Logging;
-using BRARANIX.LabCalc.Environment.Reading;
-using BRARANIX.LabCalc.Environment.Reading.Models;
-using BRARANIX.LabCalc.LaunchPad.ModelView;
 using BRARANIX.LabCalc.LaunchPad.Models;
 using DevExpress.XtraEditors;
 using System;

@@ -1,7 +1,6 @@
 using BRARANIX.LabCalc.Environment;
-using BRARANIX.LabCalc.Environment.Execution.Commands;
 using BRARANIX.LabCalc.Environment.Logging;
-using BRARANIX.LabCalc.Environment.Project;
+using Localizaton = BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Settings;
 using BRARANIX.LabCalc.LaunchPad.Forms;
 using DevExpress.XtraBars.Docking2010.Views.Widget;

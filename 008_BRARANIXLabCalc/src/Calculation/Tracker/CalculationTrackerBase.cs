@@ -572,7 +572,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         /// <param name="value">The value of the property to be reported.</param>
         /// <param name="itemResult">The <see cref="ContextResult"/> for the <see cref="TestData.DataModel.Test"/>.</param>
         /// <param name="optionalMessage">An optional message to augment the information regarding the property.</param>
-        public virtual void ReportItemProperty(TestData.DataModel.Test testInstance, TestPropertyType propertyType, string value, ContextResult itemResult, string optionalMessage = null)
+        public virtual void ReportItemProperty(TestData.DataModel.Test testInstance, TestPropertyType propertyType, string value, ContextResult itemResult = ContextResult.Undefined, string optionalMessage = null)
         {
             if (CurrentLogLevel == BRARANIX.LabCalc.Environment.Logging.LogLevel.NoLogging) { return; }
             ReportItemProperty(testInstance, propertyType.ToString(), value, itemResult, ContextType.TestImportExport, optionalMessage);

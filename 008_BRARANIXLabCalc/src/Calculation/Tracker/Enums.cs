@@ -18,7 +18,13 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         None = Undefined,
         PASS = Ok,
         OK = Ok,
-        Error = Failed
+        Error = Failed,
+        Info = Ok,
+        ERROR = Failed,
+        NEUTRAL = Undefined,
+        Unknown = Undefined,
+        WARNING = Warning,
+        DependsOnCombo = Failed
     }
 
     /// <summary>
@@ -135,7 +141,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
 
         TestCalculation,
         FrameworkCalculator = TestCalculation,
-        TestData = TestImportExport
+        TestData = TestImportExport,
+        Channel = ChannelImportExport,
+        SECTION = SectionImportExport
     }
 
     public enum ApplicationType : ushort
@@ -160,7 +168,17 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
 
         CalculatorGeneric = 3000,
 
-        CacheGeneric = 4000
+        CacheGeneric = 4000,
+        Unknown = Undefined,
+        SilverCalcWf = CalculatorGeneric,
+        SilverGridWf = ImporterDAT,
+        SilverGridDataManager = ImporterASCII,
+        SilverGridExam = ImporterGeneric,
+        SilverOutputWf = ExporterDAT,
+        SilverOutputAsciiExport = ExporterASCII,
+        SilverOutputAsciiWf = ExporterGeneric,
+        CacheServer = CacheGeneric,
+        NotSupported = Undefined
     }
 
     public enum DependencyTag
@@ -179,7 +197,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         /// </summary>
         Channel = 8,
 
-        Section = 10
+        Section = 10,
+        CHANNEL = Channel
     }
 
     public enum ChannelPropertyType
@@ -210,7 +229,28 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
 
         MappedTargetUnit,
 
-        MappedSourceUnit
+        MappedSourceUnit,
+        UsedMapping,
+        ClearCalculation,
+        Exported,
+        Tag,
+        ChangedUnit,
+        SourceDatFile = File,
+        FileExport = File,
+        DataType = ChannelDataType,
+        RealName = SourceName,
+        DBName = SourceName,
+        TryName = TargetName,
+        MappedName = TargetName,
+        BaseUnit = SourceUnit,
+        Unit = TargetUnit,
+        UsedUnit = TargetUnit,
+        UnitPrec = TargetUnit,
+        TryUnit = MappedTargetUnit,
+        MappedUnit = MappedTargetUnit,
+        ChangedName = UsedMapping,
+        UnitFactor = UnitMultiplier,
+        ContextDescription = Description
     }
 
     public enum SectionPropertyType
@@ -221,7 +261,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
 
         File,
 
-        Description
+        Description,
+        SourceDatFile = File
     }
 
     public enum TestPropertyType
@@ -247,6 +288,19 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         TestDataBase = TestDBLocation,
         UnitConverterBase = UnitDBLocation,
         InstallationFolderForCalculationRun = Instance,
-        StartParameters = CommandLine
+        StartParameters = CommandLine,
+        CommandLineArgs = CommandLine,
+        TDBLocation = TestDBLocation,
+        UDBLocation = UnitDBLocation,
+        InstanceName = Instance,
+        SourceDatFile = File,
+        TargetFile = File,
+        TestDescription = Description,
+        CallDurationMs = Duration,
+        ElapsedTime = Duration,
+        ArgTDB = TestDBLocation,
+        ArgUDB = UnitDBLocation,
+        ArgInstance = Instance,
+        ArgCommon = CommandLine
     }
 }

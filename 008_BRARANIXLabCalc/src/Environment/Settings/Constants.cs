@@ -386,6 +386,7 @@ namespace BRARANIX.LabCalc.Environment.Settings
                                                                                { Uri.CalculationTrackerTypeKey, CalculationTracker.TypeName },
                                                                                { Uri.CalculationTrackerHostKey, CalculationTracker.HostAddress },
                                                                                { Uri.CalculationTrackerPortKey, CalculationTracker.PortAddress },
+                                                                               { Uri.CachePortKey, Cache.PortAddress },
                                                                                { Uri.CalculationTrackerTimeoutKey, CalculationTracker.CalculationTrackerTimeoutKey },
                                                                                { Uri.DumpLengthToWriteKey, CalculationTracker.DumpLengthToWriteKey },
                                                                                { Uri.CalculationMissingBinUri, 0.ToString() },
@@ -1245,6 +1246,11 @@ namespace BRARANIX.LabCalc.Environment.Settings
             public const string SectionKey = "Cache";
 
             /// <summary>
+            /// The default loopback port of the cache server.
+            /// </summary>
+            public const string PortAddress = "49003";
+
+            /// <summary>
             /// The path to the test data.
             /// </summary>
             public const string TestFolderTemplate = "{0}\\CalculationResults\\{1}\\TestData";
@@ -1406,6 +1412,12 @@ namespace BRARANIX.LabCalc.Environment.Settings
             /// </summary>
             public static readonly string CacheDebugLevel =
                 string.Format(ParameterKeyUri, Cache.SectionKey, OptionDebugLevel);
+
+            /// <summary>
+            /// The cache server port.
+            /// </summary>
+            public static readonly string CachePortKey =
+                string.Format(ParameterKeyUri, Cache.SectionKey, PortKey);
             
             /// <summary>
             /// The calculation tracker client assembly.

@@ -533,7 +533,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities
         /// <param name="name">The <see cref="string"/></param>
         /// <param name="storage">The <see cref="EquationStorage"/></param>
         /// <returns>The <see cref="EquationChannel"/></returns>
-        public static EquationChannel GetChannelByName(string name, EquationStorage storage)
+        public static EquationChannel GetChannelByName(this string name, EquationStorage storage)
         {
             EquationChannel result = null;
             // The name is split at the first separator only, into a section part and a channel

@@ -598,7 +598,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities
                 valueS = valueS + ".dat";
             }
 
-            valueS = Deployment.GetPathToImportFolder(instanceName, "iTest") + "\\" + valueS;
+            valueS = Path.Combine(Deployment.GetPathToImportFolder(instanceName, "iTest"), valueS);
             return result;
         }
 

@@ -9,8 +9,6 @@ namespace BRARANIX.LabCalc.Environment.Utilities
         sect = 1,
         ch = 2,
         cond = 3,
-        Condition = cond,
-        condition = cond,
     }
 
     /// <summary>
@@ -21,5 +19,6 @@ namespace BRARANIX.LabCalc.Environment.Utilities
         ClassesRoot = 0,
         CurrentUser = 1,
         LocalMachine = 2,
+        HKEY_CURRENT_USER = CurrentUser,
     }
 }

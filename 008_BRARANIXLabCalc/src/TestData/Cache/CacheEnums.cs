@@ -4,6 +4,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
 
     /// <summary>
     /// Kind of a test data object in the cache; the order is the depth in the URI.
+    /// The names are the URI tags ("[Test]") and GetValues gives the depths: no aliases here.
     /// </summary>
     public enum Entity
     {
@@ -27,6 +28,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
         EL_OBJECT_INFORMATION = 16,
         EL_OBJECT_CHANNEL_TAG = 32,
         All = Updatable | ReadOnly | Scalar | Arrayed,
+        Equation = All,
     }
 
     /// <summary>

@@ -592,10 +592,9 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
             }
 
             // The folder is named after the file without its extension. For example, "Foo" with
-            // instance "Inst" gives <root>\Data\Inst\CalculationSets\Foo\XML\Foo.xml. The format
-            // starts with a separator, so the root is joined by plain concatenation.
-            string corePath = String.Format("\\Data\\{0}\\CalculationSets\\{1}\\XML", instanceName, Path.GetFileNameWithoutExtension(valueS));
-            valueS = Deployment.PathToRootFolderLabCalc + corePath + @"\" + valueS;
+            // instance "Inst" gives <root>\Data\Inst\CalculationSets\Foo\XML\Foo.xml.
+            string corePath = Path.Combine("Data", instanceName, "CalculationSets", Path.GetFileNameWithoutExtension(valueS), "XML");
+            valueS = Path.Combine(Deployment.PathToRootFolderLabCalc, corePath, valueS);
             // If the expected file name is absent, the folder is searched instead. The lookup
             // succeeds only when exactly one .xml file exists there, so zero files or several
             // files both fail.
@@ -656,8 +655,8 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                 return ConsoleExitCode.Error_151_Parameter_check_in_compile_mode;
             }
 
-            string corePath = String.Format("\\Data\\{0}", instanceName);
-            valueT = Path.Combine(Deployment.PathToRootFolderLabCalc + corePath, "CalculationSets", valueT);
+            string corePath = Path.Combine("Data", instanceName);
+            valueT = Path.Combine(Deployment.PathToRootFolderLabCalc, corePath, "CalculationSets", valueT);
 
             return exitCode;
         }

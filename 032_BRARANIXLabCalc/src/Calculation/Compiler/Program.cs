@@ -6,7 +6,6 @@ using BRARANIX.LabCalc.Environment.Licensing;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
 using BRARANIX.LabCalc.Environment.Utilities;
-using BRARANIX.LabCalc.Lets.Common;
 using System.Threading.Tasks;
 using System.Threading;
 
@@ -18,7 +17,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
         {
             // The root is relative to the executable's folder, so the tool must be deployed two
             // levels below the deployment root for the shared folders to resolve.
-            AssemblyResolver customResolver = new AssemblyResolver(@"..\..\");
+            AssemblyResolver customResolver = new AssemblyResolver(System.IO.Path.Combine("..", ".."));
             // Registered before MainKernel runs so that the licensing, logging and kernel
             // assemblies it touches can already be found through the shared folders.
             AppDomain.CurrentDomain.AssemblyResolve += customResolver.OnAssemblyResolve;

@@ -12,7 +12,6 @@ using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
 using BRARANIX.LabCalc.Equation.Library;
 using BRARANIX.LabCalc.Equation.Library.DataModel;
-using BRARANIX.LabCalc.Equation.Library.EquationConnection;
 using BRARANIX.LabCalc.Equation.Library.Parsers;
 using BRARANIX.LabCalc.Equation.Library.Storage;
 using BRARANIX.LabCalc.Environment.Utilities;
@@ -349,6 +348,12 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
             {
                 files.Add(vbFile.FullName);
             }
+            // Mono's VBCodeProvider hands neither the embedded resources nor the debug information on
+            // to vbnc, so they are passed in the compiler options.
+            foreach (var resource in compilerParameters.EmbeddedResources)
+                compilerParameters.CompilerOptions += " /resource:\"" + resource + "\"";
+            if (compilerParameters.IncludeDebugInformation)
+                compilerParameters.CompilerOptions += " /debug+";
             CompilerResults compilerResults = codeDomProvider.CompileAssemblyFromFile(compilerParameters, files.ToArray());
             // The temporary copy of the definition file is removed after compiling whatever the
             // result. Delete errors are ignored.
@@ -538,7 +543,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                 string message = string.Empty;
                 // Flattens the calc tree into layers (key = layer index), so the channels can be
                 // handled in one ordered loop.
-                string errorMessage = calculationTree.GetLayeredCalcTree(false, ref lookup);
+                string errorMessage = calculationTree.GetLayeredCalcTree(false, out lookup);
                 if (!string.IsNullOrEmpty(errorMessage))
                     return errorMessage;
 
@@ -740,7 +745,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                 stencil.Variables[CodeStencils.VariablesName.SectionDescription] = section.Description;
                 // Description must not be null, because ConvertMultilineToSingleline is called on
                 // it directly.
-                stencil.Variables[CodeStencils.VariablesName.SectionDescriptionInformation] = section.Description.ConvertMultilineToSingleline();
+                stencil.Variables[CodeStencils.VariablesName.SectionDescriptionInformation] = SpecialSymbols.ConvertMultilineToSingleline(section.Description);
                 if (section.SectionControlVector == null)
                 {
                     stencil.Variables[CodeStencils.VariablesName.SectionSCVInformation] = "\"\"";
@@ -804,7 +809,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                     stencil.Variables[CodeStencils.VariablesName.ChannelNameInVB] = channel.ChannelNameInVb;
                     stencil.Variables[CodeStencils.VariablesName.ChannelName] = channel.Name;
                     stencil.Variables[CodeStencils.VariablesName.ChannelDescription] = channel.Description;
-                    stencil.Variables[CodeStencils.VariablesName.ChannelDescription1Line] = channel.Description.ConvertMultilineToSingleline();
+                    stencil.Variables[CodeStencils.VariablesName.ChannelDescription1Line] = SpecialSymbols.ConvertMultilineToSingleline(channel.Description);
 
                     stencil.Variables[CodeStencils.VariablesName.ChannelUnit] = channel.Unit;
                     // Vector element types must be Boolean, String, Int32 or Scalar. Any other
@@ -1164,7 +1169,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
             stencil.Variables[CodeStencils.VariablesName.ChannelName] = channel.Name;
             stencil.Variables[CodeStencils.VariablesName.ChannelNameInVB] = channel.ChannelNameInVb;
             stencil.Variables[CodeStencils.VariablesName.SectionNameInVB] = channel.Section.SectionNameInVb;
-            stencil.Variables[CodeStencils.VariablesName.DescriptionInOneLine] = channel.Description.ConvertMultilineToSingleline();
+            stencil.Variables[CodeStencils.VariablesName.DescriptionInOneLine] = SpecialSymbols.ConvertMultilineToSingleline(channel.Description);
 
             string progDataBlock = string.Empty;
             string progDataBlockMinSize = string.Empty;
@@ -1269,7 +1274,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
             stencil.Variables[CodeStencils.VariablesName.ChannelName] = channel.Name;
             stencil.Variables[CodeStencils.VariablesName.ChannelNameInVB] = channel.ChannelNameInVb;
             stencil.Variables[CodeStencils.VariablesName.SectionNameInVB] = channel.Section.SectionNameInVb;
-            stencil.Variables[CodeStencils.VariablesName.DescriptionInOneLine] = channel.Description.ConvertMultilineToSingleline();
+            stencil.Variables[CodeStencils.VariablesName.DescriptionInOneLine] = SpecialSymbols.ConvertMultilineToSingleline(channel.Description);
             string ctxDataDependent = GetChannelDependensAsUris(channel.PatternChannels);
 
             stencil.Variables[CodeStencils.VariablesName.SetSCVDependencies] = channel.Section.SectionControlVector != null && IsBin(channel) ? GetChannelDependensAsUris(channel.Section.SectionControlVector, null) : "";
@@ -1334,7 +1339,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
             }
 
             stencil.Variables[CodeStencils.VariablesName.First] = progDataBlock;
-            stencil.Variables[CodeStencils.VariablesName.ChannelDescription1Line] = channel.Description.ConvertMultilineToSingleline();
+            stencil.Variables[CodeStencils.VariablesName.ChannelDescription1Line] = SpecialSymbols.ConvertMultilineToSingleline(channel.Description);
             stencil.Variables[CodeStencils.VariablesName.SectionName] = channel.Section.Name;
             stencil.Variables[CodeStencils.VariablesName.ChannelName] = channel.Name;
             stencil.Variables[CodeStencils.VariablesName.SectionNameInVB] = channel.Section.SectionNameInVb;
@@ -1500,7 +1505,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                 stencil.Variables[CodeStencils.VariablesName.ChannelShortName] = "\"" + channel.Name + "\"";
             }
 
-            stencil.Variables[CodeStencils.VariablesName.DescriptionInOneLine] = channel.Description.ConvertMultilineToSingleline();
+            stencil.Variables[CodeStencils.VariablesName.DescriptionInOneLine] = SpecialSymbols.ConvertMultilineToSingleline(channel.Description);
             string ctxDataDependent = GetChannelDependensAsUris(channel.PatternChannels);
 
             stencil.Variables[CodeStencils.VariablesName.SetSCVDependencies] = channel.Section.SectionControlVector != null && IsBin(channel) ? GetChannelDependensAsUris(channel.Section.SectionControlVector, null) : "";
@@ -1591,7 +1596,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                 stencil.Variables[CodeStencils.VariablesName.CondDescription] = cond.Description;
 
                 stencil.Variables[CodeStencils.VariablesName.ExpressionInVB] = equationExpression;
-                stencil.Variables[CodeStencils.VariablesName.CondDescriptionAsLine] = cond.Description.ConvertMultilineToSingleline();
+                stencil.Variables[CodeStencils.VariablesName.CondDescriptionAsLine] = SpecialSymbols.ConvertMultilineToSingleline(cond.Description);
                 stencil.Variables[CodeStencils.VariablesName.ConditionContextLogicalExpression] = AddExpressionIfNeeded(cond.LogicalExpression);
                 stencil.Variables[CodeStencils.VariablesName.ConditionContextLogicalExpressionPure] = cond.LogicalExpression;
                 stencil.Variables[CodeStencils.VariablesName.ConditionContextEquation] = AddExpressionIfNeeded(referent.Equation);
@@ -1789,7 +1794,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                     stencil.Variables[CodeStencils.VariablesName.CondDescription] = cond.Description;
                     stencil.Variables[CodeStencils.VariablesName.ExpressionInVB] = cond.ConditionBodyInVB.Trim();
                     stencil.Variables[CodeStencils.VariablesName.ConditionUri] = cond.Name;
-                    stencil.Variables[CodeStencils.VariablesName.CondDescriptionAsLine] = cond.Description.ConvertMultilineToSingleline();
+                    stencil.Variables[CodeStencils.VariablesName.CondDescriptionAsLine] = SpecialSymbols.ConvertMultilineToSingleline(cond.Description);
                     stencil.Variables[CodeStencils.VariablesName.ConditionContextLogicalExpressionPure] = cond.LogicalExpression;
                     stencil.Variables[CodeStencils.VariablesName.ConditionContextLogicalExpression] = AddExpressionIfNeeded(cond.LogicalExpression);
                     stencil.Variables[CodeStencils.VariablesName.ConditionContextEquation] = AddExpressionIfNeeded(referent.Equation);
@@ -1903,7 +1908,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
             stencil.Variables[CodeStencils.VariablesName.ExpressionInVB] = cond.ConditionBodyInVB.Trim();
             stencil.Variables[CodeStencils.VariablesName.ExpressionInVB_asText] = EncodingStringReplaceQuoteToDouble(AsSingleLine(cond.ConditionBodyInVB));
             stencil.Variables[CodeStencils.VariablesName.ConditionUri] = cond.Name;
-            stencil.Variables[CodeStencils.VariablesName.CondDescriptionAsLine] = cond.Description.ConvertMultilineToSingleline();
+            stencil.Variables[CodeStencils.VariablesName.CondDescriptionAsLine] = SpecialSymbols.ConvertMultilineToSingleline(cond.Description);
             stencil.Variables[CodeStencils.VariablesName.ConditionContextLogicalExpression] = AddExpressionIfNeeded(cond.LogicalExpression);
             stencil.Variables[CodeStencils.VariablesName.ConditionContextLogicalExpressionPure] = cond.LogicalExpression;
             stencil.Variables[CodeStencils.VariablesName.ConditionContextEquation] = AddExpressionIfNeeded(referent.Equation);
@@ -1929,7 +1934,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
 
         private string AddExpressionIfNeeded(string equation)
         {
-            string expression = equation.QuoteToDoubluQuote();
+            string expression = SpecialSymbols.QuoteToDoubluQuote(equation);
             if (string.IsNullOrWhiteSpace(expression))
             {
                 return "\"\"";

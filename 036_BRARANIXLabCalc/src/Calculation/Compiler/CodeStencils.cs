@@ -5,6 +5,8 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LabCalc.Tests")]
+
 namespace BRARANIX.LabCalc.Calculation.Compiler
 {
 	/// <summary>

@@ -47,8 +47,9 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
       // returns an empty string.
       if (String.IsNullOrWhiteSpace(body)) return;
 
-      // Lines are split only on Environment.NewLine, which is "\r\n" here. A file using bare "\n"
-      // reads as one line and fails the header check below.
+      // Lines are split only on Environment.NewLine, which is "\n" under Mono on Linux (the stencil
+      // files have LF line ends). A file with other line ends reads as one line and fails the
+      // header check below.
       var linesFull = body.Split(new [] { System.Environment.NewLine}, StringSplitOptions.None);
       if (linesFull == null || linesFull.Length < 2)
       {
@@ -128,6 +129,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
       }
       if(UsedVariables==null||UsedVariables.Count==0)
       {
+        parent.FillRecursiveStepCount--;
         return Body;
       }
 
@@ -188,7 +190,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
             // A multi-line value repeats the whole template line once per value line, which keeps
             // the indentation. For "  Imports %X%" with "A\r\nB", the result is "  Imports A" and
             // "  Imports B". "\r\n" is listed first so a CRLF pair splits only once.
-            asPlaceholder = replacementValue.Split(new[] { System.Environment.NewLine , "\r", "\n" }, StringSplitOptions.None);
+            asPlaceholder = replacementValue.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
           }
      
             for (int i = 0; i < lines.Length; i++)
@@ -200,7 +202,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                 foreach (var pl in asPlaceholder)
                 {
                   if(stringBuilder.Length>0)
-                    stringBuilder.AppendLine();
+                    stringBuilder.Append("\r\n");
                   var stringLine = line.Replace(placeHolderVariables.Name, pl);
                   stringBuilder.Append(stringLine);
                 }

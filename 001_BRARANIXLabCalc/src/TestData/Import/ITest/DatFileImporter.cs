@@ -59,7 +59,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 			foreach (var item in arguments)
 			{
 				Settings.Parameter param = new Settings.Parameter(item.Key);
-				strB.Append(String.Format(" {0} {1}", (param as Settings.Parameter).Name, item.Value));
+				strB.Append(String.Format(" {0} {1}", param.Name, item.Value));
 			}
 			cmdLineArgs = strB.ToString();
 		}
@@ -174,7 +174,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				{
 					// open just one dat file and read and import only the given slice
 					int[] slice = new int[0];
-					error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(sliceDescriptor, ref slice);
+					error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(sliceDescriptor, out slice);
 					if (!String.IsNullOrEmpty(error))
 					{
 						Core.Instance.Logger.WriteStdError(error);

@@ -60,7 +60,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 
             // The pre-import script is optional; when the file is absent the import goes ahead
             // without it.
-            string pathPreAlgorithm = Deployment.GetPathToConfiguratonApplicationFolder(instance, @"Importer\iTest\PreImportActions.bat");
+            string pathPreAlgorithm = Deployment.GetPathToConfiguratonApplicationFolder(instance, Path.Combine("Importer", "iTest", "PreImportActions.bat"));
             if (File.Exists(pathPreAlgorithm))
             {
                 try
@@ -69,7 +69,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
                     // reaches the script as one quoted argument; with no s argument the script
                     // gets no argument at all.
                     string param = distCalc != null ? "\"" + distCalc.Replace("\"", string.Empty) + "\"" : string.Empty;
-                    var process = System.Diagnostics.Process.Start(pathPreAlgorithm, param);
+                    var process = System.Diagnostics.Process.Start("sh", "\"" + pathPreAlgorithm + "\" " + param);
                     if (process != null)
                     {
                         Core.Instance.Logger.WriteLogMessage(LogMessageType.ApplicationInformation, LogLevel.InfoDetailed, string.Format(Strings.UtilityStarted_, pathPreAlgorithm, DateTime.UtcNow.ToString("yyyy/MM/dd HH:mm:ss.fff")));

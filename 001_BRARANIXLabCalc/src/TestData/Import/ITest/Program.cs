@@ -60,7 +60,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
         {
             // The resolver searches three folders up from the application base directory, so the
             // executable must sit three levels below the deployment root.
-            var pathSeb = "..\\..\\..\\";
+            var pathSeb = System.IO.Path.Combine("..", "..", "..");
             var assemblyResolver = new AssemblyResolver(pathSeb);
             // The handler is attached before any kernel type is touched, so shared libraries from
             // the deployment folders can be found when MainKernel is first compiled.

@@ -69,7 +69,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Storage
         /// Runs the same load and Connect steps as CreateStorageFromCalcSetDll but builds no Core
         /// or storage, so it only checks that the file is usable.
         /// </summary>
-        public static string ValidateCalcSetDll(string filePath)
+        public static string ValidateCalcSetDll(this string filePath)
         {
             string msg = string.Empty;
             MemoryStream xmlStream;
@@ -77,7 +77,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Storage
             msg = GetXmlStreamFromDll(filePath, out xmlStream);
             if (string.IsNullOrWhiteSpace(msg))
 			{
-			    var csDefinition = new CalcsetDefinition();
+			    IEquationAccessor csDefinition = new CalcsetDefinition();
                 msg = csDefinition.Connect(xmlStream, filePath);
 
                 return msg;

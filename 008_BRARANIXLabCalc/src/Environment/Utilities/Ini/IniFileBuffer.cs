@@ -239,8 +239,8 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Ini
                 }
                 // The value goes out as bytes in the file's detected encoding, so non-ANSI text is
                 // not narrowed by the ANSI entry point; the section and key names still pass
-                // through ANSI marshalling.
-                if (NativeFunctions.WritePrivateProfileStringEncoded(red.Name, ike.Name, m_currentEncoding.GetBytes(value), this.m_iniFileNameValue) == 1)
+                // through ANSI marshalling. The bytes end with a NUL, as the native call reads up to one.
+                if (NativeFunctions.WritePrivateProfileStringEncoded(red.Name, ike.Name, m_currentEncoding.GetBytes(value + "\0"), this.m_iniFileNameValue) == 1)
                 {
                     ike.Value = value;
                     // The comment step runs after the profile write because it searches the file

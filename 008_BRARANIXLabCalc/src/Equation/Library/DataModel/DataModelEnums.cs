@@ -18,14 +18,29 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
     }
 
     /// <summary>
-    /// Type of a condition of a channel.
+    /// Type of a condition of a channel; the values are the expression parser's integer codes
+    /// (EquationCondition casts them), as in EquationExpressionType.
     /// </summary>
     public enum EquationConditionType
     {
         Invalid = -1,
-        Default = 0,
-        LogicalExpressionVector = 1,
-        Else = 2,
+        None = 0,
+        LogicalExpressionVector = 3,
+        ScalarCondition = 2,
+        Else = 4,
+        Default = 10,
+        Switch = Default,
+        MultiSwitch = Default,
+        Empty = None,
+        If = LogicalExpressionVector,
+        VectorCondition = LogicalExpressionVector,
+        Scalar = Else,
+        Multiple = Default,
+        Selected = Else,
+        Parse = Default,
+        Equivalent = Default,
+        eVector = Default,
+        eScalar = Default,
     }
 
     /// <summary>
@@ -37,10 +52,11 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
         OneToOne = 1,
         All = 2,
         Inherited = 3,
-        Synchronous = All,
-        Parallel = OneToOne,
-        Original = None,
-        EmptyValue = None,
+        Single = None,
+        NoPermutation = None,
+        Undefined = None,
+        Sequential = OneToOne,
+        Combinatorial = All,
     }
 
     /// <summary>
@@ -48,10 +64,11 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
     /// </summary>
     public enum SynchronizationStatus
     {
-        NeverSet = 0,
+        NeverSet = OK,
         OK = 1,
         OutdatedObjectProperties = 2,
         OutdatedObjectIdentity = 3,
         DeletedObject = 4,
+        ToBeDeleted = DeletedObject,
     }
 }

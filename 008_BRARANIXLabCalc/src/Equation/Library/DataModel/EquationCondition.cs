@@ -92,9 +92,9 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
         internal override void Refresh()
         {
             // Refresh returns early while dependencies are banned, while a refresh is suppressed
-            // by a positive DoNotCallRefresh count, or while the entity has never been
-            // synchronized. A condition built by name with no provider therefore keeps its
-            // in-memory values.
+            // by a positive DoNotCallRefresh count, or while the entity is in sync (NeverSet is
+            // OK), so the parse below, which reads EquationChildrenFunctions, does not refresh
+            // again.
             if (BanDependencies || DoNotCallRefresh > 0 || this.SynchronizationState == SynchronizationStatus.NeverSet)
                 return;
 

@@ -16,5 +16,15 @@ namespace BRARANIX.LabCalc.Equation.Library.Storage
         Calculation = Storage,
         Input = Channel,
         Instrument = Section,
+        None = Any,
+        EquationStorage = Storage,
+        EquationSection = Section,
+        EquationChannel = Channel,
+        EquationCondition = Condition,
+        ConditionOfEquation = Condition,
+        SimpleCondition = Condition,
+        eStorage = Storage,
+        eSection = Section,
+        eChannel = Channel,
     }
 }

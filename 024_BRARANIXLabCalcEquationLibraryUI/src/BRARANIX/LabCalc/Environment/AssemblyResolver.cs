@@ -24,7 +24,7 @@ namespace BRARANIX.LabCalc.Environment
         /// Searched in list order, most specific folder first; InstanceName setters put instance
         /// data folders in front.
         /// </summary>
-        public static readonly List<string> PathsToAssemblies = new List<string> { @"Binary\Shared\CustomMath\", @"Binary\Shared\", @"Binary\" };
+        public static readonly List<string> PathsToAssemblies = new List<string> { Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar, Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar, "Binary" + Path.DirectorySeparatorChar };
 
         public static Assembly LoadedAssembly { private get; set; }
 
@@ -38,7 +38,7 @@ namespace BRARANIX.LabCalc.Environment
             {
                 lock (PathsToAssemblies)
                 {
-                    var path = "Data\\" + value + "\\";
+                    var path = Path.Combine("Data", value) + Path.DirectorySeparatorChar;
                     PathsToAssemblies.Insert(0, path);
                 }
             }

@@ -15,7 +15,7 @@ namespace BRARANIX.LabCalc.Environment
             imageList.Images.Clear();
             // exeFolder must end with a separator, since the paths are joined by simple
             // concatenation.
-            string basePath = exeFolder + @"Ico\";
+            string basePath = exeFolder + "Ico" + System.IO.Path.DirectorySeparatorChar;
 
             foreach (string imageName in imageNames)
             {
@@ -40,7 +40,7 @@ namespace BRARANIX.LabCalc.Environment
         public static string FactoryApplicationIcon(string iconFileName, out Icon iconObject)
         {  // path MUST EXIST!!! also call may be from reference application.
             iconObject = null;
-            string filePath = AppDomain.CurrentDomain.BaseDirectory + @"Ico\" + iconFileName;
+            string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ico", iconFileName);
 
             try
             {

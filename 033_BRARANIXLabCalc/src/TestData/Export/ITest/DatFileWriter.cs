@@ -126,14 +126,15 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     // below 0 when no channel's size could be read.
                     maxLength = -1;
                     string maxVectorChannelName = null;
-                    foreach (ChannelInfo chnlInfo1 in chnls)
+                    foreach (ChannelInfo chnlInfoItem in chnls)
                     {
+                        ChannelInfo chnlInfo1 = chnlInfoItem;
                         try
                         {
                             // A channel with no vector is replaced by an empty Channel, so the
                             // later Vector.Size reads see an empty vector instead of a null one.
                             if (chnlInfo1.DBChannel.Vector == null)
-                                chnlInfo1.DBChannel = new Channel(null);
+                                chnlInfo1.DBChannel = new Channel((Array)null);
                             if (chnlInfo1.DBChannel.Vector.Size > maxLength)
                             {
                                 maxLength = chnlInfo1.DBChannel.Vector.Size;
@@ -168,7 +169,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                             {
                                 chnlInfo = chnls[i];
                                 if (chnlInfo.DBChannel.Vector == null)
-                                    chnlInfo.DBChannel = new Channel(null);
+                                    chnlInfo.DBChannel = new Channel((Array)null);
                                 if (chnlInfo.DBChannel.Vector.Size <= 0)
                                 {
                                     emptyVectorChannelIdx.Add(i);
@@ -383,7 +384,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                         }
                                     }
 
-                                    Channel tmpChn = new Channel(null);
+                                    Channel tmpChn = new Channel((Array)null);
                                     tmpChn.DataType = DataType.DT_STRING;
                                     tmpChn.Vector = new Vector<string>(new string[] { });
                                     outputChannelsByRows.Add(tmpChn);
@@ -736,7 +737,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
         {
             try
             {
-                return directory + "\\" + testName + "_" + sectionName + ".dat";
+                return Path.Combine(directory, testName + "_" + sectionName + ".dat");
             }
             catch (Exception ex)
             {

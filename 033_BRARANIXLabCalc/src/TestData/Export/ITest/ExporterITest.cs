@@ -29,7 +29,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
         /// </summary>
         static void WriteChannelsFile(string instName, string calcSetName, string header, Dictionary<string, List<BRARANIX.LabCalc.ITest.DatFileSupport.Export.ChannelInfo>> channelsInfo)
         {
-            var filePath = $"{Deployment.PathToRootFolderLabCalc}\\Data\\{instName}\\iTestFIL\\{calcSetName}.wrpp";
+            var filePath = Path.Combine(Deployment.PathToRootFolderLabCalc, "Data", instName, "iTestFIL", $"{calcSetName}.wrpp");
             var folder = Path.GetDirectoryName(filePath);
             Directory.CreateDirectory(folder);
 
@@ -65,7 +65,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                             string line = "";
                             // Integer, Date and Double channels get type code 8. String and any
                             // other type get code 11.
-                            switch (sectionInfo.CSChannel.DataType)
+                            switch (sectionInfo.CSChannel?.DataType ?? sectionInfo.DBChannel.DataType)
                             {
                                 case DataType.Integer:
                                 case DataType.Date:
@@ -264,7 +264,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 // The helper returns an empty string on success. The slice path is taken only when
                 // parsing succeeded and yielded exactly a start and an end. Any other outcome
                 // falls back to the full export without reporting the parse problem.
-                if (string.IsNullOrEmpty(CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(sliceDescriptorParam, ref slice))
+                if (string.IsNullOrEmpty(CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(sliceDescriptorParam, out slice))
                     && slice != null && slice.Length == 2)
                 {
                     string calcsetFilePath = arguments[Uri.KeyCS];
@@ -363,7 +363,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                             {
                                 if (channel.Vector == null)
                                 {
-                                    channel = new Channel(null);
+                                    channel = new Channel((Array)null);
                                     var extChName = channel.Section.Name + ":" + channel.Name;
                                     extOutputChannelCandidates[extChName] = outputChannels[i];
                                 }

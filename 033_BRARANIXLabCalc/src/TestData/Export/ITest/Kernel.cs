@@ -8,6 +8,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
     using System.Text;
 
     using BRARANIX.LabCalc.Calculation;
+    using BRARANIX.LabCalc.Calculation.Tracker;
     using BRARANIX.LabCalc.Environment;
     using BRARANIX.LabCalc.Environment.Localizaton;
     using BRARANIX.LabCalc.Environment.Logging;
@@ -282,7 +283,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 var sliceDescriptorValues = Array.Empty<int>();
                 // The slice error message is not shown here, and only the exit code reports the
                 // failure.
-                string sliceCheckErrorMessage = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(valueSlice, ref sliceDescriptorValues);
+                string sliceCheckErrorMessage = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(valueSlice, out sliceDescriptorValues);
                 if (!string.IsNullOrWhiteSpace(sliceCheckErrorMessage))
                 {
                     return ConsoleExitCode.InvalidOptionArgument;
@@ -363,8 +364,8 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
 
             if (params4Work.ContainsKey(Constants.Uri.KeyUdb))
             {
-                string valueUdb = params4Work[Constants.Uri.KeyUdb];
-                consoleExitCode = CommandLineHelpers.CheckParamValueEmpty(this, "-udb", valueUdb);
+                string valueUdbParam = params4Work[Constants.Uri.KeyUdb];
+                consoleExitCode = CommandLineHelpers.CheckParamValueEmpty(this, "-udb", valueUdbParam);
                 if (consoleExitCode != ConsoleExitCode.Success)
                 {
                     return consoleExitCode;
@@ -463,7 +464,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     // For example, -i Lab1, -n Rig7 and -cs C:\Mods\Calc_3.dll give
                     // <root>\Data\Lab1\CalculationResults\Rig7\Results\Calc_3. This step must run
                     // after -n and -cs are resolved, because it reads both from params4Work.
-                    valueT = string.Format("{0}\\Data\\{1}\\CalculationResults\\{2}\\Results\\{3}", Deployment.PathToRootFolderLabCalc, params4Work[Constants.Uri.KeyI], params4Work[Constants.Uri.KeyN], libraryVersion);
+                    valueT = Path.Combine(Deployment.PathToRootFolderLabCalc, "Data", params4Work[Constants.Uri.KeyI], "CalculationResults", params4Work[Constants.Uri.KeyN], "Results", libraryVersion);
                     params4Work[Constants.Uri.KeyT] = valueT;
                 }
 
@@ -527,7 +528,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     return consoleExitCode;
                 }
 
-                consoleExitCode = CommandLineHelpers.TryGetEncodingValueFromParam(this, "-e", valueEncoding, ref encoding);
+                consoleExitCode = CommandLineHelpers.TryGetEncodingValueFromParam(this, "-e", valueEncoding, out encoding);
                 if (consoleExitCode != ConsoleExitCode.Success)
                 {
                     return consoleExitCode;
@@ -542,7 +543,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
             {
                 var valueSlice = params4Work[Constants.Uri.KeySlice];
                 var sliceDescriptorValues = Array.Empty<int>();
-                string sliceCheckErrorMessage = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(valueSlice, ref sliceDescriptorValues);
+                string sliceCheckErrorMessage = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(valueSlice, out sliceDescriptorValues);
                 if (!string.IsNullOrWhiteSpace(sliceCheckErrorMessage))
                 {
                     return ConsoleExitCode.InvalidOptionArgument;
@@ -628,7 +629,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
             }
 
             Core.Instance.Cache.Connect(connectionString);
-            var path = BaseUriHandler<Entity>.ConstructPart(Entity.Device, params4Work[Constants.Uri.KeyN]);
+            var path = BaseUriHandler<Entity>.ConstructPart(Entity.Test, params4Work[Constants.Uri.KeyN]);
 
             OutputChannel[] outputChannels = calcSet.GetOutputChannels(path, existsPdbFile);
             // Export sets consoleExitCode through its out parameter, and that value becomes the
@@ -648,14 +649,14 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
 
             // The optional batch file is looked for per -i instance. It receives the quoted target
             // folder as its only argument, and the export waits for it to exit.
-            string postExportActionsBatchfile = Deployment.GetPathToConfiguratonApplicationFolder(params4Work[Constants.Uri.KeyI], "Exporter\\iTest\\PostExportActions.bat");
+            string postExportActionsBatchfile = Deployment.GetPathToConfiguratonApplicationFolder(params4Work[Constants.Uri.KeyI], Path.Combine("Exporter", "iTest", "PostExportActions.bat"));
             if (File.Exists(postExportActionsBatchfile))
             {
                 try
                 {
                     params4Work.TryGetValue(Constants.Uri.KeyT, out var exportPath);
                     var args = exportPath != null ? $"\"{exportPath}\"" : string.Empty;
-                    var postProcess = Process.Start(postExportActionsBatchfile, args);
+                    var postProcess = Process.Start("sh", $"\"{postExportActionsBatchfile}\" {args}");
                     if (postProcess != null)
                     {
                         Core.Instance.Logger.WriteLogMessage(LogMessageType.GeneralMessage, LogLevel.Info, string.Format(Strings.UtilityStarted_, postExportActionsBatchfile, DateTime.UtcNow.ToString("yyyy/MM/dd HH:mm:ss.fff")));
@@ -686,7 +687,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
             // A relative -t value is placed under \Data\<instance>\CalculationResults\<n>\Results,
             // rooted at the current drive. For example, "out" with instance Lab1 and n Rig7 gives
             // \Data\Lab1\CalculationResults\Rig7\Results\out.
-            string driveRoot = string.Format(@"\Data\{0}\CalculationResults", instanceName);
+            string driveRoot = Path.DirectorySeparatorChar + Path.Combine("Data", instanceName, "CalculationResults");
             valueT = Path.Combine(driveRoot, valueN, "Results", valueT);
 
             return consoleExitCode;

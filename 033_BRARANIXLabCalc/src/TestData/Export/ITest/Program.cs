@@ -21,7 +21,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
         {
             //---------
             // Switch resolver to our
-            AssemblyResolver resolver = new AssemblyResolver(@"..\..\..\");
+            AssemblyResolver resolver = new AssemblyResolver(System.IO.Path.Combine("..", "..", ".."));
             // The handler must be attached before MainKernel runs, because Kernel and the logging
             // types live in libraries that are only found through this resolver.
             AppDomain.CurrentDomain.AssemblyResolve += resolver.OnAssemblyResolve;

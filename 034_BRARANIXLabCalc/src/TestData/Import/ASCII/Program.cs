@@ -36,7 +36,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ASCII
         {
             // Registered before anything else so that dependent libraries resolve from the
             // deployment root three levels up.
-            AssemblyResolver resolver = new AssemblyResolver(@"..\..\..\");
+            AssemblyResolver resolver = new AssemblyResolver(System.IO.Path.Combine("..", "..", ".."));
             AppDomain.CurrentDomain.AssemblyResolve += resolver.OnAssemblyResolve;
 
             // Kept in a static field so the delegate handed to native code stays alive for the

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using MathBase.Common;
 using CustomMath = BRARANIX.LabCalc.Equation.Math.Custom;
 using TD = BRARANIX.LabCalc.TestData;
 using CalcTracker = BRARANIX.LabCalc.Calculation.Tracker;
@@ -9,7 +8,7 @@ using CalcTracker = BRARANIX.LabCalc.Calculation.Tracker;
 
 namespace BRARANIX.LabCalc.Equation.Math.Custom
 {
-    public class DatFileSupport: MathBase.Equation.Math.NonBinMathBase
+    public class DatFileSupport: NonBinMathBase
     {
         public DatFileSupport() : base() { }
 
@@ -17,7 +16,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
         {
             get
             {
-                return My.MyProject.Application.Info.Description;
+                return new Microsoft.VisualBasic.ApplicationServices.AssemblyInfo(typeof(DatFileSupport).Assembly).Description;
             }
         }
  
@@ -50,13 +49,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                 // The cast hands its result back through an object ref, so the typed vector must
                 // be read back from castTarget afterwards.
                 object castTarget = epochTimeVectorCasted;
-                String castResult = TD.Transformation.TypeCastServices.Convert(epochTimeChannel.Vector, epochTimeChannel.DataType, ref castTarget, TD.DataModel.DataType.dt_double);
+                String castResult = TD.Transformation.TypeCastServices.Convert(epochTimeChannel.Vector, epochTimeChannel.DataType, out castTarget, TD.DataModel.DataType.Double);
                 epochTimeVectorCasted = (TD.DataModel.Vector<double>)castTarget;
                 // Either a non-empty message or a null vector counts as a failed cast; both are
                 // reported against sample 0.
                 if (!string.IsNullOrEmpty(castResult) || epochTimeVectorCasted == null)
                 {
-                    CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, 0, TD.DataModel.DataType.dt_string, String.Format("{0} CastError: {1}", sLocation, (String.IsNullOrEmpty(castResult) ? "resulted in null-vector" : castResult)), CalcTracker.ContextResult.Failure);
+                    CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, 0, (int)TD.DataModel.DataType.String, String.Format("{0} CastError: {1}", sLocation, (String.IsNullOrEmpty(castResult) ? "resulted in null-vector" : castResult)), CalcTracker.ContextResult.Failure);
                    
                     return returnChannel;
                 }
@@ -72,7 +71,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                     // never change the result.
                     if (Double.IsNaN(currentValue) || Double.IsInfinity(currentValue) || Double.IsNegativeInfinity(currentValue) || Double.IsPositiveInfinity(currentValue))
                     {
-                        CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, idx, TD.DataModel.DataType.dt_string, String.Format("{0} Invalid value", sLocation), CalcTracker.ContextResult.Warning);
+                        CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, idx, (int)TD.DataModel.DataType.String, String.Format("{0} Invalid value", sLocation), CalcTracker.ContextResult.Warning);
                         // Bad samples are only warned about and become 1970/01/01, so the output
                         // keeps one entry per input sample.
                         currentValue = 0.0;
@@ -128,11 +127,11 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                 // if not double
                 TD.DataModel.Vector<double> epochTimeVectorCasted = null;
                 object castTarget = epochTimeVectorCasted;
-                String castResult = TD.Transformation.TypeCastServices.Convert(epochTimeChannel.Vector, epochTimeChannel.DataType, ref castTarget, TD.DataModel.DataType.dt_double);
+                String castResult = TD.Transformation.TypeCastServices.Convert(epochTimeChannel.Vector, epochTimeChannel.DataType, out castTarget, TD.DataModel.DataType.Double);
                 epochTimeVectorCasted = (TD.DataModel.Vector<double>)castTarget;
                 if (!string.IsNullOrEmpty(castResult) || epochTimeVectorCasted == null)
                 {
-                    CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, 0, TD.DataModel.DataType.dt_string, String.Format("{0} CastError: {1}", sLocation, (String.IsNullOrEmpty(castResult) ? "resulted in null-vector" : castResult)), CalcTracker.ContextResult.Failure);
+                    CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, 0, (int)TD.DataModel.DataType.String, String.Format("{0} CastError: {1}", sLocation, (String.IsNullOrEmpty(castResult) ? "resulted in null-vector" : castResult)), CalcTracker.ContextResult.Failure);
 
                     return returnChannel;
                 }
@@ -144,7 +143,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                     var currentValue = (Double)item;
                     if (Double.IsNaN(currentValue) || Double.IsInfinity(currentValue) || Double.IsNegativeInfinity(currentValue) || Double.IsPositiveInfinity(currentValue))
                     {
-                        CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, idx, TD.DataModel.DataType.dt_string, String.Format("{0} Invalid value", sLocation), CalcTracker.ContextResult.Warning);
+                        CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, idx, (int)TD.DataModel.DataType.String, String.Format("{0} Invalid value", sLocation), CalcTracker.ContextResult.Warning);
                         currentValue = 0.0;
                     }
                     // Same epoch base as the date function; keep the two in step so the date and

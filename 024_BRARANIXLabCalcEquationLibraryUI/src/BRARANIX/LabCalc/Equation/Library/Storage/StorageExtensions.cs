@@ -113,7 +113,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Storage
         /// <param name="args">The arguments.</param>
         /// <param name="storage">The storage.</param>
         /// <returns>is ok string.Empty, else returns error</returns>
-        public static string ConstructEquationStorage(string[] files, string[] args, out EquationStorage storage)
+        public static string ConstructEquationStorage(this string[] files, string[] args, out EquationStorage storage)
         {
             string connectError = string.Empty;
             storage = null;

@@ -1,0 +1,73 @@
+namespace LabCalc.Tests.Equation
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using BRARANIX.LabCalc.Equation.Library;
+    using BRARANIX.LabCalc.Equation.Library.DataModel;
+    using BRARANIX.LabCalc.Equation.Library.Parsers;
+    using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+    /// <summary>008's equation data model over a 014 library: find, hashtags, clipboard.</summary>
+    [TestClass]
+    public class EquationStorageTests
+    {
+        [ClassInitialize]
+        public static void Init(TestContext c) { var core = EquationFixture.Core; }
+
+        static EquationStorage Demo()
+        {
+            return EquationStorage.GetEquationStorage(EquationFixture.LoadDemo(), EquationFixture.Core);
+        }
+
+        [TestMethod]
+        public void Find_ByNameOrDescription()
+        {
+            var storage = Demo();
+            Assert.AreEqual(string.Empty, storage.Find("fuel", false, out string[] uris));
+            CollectionAssert.IsSubsetOf(new[] { "/[sect]Trans/[ch]tFuel", "/[sect]Trans/[ch]pFuel", "/[sect]Results/[ch]tFuelAbs" }, uris);
+            Assert.AreEqual(string.Empty, storage.Find("tFuel", true, out uris));
+            CollectionAssert.AreEqual(new[] { "/[sect]Trans/[ch]tFuel" }, uris);
+            Assert.AreNotEqual(string.Empty, storage.Find("", false, out uris));
+        }
+
+        [TestMethod]
+        public void Hashtags_AreReadRenamedAndDeleted()
+        {
+            var storage = Demo();
+            CollectionAssert.AreEqual(new[] { "fuel", "result", "temperature" }, storage.UsedTags.ToList());
+            var channel = storage.Sections.First(s => s.Name == "Trans").Channels.First(c => c.Name == "tFuel");
+            channel.Description = HashtagParser.RenameTagsWithNewTag(channel.Description, new List<string> { "temperature" }, "temp", out bool renamed);
+            Assert.IsTrue(renamed);
+            Assert.AreEqual("Fuel inlet temperature #fuel #temp", channel.Description);
+            channel.Description = HashtagParser.DeleteTags(channel.Description, new List<string> { "fuel" }, false, out bool deleted);
+            Assert.IsTrue(deleted);
+            CollectionAssert.AreEqual(new[] { "temp" }, channel.Tags.ToList());
+            CollectionAssert.AreEqual(new[] { "fuel", "result", "temp" }, storage.UsedTags.ToList());
+        }
+
+        /// <summary>
+        /// The clipboard payload is the section XML that CopyToClipBoard builds; CopyFromClipBoard
+        /// connects it through the licence check, which refuses here, so the paste goes on from
+        /// there. (Mono's X11 clipboard keeps no custom objects, so the payload is not read back from it.)
+        /// </summary>
+        [TestMethod]
+        public void Clipboard_SectionIsPastedUnderAFreeName()
+        {
+            var source = Demo();
+            var section = source.Sections.First(s => s.Name == "Trans");
+            Assert.AreEqual(string.Empty, new CalcSetXMLBuilder().BuildELInMemory(new List<EquationSection> { section }, null, out string xml));
+            Assert.AreNotEqual(string.Empty, EquationStorageEntity.CopyFromClipBoard(out var refused, EquationFixture.Core));
+            Assert.AreEqual(0, refused.Count);
+
+            var library = EquationFixture.LoadText(xml);
+            var entities = new List<EquationStorageEntity> { EquationStorageEntity.GetInstanceByUri(section.Uri, library, EquationFixture.Core) };
+            var target = Demo();
+            Assert.AreEqual(string.Empty, target.CopyAsNewChildren(entities, false));
+            var names = target.Sections.Select(s => s.Name).ToList();
+            Assert.AreEqual(4, names.Count, string.Join(",", names));
+            Assert.AreNotEqual("Trans", names[3]);
+            CollectionAssert.AreEqual(new[] { "tFuel", "pFuel" }, target.Sections.Last().Channels.Select(c => c.Name).ToList());
+            Assert.AreEqual("Fuel pressure #fuel", target.Sections.Last().Channels.Last().Description);
+        }
+    }
+}
