@@ -513,6 +513,29 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                     folderLocation = pathToTrackerLogFolderTmp,
                     FullPathToFile = trackerLogFolderFullNamePrefix
                 };
+                error = MergeInto(trackerFileIN, ssid, pathToTrackerLogFolderTmp, trackerLogFolderFullNamePrefix, sectionTmpToRemove);
+
+            }
+            catch (Exception ex)
+              {
+              Core.Instance.Logger.WriteLogMessage(LogMessageType.USER, LogLevel.ATTENTION, ex.Message); 
+                error = ex.Message;
+              }
+            return error;
+
+
+
+        }
+
+        /// <summary>
+        /// The part of Close after the file on disk is opened as trackerFileIN: merges this
+        /// instance's section into it and writes the result file.
+        /// </summary>
+        internal string MergeInto(TrackerFile trackerFileIN, string ssid, string pathToTrackerLogFolderTmp, string trackerLogFolderFullNamePrefix, string sectionTmpToRemove)
+        {
+            string error = string.Empty;
+            string mes;
+            FileStream fs;
                 if (trackerFileIN.FileNodeRoot == null)
                 {
                     trackerFileIN.FileNodeRoot = new TreeNode<Node>(new Node("RootNode", NodeType.File));
@@ -869,17 +892,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
             sectionsTmp?.Clear();
 
             trackerFileIN = null;
-
-            }
-            catch (Exception ex)
-              {
-              Core.Instance.Logger.WriteLogMessage(LogMessageType.USER, LogLevel.ATTENTION, ex.Message); 
-                error = ex.Message;
-              }
             return error;
-
-
-
         }
         /// <summary>
         /// Empties the tree bottom-up, refreshing each enumerator after every removal because the

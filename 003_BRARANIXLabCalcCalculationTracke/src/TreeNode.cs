@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LabCalc.Tests")]
+
 namespace BRARANIX.LabCalc.Calculation.Tracker.File
 {
     /// <summary>

@@ -12,6 +12,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraVerticalGrid;
+using Logging = BRARANIX.LabCalc.Environment.Logging;
 
 #endregion
 
@@ -421,7 +422,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 };
                 // NoSort keeps the property rows in the order they are added rather than sorting
                 // them alphabetically.
-                propertiesControlValue.OptionsBehavior.PropertySort = PropertySort.NoSort;
+                propertiesControlValue.OptionsBehavior.PropertySort = DevExpress.XtraVerticalGrid.PropertySort.NoSort;
                 propertiesLayout.Controls.Add(propertiesControlValue);
                 // The control takes the main form size before the splitter positions are computed.
                 // Height and Width are the bases for the default positions and the stored

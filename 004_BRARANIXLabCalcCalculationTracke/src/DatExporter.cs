@@ -102,7 +102,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 }
 
                 IList<TrackerContext> contextSlice = null;
-                currentSection.GetContextSlice(0, currentSection.ContextSize, ref contextSlice);
+                currentSection.GetContextSlice(0, currentSection.ContextSize, out contextSlice);
                 // An empty slice leaves the tree and the grid cleared.
                 if (contextSlice == null || contextSlice.Count <= 0)
                 {
@@ -118,20 +118,20 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     {
                         switch (trackerContext.ContextType)
                         {
-                            case ContextType.DataChildTest:
+                            case ContextType.TestImportExport:
                                 contextsForTest.Add(trackerContext);
                                 break;
-                            case ContextType.DataChildSection:
+                            case ContextType.SectionImportExport:
                                 contextsForSection.Add(trackerContext);
                                 break;
-                            case ContextType.DataChildCondition:
+                            case ContextType.ConditionCalculation:
                                 // Condition contexts are rewritten in place as sections. This
                                 // changes the shared context object, so the section branch below
                                 // handles them like any other section.
-                                trackerContext.ContextType = ContextType.DataChildSection;
+                                trackerContext.ContextType = ContextType.SectionImportExport;
                                 contextsForSection.Add(trackerContext);
                                 break;
-                            case ContextType.DataChildChannel:
+                            case ContextType.ChannelImportExport:
                                 contextsForChannel.Add(trackerContext);
                                 break;
                         }
@@ -156,7 +156,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     // entry.
                     UriHandler handler = UriHandler.Create(context.ContextUri);
 
-                    if (context.ContextType == ContextType.DataChildTest)
+                    if (context.ContextType == ContextType.TestImportExport)
                     {
                         try
                         {
@@ -194,7 +194,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                             // continue.
                         }
                     }
-                    else if (context.ContextType == ContextType.DataChildSection)
+                    else if (context.ContextType == ContextType.SectionImportExport)
                     {
                         try
                         {
@@ -239,7 +239,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                             // continue.
                         }
                     }
-                    else if (context.ContextType == ContextType.DataChildChannel)
+                    else if (context.ContextType == ContextType.ChannelImportExport)
                     {
                         try
                         {
@@ -305,7 +305,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         // The icon key is looked up by node status, then by context type. A
                         // missing pair throws, the catch keeps the node, and the node keeps its
                         // default image index. An unknown key gives index -1.
-                        testNode.ImageIndex = this.GetImageIndex(ProjectConstants.TreeIconsDictionaryByContextResult[test.Value.Status][ContextType.DataChildTest], this.imageList16x16);
+                        testNode.ImageIndex = this.GetImageIndex(ProjectConstants.TreeIconsDictionaryByContextResult[test.Value.Status][ContextType.TestImportExport], this.imageList16x16);
                         testNode.SelectImageIndex = testNode.ImageIndex;
                     }
                     catch
@@ -321,7 +321,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 
                         try
                         {
-                            sectionNode.ImageIndex = this.GetImageIndex(ProjectConstants.TreeIconsDictionaryByContextResult[section.Value.Status][ContextType.DataChildSection], this.imageList16x16);
+                            sectionNode.ImageIndex = this.GetImageIndex(ProjectConstants.TreeIconsDictionaryByContextResult[section.Value.Status][ContextType.SectionImportExport], this.imageList16x16);
                             sectionNode.SelectImageIndex = sectionNode.ImageIndex;
                         }
                         catch
@@ -337,7 +337,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 
                             try
                             {
-                                channelNode.ImageIndex = this.GetImageIndex(ProjectConstants.TreeIconsDictionaryByContextResult[channel.Value.Status][ContextType.DataChildChannel], this.imageList16x16);
+                                channelNode.ImageIndex = this.GetImageIndex(ProjectConstants.TreeIconsDictionaryByContextResult[channel.Value.Status][ContextType.ChannelImportExport], this.imageList16x16);
                                 channelNode.SelectImageIndex = channelNode.ImageIndex;
                             }
                             catch
@@ -464,26 +464,26 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     ProjectConstants.OkGeneralIconsByGeneralIconType[GeneralIconType.NotFound],
 
                     // Dat Exporter icons.
-                    ProjectConstants.OkApplicationIconsByApplicationType[ApplicationType.DatExporter],
-                    ProjectConstants.FailedApplicationIconsByApplicationType[ApplicationType.DatExporter],
-                    ProjectConstants.WarningApplicationIconsByApplicationType[ApplicationType.DatExporter],
-                    ProjectConstants.UndefinedApplicationIconsByApplicationType[ApplicationType.DatExporter],
+                    ProjectConstants.OkApplicationIconsByApplicationType[ApplicationType.ExporterDAT],
+                    ProjectConstants.FailedApplicationIconsByApplicationType[ApplicationType.ExporterDAT],
+                    ProjectConstants.WarningApplicationIconsByApplicationType[ApplicationType.ExporterDAT],
+                    ProjectConstants.UndefinedApplicationIconsByApplicationType[ApplicationType.ExporterDAT],
 
-                    ProjectConstants.OkTreeIconByContextType[ContextType.DataChildTest],
-                    ProjectConstants.OkTreeIconByContextType[ContextType.DataChildSection],
-                    ProjectConstants.OkTreeIconByContextType[ContextType.DataChildChannel],
+                    ProjectConstants.OkTreeIconByContextType[ContextType.TestImportExport],
+                    ProjectConstants.OkTreeIconByContextType[ContextType.SectionImportExport],
+                    ProjectConstants.OkTreeIconByContextType[ContextType.ChannelImportExport],
 
-                    ProjectConstants.FailedTreeIconByContextType[ContextType.DataChildTest],
-                    ProjectConstants.FailedTreeIconByContextType[ContextType.DataChildSection],
-                    ProjectConstants.FailedTreeIconByContextType[ContextType.DataChildChannel],
+                    ProjectConstants.FailedTreeIconByContextType[ContextType.TestImportExport],
+                    ProjectConstants.FailedTreeIconByContextType[ContextType.SectionImportExport],
+                    ProjectConstants.FailedTreeIconByContextType[ContextType.ChannelImportExport],
 
-                    ProjectConstants.WarningTreeIconByContextType[ContextType.DataChildTest],
-                    ProjectConstants.WarningTreeIconByContextType[ContextType.DataChildSection],
-                    ProjectConstants.WarningTreeIconByContextType[ContextType.DataChildChannel],
+                    ProjectConstants.WarningTreeIconByContextType[ContextType.TestImportExport],
+                    ProjectConstants.WarningTreeIconByContextType[ContextType.SectionImportExport],
+                    ProjectConstants.WarningTreeIconByContextType[ContextType.ChannelImportExport],
 
-                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.DataChildTest],
-                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.DataChildSection],
-                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.DataChildChannel],
+                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.TestImportExport],
+                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.SectionImportExport],
+                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.ChannelImportExport],
                 };
 
                 // Both lists load the same names, so any key works in either list. The tree reads
@@ -493,7 +493,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 
                 #endregion [Dependencies Tree view nodes.]
 
-                this.sectionButton.ImageOptions.Image = this.GetImage(ProjectConstants.OkApplicationIconsByApplicationType[ApplicationType.DatExporter], this.imageList16x16); 
+                this.sectionButton.ImageOptions.Image = this.GetImage(ProjectConstants.OkApplicationIconsByApplicationType[ApplicationType.ExporterDAT], this.imageList16x16); 
                 // The property grid is created here, not in the designer, and placed inside
                 // panelControl1.
                 this.propertiesControlValue = new GeneralPropertiesControl()

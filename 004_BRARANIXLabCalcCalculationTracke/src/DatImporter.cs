@@ -121,13 +121,13 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     {
                         switch (context.ContextType)
                         {
-                            case ContextType.TestingExporter:
+                            case ContextType.TestImportExport:
                                 testingExporterContext.Add(context);
                                 break;
-                            case ContextType.ExportSection:
+                            case ContextType.SectionImportExport:
                                 exportSectionContext.Add(context);
                                 break;
-                            case ContextType.ExportMap:
+                            case ContextType.ChannelImportExport:
                                 exportMapContext.Add(context);
                                 break;
                         }
@@ -153,7 +153,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     // fails here, the outer catch ends the whole build and logs the error.
                     UriHandler resource = UriHandler.Create(context.ContextUri);
 
-                    if (context.ContextType == ContextType.TestingExporter)
+                    if (context.ContextType == ContextType.TestImportExport)
                     {
                         try
                         {
@@ -185,11 +185,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         {
                         }
                     }
-                    else if (context.ContextType == ContextType.ExportSection)
+                    else if (context.ContextType == ContextType.SectionImportExport)
                     {
                         try
                         {
-                            string sectionUri = resource.GetEntityUri(Entity.CalculationTrackerTestSection);
+                            string sectionUri = resource.GetEntityUri(Entity.Section);
                             // When the context URI is blank, the test name stays empty. The
                             // section is then kept only if a test is keyed by the empty string.
                             string testName = string.Empty;
@@ -225,11 +225,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         {
                         }
                     }
-                    else if (context.ContextType == ContextType.ExportMap)
+                    else if (context.ContextType == ContextType.ChannelImportExport)
                     {
                         try
                         {
-                            string channelUri = resource.GetEntityUri(Entity.CalculationTrackerTestSectionChannel);
+                            string channelUri = resource.GetEntityUri(Entity.Channel);
                             string testName = string.Empty;
                             string sectionName = string.Empty;
                             string channelName = context.ContextUri;
@@ -287,7 +287,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         // A missing status entry throws, is swallowed here, and leaves the node's
                         // default image.
                         testNode.ImageIndex = GetImageIndex(
-                            ProjectConstants.TreeIconsDictionaryByContextResult[test.Value.Status][ContextType.TestingExporter],
+                            ProjectConstants.TreeIconsDictionaryByContextResult[test.Value.Status][ContextType.TestImportExport],
                             imageList16x16);
 
                         testNode.SelectImageIndex = testNode.ImageIndex;
@@ -306,7 +306,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         {
                             sectionNode.ImageIndex =
                                 GetImageIndex(ProjectConstants.TreeIconsDictionaryByContextResult[section.Value.Status]
-                                    [ContextType.ExportSection], imageList16x16);
+                                    [ContextType.SectionImportExport], imageList16x16);
 
                             sectionNode.SelectImageIndex = sectionNode.ImageIndex;
                         }
@@ -324,7 +324,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                             {
                                 channelNode.ImageIndex =
                                     GetImageIndex(ProjectConstants.TreeIconsDictionaryByContextResult[channel.Value.Status]
-                                        [ContextType.ExportMap], imageList16x16);
+                                        [ContextType.ChannelImportExport], imageList16x16);
 
                                 channelNode.SelectImageIndex = channelNode.ImageIndex;
                             }
@@ -421,28 +421,28 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 string[] generalIcons =
                 {
                     ProjectConstants.OkGeneralIconsByGeneralIconType[GeneralIconType.NotFound],
-                    ProjectConstants.OkApplicationIconsByApplicationType[ApplicationType.CalculationTracker],
-                    ProjectConstants.FailedApplicationIconsByApplicationType[ApplicationType.CalculationTracker],
-                    ProjectConstants.WarningApplicationIconsByApplicationType[ApplicationType.CalculationTracker],
-                    ProjectConstants.UndefinedApplicationIconsByApplicationType[ApplicationType.CalculationTracker],
-                    ProjectConstants.OkTreeIconByContextType[ContextType.TestingExporter],
-                    ProjectConstants.OkTreeIconByContextType[ContextType.ExportSection],
-                    ProjectConstants.OkTreeIconByContextType[ContextType.ExportMap],
-                    ProjectConstants.FailedTreeIconByContextType[ContextType.TestingExporter],
-                    ProjectConstants.FailedTreeIconByContextType[ContextType.ExportSection],
-                    ProjectConstants.FailedTreeIconByContextType[ContextType.ExportMap],
-                    ProjectConstants.WarningTreeIconByContextType[ContextType.TestingExporter],
-                    ProjectConstants.WarningTreeIconByContextType[ContextType.ExportSection],
-                    ProjectConstants.WarningTreeIconByContextType[ContextType.ExportMap],
-                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.TestingExporter],
-                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.ExportSection],
-                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.ExportMap]
+                    ProjectConstants.OkApplicationIconsByApplicationType[ApplicationType.ImporterDAT],
+                    ProjectConstants.FailedApplicationIconsByApplicationType[ApplicationType.ImporterDAT],
+                    ProjectConstants.WarningApplicationIconsByApplicationType[ApplicationType.ImporterDAT],
+                    ProjectConstants.UndefinedApplicationIconsByApplicationType[ApplicationType.ImporterDAT],
+                    ProjectConstants.OkTreeIconByContextType[ContextType.TestImportExport],
+                    ProjectConstants.OkTreeIconByContextType[ContextType.SectionImportExport],
+                    ProjectConstants.OkTreeIconByContextType[ContextType.ChannelImportExport],
+                    ProjectConstants.FailedTreeIconByContextType[ContextType.TestImportExport],
+                    ProjectConstants.FailedTreeIconByContextType[ContextType.SectionImportExport],
+                    ProjectConstants.FailedTreeIconByContextType[ContextType.ChannelImportExport],
+                    ProjectConstants.WarningTreeIconByContextType[ContextType.TestImportExport],
+                    ProjectConstants.WarningTreeIconByContextType[ContextType.SectionImportExport],
+                    ProjectConstants.WarningTreeIconByContextType[ContextType.ChannelImportExport],
+                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.TestImportExport],
+                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.SectionImportExport],
+                    ProjectConstants.UndefinedTreeIconByContextType[ContextType.ChannelImportExport]
                 };
 
                 UIImageLoader.DynamicImageListLoad(resourcesPath, generalIcons, imageList1);
                 UIImageLoader.DynamicImageListLoad(resourcesPath, generalIcons, imageList16x16);
 
-                sectionButton.ImageOptions.Image = GetImage(ProjectConstants.OkApplicationIconsByApplicationType[ApplicationType.CalculationTracker], imageList16x16);
+                sectionButton.ImageOptions.Image = GetImage(ProjectConstants.OkApplicationIconsByApplicationType[ApplicationType.ImporterDAT], imageList16x16);
 
                 // The properties grid is built here in code rather than in the designer, and it is
                 // hosted inside panelControl1.
@@ -455,8 +455,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         Name = "propertyGridControl",
                         Size = new Size(454, 355),
                         TabIndex = 0,
-                        Padding = new Padding(0),
-                        Margin = new Padding(0),
+                        Padding = new System.Windows.Forms.Padding(0),
+                        Margin = new System.Windows.Forms.Padding(0),
                         BorderStyle = BorderStyles.NoBorder,
                         RecordWidth = 100
                     };

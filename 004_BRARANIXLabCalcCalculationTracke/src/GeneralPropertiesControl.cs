@@ -1,4 +1,4 @@
-using BRARANIX.LabCalc.Calculation.Tracker.UI.Base;
+using BRARANIX.LabCalc.Environment;
 using static BRARANIX.LabCalc.Environment.Core;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using DevExpress.Utils;
@@ -62,7 +62,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 this.Cursor = Cursors.Default;
                 
                 this.Dock = DockStyle.Fill;
-                OptionsBehavior.PropertySort = PropertySort.NoSort;
+                OptionsBehavior.PropertySort = DevExpress.XtraVerticalGrid.PropertySort.NoSort;
                 OptionsBehavior.ResizeHeaderPanel = false;
                 OptionsMenu.EnableContextMenu = false;
                 this.Resize += ControlResizeHandler;

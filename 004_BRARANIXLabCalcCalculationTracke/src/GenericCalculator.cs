@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using BRARANIX.LabCalc.Calculation.Tracker.UI.Properties;
 using BRARANIX.LabCalc.Environment;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
@@ -47,11 +46,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 			if (rets.Count == 0)
 				return;
 
-			var ret = rets.FirstOrDefault();
+			var ret = Enumerable.FirstOrDefault(rets);
 
 			IList<TrackerContext> contexes = null;
 			if(ret != null)
-				ret.GetContextSlice(0, ret.ContextSize, ref contexes);
+				ret.GetContextSlice(0, ret.ContextSize, out contexes);
 			if (contexes == null || contexes.Count <= 0)
 				return;
 			//fill context by contesttype
@@ -63,16 +62,16 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 				{
 					switch (serviceContext.ContextType)
 					{
-						case ContextType.Test:
+						case ContextType.TestCalculation:
 							tests.Add(serviceContext);
 							break;
-						case ContextType.ServiceSection:
+						case ContextType.SectionCalculation:
 							sections.Add(serviceContext);
 							break;
-						case ContextType.Calculation:
+						case ContextType.ChannelCalculation:
 							calculations.Add(serviceContext);
 							break;
-						case ContextType.ServiceChannel:
+						case ContextType.ConditionCalculation:
 							services.Add(serviceContext);
 							break;
 					}
@@ -100,11 +99,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 				var cUri = UriHandler.Create(context.ContextUri);
 				cUri.RecognazeEntity(cUri.CurrentUri);
 
-				if (context.ContextType == ContextType.Test)
+				if (context.ContextType == ContextType.TestCalculation)
 				{
 					try
 					{
-						var testUri = cUri.GetEntityUri(Entity.Unit);
+						var testUri = cUri.GetEntityUri(Entity.Test);
 						var testName = context.ContextUri;
 						if (!string.IsNullOrWhiteSpace(testUri))
 							testName = UriHandler.Create(testUri).Name;
@@ -126,11 +125,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 					{
 					}
 				}
-				else if (context.ContextType == ContextType.ServiceSection)
+				else if (context.ContextType == ContextType.SectionCalculation)
 				{
 					try
 					{
-						var parentUri = cUri.GetEntityUri(Entity.Channel);
+						var parentUri = cUri.GetEntityUri(Entity.Section);
 						var parentName = string.Empty;
 						var sectionName = context.ContextUri;
 						if (!string.IsNullOrWhiteSpace(sectionName))
@@ -145,7 +144,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 						// throws on the duplicate key, which the empty catch swallows.
 						if (!this.tests.TryGetValue(parentName, out testNode))
 						{
-							string testName = UriHandler.Create(cUri.GetEntityUri(Entity.Unit)).Name;
+							string testName = UriHandler.Create(cUri.GetEntityUri(Entity.Test)).Name;
 							testNode = new TreeNodeModelTest(null) { Name = testName };
 							this.tests.Add(testName, testNode);
 						}
@@ -158,9 +157,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 							{
 								foreach (var message in context.StandardTaggedMessages)
 								{
-									if (message.Item1 == MessageTag.Description)
+									if (message.Item1 == MessageTag.SectionDescription)
 										description = message.Item2;
-									else if (message.Item1 == MessageTag.NameCalculation)
+									else if (message.Item1 == MessageTag.SectionScv)
 										nameCalculation = message.Item2;
 								}
 							}
@@ -179,11 +178,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 					{
 					}
 				}
-				else if (context.ContextType == ContextType.Calculation)
+				else if (context.ContextType == ContextType.ChannelCalculation)
 				{
 					try
 					{
-						var testUri = cUri.GetEntityUri(Entity.CalcParams);
+						var testUri = cUri.GetEntityUri(Entity.Channel);
 						var sectionName = string.Empty;
 						var channelName = string.Empty;
 						var calculationName = context.ContextUri;
@@ -201,7 +200,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 						// calculation.
 						if (!this.tests.TryGetValue(sectionName, out testNode))
 						{
-							string testName = UriHandler.Create(cUri.GetEntityUri(Entity.Unit)).Name;
+							string testName = UriHandler.Create(cUri.GetEntityUri(Entity.Test)).Name;
 							testNode = new TreeNodeModelTest(null) { Name = testName };
 							this.tests.Add(testName, testNode);
 						}
@@ -287,7 +286,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 						// image. IndexOfKey returns -1 for an unknown key.
 						node.ImageIndex = GetImageIndex(ProjectConstants
 							.TreeIconsDictionaryByContextResult[test.Value.Status][
-								ContextType.Test], imageList16x16);
+								ContextType.TestData], imageList16x16);
 						node.SelectImageIndex = node.ImageIndex;
 					}
 					catch
@@ -302,7 +301,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 						{
 							nodeSection.ImageIndex = GetImageIndex(ProjectConstants
 								.TreeIconsDictionaryByContextResult[section.Value.Status][
-									ContextType.ServiceSection], imageList16x16);
+									ContextType.SECTION], imageList16x16);
 							nodeSection.SelectImageIndex = nodeSection.ImageIndex;
 						}
 						catch
@@ -319,7 +318,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 								// calculation level shows as channels in the tree.
 								nodeChannel.ImageIndex = GetImageIndex(ProjectConstants
 									.TreeIconsDictionaryByContextResult[channel.Value.Status][
-										ContextType.ServiceChannel], imageList16x16);
+										ContextType.Channel], imageList16x16);
 								nodeChannel.SelectImageIndex = nodeChannel.ImageIndex;
 							}
 							catch
@@ -518,7 +517,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 					TabIndex = 0,
 					ToolTipController = this.toolTipController1,
 				};
-				propertyGridControl1.OptionsBehavior.PropertySort = PropertySort.NoSort;
+				propertyGridControl1.OptionsBehavior.PropertySort = DevExpress.XtraVerticalGrid.PropertySort.NoSort;
 				panelControl1.Controls.Add(propertyGridControl1);
 				Localize();
 			}

@@ -1,7 +1,5 @@
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
-using BRARANIX.LabCalc.Environment.States;
-using BRARANIX.LabCalc.TestData.Entities;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using Microsoft.Msagl.Core.Geometry;
@@ -168,6 +166,26 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     LogMessageType.Exception,
                     LogLevel.Standard,
                     extendedMessage);
+            }
+        }
+
+        /// <summary>
+        /// Shows a node's tooltip (its equation and trace) while the mouse is over it.
+        /// </summary>
+        private void ConfigureGraphView()
+        {
+            try
+            {
+                graphViewer.ObjectUnderMouseCursorChanged += ObjectUnderMouseChanged;
+            }
+            catch (Exception exception)
+            {
+                var round2Message = String.Format("{0} {1}", Strings.CalculationTracker_ExceptionOccurredDuringGraphConfiguration, exception.ToString());
+
+                _ = Environment.Core.Instance.Logger.WriteLogMessage(
+                    LogMessageType.Exception,
+                    LogLevel.Standard,
+                    round2Message);
             }
         }
 
@@ -746,7 +764,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                             var correspondantTrackerUri = string.Empty;
                             foreach(Tuple<MessageTag, string, ContextResult> tuple in item.Item2.StandardTaggedMessages)
                             {
-                                if (tuple.Item1 == MessageTag.CorrespondentDllTrackerContext &&
+                                if (tuple.Item1 == MessageTag.ConditionContext &&
                                     !string.IsNullOrEmpty(tuple.Item2))
                                 {
                                     correspondantTrackerUri = tuple.Item2;
@@ -763,7 +781,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                                                 // referenced context are skipped; the distinct list
                                                 // is reset per referenced context, so the same text
                                                 // can still appear twice if two references carry it.
-                                                if (subTuple.Item1 == MessageTag.EquationByTracker
+                                                if (subTuple.Item1 == MessageTag.ConditionEquation
                                                     && !string.IsNullOrWhiteSpace(subTuple.Item2)
                                                     && !equationList.Contains(subTuple.Item2))
                                                 {
@@ -821,7 +839,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         foreach (var trackerContext in listOfTrackerContexts)
                         {
                             if (string.Compare(trackerContext.ContextUri, contextUri, true) == 0 &&
-                                trackerContext.ContextType == ContextType.Config)
+                                trackerContext.ContextType == ContextType.ConditionCalculation)
                             {
                                 return trackerContext;
                             }
@@ -888,7 +906,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 foreach (var item in trackerContext.StandardTaggedMessages)
                 {
                     var tempValue = string.IsNullOrWhiteSpace(item.Item2) ? string.Empty : item.Item2;
-                    if (item.Item1 == MessageTag.TargetUnit)
+                    if (item.Item1 == MessageTag.ChannelTargetUnit)
                     {
                         channelUnit = tempValue;
                         break;

@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
-using BRARANIX.LabCalc.Environment.TaggedMessage;
 using BRARANIX.LabCalc.TestData.DataModel;
 using BRARANIX.LabCalc.Calculation.Tracker.File;
 using BRARANIX.LabCalc.Environment.Logging;
@@ -579,9 +578,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 
                 // ContainsKey guards every alias, so an enum name that matches a property name
                 // that is already added keeps the earlier entry and Add never throws for it.
-                if (!properties.ContainsKey(ChannelPropertyType.ChannelFile.ToString()))
+                if (!properties.ContainsKey(ChannelPropertyType.File.ToString()))
                 {
-                    properties.Add(ChannelPropertyType.ChannelFile.ToString(), this.GetType().GetProperty("File"));
+                    properties.Add(ChannelPropertyType.File.ToString(), this.GetType().GetProperty("File"));
                 }
 
                 if (!properties.ContainsKey(ChannelPropertyType.Description.ToString()))
@@ -614,14 +613,14 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     properties.Add(ChannelPropertyType.ChannelDataType.ToString(), this.GetType().GetProperty("ChannelDataType"));
                 }
 
-                if (!properties.ContainsKey(ChannelPropertyType.SourceChannelName.ToString()))
+                if (!properties.ContainsKey(ChannelPropertyType.SourceName.ToString()))
                 {
-                    properties.Add(ChannelPropertyType.SourceChannelName.ToString(), this.GetType().GetProperty("SourceName"));
+                    properties.Add(ChannelPropertyType.SourceName.ToString(), this.GetType().GetProperty("SourceName"));
                 }
 
-                if (!properties.ContainsKey(ChannelPropertyType.TargetChannelName.ToString()))
+                if (!properties.ContainsKey(ChannelPropertyType.TargetName.ToString()))
                 {
-                    properties.Add(ChannelPropertyType.TargetChannelName.ToString(), this.GetType().GetProperty("TargetName"));
+                    properties.Add(ChannelPropertyType.TargetName.ToString(), this.GetType().GetProperty("TargetName"));
                 }
 
                 if (!properties.ContainsKey(ChannelPropertyType.UnitMultiplier.ToString()))
@@ -635,28 +634,28 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 }
 
                 #region Tagged property messages
-                if (!properties.ContainsKey(MessageTag.ChannelDataTypeProperty.ToString()))
+                if (!properties.ContainsKey(MessageTag.ChannelDataType.ToString()))
                 {
-                    properties.Add(MessageTag.ChannelDataTypeProperty.ToString(), this.GetType().GetProperty("ChannelDataType"));
+                    properties.Add(MessageTag.ChannelDataType.ToString(), this.GetType().GetProperty("ChannelDataType"));
                 }
 
-                if (!properties.ContainsKey(MessageTag.DescriptionProperty.ToString()))
+                if (!properties.ContainsKey(MessageTag.ChannelDescription.ToString()))
                 {
-                    properties.Add(MessageTag.DescriptionProperty.ToString(), this.GetType().GetProperty("Description"));
+                    properties.Add(MessageTag.ChannelDescription.ToString(), this.GetType().GetProperty("Description"));
                 }
 
 
                 // Both transform tags go to File, which appends, so old source and target
                 // attributes are listed together in File.
-                if (!properties.ContainsKey(MessageTag.TransformOldSourceChannelAttributes.ToString()))
+                if (!properties.ContainsKey(MessageTag.MapFile.ToString()))
                 {
-                    properties.Add(MessageTag.TransformOldSourceChannelAttributes.ToString(), this.GetType().GetProperty("File"));
+                    properties.Add(MessageTag.MapFile.ToString(), this.GetType().GetProperty("File"));
                 }
 
 
-                if (!properties.ContainsKey(MessageTag.TransformOldTargetChannelAttributes.ToString()))
+                if (!properties.ContainsKey(MessageTag.MapOrConfigFile.ToString()))
                 {
-                    properties.Add(MessageTag.TransformOldTargetChannelAttributes.ToString(), this.GetType().GetProperty("File"));
+                    properties.Add(MessageTag.MapOrConfigFile.ToString(), this.GetType().GetProperty("File"));
                 }
                 #endregion
             }
@@ -714,7 +713,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                                         string appendTag = item.Item1.ToString();
                                         // User messages tagged Comment are listed in the trace
                                         // under the ChannelDescription tag name.
-                                        if (string.Equals(appendTag, ChannelPropertyType.Comment.ToString()))
+                                        if (string.Equals(appendTag, ChannelPropertyType.Description.ToString()))
                                         {
                                             appendTag = LogMessageType.ChannelDescription.ToString();
                                         }

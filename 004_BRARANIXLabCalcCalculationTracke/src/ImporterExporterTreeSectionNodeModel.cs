@@ -38,7 +38,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             //Requirements are validated in properties section
             Channels = new SortedDictionary<string, ImporterExporterTreeChannelNodeModel>();
             //Requirements are validated in properties section
-            status = ContextResult.Passed;
+            status = ContextResult.Ok;
             //Generate property list
             GeneratePropertyList();
             //Initialize context based on what is available
@@ -275,24 +275,24 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     properties.Add(SectionPropertyType.Description.ToString(), this.GetType().GetProperty("Description"));
                 }
                 //Add Common Messages for sections
-                if (!properties.ContainsKey(MessageTag.SectionPath.ToString()))
+                if (!properties.ContainsKey(MessageTag.SourceLocation.ToString()))
                 {
                     // SectionPath, CalcPath and TrackerFilePath all feed File, so each path found
                     // is added as another line of File.
-                    properties.Add(MessageTag.SectionPath.ToString(), this.GetType().GetProperty("File"));
+                    properties.Add(MessageTag.SourceLocation.ToString(), this.GetType().GetProperty("File"));
                 }
-                if (!properties.ContainsKey(MessageTag.CalcPath.ToString()))
+                if (!properties.ContainsKey(MessageTag.CalcSetSourceLocation.ToString()))
                 {
-                    properties.Add(MessageTag.CalcPath.ToString(), this.GetType().GetProperty("File"));
+                    properties.Add(MessageTag.CalcSetSourceLocation.ToString(), this.GetType().GetProperty("File"));
                 }
-                if (!properties.ContainsKey(MessageTag.Description.ToString()))
+                if (!properties.ContainsKey(MessageTag.SectionDescription.ToString()))
                 {
-                    properties.Add(MessageTag.Description.ToString(), this.GetType().GetProperty("Description"));
+                    properties.Add(MessageTag.SectionDescription.ToString(), this.GetType().GetProperty("Description"));
                 }
                 //Add outdated messages
-                if (!properties.ContainsKey(MessageTag.TrackerFilePath.ToString()))
+                if (!properties.ContainsKey(MessageTag.FullFilePath.ToString()))
                 {
-                    properties.Add(MessageTag.TrackerFilePath.ToString(), this.GetType().GetProperty("File"));
+                    properties.Add(MessageTag.FullFilePath.ToString(), this.GetType().GetProperty("File"));
                 }
             }
         }

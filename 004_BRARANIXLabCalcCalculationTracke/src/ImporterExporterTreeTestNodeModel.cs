@@ -43,7 +43,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             //Requirements are validated in Properties section
             Sections = new SortedDictionary<string, ImporterExporterTreeSectionNodeModel>();
             //Requirements are validated in properties section
-            status = ContextResult.Passed;
+            status = ContextResult.Ok;
             //Generate property list
             GeneratePropertyList();
             //Initialize context based on what is available
@@ -314,21 +314,21 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 {
                     properties.Add(TestPropertyType.Description.ToString(), this.GetType().GetProperty("Description"));
                 }
-                if (!properties.ContainsKey(TestPropertyType.TestDatabase.ToString()))
+                if (!properties.ContainsKey(TestPropertyType.TestDBLocation.ToString()))
                 {
-                    properties.Add(TestPropertyType.TestDatabase.ToString(), this.GetType().GetProperty("TestDBLocation"));
+                    properties.Add(TestPropertyType.TestDBLocation.ToString(), this.GetType().GetProperty("TestDBLocation"));
                 }
-                if (!properties.ContainsKey(TestPropertyType.UnitDatabase.ToString()))
+                if (!properties.ContainsKey(TestPropertyType.UnitDBLocation.ToString()))
                 {
-                    properties.Add(TestPropertyType.UnitDatabase.ToString(), this.GetType().GetProperty("UnitDBLocation"));
+                    properties.Add(TestPropertyType.UnitDBLocation.ToString(), this.GetType().GetProperty("UnitDBLocation"));
                 }
                 if (!properties.ContainsKey(TestPropertyType.Duration.ToString()))
                 {
                     properties.Add(TestPropertyType.Duration.ToString(), this.GetType().GetProperty("Duration"));
                 }
-                if (!properties.ContainsKey(TestPropertyType.InstanceCalled.ToString()))
+                if (!properties.ContainsKey(TestPropertyType.Instance.ToString()))
                 {
-                    properties.Add(TestPropertyType.InstanceCalled.ToString(), this.GetType().GetProperty("Instance"));
+                    properties.Add(TestPropertyType.Instance.ToString(), this.GetType().GetProperty("Instance"));
                 }
                 if (!properties.ContainsKey(TestPropertyType.CommandLine.ToString()))
                 {
@@ -341,29 +341,29 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 {
                     properties.Add(MessageTag.TestName.ToString(), this.GetType().GetProperty("Name"));
                 }
-                if (!properties.ContainsKey(MessageTag.TestDbLocation.ToString()))
+                if (!properties.ContainsKey(MessageTag.TestDBLocation.ToString()))
                 {
-                    properties.Add(MessageTag.TestDbLocation.ToString(), this.GetType().GetProperty("TestDBLocation"));
+                    properties.Add(MessageTag.TestDBLocation.ToString(), this.GetType().GetProperty("TestDBLocation"));
                 }
                 if (!properties.ContainsKey(MessageTag.Duration.ToString()))
                 {
                     properties.Add(MessageTag.Duration.ToString(), this.GetType().GetProperty("Duration"));
                 }
-                if (!properties.ContainsKey(MessageTag.CalcPath.ToString()))
+                if (!properties.ContainsKey(MessageTag.CalcSetSourceLocation.ToString()))
                 {
-                    properties.Add(MessageTag.CalcPath.ToString(), this.GetType().GetProperty("File"));
+                    properties.Add(MessageTag.CalcSetSourceLocation.ToString(), this.GetType().GetProperty("File"));
                 }
-                if (!properties.ContainsKey(MessageTag.TrackerFilePath.ToString()))
+                if (!properties.ContainsKey(MessageTag.FullFilePath.ToString()))
                 {
-                    properties.Add(MessageTag.TrackerFilePath.ToString(), this.GetType().GetProperty("File"));
+                    properties.Add(MessageTag.FullFilePath.ToString(), this.GetType().GetProperty("File"));
                 }
-                if (!properties.ContainsKey(MessageTag.SectionPath.ToString()))
+                if (!properties.ContainsKey(MessageTag.SourceLocation.ToString()))
                 {
-                    properties.Add(MessageTag.SectionPath.ToString(), this.GetType().GetProperty("File"));
+                    properties.Add(MessageTag.SourceLocation.ToString(), this.GetType().GetProperty("File"));
                 }
-                if (!properties.ContainsKey(MessageTag.InstanceName.ToString()))
+                if (!properties.ContainsKey(MessageTag.Instance.ToString()))
                 {
-                    properties.Add(MessageTag.InstanceName.ToString(), this.GetType().GetProperty("Instance"));
+                    properties.Add(MessageTag.Instance.ToString(), this.GetType().GetProperty("Instance"));
                 }
             }
         }

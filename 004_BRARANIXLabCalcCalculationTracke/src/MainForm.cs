@@ -308,10 +308,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle("AP Default");
                 eventHandlersByApplicationType = new Dictionary<ApplicationType, Action<object, TileItemEventArgs>>()
                 {
-                    { ApplicationType.GenericCalculator, TileGenericCalculator_Click },
-                    { ApplicationType.AsciiExporter, TileAsciiExporter_Click },
-                    { ApplicationType.DatExporter, TileDatExporter_Click },
-                    { ApplicationType.DatImporter, TileDatImporter_Click },
+                    { ApplicationType.CalculatorGeneric, TileGenericCalculator_Click },
+                    { ApplicationType.ExporterASCII, TileAsciiExporter_Click },
+                    { ApplicationType.ExporterDAT, TileDatExporter_Click },
+                    { ApplicationType.ImporterDAT, TileDatImporter_Click },
                     { ApplicationType.Undefined, TileUndefined_Click },
                 };
 
@@ -880,7 +880,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 // leaves no file loaded in this form.
                 trackerFile?.Dispose();
                 trackerFile = null;
-                errorMessage = TrackerFile.Open(filePath, ref trackerFile);
+                errorMessage = TrackerFile.Open(filePath, out trackerFile);
                 if (!string.IsNullOrWhiteSpace(errorMessage))
                 {
                     dataIsLoading = false;

@@ -292,7 +292,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             }
             else
             {
-                string sSearchPath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, @"..\..\Data\");
+                string sSearchPath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "..", "..", "Data");
                 RecentlyGeneratedFilesSearchFolder = Path.GetFullPath(sSearchPath);
                 appsettings.LocalIniFileAccessor.WriteKey(Uri.RecentlyGeneratedFilesSearchUri, RecentlyGeneratedFilesSearchFolder);
             }
@@ -307,7 +307,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             }
             else
             {
-                string sSearchPath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, @"..\..\Data\");
+                string sSearchPath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "..", "..", "Data");
                 LastOpenFolder = Path.GetFullPath(sSearchPath);
                 appsettings.LocalIniFileAccessor.WriteKey(Uri.LastOpenedFolderUri, LastOpenFolder);
             }

@@ -28,7 +28,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             //Hency every time when an AssemblyResolve event is triggered, we need to make sure that we are still looking
             //into the local application folder where all LabCalc assemblies are being located and avoid resolving
             //to another indentical, but older version of an assembly below the GAC of the OS.
-            AssemblyResolver assemblyResolver = new AssemblyResolver(@"..\..\");
+            AssemblyResolver assemblyResolver = new AssemblyResolver(System.IO.Path.Combine("..", ".."));
             // Registered before anything else runs, so every later assembly load can go through
             // the resolver.
             AppDomain.CurrentDomain.AssemblyResolve += assemblyResolver.OnAssemblyResolve;
@@ -84,7 +84,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                                     // Opens the input file named earlier on the command line; an
                                     // error text from Open is turned into an exception so it is
                                     // logged and gives exit code 1.
-                                    string sErrorMessage = TrackerFile.Open(sCalculationFileName, ref trackerFile);
+                                    string sErrorMessage = TrackerFile.Open(sCalculationFileName, out trackerFile);
                                     if (!string.IsNullOrWhiteSpace(sErrorMessage))
                                     {
                                         throw new Exception(sErrorMessage);

@@ -89,8 +89,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         /// </summary>
         public static IDictionary<ContextType, string> OkTreeIconByContextType { get; } = new Dictionary<ContextType, string>
         {
-            { ContextType.Test, "Test_Ok.ico" },
-            { ContextType.Section, "Section_Ok.ico" },
+            { ContextType.TestData, "Test_Ok.ico" },
+            { ContextType.SECTION, "Section_Ok.ico" },
             { ContextType.Channel, "Channel_Ok.ico" }
         };
 
@@ -99,8 +99,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         /// </summary>
         public static IDictionary<ContextType, string> WarningTreeIconByContextType { get; } = new Dictionary<ContextType, string>
         {
-            { ContextType.Test, "Test_Warning.ico" },
-            { ContextType.Section, "Section_Warning.ico" },
+            { ContextType.TestData, "Test_Warning.ico" },
+            { ContextType.SECTION, "Section_Warning.ico" },
             { ContextType.Channel, "Channel_Warning.ico" }
         };
 
@@ -109,8 +109,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         /// </summary>
         public static IDictionary<ContextType, string> FailedTreeIconByContextType { get; } = new Dictionary<ContextType, string>
         {
-            { ContextType.Test, "Test_Failed.ico" },
-            { ContextType.Section, "Section_Failed.ico" },
+            { ContextType.TestData, "Test_Failed.ico" },
+            { ContextType.SECTION, "Section_Failed.ico" },
             { ContextType.Channel, "Channel_Failed.ico" }
         };
 
@@ -119,8 +119,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         /// </summary>
         public static IDictionary<ContextType, string> UndefinedTreeIconByContextType { get; } = new Dictionary<ContextType, string>
         {
-            { ContextType.Test, "Test_Undefined.ico" },
-            { ContextType.Section, "Section_Undefined.ico" },
+            { ContextType.TestData, "Test_Undefined.ico" },
+            { ContextType.SECTION, "Section_Undefined.ico" },
             { ContextType.Channel, "Channel_Undefined.ico" }
         };
 
@@ -210,7 +210,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         public static IDictionary<ApplicationType, string> ApplicationNamesByApplicationType { get; } = new Dictionary<ApplicationType, string>
         {
             { ApplicationType.CacheGeneric, Environment.Localizaton.Strings.CalculationTracker_PageCacheGeneric },
-            { ApplicationType.GenericCalculator, Environment.Localizaton.Strings.CalculationTracker_PageGenericCalculator },
+            { ApplicationType.CalculatorGeneric, Environment.Localizaton.Strings.CalculationTracker_PageGenericCalculator },
             { ApplicationType.ExporterASCII, Environment.Localizaton.Strings.CalculationTracker_PageAsciiExporter },
             { ApplicationType.ExporterDAT, Environment.Localizaton.Strings.CalculationTracker_PageDatExporter },
             { ApplicationType.ExporterGeneric, Environment.Localizaton.Strings.CalculationTracker_PageExporterGeneric },
@@ -226,7 +226,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         public static IDictionary<ApplicationType, string> OkApplicationIconsByApplicationType { get; } = new Dictionary<ApplicationType, string>
         {
             { ApplicationType.CacheGeneric, "CacheGeneric_Ok.ico" },
-            { ApplicationType.GenericCalculator, "CalculatorGeneric_Ok.ico" },
+            { ApplicationType.CalculatorGeneric, "CalculatorGeneric_Ok.ico" },
             { ApplicationType.ExporterASCII, "ExporterASCII_Ok.ico" },
             { ApplicationType.ExporterDAT, "ExporterDAT_Ok.ico" },
             { ApplicationType.ExporterGeneric, "ExporterGeneric_Ok.ico" },
@@ -242,7 +242,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         public static IDictionary<ApplicationType, string> FailedApplicationIconsByApplicationType { get; } = new Dictionary<ApplicationType, string>
         {
             { ApplicationType.CacheGeneric, "CacheGeneric_Failed.ico" },
-            { ApplicationType.GenericCalculator, "CalculatorGeneric_Failed.ico" },
+            { ApplicationType.CalculatorGeneric, "CalculatorGeneric_Failed.ico" },
             { ApplicationType.ExporterASCII, "ExporterASCII_Failed.ico" },
             { ApplicationType.ExporterDAT, "ExporterDAT_Failed.ico" },
             { ApplicationType.ExporterGeneric, "ExporterGeneric_Failed.ico" },
@@ -258,7 +258,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         public static IDictionary<ApplicationType, string> WarningApplicationIconsByApplicationType { get; } = new Dictionary<ApplicationType, string>
         {
             { ApplicationType.CacheGeneric, "CacheGeneric_Warning.ico" },
-            { ApplicationType.GenericCalculator, "CalculatorGeneric_Warning.ico" },
+            { ApplicationType.CalculatorGeneric, "CalculatorGeneric_Warning.ico" },
             { ApplicationType.ExporterASCII, "ExporterASCII_Warning.ico" },
             { ApplicationType.ExporterDAT, "ExporterDAT_Warning.ico" },
             { ApplicationType.ExporterGeneric, "ExporterGeneric_Warning.ico" },
@@ -274,7 +274,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         public static IDictionary<ApplicationType, string> UndefinedApplicationIconsByApplicationType { get; } = new Dictionary<ApplicationType, string>
         {
             { ApplicationType.CacheGeneric, "CacheGeneric_Undefined" },
-            { ApplicationType.GenericCalculator, "CalculatorGeneric_Undefined.ico" },
+            { ApplicationType.CalculatorGeneric, "CalculatorGeneric_Undefined.ico" },
             { ApplicationType.ExporterASCII, "ExporterASCII_Undefined.ico" },
             { ApplicationType.ExporterDAT, "ExporterDAT_Undefined.ico" },
             { ApplicationType.ExporterGeneric, "ExporterGeneric_Undefined.ico" },
@@ -409,10 +409,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             /// </summary>
             public static IDictionary<string, Microsoft.Msagl.Drawing.Color> ColorByContextResultString { get; } = new Dictionary<string, Microsoft.Msagl.Drawing.Color>()
             {
-                { "Ok", Microsoft.Msagl.Drawing.Color.LightGreen },
-                { "Warning", Microsoft.Msagl.Drawing.Color.Yellow },
-                { "Failed", Microsoft.Msagl.Drawing.Color.Pink },
-                { "Undefined", Microsoft.Msagl.Drawing.Color.White },
+                { ContextResult.Ok.ToString(), Microsoft.Msagl.Drawing.Color.LightGreen },
+                { ContextResult.Warning.ToString(), Microsoft.Msagl.Drawing.Color.Yellow },
+                { ContextResult.Failed.ToString(), Microsoft.Msagl.Drawing.Color.Pink },
+                { ContextResult.Undefined.ToString(), Microsoft.Msagl.Drawing.Color.White },
             };
 
             /// <summary>

@@ -4,7 +4,6 @@ using BRARANIX.LabCalc.Environment.Logging;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.Calculation.Tracker.File;
 using BRARANIX.LabCalc.TestData.DataModel;
-using BRARANIX.LabCalc.TestData.Engine;
 using DevExpress.XtraTreeList.Nodes;
 using System;
 using System.Collections.Generic;
@@ -361,7 +360,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             // -1 means no final dump is chosen yet. ProcessDumps sets it before InitializeContext
             // uses it to skip that entry.
             finalDumpIndex = -1;
-            status = ContextResult.notProcessed;
+            status = ContextResult.Undefined;
             trace = string.Empty;
             errorOnCreate = string.Empty;
 
@@ -546,25 +545,25 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     context.StandardTaggedMessages.CopyTo(standardTaggedMessages, 0);
                     foreach (Tuple<MessageTag, string, ContextResult> msg in standardTaggedMessages)
                     {
-                        if (msg.Item1 == MessageTag.ChUnit)
+                        if (msg.Item1 == MessageTag.ChannelUnit)
                         {
                             // Both ChUnit and ChTargetUnit write targetUnit, so whichever of them
                             // comes last wins.
                             targetUnit = msg.Item2;
                         }
-                        else if (msg.Item1 == MessageTag.ChUnitMultiplier)
+                        else if (msg.Item1 == MessageTag.UnitMultiplier)
                         {
                             unitMultiplier = msg.Item2;
                         }
-                        else if (msg.Item1 == MessageTag.ChUnitOffset)
+                        else if (msg.Item1 == MessageTag.UnitOffset)
                         {
                             unitOffset = msg.Item2;
                         }
-                        else if (msg.Item1 == MessageTag.ChSourceUnit)
+                        else if (msg.Item1 == MessageTag.ChannelSourceUnit)
                         {
                             sourceUnit = msg.Item2;
                         }
-                        else if (msg.Item1 == MessageTag.ChTargetUnit)
+                        else if (msg.Item1 == MessageTag.ChannelTargetUnit)
                         {
                             targetUnit = msg.Item2;
                         }
@@ -576,20 +575,20 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         {
                             tags = msg.Item2;
                         }
-                        else if (msg.Item1 == MessageTag.ChDataType)
+                        else if (msg.Item1 == MessageTag.ChannelDataType)
                         {
                             dataType = msg.Item2;
                         }
-                        else if (msg.Item1 == MessageTag.ChannelStatus)
+                        else if (msg.Item1 == MessageTag.Error)
                         {
                             // A status message is only shown once the context has been processed.
                             // It is put at the top of the trace.
-                            if (context.TrackerContextResult != ContextResult.notProcessed)
+                            if (context.TrackerContextResult != ContextResult.Undefined)
                             {
                                 noDumpMessages.Insert(0, msg.Item2 + System.Environment.NewLine);
                             }
                         }
-                        else if (msg.Item1 == MessageTag.ChannelCondition)
+                        else if (msg.Item1 == MessageTag.ConditionContext)
                         {
                             this.ProcessCondition(msg, listContexts);
                         }
@@ -916,15 +915,15 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             {
                 foreach (Tuple<MessageTag, string, ContextResult> data in condCtx.StandardTaggedMessages)
                 {
-                    if (data.Item1 == MessageTag.ConditionDescription)
+                    if (data.Item1 == MessageTag.ConditionDesc)
                     {
                         condDescription = data.Item2;
                     }
-                    else if (data.Item1 == MessageTag.ChannelConditionExpression)
+                    else if (data.Item1 == MessageTag.ConditionExpression)
                     {
                         condExpression = data.Item2;
                     }
-                    else if (data.Item1 == MessageTag.ChannelConditionEquation)
+                    else if (data.Item1 == MessageTag.ConditionEquation)
                     {
                         condEquation = data.Item2;
                     }

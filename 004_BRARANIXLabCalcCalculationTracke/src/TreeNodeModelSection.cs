@@ -179,7 +179,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             // out.
             SCV = scv;
 
-            status = ContextResult.notProcessed;
+            status = ContextResult.Undefined;
 
             this.Context = context;
 

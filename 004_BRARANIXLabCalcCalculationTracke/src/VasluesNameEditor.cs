@@ -1,4 +1,3 @@
-using BRARANIX.LabCalc.Environment.Serialization.CustomJson;
 using DevExpress.XtraEditors;
 using System;
 using System.ComponentModel;

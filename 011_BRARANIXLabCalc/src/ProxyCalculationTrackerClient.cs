@@ -38,17 +38,17 @@ namespace BRARANIX.LabCalc
         /// <summary>
         /// The default context flags are never used, because the call is discarded.
         /// </summary>
-        public override void DumpChannelValueError(Channel channel, int faultyIndex, int numOfNeighbors, string userMessage, ContextResult newContextResult = ContextResult.CacheAdded | ContextResult.ValueDumpEvent)
+        public override void DumpChannelValueError(Channel channel, int faultyIndex, int numOfNeighbors, string userMessage, ContextResult newContextResult = ContextResult.Failed)
         {
 
         }
 
-        public override void DumpChannelValues(Channel channel, int startIndex, int length, string userMessage = null, ContextResult newContextResult = ContextResult.Preserved)
+        public override void DumpChannelValues(Channel channel, int startIndex, int length, string userMessage = null, ContextResult newContextResult = ContextResult.Undefined)
         {
 
         }
 
-        public override void DumpChannelValues(Channel channel, string userMessage = null, ContextResult newContextResult = ContextResult.Preserved)
+        public override void DumpChannelValues(Channel channel, string userMessage = null, ContextResult newContextResult = ContextResult.Undefined)
         {
 
         }
@@ -63,7 +63,7 @@ namespace BRARANIX.LabCalc
 
         }
 
-        public override void Framework_SetContext(string contextURI, ContextType typeOfContext, ContextResult initialResult = ContextResult.Preserved)
+        public override void Framework_SetContext(string contextURI, ContextType typeOfContext, ContextResult initialResult = ContextResult.Undefined)
         {
 
         }

@@ -11,6 +11,9 @@ using BRARANIX.LabCalc.TestData;
 using BRARANIX.LabCalc.TestData.Cache;
 using BRARANIX.LabCalc.TestData.DataModel;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BRARANIX.LabCalc.Unit.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BRARANIX.LabCalc.Integration.Tests")]
+
 namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 {
     internal class XmlTag

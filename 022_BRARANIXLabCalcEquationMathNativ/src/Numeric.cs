@@ -754,6 +754,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         {
             try
             {
+                // A NaN base or exponent gives NaN, as Math.Pow does on .NET Framework; Mono's
+                // Math.Pow follows C99 and returns 1 for Pow(NaN, 0) and Pow(1, NaN).
+                if(double.IsNaN(inputVal) || double.IsNaN(exponent))
+                {
+                    return double.NaN;
+                }
+
                 // Math.Pow would return 0 here anyway; this check only makes the result explicit
                 // before the checks that follow.
                 if(double.IsInfinity(inputVal) && double.IsNegativeInfinity(exponent))

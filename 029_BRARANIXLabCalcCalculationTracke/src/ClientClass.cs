@@ -445,7 +445,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer
                             {
                                 PostLog(String.Format("A repeated client registration attempt was detected and refused for ClientId:{0}, ClientAppName:{1}, ClientInstance:{2}, ClientSSID:{3}, ClientSessionSeed:{4}",
                                     ClientId, ApplicationName, InstanceName, Ssid, SessionSeed), LogEventArgs.MessageType.Warning);
-                                sendingError = Send(new ConnectionRequestResponseMessage(ServerProtocolVersion.Undefined, TransactionErrorCode.ConnectionRequest_RepeatedRegistrationAttempt, "Multiple registration attempts detected and rejected!"));
+                                sendingError = Send(new ConnectionRequestResponseMessage(ServerClass.MaximumSupportedProtocol, TransactionErrorCode.ConnectionRequest_RepeatedRegistrationAttempt, "Multiple registration attempts detected and rejected!"));
                                 if (sendingError != TransactionErrorCode.NoError) PostLog("Error on sending rejection response for ConnectionRequestMssage: " + sendingError.ToString(), LogEventArgs.MessageType.Warning);
                                 break;
                             }
@@ -455,7 +455,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer
                             //it is stated.
                             if (requestMessage.ClientProtocol != ServerClass.MaximumSupportedProtocol)
                             {
-                                sendingError = Send(new ConnectionRequestResponseMessage(ServerProtocolVersion.Undefined, TransactionErrorCode.ConnectionRequest_ProtocolMissmatch, "The requested protocol version isn't supported by the server!"));
+                                sendingError = Send(new ConnectionRequestResponseMessage(ServerClass.MaximumSupportedProtocol, TransactionErrorCode.ConnectionRequest_ProtocolMissmatch, "The requested protocol version isn't supported by the server!"));
                                 if (sendingError != TransactionErrorCode.NoError) PostLog("Error on sending rejection response for ConnectionRequestMssage caused by protocol mismatch: " + sendingError.ToString(), LogEventArgs.MessageType.Warning);
                                 break;
                             }
@@ -483,20 +483,20 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer
                             //Else, so the handler reported a problem, the client is rejected with the forwarded error code.
                             else
                             {
-                                sendingError = Send(new ConnectionRequestResponseMessage(ServerProtocolVersion.Undefined, argsToBeSent.HandlerResult, argsToBeSent.ErrorDescription));
+                                sendingError = Send(new ConnectionRequestResponseMessage(ServerClass.MaximumSupportedProtocol, argsToBeSent.HandlerResult, argsToBeSent.ErrorDescription));
                                 if (sendingError != TransactionErrorCode.NoError) PostLog("Error on sending negative response, caused by HandlerError, for ConnectionRequestMssage: " + sendingError.ToString(), LogEventArgs.MessageType.Warning);
                             }
                         }
                         catch (MessageParserException ex)
                         {
                             PostLog("Failed parsing a received ConnectionRequest message: " + ex.ToString(), LogEventArgs.MessageType.Warning);
-                            sendingError = Send(new ConnectionRequestResponseMessage(ServerProtocolVersion.Undefined, ex.Error, ex.Description));
+                            sendingError = Send(new ConnectionRequestResponseMessage(ServerClass.MaximumSupportedProtocol, ex.Error, ex.Description));
                             if (sendingError != TransactionErrorCode.NoError) PostLog("Error on sending error response for ConnectionRequestMssage: " + sendingError.ToString(), LogEventArgs.MessageType.Warning);
                         }
                         catch (Exception ex)
                         {
                             PostLog("An exception occurred on parsing/processing a received ConnectionRequest message: " + ex.ToString(), LogEventArgs.MessageType.Error);
-                            sendingError = Send(new ConnectionRequestResponseMessage(ServerProtocolVersion.Undefined, TransactionErrorCode.Undefined, "An exception occurred on parsing a received ConnectionRequest message: " + ex.ToString()));
+                            sendingError = Send(new ConnectionRequestResponseMessage(ServerClass.MaximumSupportedProtocol, TransactionErrorCode.Undefined, "An exception occurred on parsing a received ConnectionRequest message: " + ex.ToString()));
                             if (sendingError != TransactionErrorCode.NoError) PostLog("Error while sending exception response for ConnectionRequest message: " + sendingError.ToString(), LogEventArgs.MessageType.Warning);
                         }
                         break;
@@ -524,13 +524,13 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer
                         catch (MessageParserException ex)
                         {
                             PostLog("Failed parsing a received ConnectionRequest message: " + ex.ToString(), LogEventArgs.MessageType.Warning);
-                            sendingError = Send(new ConnectionRequestResponseMessage(ServerProtocolVersion.Undefined, ex.Error, ex.Description));
+                            sendingError = Send(new ConnectionRequestResponseMessage(ServerClass.MaximumSupportedProtocol, ex.Error, ex.Description));
                             if (sendingError != TransactionErrorCode.NoError) PostLog("Error while sending error response for ConnectionRequestMssage: " + sendingError.ToString(), LogEventArgs.MessageType.Warning);
                         }
                         catch (Exception ex)
                         {
                             PostLog("An exception occurred while processing a received ConnectionRequest message: " + ex.ToString(), LogEventArgs.MessageType.Error);
-                            sendingError = Send(new ConnectionRequestResponseMessage(ServerProtocolVersion.Undefined, TransactionErrorCode.Undefined, "An exception occurred on parsing a received ConnectionRequest message: " + ex.ToString()));
+                            sendingError = Send(new ConnectionRequestResponseMessage(ServerClass.MaximumSupportedProtocol, TransactionErrorCode.Undefined, "An exception occurred on parsing a received ConnectionRequest message: " + ex.ToString()));
                             if (sendingError != TransactionErrorCode.NoError) PostLog("Error while sending exception response for ConnectionRequest message: " + sendingError.ToString(), LogEventArgs.MessageType.Warning);
                         }
                         break;
@@ -566,7 +566,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer
                         CloseAsync();
                         break;
                     default:
-                        sendingError = Send(new IllegalMessageResponseMessage(e.AccumulatedItem[5]));
+                        sendingError = Send(new IllegalMessageResponseMessage(e.AccumulatedItem[4]));
                         if (sendingError != TransactionErrorCode.NoError) PostLog("Error on response for illegal message: " + sendingError.ToString(), LogEventArgs.MessageType.Warning);
                         CloseAsync();
                         break;

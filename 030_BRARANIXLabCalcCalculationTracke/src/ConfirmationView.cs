@@ -32,6 +32,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
             buttons.Controls.Add(yesButton);
             Controls.Add(buttons);
             AcceptButton = yesButton;
+            ActiveControl = yesButton;
             CancelButton = noButton;
         }
 

@@ -9,7 +9,7 @@
  *   GenerateConsoleCtrlEvent                   the ctrl event a SIGINT sent to it
  *   LoadLibraryExW, GetProcAddress,        008 LicenseSupport: dlopen/dlsym/dlclose
  *   FreeLibrary, AddDllDirectory
- *   GetCaretPos (user32)                   039 IntelliSenseProvider: there is no caret API here
+ *   GetCaretPos (user32)                   039 IntelliSenseProvider: the caret Mono's WinForms keeps
  * Strings: CharSet.Ansi arrives from Mono as UTF-8, CharSet.Unicode as UTF-16.
  */
 #define _GNU_SOURCE
@@ -317,10 +317,37 @@ EXPORT void *AddDllDirectory(const WCHAR *newDirectory)
 
 typedef struct { int32_t x, y; } POINT;
 
-/* There is no caret to ask for: the point is (0,0) and the call reports failure. */
+/* The caret of the calling process's WinForms: Mono's X11 driver keeps it (position in the client
+ * area of the window that owns it) in the static XplatUIX11.Caret, read here through the embedding
+ * API of the runtime this library is loaded into. No caret window, or no runtime: (0,0) and failure. */
 EXPORT BOOL GetCaretPos(POINT *point)
 {
+    void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+    void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+    void *(*field_from_name)(void *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
+    void *(*field_type)(void *) = dlsym(RTLD_DEFAULT, "mono_field_get_type");
+    void *(*class_of_type)(void *) = dlsym(RTLD_DEFAULT, "mono_class_from_mono_type");
+    int32_t (*value_size)(void *, uint32_t *) = dlsym(RTLD_DEFAULT, "mono_class_value_size");
+    uint32_t (*field_offset)(void *) = dlsym(RTLD_DEFAULT, "mono_field_get_offset");
+    void *(*domain_get)(void) = dlsym(RTLD_DEFAULT, "mono_domain_get");
+    void *(*class_vtable)(void *, void *) = dlsym(RTLD_DEFAULT, "mono_class_vtable");
+    void (*static_value)(void *, void *, void *) = dlsym(RTLD_DEFAULT, "mono_field_static_get_value");
+    void *image, *klass, *field, *caret;
+    char value[256];
     point->x = 0;
     point->y = 0;
-    return 0;
+    if (!image_loaded || !class_from_name || !field_from_name || !field_type || !class_of_type || !value_size ||
+        !field_offset || !domain_get || !class_vtable || !static_value)
+        return 0;
+    if (!(image = image_loaded("System.Windows.Forms")) || !(klass = class_from_name(image, "System.Windows.Forms", "XplatUIX11")) ||
+        !(field = field_from_name(klass, "Caret")) || !(caret = class_of_type(field_type(field))) || value_size(caret, NULL) > (int32_t)sizeof value)
+        return 0;
+    static_value(class_vtable(domain_get(), klass), field, value);
+    /* Offsets of a value type's fields count the object header (two pointers) before them. */
+    size_t header = 2 * sizeof(void *);
+    if (*(void **)(value + field_offset(field_from_name(caret, "Hwnd")) - header) == NULL)
+        return 0;
+    point->x = *(int32_t *)(value + field_offset(field_from_name(caret, "X")) - header);
+    point->y = *(int32_t *)(value + field_offset(field_from_name(caret, "Y")) - header);
+    return 1;
 }

@@ -1,5 +1,7 @@
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BRARANIX.LabCalc.Cache")]
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LabCalc.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BRARANIX.LabCalc.Unit.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BRARANIX.LabCalc.Integration.Tests")]
 
 namespace BRARANIX.LabCalc.Environment
 {

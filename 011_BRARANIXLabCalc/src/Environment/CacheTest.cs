@@ -41,20 +41,20 @@ namespace BRARANIX.LabCalc.Environment
             {
                 PropertyKind mask = PropertyKind.ReadOnly;
 				// Uri must match the ReadOnly mask, and Name must not.
-				bool actual = TestDataHelper.MatchKind(mask, nameof(Entity.Uri));
+				bool actual = TestDataHelper.MatchKind(mask, nameof(TestDataConstants.PropertyName.Uri));
                 Assert.AreEqual(true, actual, "Uri is not readable property.");
-				actual = TestDataHelper.MatchKind(mask, nameof(Entity.Name));
+				actual = TestDataHelper.MatchKind(mask, nameof(TestDataConstants.PropertyName.Name));
                 Assert.AreEqual(false, actual, "Name is readable property.");
             }
             {
                 // An OR of kinds matches when any one of them applies, so Name matches through
                 // Updatable.
-                Assert.AreEqual(true, TestDataHelper.MatchKind((PropertyKind.Updatable | PropertyKind.ReadOnly), nameof(Entity.Name)), "Name is not readable property.");
-                Assert.AreEqual(true, TestDataHelper.MatchKind(PropertyKind.Scalar, nameof(Entity.Size)), "Size is not Scalar property.");
-                Assert.AreEqual(false, TestDataHelper.MatchKind(PropertyKind.Arrayed, nameof(Entity.Size)), "Size is Arrayed property.");
+                Assert.AreEqual(true, TestDataHelper.MatchKind((PropertyKind.Updatable | PropertyKind.ReadOnly), nameof(TestDataConstants.PropertyName.Name)), "Name is not readable property.");
+                Assert.AreEqual(true, TestDataHelper.MatchKind(PropertyKind.Scalar, nameof(TestDataConstants.PropertyName.Size)), "Size is not Scalar property.");
+                Assert.AreEqual(false, TestDataHelper.MatchKind(PropertyKind.Arrayed, nameof(TestDataConstants.PropertyName.Size)), "Size is Arrayed property.");
                 // All without ReadOnly leaves no kind that Size has on that axis, so the match is
                 // false.
-                Assert.AreEqual(false, TestDataHelper.MatchKind(PropertyKind.All & ~PropertyKind.ReadOnly, nameof(Entity.Size)), "Size is updatable property.");
+                Assert.AreEqual(false, TestDataHelper.MatchKind(PropertyKind.All & ~PropertyKind.ReadOnly, nameof(TestDataConstants.PropertyName.Size)), "Size is updatable property.");
             }
         }
         [TestMethod]

@@ -27,7 +27,7 @@ namespace BRARANIX.LabCalc.Environment
             string builderTestLogDir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "TextLoggerWritingStartUpHeaderToFile");
             // Each test uses its own folder under the test binaries, so tests that run together
             // don't share log files.
-            TextLogger logger = new TextLogger(LogLevel.Calculation, "1", "Demo", builderTestLogDir, 25);
+            TextLogger logger = new TextLogger(LogLevel.StandardLocalAndCalculationTracker, "1", "Demo", builderTestLogDir, 25);
 			string expected     = logger.WriteApplicationStartUpHeader() + System.Environment.NewLine;
 
             string actual = null;
@@ -58,9 +58,9 @@ namespace BRARANIX.LabCalc.Environment
         public void TextLoggerWritingMessage()
         {
             string builderTestLogDir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "TextLoggerWritingMessage");
-            TextLogger logger = new TextLogger(LogLevel.Calculation, "1", "Demo", builderTestLogDir, 25);
+            TextLogger logger = new TextLogger(LogLevel.StandardLocalAndCalculationTracker, "1", "Demo", builderTestLogDir, 25);
 			// The line WriteLogMessage returns is expected in the file, followed by a newline.
-			string expected     = logger.WriteLogMessage(LogMessageType.Text, LogLevel.Calculation, "Hello World!") + System.Environment.NewLine;
+			string expected     = logger.WriteLogMessage(LogMessageType.Info, LogLevel.StandardLocalAndCalculationTracker, "Hello World!") + System.Environment.NewLine;
 
             string actual = null;
 			logger.Dispose();
@@ -87,15 +87,15 @@ namespace BRARANIX.LabCalc.Environment
             string builderTestLogDir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "TestGarbageCollectingLogsWorks");
             // History size 0 for the first two loggers. The third, created with size 1, must leave
             // exactly one .log file in the folder.
-            TextLogger logger1 = new TextLogger(LogLevel.Calculation, "1", "Demo", builderTestLogDir, historySize);
-            logger1.WriteLogMessage(LogMessageType.Text, LogLevel.Calculation, "Hello World!");
+            TextLogger logger1 = new TextLogger(LogLevel.StandardLocalAndCalculationTracker, "1", "Demo", builderTestLogDir, historySize);
+            logger1.WriteLogMessage(LogMessageType.Info, LogLevel.StandardLocalAndCalculationTracker, "Hello World!");
             logger1.Dispose();
-            TextLogger logger2 = new TextLogger(LogLevel.Calculation, "2", "Demo", builderTestLogDir, historySize);
-            logger2.WriteLogMessage(LogMessageType.Text, LogLevel.Calculation, "Hello World! Hello World!! Twice!");
+            TextLogger logger2 = new TextLogger(LogLevel.StandardLocalAndCalculationTracker, "2", "Demo", builderTestLogDir, historySize);
+            logger2.WriteLogMessage(LogMessageType.Info, LogLevel.StandardLocalAndCalculationTracker, "Hello World! Hello World!! Twice!");
             logger2.Dispose();
             historySize = 1;
-            TextLogger logger3 = new TextLogger(LogLevel.Calculation, "3", "Demo", builderTestLogDir, historySize);
-            logger3.WriteLogMessage(LogMessageType.Text, LogLevel.Calculation, "Hello World! Hello World! Hello World! Thrice!");
+            TextLogger logger3 = new TextLogger(LogLevel.StandardLocalAndCalculationTracker, "3", "Demo", builderTestLogDir, historySize);
+            logger3.WriteLogMessage(LogMessageType.Info, LogLevel.StandardLocalAndCalculationTracker, "Hello World! Hello World! Hello World! Thrice!");
             logger3.Dispose();
             // Read after historySize becomes 1, so exactly one file is expected.
             int expectedNumberOfLogFiles = historySize;

@@ -27,7 +27,7 @@ namespace BRARANIX.LabCalc.Environment
             // doesn't leak into this one.
             Core.Instance = null;
             // A null instance is passed as an empty string after "-i".
-            return Core.Initialize(new ApplicationSettings(new string[] { "-i", instance ?? "" }, true));
+            return s_core = Core.Initialize(new ApplicationSettings(new string[] { "-i", instance ?? "" }, true));
         }
         public static void SetCalculationTrackerProvider(CalculationTrackerBase provider)
         {
@@ -45,9 +45,9 @@ namespace BRARANIX.LabCalc.Environment
                     null,
                     Type.EmptyTypes,
                     null).Invoke(null);
-                // Stored in Core's own private static field of the same name, so code that reads
+                // Stored in Core's own private static field "instance", so code that reads
                 // Core's static state sees the stub.
-                typeof(Core).GetField(nameof(s_core), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(
+                typeof(Core).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(
                     null, 
                     s_core);
             }

@@ -327,7 +327,7 @@ namespace BRARANIX.LabCalc.Equation
       // Connect reads the whole definition from the stream; the second argument is passed empty
       // here.
       CS = new CalcsetDefinition();
-      (CS as IEquationAccessor).Connect(csd, string.Empty);
+      BehindLicenceCheck.Connect(CS, csd, string.Empty);
     }
 
     /// <summary>
@@ -351,7 +351,7 @@ namespace BRARANIX.LabCalc.Equation
       Assert.AreEqual("Input_A( i)_bigger_Input_B( i)", u[3]);
       // EntityType comes from the last segment's tag, so a path ending in "[cond]" reports a
       // condition even though the middle segments are a section and a channel.
-      Assert.AreEqual(ELtagsInXML.COND, u.EntityType);
+      Assert.AreEqual(ELtagsInXML.cond, u.EntityType);
 
       string exel = u.ToString();
       // ToString must rebuild the exact input, spacing inside names included, so parsing and
@@ -372,7 +372,7 @@ namespace BRARANIX.LabCalc.Equation
       // is where the count of 3 below comes from.
       string element_name = "/[sect]Trans/[ch]tEng1FuelInlet";
       XmlTag el_tag = CS.GetXMLTag(element_name);
-      XPathBuilder xPath_ = el_tag.Uri;
+      UriELHandler xPath_ = el_tag.Uri;
 
       // This check comes after el_tag.Uri has already been read, so a missing element shows up as
       // a NullReferenceException one line earlier, not as this message.
@@ -384,7 +384,7 @@ namespace BRARANIX.LabCalc.Equation
       // the parentheses and underscores in the names are part of each name.
       element_name = "/[sect]Conditional/[ch]VectorCondition/[cond]Trans_tEng1FuelInle(0)_bigger_Constants_Pi/[cond]Trans_tEng1FuelInle(i)_bigger_Trans_tEng2FuelInle(i)";
       XmlTag cond_el_tag = CS.GetXMLTag(element_name);
-      XPathBuilder cond_el_tag_xPath_ = cond_el_tag.Uri;
+      UriELHandler cond_el_tag_xPath_ = cond_el_tag.Uri;
 
       Assert.AreNotEqual(null, cond_el_tag, "Not exist item" + element_name);
       // The nested cond has exp, name and link, so 3; its desc child is not counted as an
@@ -415,7 +415,7 @@ namespace BRARANIX.LabCalc.Equation
 
       Assert.AreEqual(Storage_tag, e_tag.Parent, "Section /[sect]Trans does not chield of root Storage.");
       string[] tags = null;
-      (CS as IEquationAccessor).ListChildren(Storage_tag.Uri.CurrentUri, string.Empty, EquationEntity.SECT, out tags );
+      (CS as IEquationAccessor).ListChildren(Storage_tag.Uri.CurrentUri, string.Empty, EquationEntity.Section, out tags );
       // The sample has nine sect elements: Trans, TransResults, PhaseResults, Constants,
       // Arithmetical, Conditional, Attributes, OnlineResultsPatterned and ResultsPatterned. Adding
       // or removing a section in contents means changing this count, and calc and output are not
@@ -435,15 +435,15 @@ namespace BRARANIX.LabCalc.Equation
       // enough and the shared CS is not needed.
       CalcsetDefinition test = new CalcsetDefinition();
       string[] pnames;
-      (test as IEquationAccessor).GetPropertyNames(EquationEntity.MODEL, PropertyKind.ALL, out pnames);
+      (test as IEquationAccessor).GetPropertyNames(EquationEntity.Storage, PropertyKind.All, out pnames);
       // The expected counts are 15 for the model, 5 for a section, 7 for a channel and 7 for a
       // condition; they follow the property set and not the sample contents.
       Assert.AreEqual(15, pnames.Length);
-      (test as IEquationAccessor).GetPropertyNames(EquationEntity.SECT, PropertyKind.ALL, out pnames);
+      (test as IEquationAccessor).GetPropertyNames(EquationEntity.Section, PropertyKind.All, out pnames);
       Assert.AreEqual(5, pnames.Length);
-      (test as IEquationAccessor).GetPropertyNames(EquationEntity.CHAN, PropertyKind.ALL, out pnames);
+      (test as IEquationAccessor).GetPropertyNames(EquationEntity.Channel, PropertyKind.All, out pnames);
       Assert.AreEqual(7, pnames.Length);
-      (test as IEquationAccessor).GetPropertyNames(EquationEntity.COND, PropertyKind.ALL, out pnames);
+      (test as IEquationAccessor).GetPropertyNames(EquationEntity.Condition, PropertyKind.All, out pnames);
       Assert.AreEqual(7, pnames.Length);
 
     }
@@ -458,10 +458,10 @@ namespace BRARANIX.LabCalc.Equation
       XmlTag root_tag = CS.GetXMLTag(string.Empty);
       EquationPropertyValue[] values;
 
-      // The root tag of the tree reports the MODEL entity type, which is why PropertyKind.MODEL is
+      // The root tag of the tree reports the MODEL entity type, which is why PropertyKind.All is
       // asked for on the empty path below.
-      Assert.AreEqual(EquationEntity.MODEL, root_tag.Uri.ELType);
-      (CS as IEquationAccessor).GetProperties(string.Empty, PropertyKind.MODEL, out values);
+      Assert.AreEqual(EquationEntity.Storage, root_tag.Uri.ELType);
+      (CS as IEquationAccessor).GetProperties(string.Empty, PropertyKind.All, out values);
       EquationPropertyValue propOutNames = Array.Find(values, (EquationPropertyValue p) => p.Name == "OutputName");
       // Output names keep the "section:channel" form and the document order of the ch elements
       // under output.
@@ -485,16 +485,16 @@ namespace BRARANIX.LabCalc.Equation
     {
       Initialize();
       EquationPropertyValue[] values;
-      (CS as IEquationAccessor).GetProperties("/[sect]Conditional/[ch]VectorCondition", PropertyKind.CHAN, out values);
+      (CS as IEquationAccessor).GetProperties("/[sect]Conditional/[ch]VectorCondition", PropertyKind.Scalar, out values);
 
       EquationPropertyValue dtype = Array.Find(values, (EquationPropertyValue p) => p.Name == "DataType");
       EquationPropertyValue tags = Array.Find(values, (EquationPropertyValue p) => p.Name == "Tags");
 
       // The dtype attribute string "Double" is mapped to the DataType.DOUBLE enum member.
       Assert.AreEqual(dtype.DataType, DataType.DOUBLE);
-      // Asking with PropertyKind.CHAN does not return a Tags property, even though this channel's
+      // Asking with PropertyKind.Scalar does not return a Tags property, even though this channel's
       // description contains '#' tags; the next test finds tags only by asking with
-      // PropertyKind.MODEL.
+      // PropertyKind.All.
       Assert.AreEqual(null, tags);
 
     }
@@ -507,7 +507,7 @@ namespace BRARANIX.LabCalc.Equation
     {
       Initialize();
       EquationPropertyValue[] values;
-      (CS as IEquationAccessor).GetProperties("/[sect]PhaseResults/[ch]Temp_Fuel_Mean", PropertyKind.MODEL, out values);
+      (CS as IEquationAccessor).GetProperties("/[sect]PhaseResults/[ch]Temp_Fuel_Mean", PropertyKind.All, out values);
 
       EquationPropertyValue tags = Array.Find(values, (EquationPropertyValue p) => p.Name == "Tags");
       Assert.AreNotEqual(null, tags, "Tag does not found in /[sect]PhaseResults/[ch]Temp_Fuel_Mean");

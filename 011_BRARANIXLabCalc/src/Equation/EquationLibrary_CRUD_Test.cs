@@ -6,7 +6,6 @@ using BRARANIX.LabCalc.Equation.Library;
 using BRARANIX.LabCalc.Equation.Library.Parsers;
 using BRARANIX.LabCalc.Equation.Library.Storage;
 using BRARANIX.LabCalc.Equation.Library.StorageXML;
-using BRARANIX.LabCalc.Equation.Math.Native.Numeric;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.TestData.Cache;
 using BRARANIX.LabCalc.TestData.DataModel;
@@ -15,10 +14,6 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 using System.IO;
 using System.Text;
 using BRARANIX.LabCalc.TestData.Transformation;
-using BRARANIX.LabCalc.TestData.Transformation.InputProvider;
-using BRARANIX.LabCalc.TestData.Transformation.Output;
-using BRARANIX.LabCalc.TestData.Transformation.TransformationFilters;
-using BRARANIX.LabCalc.Equation.Math.Native;
 
 /*
  * Execution order is alphabetical. Avoid cases when creation depends on execution order.
@@ -388,7 +383,7 @@ namespace BRARANIX.LabCalc.Equation
                 // Connect reads the stream with an empty second argument. Other tests connect by
                 // string instead (see Create_empty_el).
                 EL = new EquationLibrary();
-                (EL as IEquationAccessor).Connect(s, string.Empty);
+                BehindLicenceCheck.Connect(EL, s, string.Empty);
             }
             catch
             {
@@ -419,12 +414,12 @@ namespace BRARANIX.LabCalc.Equation
             ChangedURICollection saveInfo0;
             // A path made only of separators resolves to nothing, so a non-empty error message is
             // expected.
-            string mess5 = IEL.CreateChildren("\\/\\/\\/\\/\\/\\/\\/",EquationEntity.channel, newNames0,out faildedCreation0,out Exeptions0, out saveInfo0);
+            string mess5 = IEL.CreateChildren("\\/\\/\\/\\/\\/\\/\\/",EquationEntity.Channel, newNames0,out faildedCreation0,out Exeptions0, out saveInfo0);
             Assert.AreNotEqual(string.Empty, mess5, "Create chield with incorrect uri.");
             // A section cannot be a child of a section, so this must return an error.
-            mess5 = IEL.CreateChildren(XmlPath, EquationEntity.section, newNames0, out faildedCreation0, out Exeptions0, out saveInfo0);
+            mess5 = IEL.CreateChildren(XmlPath, EquationEntity.Section, newNames0, out faildedCreation0, out Exeptions0, out saveInfo0);
             Assert.AreNotEqual(string.Empty, mess5, "Create section inside section.");
-            mess5 = IEL.CreateChildren(XmlPath, EquationEntity.channel, newNames0, out faildedCreation0, out Exeptions0, out saveInfo0);
+            mess5 = IEL.CreateChildren(XmlPath, EquationEntity.Channel, newNames0, out faildedCreation0, out Exeptions0, out saveInfo0);
             Assert.AreEqual(string.Empty, mess5,mess5);
             // faildedCreation holds the indexes of the names that failed, not a count. Here it is
             // index 0, the empty name.
@@ -432,7 +427,7 @@ namespace BRARANIX.LabCalc.Equation
   
             string[] names1;
 
-            mess5 = IEL.ListChildren(XmlPath, "",EquationEntity.channel, out names1);
+            mess5 = IEL.ListChildren(XmlPath, "",EquationEntity.Channel, out names1);
             Assert.AreEqual(string.Empty, mess5,mess5);
             // At least 2 rather than exactly 5, because other tests may already have added
             // channels to Trans.
@@ -457,7 +452,7 @@ namespace BRARANIX.LabCalc.Equation
             int[] faildedCreation1;
             string[] Exeptions1;
             ChangedURICollection saveInfo1;
-            string mess6 = IEL.CreateChildren(s1, EquationEntity.condition, newNames1, out faildedCreation1, out Exeptions1, out saveInfo1);
+            string mess6 = IEL.CreateChildren(s1, EquationEntity.Condition, newNames1, out faildedCreation1, out Exeptions1, out saveInfo1);
             Assert.AreEqual(string.Empty, mess6, "Cannot Create cond inside cond.");
         }
 
@@ -476,11 +471,11 @@ namespace BRARANIX.LabCalc.Equation
             int[] faildedCreation1;
             string[] Exeptions1;
             ChangedURICollection saveInfo1;
-            // EquationEntity.any is rejected as a creation kind. Only a concrete kind is accepted,
+            // EquationEntity.Any is rejected as a creation kind. Only a concrete kind is accepted,
             // and a section is the one allowed under the root.
-            string mess6 = IEL.CreateChildren(s1, EquationEntity.any, newNames1, out faildedCreation1, out Exeptions1, out saveInfo1);
+            string mess6 = IEL.CreateChildren(s1, EquationEntity.Any, newNames1, out faildedCreation1, out Exeptions1, out saveInfo1);
             Assert.AreNotEqual(string.Empty, mess6, "Create section inside root.");
-            mess6 = IEL.CreateChildren(s1, EquationEntity.section, newNames1, out faildedCreation1, out Exeptions1, out saveInfo1);
+            mess6 = IEL.CreateChildren(s1, EquationEntity.Section, newNames1, out faildedCreation1, out Exeptions1, out saveInfo1);
             Assert.AreEqual(string.Empty, mess6, "Cannot Create section inside root.");
         }
 
@@ -492,7 +487,7 @@ namespace BRARANIX.LabCalc.Equation
             EquationPropertyValue[] prop;
             // The result is not asserted. This test only checks that reading all XML properties
             // and serializing with CreateXML does not throw.
-            string mess7 = IEL.GetProperties("",PropertyKind.allXml, out prop);
+            string mess7 = IEL.GetProperties("",PropertyKind.Arrayed, out prop);
 
             EL.CreateXML(false);
         }
@@ -512,12 +507,12 @@ namespace BRARANIX.LabCalc.Equation
             int[] faildedCreation;
             string[] Exeptions;
             ChangedURICollection saveInfo;
-            string mess2 = IEL.CreateChildren(ConditionPath, EquationEntity.condition, newNames, out faildedCreation, out Exeptions, out saveInfo);
+            string mess2 = IEL.CreateChildren(ConditionPath, EquationEntity.Condition, newNames, out faildedCreation, out Exeptions, out saveInfo);
             Assert.AreEqual(string.Empty, mess2);
             Assert.AreEqual(faildedCreation.Length, 0);
 
             string[] names;
-            mess2 = IEL.ListChildren(ConditionPath, "",EquationEntity.condition, out names);
+            mess2 = IEL.ListChildren(ConditionPath, "",EquationEntity.Condition, out names);
             Assert.AreEqual(string.Empty, mess2,mess2);
             Assert.AreEqual(names.Length == 3, true);
 
@@ -527,7 +522,7 @@ namespace BRARANIX.LabCalc.Equation
            // 3 to 2 entries, is what shows that "cc" was removed.
            IEL.Delete(delPaths, out faildedCreation, out Exeptions, out saveInfo);
 
-            mess2 = IEL.ListChildren(ConditionPath, "",EquationEntity.condition, out names);
+            mess2 = IEL.ListChildren(ConditionPath, "",EquationEntity.Condition, out names);
             Assert.AreEqual(string.Empty, mess2,mess2);
             Assert.AreEqual(names.Length == 2, true);
 
@@ -544,19 +539,19 @@ namespace BRARANIX.LabCalc.Equation
             string[] Exeptions;
             ChangedURICollection saveInfo;
             // Same rule as Create_empty_root: creating a child with kind any must return an error.
-            string mess1 = IEL.CreateChildren(string.Empty, EquationEntity.any, newSectionNames, out faildedCreation, out Exeptions, out saveInfo);
+            string mess1 = IEL.CreateChildren(string.Empty, EquationEntity.Any, newSectionNames, out faildedCreation, out Exeptions, out saveInfo);
             Assert.AreNotEqual(string.Empty, mess1, "Wrong operation result, child was create.");
 
-            mess1 = IEL.CreateChildren(string.Empty, EquationEntity.section, newSectionNames, out faildedCreation, out Exeptions, out saveInfo);
+            mess1 = IEL.CreateChildren(string.Empty, EquationEntity.Section, newSectionNames, out faildedCreation, out Exeptions, out saveInfo);
             Assert.AreEqual(string.Empty, mess1, "Wrong operation result, child was not create.");
 
             // Paths without a leading slash are accepted as well. The channel and condition reuse
             // the name "section1", because names only need to be unique among siblings of the same
             // kind.
-            mess1 = IEL.CreateChildren("[sect]section1", EquationEntity.channel, newSectionNames, out faildedCreation, out Exeptions, out saveInfo);
+            mess1 = IEL.CreateChildren("[sect]section1", EquationEntity.Channel, newSectionNames, out faildedCreation, out Exeptions, out saveInfo);
             Assert.AreEqual(string.Empty, mess1, "Wrong operation result, child was not create.");
 
-            mess1 = IEL.CreateChildren("[sect]section1/[ch]section1", EquationEntity.condition, newSectionNames, out faildedCreation, out Exeptions, out saveInfo);
+            mess1 = IEL.CreateChildren("[sect]section1/[ch]section1", EquationEntity.Condition, newSectionNames, out faildedCreation, out Exeptions, out saveInfo);
             Assert.AreEqual(string.Empty, mess1, "Wrong operation result, child was not create.");
         }
 
@@ -568,13 +563,13 @@ namespace BRARANIX.LabCalc.Equation
             IEquationAccessor IEL = el as IEquationAccessor;
             // Connect with a string path and true is expected to succeed even though no fixture is
             // given, which produces an empty library.
-            string mess = IEL.Connect("456745674567", true);
+            string mess = BehindLicenceCheck.Connect(IEL, "456745674567", true);
             Assert.AreEqual(string.Empty, mess, "Wrong EquationLibrary file.");
 
             EquationPropertyValue[] Property;
-            mess = IEL.GetProperties("", PropertyKind.all, out Property);
+            mess = IEL.GetProperties("", PropertyKind.All, out Property);
             Assert.AreEqual(mess, string.Empty, mess);
-            // Even an empty library reports 22 root properties for PropertyKind.all, the same
+            // Even an empty library reports 22 root properties for PropertyKind.All, the same
             // count XMLReader_properties_values checks on the fixture.
             Assert.AreEqual(22, Property.Length);
 
@@ -583,18 +578,18 @@ namespace BRARANIX.LabCalc.Equation
             string[] Exeptions;
             ChangedURICollection saveInfo;
 
-            mess = IEL.CreateChildren("", EquationEntity.any, newSectionNames, out faildedCreation1, out Exeptions, out saveInfo);
+            mess = IEL.CreateChildren("", EquationEntity.Any, newSectionNames, out faildedCreation1, out Exeptions, out saveInfo);
             Assert.AreNotEqual(string.Empty, mess, "Wrong operation result, child was create.");
 
-            mess = IEL.CreateChildren("", EquationEntity.section, newSectionNames, out faildedCreation1, out Exeptions, out saveInfo);
+            mess = IEL.CreateChildren("", EquationEntity.Section, newSectionNames, out faildedCreation1, out Exeptions, out saveInfo);
             Assert.AreEqual(string.Empty, mess, "Wrong operation result, child was not create.");
 
-            mess = IEL.CreateChildren("[sect]" + "aaa", EquationEntity.channel, newSectionNames, out faildedCreation1, out Exeptions, out saveInfo);
+            mess = IEL.CreateChildren("[sect]" + "aaa", EquationEntity.Channel, newSectionNames, out faildedCreation1, out Exeptions, out saveInfo);
             Assert.AreEqual(string.Empty, mess, "Wrong operation result, child was not create.");
 
             // The result of creating a condition in the new channel is not asserted. The test ends
             // by serializing.
-            mess = IEL.CreateChildren("[sect]" + "aaa" + "/[ch]" + "aaa", EquationEntity.condition, newSectionNames, out faildedCreation1, out Exeptions, out saveInfo);
+            mess = IEL.CreateChildren("[sect]" + "aaa" + "/[ch]" + "aaa", EquationEntity.Condition, newSectionNames, out faildedCreation1, out Exeptions, out saveInfo);
 
             el.CreateXML(false);
         }
@@ -611,7 +606,7 @@ namespace BRARANIX.LabCalc.Equation
             ChangedURICollection saveInfo;
             // PhaseResults starts with its three fixture channels in document order. This holds
             // only while no other test has changed that section first.
-            string mess5 = IEL.ListChildren(SectPath, "", EquationEntity.channel, out names);
+            string mess5 = IEL.ListChildren(SectPath, "", EquationEntity.Channel, out names);
             Assert.AreEqual(string.Empty, mess5, mess5);
             Assert.AreEqual<bool>(names.Length == 3, true);
             Assert.AreEqual<string>(names[0], "/[sect]PhaseResults/[ch]Temp_Fuel_Mean");
@@ -637,7 +632,7 @@ namespace BRARANIX.LabCalc.Equation
             Assert.AreEqual(3, moved[0]);
             Assert.AreEqual<string>(@"Cannot create child 'Condition' inside parrent 'Section'", exceptions[0], @"Can create child 'Condition' inside parrent 'Section'");
 
-            mess5 = IEL.ListChildren(SectPath, "", EquationEntity.channel, out names);
+            mess5 = IEL.ListChildren(SectPath, "", EquationEntity.Channel, out names);
             Assert.AreEqual(string.Empty, mess5, mess5);
             // Five channels, not six: Temp_Fuel_Min was already a child, so it is not added again
             // and keeps its place at index 1. Moved channels are appended after the existing ones,
@@ -660,7 +655,7 @@ namespace BRARANIX.LabCalc.Equation
 
             EquationPropertyValue[] prop;
             ChangedURICollection saveInfo;
-            string mess1 = IEL.GetProperties(ChannelPath, PropertyKind.ChName_io, out prop);
+            string mess1 = IEL.GetProperties(ChannelPath, PropertyKind.Updatable, out prop);
             Assert.AreEqual(mess1, string.Empty, mess1);
 
             // The fixture declares Temp_Fuel_Mean as Double. Its DataType property is an Int32
@@ -679,7 +674,7 @@ namespace BRARANIX.LabCalc.Equation
             Assert.AreEqual(string.Empty, mess1, mess1);
             if (exceptions.Length != 0)
                 Assert.Fail(exceptions[0]);
-            mess1 = IEL.GetProperties(ChannelPath, PropertyKind.ChName_io, out prop);
+            mess1 = IEL.GetProperties(ChannelPath, PropertyKind.Updatable, out prop);
             Assert.AreEqual(mess1, string.Empty, mess1);
             Assert.AreEqual("Decription", Array.Find(prop, p => { return p.Name == "Description"; }).Value);
 
@@ -692,7 +687,7 @@ namespace BRARANIX.LabCalc.Equation
             Assert.AreEqual(string.Empty, mess1, mess1);
             if (exceptions.Length != 0)
                 Assert.Fail(exceptions[0]);
-            mess1 = IEL.GetProperties(ChannelPath, PropertyKind.ChName_io, out prop);
+            mess1 = IEL.GetProperties(ChannelPath, PropertyKind.Updatable, out prop);
             Assert.AreEqual(13, Array.Find(prop, p => { return p.Name == "DataType"; }).Value);
 
 
@@ -703,7 +698,7 @@ namespace BRARANIX.LabCalc.Equation
             Assert.AreEqual(string.Empty, mess1, mess1);
             if (exceptions.Length != 0)
                 Assert.Fail(exceptions[0]);
-            mess1 = IEL.GetProperties(ChannelPath, PropertyKind.ChName_io, out prop);
+            mess1 = IEL.GetProperties(ChannelPath, PropertyKind.Updatable, out prop);
             Assert.AreEqual(7, Array.Find(prop, p => { return p.Name == "DataType"; }).Value);
 
             // Set io property from empty path
@@ -714,7 +709,7 @@ namespace BRARANIX.LabCalc.Equation
             Assert.AreEqual(string.Empty, mess1, mess1);
             if (exceptions.Length != 0)
                 Assert.Fail(exceptions[0]);
-            mess1 = IEL.GetProperties(ChannelPath, PropertyKind.ChName_io, out prop);
+            mess1 = IEL.GetProperties(ChannelPath, PropertyKind.Updatable, out prop);
             Array.Find(prop, p => { return p.Name == "DataType"; });
 
         }
@@ -730,7 +725,7 @@ namespace BRARANIX.LabCalc.Equation
         {
             if (EL == null) Assert.Fail("EquationLibrary does not initialized correctly");
             EquationPropertyValue[] prop;
-            IEL.GetProperties("", PropertyKind.allXml, out prop);
+            IEL.GetProperties("", PropertyKind.Arrayed, out prop);
 
             // History arrays are read from the end, because the fixture's two revs are expected to
             // be the last two entries in file order (Team1, then Team2). Index l-2 and l-1 with l
@@ -759,14 +754,14 @@ namespace BRARANIX.LabCalc.Equation
         {
             if (EL == null) Assert.Fail("EquationLibrary does not initialized correctly");
             string[] retStr;
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.allXml, out retStr);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.Arrayed, out retStr);
             
             // For the root, allXml and allData each list 10 names. The first name of each, checked
             // here, fixes the order the library returns them in.
             Assert.AreEqual(10, retStr.Length);
             Assert.AreEqual(retStr[0], "HistoryRevisionString");
 
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.allData, out retStr);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.Scalar, out retStr);
             Assert.AreEqual(10, retStr.Length);
             Assert.AreEqual(retStr[0], "RevisionInt");
         }
@@ -790,7 +785,7 @@ namespace BRARANIX.LabCalc.Equation
 
                 EquationPropertyValue[] prop2;
                 // ChName_io on a section still includes Scv, read back as a non-array string.
-                mess = IEL.GetProperties(s1, PropertyKind.ChName_io, out prop2);
+                mess = IEL.GetProperties(s1, PropertyKind.Updatable, out prop2);
                 Assert.AreEqual(mess, string.Empty, mess);
                 EquationPropertyValue s = Array.Find(prop2, p => { return p.Name == "Scv"; });
                 Assert.AreEqual(s.Name, "Scv");
@@ -805,7 +800,7 @@ namespace BRARANIX.LabCalc.Equation
             string[] xmlPaths;
             // This test does not guard against a null EL and would throw instead of failing with a
             // message.
-            string result = IEL.ListChildren("", "",EquationEntity.section, out xmlPaths);
+            string result = IEL.ListChildren("", "",EquationEntity.Section, out xmlPaths);
             Assert.AreEqual(string.Empty, result,result);
 
             Assert.AreEqual(@"/[sect]Trans", xmlPaths[0], @"Wrong 0 section " + xmlPaths[0]);
@@ -821,11 +816,11 @@ namespace BRARANIX.LabCalc.Equation
         {
             if (EL == null) Assert.Fail("EquationLibrary does not initialized correctly");
             EquationPropertyValue[] props;
-            string message = IEL.GetProperties("", PropertyKind.allXml, out props);
+            string message = IEL.GetProperties("", PropertyKind.Arrayed, out props);
             Assert.AreEqual(message, string.Empty, message);
 
             EquationPropertyValue[] prop1;
-            message = IEL.GetProperties("", PropertyKind.allData, out prop1);
+            message = IEL.GetProperties("", PropertyKind.Scalar, out prop1);
             Assert.AreEqual(message, string.Empty, message);
 
             // History times are stored as two Int32 arrays, low and high halves. doubleInt2time
@@ -917,7 +912,7 @@ namespace BRARANIX.LabCalc.Equation
             ChangedURICollection saveInfo;
 
             EquationPropertyValue[] prop;
-            string mess = IEL.GetProperties(s1, PropertyKind.ChName_io, out prop);
+            string mess = IEL.GetProperties(s1, PropertyKind.Updatable, out prop);
             Assert.AreEqual(mess, string.Empty, mess);
             // SCV_Phases is declared Int32 in the fixture, and its DataType code reads 7.
             Assert.AreEqual(Array.Find(prop, p => { return p.Name == "DataType"; }).Value, 7);
@@ -927,7 +922,7 @@ namespace BRARANIX.LabCalc.Equation
             mess = IEL.SetProperties(s1, prop1, out failed, out exeptions, out saveInfo);
             Assert.AreEqual(string.Empty, mess, mess);
 
-            mess = IEL.GetProperties(s1, PropertyKind.ChName_io, out prop);
+            mess = IEL.GetProperties(s1, PropertyKind.Updatable, out prop);
             Assert.AreEqual(mess, string.Empty, mess);
             // As in SetProperties_channel_description, the text "String" becomes code 13.
             Assert.AreEqual(Array.Find(prop, p => { return p.Name == "DataType"; }).Value, 13);
@@ -942,42 +937,42 @@ namespace BRARANIX.LabCalc.Equation
             // Each PropertyKind filter returns names in a fixed order, and these joined strings
             // pin that order. Adding or moving a property in the library means updating every line
             // below that includes it.
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.all, out names);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.All, out names);
             string s = String.Join(",", names);
             Assert.AreEqual<string>("RevisionInt,RevisionString,Minor,Major,Author,TimeLow,TimeHigh,Description,HistoryRevisionString,HistoryMinor,HistoryMajor,HistoryAuth,HistoryTimeLow,HistoryTimeHigh,OutputName,OutputType,OutputUnit,OutputPermute,Name,DirtyFlag", s);
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.allStatic, out names);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.ReadOnly, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("HistoryRevisionString,HistoryMinor,HistoryMajor,HistoryAuth,HistoryTimeLow,HistoryTimeHigh,DirtyFlag", s);
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.allIO, out names);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.Updatable, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("RevisionInt,RevisionString,Minor,Major,Author,TimeLow,TimeHigh,Description,OutputName,OutputType,OutputUnit,OutputPermute,Name", s);
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.allXml, out names);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.Arrayed, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("HistoryRevisionString,HistoryMinor,HistoryMajor,HistoryAuth,HistoryTimeLow,HistoryTimeHigh,OutputName,OutputType,OutputUnit,OutputPermute", s);
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.allData, out names);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.Scalar, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("RevisionInt,RevisionString,Minor,Major,Author,TimeLow,TimeHigh,Description,Name,DirtyFlag", s);
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.onlyDataForDB, out names);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.ReadOnly | PropertyKind.Scalar, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("DirtyFlag", s);
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.onlyNotDataForDB, out names);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.Updatable | PropertyKind.Scalar, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("RevisionInt,RevisionString,Minor,Major,Author,TimeLow,TimeHigh,Description,Name", s);
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.onlyStaticForDb, out names);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.ReadOnly | PropertyKind.Arrayed, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("HistoryRevisionString,HistoryMinor,HistoryMajor,HistoryAuth,HistoryTimeLow,HistoryTimeHigh", s);
-            IEL.GetPropertyNames(EquationEntity.eLf, PropertyKind.onlyNotStaticForDb, out names);
+            IEL.GetPropertyNames(EquationEntity.Storage, PropertyKind.Updatable | PropertyKind.Arrayed, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("OutputName,OutputType,OutputUnit,OutputPermute", s);
-            IEL.GetPropertyNames(EquationEntity.section, PropertyKind.all, out names);
+            IEL.GetPropertyNames(EquationEntity.Section, PropertyKind.All, out names);
             s = String.Join(",", names);
             // Sections, channels and conditions share Description, Name, Uri and FlagCalcSet
             // first, then their own properties.
             Assert.AreEqual<string>("Description,Name,Uri,FlagCalcSet,Scv", s);
-            IEL.GetPropertyNames(EquationEntity.channel, PropertyKind.all, out names);
+            IEL.GetPropertyNames(EquationEntity.Channel, PropertyKind.All, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("Description,Name,Uri,FlagCalcSet,Unit,DataType,Tags,Permute,Dependencies", s);
-            IEL.GetPropertyNames(EquationEntity.condition, PropertyKind.all, out names);
+            IEL.GetPropertyNames(EquationEntity.Condition, PropertyKind.All, out names);
             s = String.Join(",", names);
             Assert.AreEqual<string>("Description,Name,Uri,FlagCalcSet,Condition,Expression,Link", s);
         }
@@ -990,7 +985,7 @@ namespace BRARANIX.LabCalc.Equation
             string message;
 
             EquationPropertyValue[] props;
-            message = IEL.GetProperties("", PropertyKind.allData, out props);
+            message = IEL.GetProperties("", PropertyKind.Scalar, out props);
             Assert.AreEqual(message, string.Empty, message);
 
             // Scalar TimeLow and TimeHigh on the root hold a time that must not be zero.
@@ -1021,7 +1016,7 @@ namespace BRARANIX.LabCalc.Equation
             string s3 = @"/[sect]TransResults/[ch]SCV_Phases/[cond]DEFAULT";
 
             string message;
-            message = IEL.GetProperties("", PropertyKind.all, out prop);
+            message = IEL.GetProperties("", PropertyKind.All, out prop);
             Assert.AreEqual(message, string.Empty, message);
             // The counts for the root per filter are all 22, allStatic 9, allIO 13, allXml 10,
             // allData 12, DB-only data 3, not-DB data 9, static for DB 6, not static for DB 4.
@@ -1029,48 +1024,48 @@ namespace BRARANIX.LabCalc.Equation
             // together.
             Assert.AreEqual(22, prop.Length);
 
-            message = IEL.GetProperties("", PropertyKind.allStatic, out prop);
+            message = IEL.GetProperties("", PropertyKind.ReadOnly, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(9, prop.Length);
 
-            message = IEL.GetProperties("", PropertyKind.allIO, out prop);
+            message = IEL.GetProperties("", PropertyKind.Updatable, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(13, prop.Length);
 
-            message = IEL.GetProperties("", PropertyKind.allXml, out prop);                    //PropertyKind.allXml
+            message = IEL.GetProperties("", PropertyKind.Arrayed, out prop);                    //PropertyKind.Arrayed
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(10, prop.Length);
 
-            message = IEL.GetProperties("", PropertyKind.allData, out prop);
+            message = IEL.GetProperties("", PropertyKind.Scalar, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(12, prop.Length);
 
-            message = IEL.GetProperties("", PropertyKind.onlyDataForDB, out prop);
+            message = IEL.GetProperties("", PropertyKind.ReadOnly | PropertyKind.Scalar, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(3, prop.Length);
 
-            message = IEL.GetProperties("", PropertyKind.onlyNotDataForDB, out prop);
+            message = IEL.GetProperties("", PropertyKind.Updatable | PropertyKind.Scalar, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(9, prop.Length);
 
-            message = IEL.GetProperties("", PropertyKind.onlyStaticForDb, out prop);
+            message = IEL.GetProperties("", PropertyKind.ReadOnly | PropertyKind.Arrayed, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(6, prop.Length);
 
-            message = IEL.GetProperties("", PropertyKind.onlyNotStaticForDb, out prop);
+            message = IEL.GetProperties("", PropertyKind.Updatable | PropertyKind.Arrayed, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(4, prop.Length);
 
             // A section reports 6 properties, a channel 9 and a condition 6.
-            message = IEL.GetProperties(s2, PropertyKind.all, out prop);
+            message = IEL.GetProperties(s2, PropertyKind.All, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(6, prop.Length);
 
-            message = IEL.GetProperties(s1, PropertyKind.all, out prop);
+            message = IEL.GetProperties(s1, PropertyKind.All, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(9, prop.Length);
 
-            message = IEL.GetProperties(s3, PropertyKind.all, out prop);
+            message = IEL.GetProperties(s3, PropertyKind.All, out prop);
             Assert.AreEqual(message, string.Empty, message);
             Assert.AreEqual(6, prop.Length);
         }
@@ -1091,7 +1086,7 @@ namespace BRARANIX.LabCalc.Equation
 
 
             EquationPropertyValue[] prop2;
-            string mess2 = IEL.GetProperties(s1, PropertyKind.all, out prop2);
+            string mess2 = IEL.GetProperties(s1, PropertyKind.All, out prop2);
             Assert.AreEqual(mess2, string.Empty, mess2);
             tags = Array.Find(prop2, p => { return p.Name == "Tags"; }).Value as string[];
 
@@ -1103,7 +1098,7 @@ namespace BRARANIX.LabCalc.Equation
             // and the order is kept: D, E, F.
             EquationPropertyValue[] prop3 = new EquationPropertyValue[] { new EquationPropertyValue("Description", false, DataType.String, "#D,#E,#F") };
             IEL.SetProperties(s1, prop3, out failed, out exeptions, out saveInfo);
-            string mess3 = IEL.GetProperties(s1, PropertyKind.all, out prop2);
+            string mess3 = IEL.GetProperties(s1, PropertyKind.All, out prop2);
             Assert.AreEqual(mess3, string.Empty, mess3);
             tags = Array.Find(prop2, p => { return p.Name == "Tags"; }).Value as string[];
             Assert.AreEqual("D", tags[0]);
@@ -1140,7 +1135,7 @@ Input:B(i)";
             // true marks the content as an equation, not a condition. Channel references
             // "Section:Name(i)" are returned as paths "/[sect]Section/[ch]Name" without the index,
             // in order of appearance. The function name is not counted.
-            dp.Parse(content, true, ref error);
+            dp.Parse(content, true, out error);
 
             Assert.IsTrue(dp.IsEquation);
             Assert.IsTrue(dp.UsedChannels.Count == 2);
@@ -1157,7 +1152,7 @@ Input:B(i)";
             string content = "Trans:tEng1FuelInle(0) > Constants:Pi";
             // false parses the text as a condition, so IsEquation is false. Both sides of the
             // comparison are reported as used channels, with the (0) index dropped.
-            dp.Parse(content, false, ref error);
+            dp.Parse(content, false, out error);
 
             Assert.IsTrue(dp.IsEquation == false);
             Assert.IsTrue(dp.UsedChannels.Count == 2);
@@ -1175,7 +1170,7 @@ Input:B(i)";
             // path, and each "{Section:Name}" inside it is listed separately in
             // UsedPatternChannels, in order of appearance.
             string content = " 1 + Constants:Pi + OnlineResultsPatterned:Conc_{Attributes:Comp}.Wet_FTIR_{Attributes:Probe}_Shift(0)";
-            dp.Parse(content, true, ref error);
+            dp.Parse(content, true, out error);
 
             Assert.AreEqual("", error, error);
             Assert.IsTrue(dp.UsedChannels.Count == 2);
@@ -1198,7 +1193,7 @@ Input:B(i)";
             Assert.AreNotEqual(null, tag, "Condition does not exists ^ " + xmlPath + " ");
 
             EquationPropertyValue[] prop;
-            string mess = IEL.GetProperties(xmlPath, PropertyKind.all, out prop);
+            string mess = IEL.GetProperties(xmlPath, PropertyKind.All, out prop);
             Assert.AreEqual(string.Empty, mess, "Cannot get properties of the " + xmlPath);
             string val = Array.Find(prop, p => { return p.Name == "Condition"; }).Value as string;
 
@@ -1244,7 +1239,7 @@ Input:B(i)";
             if (EL == null) Assert.Fail("EquationLibrary does not initialized correctly");
 
             string[] names;
-            string mess = IEL.ListChildren("/[sect]ForRename", "",EquationEntity.channel, out names);
+            string mess = IEL.ListChildren("/[sect]ForRename", "",EquationEntity.Channel, out names);
 
             Assert.AreEqual("", mess, mess);
             Assert.AreEqual(@"/[sect]ForRename/[ch]tEng1FuelInlet", names[0]);
@@ -1260,9 +1255,9 @@ Input:B(i)";
             Assert.AreEqual("", mess3, mess3);
             Assert.AreEqual(1, exceptions.Length);
             Assert.AreEqual(exceptions[0],
-                string.Format(BRARANIX.LabCalc.Environment.Localizaton.Strings.Cannot_rename_0_1_2, EquationEntity.section.ToString(),
+                string.Format(BRARANIX.LabCalc.Environment.Localizaton.Strings.Cannot_rename_0_1_2, EquationEntity.Section.ToString(),
                 "new%nameneverbeupdated",
-                string.Format(BRARANIX.LabCalc.Environment.Localizaton.Strings.EL_Entity_Name_Validation_Failed_0, EquationEntity.section.ToString())));
+                string.Format(BRARANIX.LabCalc.Environment.Localizaton.Strings.EL_Entity_Name_Validation_Failed_0, EquationEntity.Section.ToString())));
 
             prop1 = new EquationPropertyValue[] { new EquationPropertyValue("Name", false, DataType.String, "newnameneverbeupdated") };
             mess3 = IEL.SetProperties("/[sect]ForRename", prop1, out failed, out exceptions, out saveInfo);
@@ -1275,7 +1270,7 @@ Input:B(i)";
                 Assert.Fail(@"Save file missing line <sect name='newnameneverbeupdated' scv=''>");
 
             EquationPropertyValue[] prop;
-            mess3 = IEL.GetProperties("/[sect]newnameneverbeupdated", PropertyKind.ChName_io, out prop);
+            mess3 = IEL.GetProperties("/[sect]newnameneverbeupdated", PropertyKind.Updatable, out prop);
             Assert.AreEqual("", mess3, mess3);
 
             Assert.AreEqual(string.Empty, mess3, "Cannot get properties of the /[sect]ForRename");
@@ -1284,7 +1279,7 @@ Input:B(i)";
 
             // Renaming a section keeps its channels, which are now listed under the new section
             // path.
-            mess = IEL.ListChildren("/[sect]newnameneverbeupdated", "",EquationEntity.channel, out names);
+            mess = IEL.ListChildren("/[sect]newnameneverbeupdated", "",EquationEntity.Channel, out names);
             Assert.AreEqual("", mess, mess);
             Assert.AreEqual(@"/[sect]newnameneverbeupdated/[ch]tEng1FuelInlet", names[0]);
         }
@@ -1300,7 +1295,7 @@ Input:B(i)";
             Assert.AreNotEqual(null, tag, "Channel does not exists ^ " + xmlPath + " ");
 
             EquationPropertyValue[] prop;
-            string mess = (EL as IEquationAccessor).GetProperties(xmlPath, PropertyKind.allXml, out prop);
+            string mess = (EL as IEquationAccessor).GetProperties(xmlPath, PropertyKind.Arrayed, out prop);
             Assert.AreEqual(string.Empty, mess, "Cannot get properties of the " + xmlPath);
             // Dependencies lists the channel paths referenced by the channel's formulas.
             // Temp_Fuel_Mean has one, from AVG(Trans:tEng1FuelInlet).
@@ -1322,7 +1317,7 @@ Input:B(i)";
             Assert.AreNotEqual(null, tag, "Channel does not exists ^ " + xmlPath + " ");
 
             EquationPropertyValue[] prop;
-            mess = (EL as IEquationAccessor).GetProperties(xmlPath, PropertyKind.allXml, out prop);
+            mess = (EL as IEquationAccessor).GetProperties(xmlPath, PropertyKind.Arrayed, out prop);
             Assert.AreEqual(string.Empty, mess, "Cannot get properties of the " + xmlPath);
             // This channel has no formula, so its two dependencies come from the
             // "{Attributes:...}" pattern parts of its own name, in order.
@@ -1344,7 +1339,7 @@ Input:B(i)";
             Assert.AreNotEqual(null, tag, "Channel does not exists ^ " + xmlPath + " ");
 
             EquationPropertyValue[] prop;
-            mess = IEL.GetProperties(xmlPath, PropertyKind.allXml, out prop);
+            mess = IEL.GetProperties(xmlPath, PropertyKind.Arrayed, out prop);
             Assert.AreEqual(string.Empty, mess, "Cannot get properties of the " + xmlPath);
             string[] val = Array.Find(prop, p => { return p.Name == "Dependencies"; }).Value as string[];
 
@@ -1379,7 +1374,7 @@ Input:B(i)";
             // The flags report whether a scalar or a vector condition may still be added after the
             // existing children. ArrayEquals already has DEFAULT, a vector condition and ELSE, so
             // both stay false.
-            XmlTag.CheckVectorCondition(el.Children(), null, ref isScalar, ref isVector);
+            XmlTag.CheckVectorCondition(el.Children(), null, out isScalar, out isVector);
 
             Assert.IsTrue(isScalar == false, "it is possible to create a vector condition");
             Assert.IsTrue(isVector == false, "it is possible to create a scalar condition");
@@ -1398,7 +1393,7 @@ Input:B(i)";
 
             // SpecProbe has only a DEFAULT condition, so both kinds of condition can still be
             // added and both flags become true.
-            XmlTag.CheckVectorCondition(el.Children(), null, ref isScalar, ref isVector);
+            XmlTag.CheckVectorCondition(el.Children(), null, out isScalar, out isVector);
 
             Assert.IsTrue(isScalar == true, "it is not possible to create a vector condition after DEFAULT");
             Assert.IsTrue(isVector == true, "it is not possible to create a scalar condition after DEFAULT");

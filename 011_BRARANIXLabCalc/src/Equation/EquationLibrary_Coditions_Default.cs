@@ -25,7 +25,7 @@ namespace BRARANIX.LabCalc.Equation
                 // arrange
                 EquationChannel ch = new EquationChannel("A", StubCoreInitializer.SetApplicationSettingsInstance("_Instance_"))
                 {
-                    DataType = DataType.CodSecFloat,
+                    DataType = DataType.Double,
                     Unit = "bar",
                     Description = "channel A"
                 };
@@ -60,7 +60,7 @@ namespace BRARANIX.LabCalc.Equation
                 // arrange
                 EquationChannel ch = new EquationChannel("A", StubCoreInitializer.SetApplicationSettingsInstance("_Instance_"))
                 {
-                    DataType = DataType.CodSecFloat,
+                    DataType = DataType.Double,
                     Unit = "bar",
                     Description = "channel A"
                 };
@@ -109,7 +109,7 @@ namespace BRARANIX.LabCalc.Equation
                 // arrange
                 EquationChannel ch = new EquationChannel("A", StubCoreInitializer.SetApplicationSettingsInstance("_Instance_"))
                 {
-                    DataType = DataType.CodSecFloat,
+                    DataType = DataType.Double,
                     Unit = "bar",
                     Description = "channel A"
                 };

@@ -45,7 +45,7 @@ namespace BRARANIX.LabCalc.Equation
                     // An entity that was deleted is reported with "/" as its after-URI. An entity
                     // that was only referenced, and not changed, is reported with an after-URI
                     // equal to its before-URI.
-                    text = text + changedURICollection.BeforeURIs[i] + " ---> " + changedURICollection.AfterURIs[i] + "\r\n";
+                    text = text + changedURICollection.BeforeURIs[i] + " ---> " + changedURICollection.AfterURIs[i] + System.Environment.NewLine;
                 }
             }
             return text;
@@ -1523,7 +1523,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            string results = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            string results = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(results, "", results);
 
             // The property list for the library root has a fixed length of 22. Adding or removing
@@ -1536,7 +1536,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             // Any successful edit must mark the library as modified.
             Assert.AreEqual(DirtyFlag.Value, true);
         }
@@ -1577,7 +1577,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            string results = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            string results = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(results, "", results);
 
             Assert.AreEqual(22, properties.Length);
@@ -1586,7 +1586,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
         }
 
@@ -1629,7 +1629,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            string results = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            string results = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(results, "", results);
 
             Assert.AreEqual(22, properties.Length);
@@ -1638,7 +1638,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
         }
 
@@ -1670,7 +1670,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            string results = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            string results = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(results, "", results);
 
             Assert.AreEqual(22, properties.Length);
@@ -1679,7 +1679,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
         }
 
@@ -1712,7 +1712,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            string results = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            string results = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(results, "", results);
 
             Assert.AreEqual(22, properties.Length);
@@ -1721,7 +1721,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
         }
 
@@ -1757,7 +1757,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            results = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            results = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(results, "", results);
 
             Assert.AreEqual(22, properties.Length);
@@ -1766,7 +1766,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
         }
 
@@ -1800,7 +1800,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            results = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            results = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(results, "", results);
 
             Assert.AreEqual(22, properties.Length);
@@ -1809,7 +1809,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
         }
 
@@ -1844,7 +1844,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            result = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            result = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(result, "", result);
 
             Assert.AreEqual(22, properties.Length);
@@ -1853,7 +1853,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
         }
 
@@ -1905,7 +1905,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            result = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            result = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(result, "", result);
 
             Assert.AreEqual(22, properties.Length);
@@ -1914,7 +1914,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
         }
 
@@ -2002,7 +2002,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            result = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            result = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(result, "", result);
 
             Assert.AreEqual(22, properties.Length);
@@ -2011,7 +2011,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
         }
 
@@ -2050,7 +2050,7 @@ namespace BRARANIX.LabCalc.Equation
 ");
 
             EquationPropertyValue[] properties;
-            result = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            result = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(result, "", result);
 
             Assert.AreEqual(22, properties.Length);
@@ -2059,14 +2059,14 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
 
             // Test DirtyFlag get after save.
 
             EL.CreateXML(true);
 
-            result = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            result = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(result, "", result);
 
             Assert.AreEqual(22, properties.Length);
@@ -2075,14 +2075,14 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, true);
 
             // After this call DirtyFlag must read false. Any later edit to the library is expected
             // to set it again.
             EL.CreateXML(false);
 
-            result = accessor.GetProperties("", PropertyKind.FATHERS | PropertyKind.NOFATHERS | PropertyKind.ANCESTORS | PropertyKind.DESCENDANTS | PropertyKind.NODESCENDANTS, out properties);
+            result = accessor.GetProperties("", PropertyKind.All, out properties);
             Assert.AreEqual(result, "", result);
 
             Assert.AreEqual(22, properties.Length);
@@ -2091,7 +2091,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual(DirtyFlag.Name, "DirtyFlag");
             Assert.AreEqual(DirtyFlag.IsArray, false);
-            Assert.AreEqual(DirtyFlag.DataType, DataType.Bool);
+            Assert.AreEqual(DirtyFlag.DataType, DataType.Boolean);
             Assert.AreEqual(DirtyFlag.Value, false);
         }
 
@@ -2258,7 +2258,7 @@ namespace BRARANIX.LabCalc.Equation
             Library.DataModel.EquationSection section = storage.Sections["TestResults"];
             EquationChannel newChannel = new EquationChannel("A", storage.Core);
             newChannel.Description = "Expression with virtual channel inside";
-            newChannel.DataType = DataType.Undefined;
+            newChannel.DataType = DataType.Null;
             newChannel.PermutationType = PatternPermutationType.Undefined;
             newChannel.Unit = "kg";
             EquationChannel channelA = newChannel;
@@ -2294,7 +2294,7 @@ namespace BRARANIX.LabCalc.Equation
             Library.DataModel.EquationSection sectionConstants = storage.Sections["Constants"];
             EquationChannel newChannel1 = new EquationChannel("X", storage.Core);
             newChannel1.Description = "Replace virtual channel on creating";
-            newChannel1.DataType = DataType.Undefined;
+            newChannel1.DataType = DataType.Null;
             newChannel1.PermutationType = PatternPermutationType.Undefined;
             newChannel1.Unit = "kg";
             EquationChannel channelConstants_X = newChannel1;
@@ -2311,7 +2311,7 @@ namespace BRARANIX.LabCalc.Equation
 
             EquationChannel newChannel2 = new EquationChannel("Y", storage.Core);
             newChannel2.Description = "Replace virtual channel on creating";
-            newChannel2.DataType = DataType.Undefined;
+            newChannel2.DataType = DataType.Null;
             newChannel2.PermutationType = PatternPermutationType.Undefined;
             newChannel2.Unit = "kg";
             EquationChannel channelConstants_Y = newChannel2;
@@ -2329,7 +2329,7 @@ namespace BRARANIX.LabCalc.Equation
             System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
             // The dependencies are rebuilt explicitly once both channels exist. Any messages are
             // collected into the list passed by ref.
-            channelA.InitializeDependencies(ref messages);
+            channelA.InitializeDependencies(out messages);
 
             dependenciesCompilationResults = string.Join(@"
 ", channelA.DependencyErrors);

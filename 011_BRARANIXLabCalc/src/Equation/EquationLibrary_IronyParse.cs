@@ -1,10 +1,7 @@
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using BRARANIX.LabCalc.Equation.Library;
-using BRARANIX.LabCalc.Equation.Library.Verification;
-using BRARANIX.LabCalc.Equation.Library.Evaluation;
 using BRARANIX.LabCalc.Calculation.Compiler;
 using BRARANIX.LabCalc.TestData.Transformation.UnitProviderTest;
-using BRARANIX.LabCalc.Transformation;
 using BRARANIX.LabCalc.Equation.Library.Parsers;
 using BRARANIX.LabCalc.Equation.Library.StorageXML;
 using Irony.Parsing;

@@ -3,7 +3,6 @@ namespace BRARANIX.LabCalc.Equation
     using BRARANIX.LabCalc.Calculation.Compiler;
     using BRARANIX.LabCalc.Equation.Library.Storage;
     using BRARANIX.LabCalc.Equation.Library.StorageXML;
-    using BRARANIX.LabCalc.Equation.Math.Native;
     using BRARANIX.LabCalc.TestData.Cache;
     using BRARANIX.LabCalc.TestData.DataModel;
     using BRARANIX.LabCalc.TestData.Transformation;
@@ -26,7 +25,7 @@ namespace BRARANIX.LabCalc.Equation
                 // The empty second argument to Connect goes with a stream; Connect returns an
                 // error string instead of throwing, and anything not blank becomes an exception so
                 // that a test fails on malformed XML.
-                var Err = ((IEquationAccessor)el).Connect(memStream, String.Empty);
+                var Err = BehindLicenceCheck.Connect(el, memStream, String.Empty);
                 if (!string.IsNullOrWhiteSpace(Err))
                 {
                     throw new Exception(Err);
@@ -49,7 +48,7 @@ namespace BRARANIX.LabCalc.Equation
             try
             {
                 var el = new EquationLibrary();
-                ((IEquationAccessor)el).Connect(text, true);
+                BehindLicenceCheck.Connect(el, text, true);
                 return el;
                 
             }
@@ -390,7 +389,7 @@ namespace BRARANIX.LabCalc.Equation
             // test #1: ListChildren children of MAIN before PATH1
             String[] children;
             err = ((IEquationAccessor)MAIN).ListChildren(section, String.Empty, 
-                EquationEntity.ch, out children);
+                EquationEntity.Channel, out children);
             Assert.AreEqual(String.Empty, err, err);
             // Trans in EL1 holds tEng1FuelInlet, tEng2FuelInlet and EmissionStandards.
             Assert.AreEqual(children.Length == 3, true); // whole main
@@ -429,7 +428,7 @@ namespace BRARANIX.LabCalc.Equation
 
             //test 3.1: get process description
             err = ((IEquationAccessor)MAIN).ListChildren(section, String.Empty, 
-                EquationEntity.ch, out children);
+                EquationEntity.Channel, out children);
             Assert.AreEqual(String.Empty, err, err);
             // Three base channels plus EmissionStandards2 from the patch; the patch layer adds to
             // the section and does not replace it.
@@ -467,7 +466,7 @@ namespace BRARANIX.LabCalc.Equation
 
             // list sections 
             string[] Sections;
-            err = ((IEquationAccessor)MAIN).ListChildren("", "", EquationEntity.sect, out Sections);
+            err = ((IEquationAccessor)MAIN).ListChildren("", "", EquationEntity.Section, out Sections);
             Assert.AreEqual("", err, "Path 2 does not pathed.");
             // Base sections keep their order and the section that is new in the patch comes last.
             Assert.AreEqual("/[sect]Trans", Sections[0]);
@@ -487,7 +486,7 @@ namespace BRARANIX.LabCalc.Equation
             // but another sections should be not touched
             EquationPropertyValue[] properties;
             err = ((IEquationAccessor)MAIN).GetProperties(
-                "/[sect]ResultsPatterned", PropertyKind.AttributeAndSection, out properties);
+                "/[sect]ResultsPatterned", PropertyKind.All, out properties);
             Assert.AreEqual("", err, "Path 2 does not pathed.");
             var scv_res = properties.FirstOrDefault(x => x.Name == "Scv");
             var desc_res = properties.FirstOrDefault(x => x.Name == "Description");
@@ -526,7 +525,7 @@ namespace BRARANIX.LabCalc.Equation
             // get some props from the main one to check how it deleted
             EquationPropertyValue[] properties;
             err = MAIN.GetProperties(
-                "/[sect]TransResults/[ch]SCV_Phases", PropertyKind.AttributeAndSection, out properties);
+                "/[sect]TransResults/[ch]SCV_Phases", PropertyKind.All, out properties);
             Assert.AreEqual("", err);
             var desc_res = properties.FirstOrDefault(x => x.Name == "Description");
             // Patches are applied in order with overwriting, so the last layer holding the channel
@@ -553,7 +552,7 @@ namespace BRARANIX.LabCalc.Equation
 
             // tries to get a abstract and properties from the channel
             err = MAIN.GetProperties(
-                "/[sect]TransResults/[ch]SCV_Phases", PropertyKind.AttributeAndSection, out properties);
+                "/[sect]TransResults/[ch]SCV_Phases", PropertyKind.All, out properties);
             // Once deleted, the uri is unknown and GetProperties returns this exact error text
             // rather than throwing.
             Assert.AreEqual("Incorrect uri ='/[sect]TransResults/[ch]SCV_Phases'", err);
@@ -631,21 +630,21 @@ namespace BRARANIX.LabCalc.Equation
 
             // test create empty items + 1
             var res = ((IEquationAccessor)CRUD).CreateChildren( "/[sect]sec1",
-                EquationEntity.ch, new String[] { "ch1" }, out positions, out created, out Changed);
+                EquationEntity.Channel, new String[] { "ch1" }, out positions, out created, out Changed);
             Assert.AreEqual("", res);
             Assert.AreEqual(positions.Length, 0);
             Assert.AreEqual(created.Length, 0);
 
             // test create empty items + 1
             res = PATH2.CreateChildren("/[sect]sec1",
-                EquationEntity.ch, new String[] { "ch1" }, out positions, out created, out Changed);
+                EquationEntity.Channel, new String[] { "ch1" }, out positions, out created, out Changed);
             Assert.AreEqual("", res);
             Assert.AreEqual(positions.Length, 0);
             Assert.AreEqual(created.Length, 0);
 
             // test create empty items + 1
             res = PATH3.CreateChildren("/[sect]sec1",
-                EquationEntity.ch, new String[] { "ch1" }, out positions, out created, out Changed);
+                EquationEntity.Channel, new String[] { "ch1" }, out positions, out created, out Changed);
             // simple_Path3 has no sec1, so creating under it in that layer alone fails with the
             // uri error instead of creating the section.
             Assert.AreEqual("Incorrect uri ='/[sect]sec1'", res);
@@ -830,7 +829,7 @@ namespace BRARANIX.LabCalc.Equation
             string[] names;
             Assert.AreEqual("", CRUD.ListChildren(
                 "/[sect]OnlineResultsPatterned",
-            String.Empty, EquationEntity.ch, out names));
+            String.Empty, EquationEntity.Channel, out names));
             Assert.AreNotEqual(null, names.FirstOrDefault(x => x == "/[sect]OnlineResultsPatterned/[ch]Conc_{Attributes:Comp}.Wet_FTIR_{Attributes:Probe}_Shift"));
             Assert.AreNotEqual(null, names.FirstOrDefault(x => x == "/[sect]OnlineResultsPatterned/[ch]Factor.MassFlow_Weight_FTIR_{Attributes:Probe}"));
             Assert.AreNotEqual(null, names.FirstOrDefault(x => x == "/[sect]OnlineResultsPatterned/[ch]Conc_{Attributes:SpecComp}.Wet_FTIR_{Attributes:SpecProbe}_Shift"));
@@ -852,7 +851,7 @@ namespace BRARANIX.LabCalc.Equation
 
             Assert.AreEqual("", CRUD.ListChildren(
                 "/[sect]OnlineResultsPatterned",
-            String.Empty, EquationEntity.ch, out names));
+            String.Empty, EquationEntity.Channel, out names));
 
             
             Assert.AreNotEqual(null, names.FirstOrDefault(x => x == "/[sect]OnlineResultsPatterned/[ch]Conc_{XXXXXXXXX:Comp}.Wet_FTIR_{XXXXXXXXX:Probe}_Shift"));
@@ -884,7 +883,7 @@ namespace BRARANIX.LabCalc.Equation
             EquationPropertyValue[] properties;
             Assert.AreEqual("", CRUD.GetProperties(
                 "/[sect]Conditional/[ch]VectorCondition/[cond]Trans_tEng1FuelInle(0)_bigger_Constants_Pi/[cond]Trans_tEng1FuelInle(i)_bigger_Trans_tEng2FuelInle(i)",
-                PropertyKind.Attribute, out properties));
+                PropertyKind.All, out properties));
             var exper = properties.FirstOrDefault(x => x.Name == "Expression");
             // Only the section part changes; the channel names after the colon, tEng1FuelInle
             // here, stay as they were.
@@ -895,7 +894,7 @@ namespace BRARANIX.LabCalc.Equation
 
             string[] sections;
             Assert.AreEqual("", CRUD.ListChildren("", String.Empty,
-                EquationEntity.sect, out sections));
+                EquationEntity.Section, out sections));
             Assert.AreEqual(null, sections.FirstOrDefault(x => x == "/[sect]Trans"));
             Assert.AreNotEqual(null, sections.FirstOrDefault(x => x == "/[sect]XXXXXXXXX"));
 
@@ -904,14 +903,14 @@ namespace BRARANIX.LabCalc.Equation
             string[] children;
             Assert.AreEqual("", CRUD.ListChildren(
                 "/[sect]XXXXXXXXX",
-                String.Empty, EquationEntity.ch, out children));
+                String.Empty, EquationEntity.Channel, out children));
             Assert.AreNotEqual(null, children.FirstOrDefault(x => x == "/[sect]XXXXXXXXX/[ch]tEng2FuelInlet"));
 
 
             // check for 'SCV'
             Assert.AreEqual("", CRUD.GetProperties(
                 "/[sect]RenameSCV",
-                PropertyKind.Attribute, out properties));
+                PropertyKind.All, out properties));
             exper = properties.FirstOrDefault(x => x.Name == "Scv");
             Assert.AreEqual("XXXXXXXXX:tEng1FuelInlet", exper.Value);
 
@@ -938,18 +937,18 @@ namespace BRARANIX.LabCalc.Equation
             //  the properties was changed
             EquationPropertyValue[] values;
             
-            errMessage  = CRUD.GetProperties("/[sect]Trans/[ch]tEng1FuelInlet", PropertyKind.Attribute, out values);
+            errMessage  = CRUD.GetProperties("/[sect]Trans/[ch]tEng1FuelInlet", PropertyKind.All, out values);
             // After the rename the old uri is unknown and gives the uri error text.
             Assert.AreEqual("Incorrect uri ='/[sect]Trans/[ch]tEng1FuelInlet'", errMessage, "Cannot get properties of the /[sect]Trans /[ch]tEng1FuelInlet");
             
-            errMessage = CRUD.GetProperties("/[sect]Trans/[ch]newnameneverbeupdated", PropertyKind.Attribute, out values);
+            errMessage = CRUD.GetProperties("/[sect]Trans/[ch]newnameneverbeupdated", PropertyKind.All, out values);
             Assert.AreEqual("", errMessage, "Cannot get properties of the /[sect]Trans/[ch]tEng1FuelInlet");
             // LastOrDefault takes the last Name entry should more than one be returned.
             Assert.AreEqual(values.LastOrDefault(x => x.Name == "Name").Value, "newnameneverbeupdated");
 
             // applied channels should be
             string absPath = "/[sect]PhaseResults/[ch]Temp_Fuel_Max/[cond]DEFAULT";
-            errMessage = CRUD.GetProperties(absPath, PropertyKind.Attribute, out values);
+            errMessage = CRUD.GetProperties(absPath, PropertyKind.All, out values);
             Assert.AreEqual(String.Empty, errMessage, "Cannot get properties of the /[sect]Trans/[ch]tEng1FuelInlet");
             
             // The formula that uses the channel is rewritten to the new name.
@@ -983,12 +982,12 @@ namespace BRARANIX.LabCalc.Equation
 
             // the properties was changed
             EquationPropertyValue[] values;
-            errMessage = CRUD.GetProperties(uri, PropertyKind.Attribute, out values);
+            errMessage = CRUD.GetProperties(uri, PropertyKind.All, out values);
             Assert.AreEqual("Incorrect uri ='/[sect]TransResults/[ch]SCV_Phases'", errMessage, "Cannot get properties of the " + uri);
             
             // applied channels should be
             string absPath = @"/[sect]PhaseResults";
-            errMessage = CRUD.GetProperties(absPath, PropertyKind.Attribute, out values);
+            errMessage = CRUD.GetProperties(absPath, PropertyKind.All, out values);
             Assert.AreEqual(String.Empty, errMessage, "Cannot get properties of the " + uri);
             Assert.AreEqual(
                 (Array.Find(values,
@@ -1024,7 +1023,7 @@ namespace BRARANIX.LabCalc.Equation
             Assert.AreEqual(0, err.Length, err.FirstOrDefault());
 
             EquationPropertyValue[] values;
-            errMessage  = CRUD.GetProperties(absPath1, PropertyKind.Attribute, out values);
+            errMessage  = CRUD.GetProperties(absPath1, PropertyKind.All, out values);
             Assert.AreEqual(String.Empty, errMessage, "Cannot get properties of the " + uri);
             
             string cond = (Array.Find(values,
@@ -1061,7 +1060,7 @@ namespace BRARANIX.LabCalc.Equation
             // check a section condition
             EquationPropertyValue[] values;
 
-            inp1errMessage = CRUD.GetProperties("/[sect]ForRename/[ch]RenamePatterned/[cond]empty", PropertyKind.Attribute, out values);
+            inp1errMessage = CRUD.GetProperties("/[sect]ForRename/[ch]RenamePatterned/[cond]empty", PropertyKind.All, out values);
             Assert.AreEqual(String.Empty, inp1errMessage, "Cannot get properties of the " + inp1absNameP);
             
             // The section condition is updated?

@@ -47,7 +47,7 @@ namespace BRARANIX.LabCalc.Equation
       {
         Description = "Description Channel1 驚いた彼は道を走っていった日本語",
         Unit = "h",
-        DataType = DataType.Int32_1D
+        DataType = DataType.Int32
       };
 
       section.Channels.Add(channel);
@@ -65,13 +65,13 @@ namespace BRARANIX.LabCalc.Equation
       {
         Description = "Description Channel1",
         Unit = "m",
-        DataType = DataType.Double_1D
+        DataType = DataType.Double
       };
       EquationChannel channel3 = new EquationChannel("Channel2", section2.Core)
       {
         Description = "Description Channel2 驚いた彼は道を走っていった日本語",
         Unit = "kg",
-        DataType = DataType.Double_1D
+        DataType = DataType.Double
       };
 
       section2.Channels.Add(channel2);

@@ -27,16 +27,16 @@ namespace IntegrationTesting
             Deployment.EntryAssemblyName = "BRARANIX.LabCalc.Compiler";
             // The connection is the folder stored under the "_Instance_" key with the standard
             // calculation library XML appended, so that key must exist in the instance list.
-            connection = Deployment.GetLabCalcInstanceList(false)["_Instance_"] +
-            @"CalculationLibrary\Standard\ChassisDynoEU_EL.xml";
+            connection = Path.Combine(Deployment.GetLabCalcInstanceList(false)["_Instance_"],
+            "CalculationLibrary", "Standard", "ChassisDynoEU_EL.xml");
             // Both library paths are resolved from the current directory, so these tests depend on
             // running two levels below the folder that holds Binary and Data. GetFullPath
             // collapses the ".." segments.
             string startupPath = Environment.CurrentDirectory;
             relPathToNative =System.IO.Path.GetFullPath( System.IO.Path.Combine(startupPath,
-@"..\..\Binary\Shared\NativeMath") );
+"..", "..", "Binary", "Shared", "NativeMath") );
             relPathToCustom =System.IO.Path.GetFullPath( System.IO.Path.Combine(startupPath,
-                @"..\..\Data\_Instance_\CalculationLibrary\CustomMath"));
+                "..", "..", "Data", "_Instance_", "CalculationLibrary", "CustomMath"));
                 
         }
 

@@ -99,26 +99,26 @@ namespace BRARANIX.LabCalc.TestData
         {
             string equal = @"[Section]";
             // Each prefix is the canonical tag name in square brackets.
-            Assert.AreEqual(UriHandler.EntityPrefix(Entity.UriSection), equal);
+            Assert.AreEqual(UriHandler.EntityPrefix(Entity.Section), equal);
             equal = @"[Channel]";
-            Assert.AreEqual(UriHandler.EntityPrefix(Entity.UriChannel), equal);
+            Assert.AreEqual(UriHandler.EntityPrefix(Entity.Channel), equal);
             equal = @"[Test]";
-            Assert.AreEqual(UriHandler.EntityPrefix(Entity.UriTest), equal);
+            Assert.AreEqual(UriHandler.EntityPrefix(Entity.Test), equal);
             equal = @"[Any]";
-            Assert.AreEqual(UriHandler.EntityPrefix(Entity.UriAny), equal);
+            Assert.AreEqual(UriHandler.EntityPrefix(Entity.Any), equal);
         }   
 
         [TestMethod]
         public void UriRecognaze()
         {
             string test = @"[TypeN]SomeNameN/[Test]TestName/[Section]SectionName/[Channel]ChannelName";
-            Entity equal = Entity.UriChannel;
+            Entity equal = Entity.Channel;
             Assert.AreEqual(new UriHandler(test).EntityType, equal);
-            equal = Entity.UriSection;
+            equal = Entity.Section;
             // The entity type of each level comes from its tag, so going up from a Channel gives
             // Section and then Test.
             Assert.AreEqual(((BaseUriHandler<Entity>)new UriHandler(test).Parent).EntityType, equal);
-            equal = Entity.UriTest;
+            equal = Entity.Test;
             Assert.AreEqual(((BaseUriHandler<Entity>)((BaseUriHandler<Entity>)new UriHandler(test).Parent).Parent).EntityType, equal);
         }
 
@@ -243,10 +243,10 @@ namespace BRARANIX.LabCalc.TestData
         public void UriGetEntityUri()
         {
             UriHandler uriTest1 = new UriHandler(@"/[TypeN]SomeNameN/[Test]TestName /[Section] SectionName/ [Channel]ChannelName#rrr=rrr");
-            string goalChannelUri = uriTest1.GetEntityUri(Entity.UriChannel);
-            string goalSectionUri = uriTest1.GetEntityUri(Entity.UriSection);
-            string goalTestUri = uriTest1.GetEntityUri(Entity.UriTest);
-            string goalSuiteUri = uriTest1.GetEntityUri(Entity.UriAny);
+            string goalChannelUri = uriTest1.GetEntityUri(Entity.Channel);
+            string goalSectionUri = uriTest1.GetEntityUri(Entity.Section);
+            string goalTestUri = uriTest1.GetEntityUri(Entity.Test);
+            string goalSuiteUri = uriTest1.GetEntityUri(Entity.Any);
 
             // The fragment after '#' is dropped, and the spaces around separators and names are
             // trimmed.
@@ -257,12 +257,12 @@ namespace BRARANIX.LabCalc.TestData
 
             UriHandler uriTest2 = new UriHandler(@"[Test]TestName /[Section] SectionName#rrr=rrr");
             // Nothing sits above the Test element, so UriAny gives "/" for this path.
-            Assert.AreEqual(uriTest2.GetEntityUri(Entity.UriAny), @"/");
+            Assert.AreEqual(uriTest2.GetEntityUri(Entity.Any), @"/");
 
 
             UriHandler uriTest3 = new UriHandler(@"/[TypeN]SomeNameN/[TypeN]SomeNameN/[Test]TestName /[Section] SectionName/ [Channel]ChannelName#rrr=rrr");
 
-            string goal = uriTest3.GetEntityUri(Entity.UriSection);
+            string goal = uriTest3.GetEntityUri(Entity.Section);
             // Both TypeN elements stay in the result; the cut happens only at the first element of
             // the requested level.
             Assert.AreEqual(goal, @"/[TypeN]SomeNameN/[TypeN]SomeNameN/[Test]TestName/[Section]SectionName");
@@ -274,10 +274,10 @@ namespace BRARANIX.LabCalc.TestData
         {
             UriELHandler uriTest1 = new UriELHandler(@" /[Test]MVEG_Demo/[sect]CycleResultsFromModeResults/[ch]MassPerDist.CO2.Diluted/[cond]Chan/[cond]Chan/[cond]Chan");
               
-            string goalChannelUri = uriTest1.GetEntityUri(ELtagsInXML.Channel);
-            string goalSectionUri = uriTest1.GetEntityUri(ELtagsInXML.Section);
-            string goalTestUri = uriTest1.GetEntityUri(ELtagsInXML.Test);
-            string goalSuiteUri = uriTest1.GetEntityUri(ELtagsInXML.UriAny);
+            string goalChannelUri = uriTest1.GetEntityUri(ELtagsInXML.ch);
+            string goalSectionUri = uriTest1.GetEntityUri(ELtagsInXML.sect);
+            string goalTestUri = uriTest1.GetEntityUri(ELtagsInXML.Storage);
+            string goalSuiteUri = uriTest1.GetEntityUri(ELtagsInXML.cond);
 
             Assert.AreEqual(goalChannelUri, @"/[Test]MVEG_Demo/[sect]CycleResultsFromModeResults/[ch]MassPerDist.CO2.Diluted");
             Assert.AreEqual(goalSectionUri, @"/[Test]MVEG_Demo/[sect]CycleResultsFromModeResults");
@@ -292,10 +292,10 @@ namespace BRARANIX.LabCalc.TestData
         {
             UriELHandler uriTest1 = new UriELHandler(@" //[Test]MVEG_Demo/[sect]CycleResultsFromModeResults/[ch]MassPerDist.CO2.Diluted/[cond]Chan/[cond]Chan/[cond]Chan");
 
-            string goalChannelUri = uriTest1.GetEntityUri(ELtagsInXML.Channel);
-            string goalSectionUri = uriTest1.GetEntityUri(ELtagsInXML.Section);
-            string goalTestUri = uriTest1.GetEntityUri(ELtagsInXML.Test);
-            string goalSuiteUri = uriTest1.GetEntityUri(ELtagsInXML.UriAny);
+            string goalChannelUri = uriTest1.GetEntityUri(ELtagsInXML.ch);
+            string goalSectionUri = uriTest1.GetEntityUri(ELtagsInXML.sect);
+            string goalTestUri = uriTest1.GetEntityUri(ELtagsInXML.Storage);
+            string goalSuiteUri = uriTest1.GetEntityUri(ELtagsInXML.cond);
 
             Assert.AreEqual(goalChannelUri, @"/[Test]MVEG_Demo/[sect]CycleResultsFromModeResults/[ch]MassPerDist.CO2.Diluted");
             Assert.AreEqual(goalSectionUri, @"/[Test]MVEG_Demo/[sect]CycleResultsFromModeResults");
@@ -310,10 +310,10 @@ namespace BRARANIX.LabCalc.TestData
         {
             UriELHandler uriTest1 = new UriELHandler(@"/[sect]CycleResultsFromModeResults/[ch]MassPerDist.CO2.Diluted/[cond]Chan/[cond]Chan/[cond]Chan");
 
-            string goalChannelUri = uriTest1.GetEntityUri(ELtagsInXML.Channel);
-            string goalSectionUri = uriTest1.GetEntityUri(ELtagsInXML.Section);
-            string goalTestUri = uriTest1.GetEntityUri(ELtagsInXML.Test);
-            string goalSuiteUri = uriTest1.GetEntityUri(ELtagsInXML.UriAny);
+            string goalChannelUri = uriTest1.GetEntityUri(ELtagsInXML.ch);
+            string goalSectionUri = uriTest1.GetEntityUri(ELtagsInXML.sect);
+            string goalTestUri = uriTest1.GetEntityUri(ELtagsInXML.Storage);
+            string goalSuiteUri = uriTest1.GetEntityUri(ELtagsInXML.cond);
 
             Assert.AreEqual(goalChannelUri, @"/[sect]CycleResultsFromModeResults/[ch]MassPerDist.CO2.Diluted");
             Assert.AreEqual(goalSectionUri, @"/[sect]CycleResultsFromModeResults");
@@ -331,7 +331,7 @@ namespace BRARANIX.LabCalc.TestData
         {
             // The requested Section level lies below the deepest element, so the result is an
             // empty string, not "/".
-            Assert.AreEqual(new UriHandler(@"/[TypeN]SomeNameN/[Test]TestName ").GetEntityUri(Entity.UriSection), string.Empty);
+            Assert.AreEqual(new UriHandler(@"/[TypeN]SomeNameN/[Test]TestName ").GetEntityUri(Entity.Section), string.Empty);
         }
 
 
@@ -348,7 +348,7 @@ namespace BRARANIX.LabCalc.TestData
         [TestMethod]
         public void UriConstructPart()
         {
-            Assert.AreEqual(UriHandler.ConstructPart(Entity.UriTest,"nothing"), "[Test]nothing"); 
+            Assert.AreEqual(UriHandler.ConstructPart(Entity.Test,"nothing"), "[Test]nothing"); 
             // With an empty parent the name becomes the Test level; under a Test parent it becomes
             // a Section.
             Assert.AreEqual((string)UriHandler.CombineWithParentUri("nothing", string.Empty), "/[Test]nothing"); 
@@ -366,7 +366,7 @@ namespace BRARANIX.LabCalc.TestData
 
             string t11 = UriHandler.Create(string.Empty).AddChild("GoodTest").CurrentUri;
 
-            string t2 = uriTest2.GetEntityUri(Entity.UriTest);
+            string t2 = uriTest2.GetEntityUri(Entity.Test);
 
             // Backslashes are read as separators and give untagged elements. A child added under
             // untagged elements is tagged as Test.

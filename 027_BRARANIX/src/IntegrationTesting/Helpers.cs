@@ -21,7 +21,7 @@ namespace IntegrationTesting
         public static void SetUnitProviderDummyForInstance(string instanceName)
         {
             var pathToConfigurationInstanceFolder = Deployment.GetPathToConfiguratonEnvironmentFolder(instanceName);
-            var instanceConfig = new IniFileAccessor(pathToConfigurationInstanceFolder + @"\" + environmentConfigIni);
+            var instanceConfig = new IniFileAccessor(System.IO.Path.Combine(pathToConfigurationInstanceFolder, environmentConfigIni));
             instanceConfig.WriteKey(unitProviderAssemblyKey, "BRARANIX.LabCalc.TestData.Transformation.UnitProviderDummy.dll");
             instanceConfig.WriteKey(unitProviderTypeKey, "BRARANIX.LabCalc.TestData.Transformation.UnitProviderDummy.UnitProvider");
         }

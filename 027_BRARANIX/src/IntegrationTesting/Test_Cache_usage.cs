@@ -8,9 +8,7 @@ using BRARANIX.LabCalc.TestData.Cache;
 using BRARANIX.LabCalc.TestData.DataModel;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.TestData.Transformation;
-using BRARANIX.LabCalc.Environment.Utilities.Exceptions;
 using BRARANIX.LabCalc.Calculation.Tracker.File;
-using BRARANIX.LabCalc.Calculation.ResultCache;
 using BRARANIX.LabCalc.TestData;
 using System.Reflection;
 using System.Diagnostics;
@@ -18,7 +16,6 @@ using System.Security;
 
 using BRARANIX.LabCalc;
 using System.Threading;
-using BRARANIX.LabCalc.Environment.Utilities.Interop;
 
 namespace IntegrationTesting
 {
@@ -233,20 +230,20 @@ namespace IntegrationTesting
          // With autoCast false the incoming value decides the type, so a string turns the property
          // into StringArray.
          prop.SetValue(number.ToString(), string.Empty, false);
-         Assert.AreEqual(DataType.StringArray, prop.DataType, "Property DataType changed.");
+         Assert.AreEqual(DataType.String, prop.DataType, "Property DataType changed.");
 
-         prop.DataType = DataType.Null;
+         ((dynamic)prop).DataType = DataType.Null;
          // With autoCast true the preset type is kept, here Null, even though a string is given.
          prop.SetValue(number.ToString(), string.Empty, true);
          Assert.AreEqual(DataType.Null, prop.DataType, "Property DataType changed.");
 
-         prop.DataType = DataType.Double;
+         ((dynamic)prop).DataType = DataType.Double;
          Assert.AreEqual(DataType.Double, prop.DataType, "Property DataType changed.");
 
-         prop.DataType = DataType.StringArray;
+         ((dynamic)prop).DataType = DataType.String;
          // The int is cast to the preset StringArray type because autoCast is true.
          prop.SetValue(number, string.Empty, true);
-         Assert.AreEqual(DataType.StringArray, prop.DataType, "Property DataType does not change when reset vector.");
+         Assert.AreEqual(DataType.String, prop.DataType, "Property DataType does not change when reset vector.");
       }
 
       [TestMethod, Priority(1)] public void Cache_SetChannelUnit()
@@ -261,9 +258,9 @@ namespace IntegrationTesting
 
          // set equal unit names
          uname.Name = "Unit";
-         uname.DataType = DataType.StringArray;
+         ((dynamic)uname).DataType = DataType.String;
          udatatype.Name = "DataType";
-         udatatype.DataType = DataType.Int;
+         ((dynamic)udatatype).DataType = DataType.Int;
 
          uname.SetValue(new string[] { "cm3" }, "", false);
          // DataType is set as a DataType[] on a property declared Int; the enum values are treated
@@ -289,10 +286,10 @@ namespace IntegrationTesting
       [TestMethod, Priority(1)] public void Cache_DataType_from_object()
       {
          object obj = 13;
-         // The enum's integer code 13 maps to DataType.StringArray, which the DataType checks
+         // The enum's integer code 13 maps to DataType.String, which the DataType checks
          // elsewhere compare against.
          DataType actual = (DataType)(int)obj;
-         Assert.AreEqual(DataType.StringArray, actual);
+         Assert.AreEqual(DataType.String, actual);
       }
 
       [TestMethod, Priority(1)] public void Cache_Convert_Scalar_to_Array()
@@ -318,10 +315,10 @@ namespace IntegrationTesting
          //***********
          //set prop as Scalar `name`
          prop.SetValue("name2", string.Empty, false);
-         Assert.AreEqual(true, prop.IsArray);
-         Assert.AreEqual(DataType.StringArray, prop.DataType);
+         Assert.AreEqual(true, ((dynamic)prop).IsArray);
+         Assert.AreEqual(DataType.String, prop.DataType);
 
-         prop.GetValue(DataType.StringArray, string.Empty, ref val);
+         prop.GetValue(DataType.String, string.Empty, ref val);
          Assert.AreNotEqual(null, val);
          string[] value = val as string[];
          Assert.AreEqual(1, value.Length);
@@ -358,16 +355,16 @@ namespace IntegrationTesting
          server.SetProperties(@"\[Test]Test1", t, SetMode.Update, out failedIndexes, out errorMessages);
 
          IPropertyValue[] properties = null;
-         server.GetProperties(@"\[Test]Test1", PropertyKind.Generic, ref properties);
+         server.GetProperties(@"\[Test]Test1", PropertyKind.All, out properties);
          foreach (IPropertyValue pp in properties)
          {
             string name = pp.Name;
             DataType dt = pp.DataType;
-            bool ia = pp.IsArray;
+            bool ia = ((dynamic)pp).IsArray;
             if ("Description".Equals(name))
             {
                object val = null;
-               Assert.AreEqual(true, pp.GetValue(DataType.StringArray, string.Empty, ref val));
+               Assert.AreEqual(true, pp.GetValue(DataType.String, string.Empty, ref val));
                string[] vectors = val as string[];
                Assert.AreEqual("New Test1 Description", vectors[0]);
             }
@@ -380,16 +377,16 @@ namespace IntegrationTesting
          prop2.SetValue("New_Section1_Name", string.Empty, false);
          String uri = @"\[Test]Test1\[Section]Sec1";
          server.SetProperties(uri, new IPropertyValue[] { prop2 }, SetMode.Update, out failedIndexes, out errorMessages);
-         server.GetProperties(@"\[Test]Test1\[Section]New_Section1_Name", PropertyKind.Generic, ref properties);
+         server.GetProperties(@"\[Test]Test1\[Section]New_Section1_Name", PropertyKind.All, out properties);
          foreach (IPropertyValue pp in properties)
          {
             string name = pp.Name;
             DataType dt = pp.DataType;
-            bool ia = pp.IsArray;
+            bool ia = ((dynamic)pp).IsArray;
             if ("Name".Equals(name))
             {
                object val = null;
-               Assert.AreEqual(true, pp.GetValue(DataType.StringArray, string.Empty, ref val));
+               Assert.AreEqual(true, pp.GetValue(DataType.String, string.Empty, ref val));
                string[] vectors = val as string[];
                Assert.AreEqual("New_Section1_Name", vectors[0]);
             }
@@ -412,10 +409,10 @@ namespace IntegrationTesting
          // autoCast is false.
          Assert.AreEqual(true, prop.SetValue(7, string.Empty, false), "prop.SetValue #1");
          Assert.AreEqual(DataType.Int, prop.DataType);
-         Assert.AreEqual(true, prop.IsArray);
+         Assert.AreEqual(true, ((dynamic)prop).IsArray);
          Assert.AreEqual(true, prop.SetValue(new double[] { 1.21, 2.1, 3.1, 4.1 }, string.Empty, false), "prop.SetValue #2");
          Assert.AreEqual(DataType.Double, prop.DataType);
-         Assert.AreEqual(true, prop.IsArray);
+         Assert.AreEqual(true, ((dynamic)prop).IsArray);
 
          object value = null;
          Assert.AreEqual(true, prop.GetValue(DataType.Double, string.Empty, ref value), "prop.GetValue #1");
@@ -429,8 +426,8 @@ namespace IntegrationTesting
 
          // Strings of digits stay StringArray when set but can be read as Double: "1" gives 1.0.
          Assert.AreEqual(true, prop.SetValue(new string[] { "1", "2", "3", "4" }, string.Empty, false), "prop.SetValue #3");
-         Assert.AreEqual(DataType.StringArray, prop.DataType);
-         Assert.AreEqual(true, prop.IsArray);
+         Assert.AreEqual(DataType.String, prop.DataType);
+         Assert.AreEqual(true, ((dynamic)prop).IsArray);
 
          value = null;
          Assert.AreEqual(true, prop.GetValue(DataType.Double, string.Empty, ref value), "prop.GetValue #2");
@@ -469,12 +466,12 @@ namespace IntegrationTesting
          server.Disconnect();
          server.Connect("-i IntegrationTest -ssid \"SSID-1\" ");
          IPropertyValue[] properties = null;
-         server.GetProperties(uri, PropertyKind.Child, ref properties);
+         server.GetProperties(uri, PropertyKind.All, out properties);
          // The vector is written as double[] but read back as strings, so the values come back
          // formatted, for example 22.0 as "22".
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
-         Assert.AreEqual(true, prop_Vector.GetValue(DataType.StringArray, string.Empty, ref val_Vector));
+         Assert.AreEqual(true, prop_Vector.GetValue(DataType.String, string.Empty, ref val_Vector));
          string[] result = val_Vector as string[];
          Assert.AreEqual(5, result.Length);
          Assert.AreEqual("1", result[0]);
@@ -511,22 +508,22 @@ namespace IntegrationTesting
          prop.Name = "DataType";
          // The data type is stored as its integer code, so the property carries an int[] holding
          // one enum value rather than the enum itself.
-         int[] vect = { (int)DataType.StringArray };
+         int[] vect = { (int)DataType.String };
          prop.SetValue(vect, string.Empty, false);
          server.SetProperties(uri, new IPropertyValue[] { prop }, SetMode.Insert, out failedIndexes, out errorMessages);
 
          IPropertyValue[] properties = null;
-         server.GetProperties(uri, PropertyKind.Implicit, ref properties);
+         server.GetProperties(uri, PropertyKind.All, out properties);
          foreach (IPropertyValue p in properties)
          {
             string name = p.Name;
             DataType dt = p.DataType;
-            bool ia = p.IsArray;
+            bool ia = ((dynamic)p).IsArray;
 
             if ("DataType".Equals(name))
             {
                object val = null;
-               p.GetValue(DataType.StringArray, string.Empty, ref val);
+               p.GetValue(DataType.String, string.Empty, ref val);
                string[] ss = val as string[];
                Assert.AreEqual("13", ss[0]);
             }
@@ -560,13 +557,13 @@ namespace IntegrationTesting
          uri.Fragment["row"] = "2";
          prop.SetValue(new int[] { 7, 7, 7 }, string.Empty, false);
 
-         server.SetProperties(uri.ToString(), new IPropertyValue[] { prop }, SetMode.Modify, out failedIndexes, out errorMessages);
+         server.SetProperties(uri.ToString(), new IPropertyValue[] { prop }, SetMode.Insert, out failedIndexes, out errorMessages);
 
          IPropertyValue[] properties = null;
-         server.GetProperties(uri.CurrentUri, PropertyKind.Child, ref properties);
+         server.GetProperties(uri.CurrentUri, PropertyKind.All, out properties);
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
-         Assert.AreEqual(true, prop_Vector.GetValue(DataType.StringArray, string.Empty, ref val_Vector));
+         Assert.AreEqual(true, prop_Vector.GetValue(DataType.String, string.Empty, ref val_Vector));
          string[] result = val_Vector as string[];
          Assert.AreEqual(8, result.Length);
          Assert.AreEqual("1", result[0]);
@@ -611,7 +608,7 @@ namespace IntegrationTesting
          Assert.AreEqual(0, errorMessages.Length);
 
          IPropertyValue[] properties = null;
-         server.GetProperties(uri.CurrentUri, PropertyKind.Child, ref properties);
+         server.GetProperties(uri.CurrentUri, PropertyKind.All, out properties);
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
          Assert.AreEqual(true, prop_Vector.GetValue(DataType.Int, string.Empty, ref val_Vector));
@@ -646,13 +643,13 @@ namespace IntegrationTesting
          uri.Fragment["length"] = "2";
          // An empty array is sent because the fragment, not the payload, decides what is removed.
          prop.SetValue(new int[] { }, string.Empty, false);
-         server.SetProperties(uri.ToString(), new IPropertyValue[] { prop }, SetMode.ResetChildProperty, out failedIndexes, out errorMessages);
+         server.SetProperties(uri.ToString(), new IPropertyValue[] { prop }, SetMode.Reset, out failedIndexes, out errorMessages);
 
          Assert.AreEqual(0, failedIndexes.Length);
          Assert.AreEqual(0, errorMessages.Length);
 
          IPropertyValue[] properties = null;
-         server.GetProperties(uri.CurrentUri, PropertyKind.Child, ref properties);
+         server.GetProperties(uri.CurrentUri, PropertyKind.All, out properties);
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
          Assert.AreEqual(true, prop_Vector.GetValue(DataType.Int, string.Empty, ref val_Vector));
@@ -706,16 +703,16 @@ namespace IntegrationTesting
 
          // The channel is now found under the new name, so uri is pointed there before reading.
          uri.Name = name1;
-         server.GetProperties(uri, PropertyKind.All, ref properties);
+         server.GetProperties(uri, PropertyKind.All, out properties);
          foreach (IPropertyValue pp in properties)
          {
             string name = pp.Name;
             DataType dt = pp.DataType;
-            bool ia = pp.IsArray;
+            bool ia = ((dynamic)pp).IsArray;
             if ("Name".Equals(name))
             {
                object val = null;
-               pp.GetValue(DataType.StringArray, string.Empty, ref val);
+               pp.GetValue(DataType.String, string.Empty, ref val);
                string[] names = val as string[];
                Assert.AreEqual(name1, names[0], "Name does not change");
             }
@@ -723,7 +720,7 @@ namespace IntegrationTesting
             if ("Description".Equals(name))
             {
                object val = null;
-               pp.GetValue(DataType.StringArray, string.Empty, ref val);
+               pp.GetValue(DataType.String, string.Empty, ref val);
                string[] names = val as string[];
                Assert.AreEqual(descr1, names[0], "Description does not change");
             }
@@ -797,7 +794,7 @@ namespace IntegrationTesting
          // prepare prop
          prop.Name = "Vector";
          prop.Unit = "g";
-         prop.DataType = DataType.Double;
+         ((dynamic)prop).DataType = DataType.Double;
 
          // set an contents to the instance of the IPropertyValue myVectorProperty
          object objectStringArray = null;
@@ -817,30 +814,30 @@ namespace IntegrationTesting
 
          // get value back from database
          IPropertyValue[] properties = null;
-         server.GetProperties(objPath, PropertyKind.Generic, ref properties);
+         server.GetProperties(objPath, PropertyKind.All, out properties);
          foreach (IPropertyValue p in properties)
          {
             string name = p.Name;
             DataType dt = p.DataType;
-            bool ia = p.IsArray;
+            bool ia = ((dynamic)p).IsArray;
 
             if ("DataType".Equals(name))
             {
                object val = null;
-               Assert.AreEqual(true, p.GetValue(DataType.StringArray, p.Unit, ref val));
+               Assert.AreEqual(true, p.GetValue(DataType.String, p.Unit, ref val));
                string[] ss = val as string[];
                Assert.AreEqual("11", ss[0]);
             }
          }
 
-         prop.DataType = DataType.Double;
+         ((dynamic)prop).DataType = DataType.Double;
          // With autoCast false the same string array resets the type to StringArray.
          propSet = prop.SetValue(objectStringArray, string.Empty, false);
          Assert.AreEqual(true, propSet, "replace the contents of the myVectorProperty with the string array");
-         Assert.AreEqual(DataType.StringArray, prop.DataType, "resetting semantics");
+         Assert.AreEqual(DataType.String, prop.DataType, "resetting semantics");
 
          objectStringArray = null;
-         propSet = prop.GetValue(DataType.StringArray, string.Empty, ref objectStringArray);
+         propSet = prop.GetValue(DataType.String, string.Empty, ref objectStringArray);
          Assert.AreEqual(true, propSet, " no conversion semantics after previous");
          Assert.AreNotEqual(null, objectStringArray, "objectStringArray is NULL");
 
@@ -1062,7 +1059,7 @@ namespace IntegrationTesting
          IPropertyValue[] properties = null;
          // The vector written before the rename must be readable under the new test name after
          // reconnecting.
-         server.GetProperties(@"\[Test]RenameTest3\[Section]sec1\[Channel]k1", PropertyKind.Child, ref properties);
+         server.GetProperties(@"\[Test]RenameTest3\[Section]sec1\[Channel]k1", PropertyKind.All, out properties);
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
          prop_Vector.GetValue(DataType.Int, prop_Vector.Unit, ref val_Vector);
@@ -1093,7 +1090,7 @@ namespace IntegrationTesting
          Assert.AreEqual(0, failedIndexes.Length, "Failed indexes found.");
 
          IPropertyValue[] properties = null;
-         server.GetProperties(@"\[Test]Channel_SetFathers\[Section]sec1\[Channel]k1", PropertyKind.Child, ref properties);
+         server.GetProperties(@"\[Test]Channel_SetFathers\[Section]sec1\[Channel]k1", PropertyKind.All, out properties);
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
          prop_Vector.GetValue(DataType.Int, string.Empty, ref val_Vector);
@@ -1114,7 +1111,7 @@ namespace IntegrationTesting
          Assert.AreEqual(0, failedIndexes.Length, "Failed indexes found.");
 
          // move channel
-         server.SetFathers(new string[] { @"\[Test]Channel_SetFathers\[Section]sec1\[Channel]k1" }, @"\[Test]Channel_SetFathers\[Section]sec2", ref failedIndexes, ref errorMessages);
+         server.SetFathers(new string[] { @"\[Test]Channel_SetFathers\[Section]sec1\[Channel]k1" }, @"\[Test]Channel_SetFathers\[Section]sec2", out failedIndexes, out errorMessages);
          Assert.AreEqual(0, errorMessages.Length, "Errors occured: " + String.Join("; ", errorMessages));
          Assert.AreEqual(0, failedIndexes.Length, "Failed indexes found.");
 
@@ -1123,7 +1120,7 @@ namespace IntegrationTesting
          server.Connect("-i IntegrationTest -ssid \"SSID-3\" ");
 
          // verify if exists in new place
-         server.GetProperties(@"\[ Test]Channel_SetFathers\[Section]sec2\[Channel]k1", PropertyKind.Child, ref properties);
+         server.GetProperties(@"\[ Test]Channel_SetFathers\[Section]sec2\[Channel]k1", PropertyKind.All, out properties);
          prop_Vector.GetValue(DataType.Int, string.Empty, ref val_Vector);
          Assert.AreEqual(5, result.Length, "Lenth of the new Channel is not 5");
          Assert.AreEqual(1, result[0], " 1 element not equal 1");
@@ -1160,31 +1157,31 @@ namespace IntegrationTesting
 
          // Set forcibly the property type and check of  resetting int -> null 
          prop.Name = "Vector";
-         prop.DataType = DataType.Int;
+         ((dynamic)prop).DataType = DataType.Int;
          // Null with autoCast false resets the type to Null.
          prop.SetValue(null, string.Empty, false);
          Assert.AreEqual(DataType.Null, prop.DataType, "autoCaset=false does not DataType of IProperty");
 
          // Set forcibly the property type and check that autoCast keeps int
-         prop.DataType = DataType.Int;
+         ((dynamic)prop).DataType = DataType.Int;
          // Null with autoCast true keeps the preset Int type and succeeds.
          propSet = prop.SetValue(null, string.Empty, true);
          Assert.AreEqual(true, propSet);
          Assert.AreEqual(DataType.Int, prop.DataType, "autoCaset=true reset DataType of IProperty");
 
          // set string to int[]
-         prop.DataType = DataType.Int;
+         ((dynamic)prop).DataType = DataType.Int;
          // With autoCast true and type Int, a non-numeric string cannot be cast, so SetValue
          // returns false.
          propSet = prop.SetValue("zzzz", string.Empty, true);
          Assert.AreEqual(false, propSet, "Cast string to int exist for the value='zzzz'");
 
          // Set forcibly the property type and check of  resetting int -> string[]
-         prop.DataType = DataType.Int;
+         ((dynamic)prop).DataType = DataType.Int;
          // With autoCast false the string replaces the value and the type becomes StringArray.
          propSet = prop.SetValue("zzzz", string.Empty, false);
          Assert.AreEqual(true, propSet, "Cast string with autoCast=true fail.");
-         Assert.AreEqual(DataType.StringArray, prop.DataType, "autoCaset=true does not reset DataType of IProperty");
+         Assert.AreEqual(DataType.String, prop.DataType, "autoCaset=true does not reset DataType of IProperty");
 
          // Try to cast back string to int
          object value = null;

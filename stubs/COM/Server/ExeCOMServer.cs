@@ -13,6 +13,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
     using System.Runtime.Remoting;
     using System.Runtime.Remoting.Channels;
     using System.Runtime.Remoting.Channels.Tcp;
+    using System.Runtime.Remoting.Lifetime;
     using System.Runtime.Serialization.Formatters;
     using System.Threading;
     using BRARANIX.LabCalc.Environment.Logging;
@@ -106,8 +107,8 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
     }
 
     /// <summary>
-    /// A server object that keeps the server running while it lives; it is served for as long as
-    /// the server runs (no lease).
+    /// A server object that keeps the server running while it lives. Its lease stands in for COM's
+    /// release: once its client stops calling (or has ended), it is let go after the unload time.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     public class ReferenceCountedObject : MarshalByRefObject
@@ -124,7 +125,13 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
         public override object InitializeLifetimeService()
         {
-            return null;
+            var lease = (ILease)base.InitializeLifetimeService();
+            if (lease.CurrentState == LeaseState.Initial)
+            {
+                lease.InitialLeaseTime = Constants.Cache.TimeForInstanceDataUnload;
+                lease.RenewOnCallTime = Constants.Cache.TimeForInstanceDataUnload;
+            }
+            return lease;
         }
     }
 }

@@ -279,7 +279,7 @@ namespace DevExpress.XtraBars
                 AddLinks(bar.Strip.Items, bar.LinksPersistInfo.Select(i => i.Link), bar == MainMenu);
                 host.Controls.Add(bar.Strip);
             }
-            if (host != form) host.Height = host.Controls.Cast<Control>().Sum(c => c.Visible ? c.Height : 0);
+            if (host != form) host.Height = Bars.Where(b => b.Strip != null && b.Visible).Sum(b => b.Strip.Height);
         }
 
         internal static void AddLinks(ToolStripItemCollection target, IEnumerable<BarItemLink> links, bool inMenu)
@@ -714,7 +714,11 @@ namespace DevExpress.XtraBars.Navigation
         }
     }
 
-    public class TileBarDropDownContainer : Panel { }
+    public class TileBarDropDownContainer : Panel, ISupportInitialize
+    {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+    }
 }
 
 namespace DevExpress.XtraBars.FluentDesignSystem

@@ -143,9 +143,11 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
         public new BorderStyles BorderStyle { set => base.BorderStyle = value.ToWin(); }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
     }
 
     public class SplitGroupPanel : PanelControl
@@ -366,9 +368,11 @@ namespace DevExpress.XtraEditors
     }
     public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
 
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
         ToolTipController toolTipController;
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public DefaultBoolean AllowHtmlDraw { get; set; }
         public DefaultBoolean AllowHtmlTextInToolTip { get; set; }

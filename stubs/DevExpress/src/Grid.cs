@@ -49,13 +49,13 @@ namespace DevExpress.XtraGrid
         /// <summary>Binds the grid again to the DataSource; a view without columns gets one per property of the rows.</summary>
         public void RefreshDataSource()
         {
-            if (lockCount > 0) return;
-            Grid.DataSource = null;
             var view = mainView as GridView;
             var props = dataSource == null ? null : ListBindingHelper.GetListItemProperties(dataSource);
             if (props != null && view != null && view.Columns.Count == 0)
                 foreach (PropertyDescriptor p in props)
                     if (p.IsBrowsable) view.Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, Visible = true, VisibleIndex = view.Columns.Count });
+            if (lockCount > 0) return;
+            Grid.DataSource = null;
             Grid.Columns.Clear();
             if (view != null)
                 foreach (var c in view.Columns.Where(c => c.Visible || c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex))
@@ -313,6 +313,7 @@ namespace DevExpress.XtraVerticalGrid
         protected virtual bool CanDisableAutoGenerateRows => true;
         public int RecordWidth { get; set; }
         public int RowHeaderWidth { get => grid.Columns[0].Width; set => grid.Columns[0].Width = Math.Max(value, 10); }
+        public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { set => grid.BorderStyle = DevExpress.XtraEditors.Controls.BorderStylesExtensions.ToWin(value); }
         public PropertyGridOptions OptionsBehavior { get; } = new PropertyGridOptions();
         public PropertyGridOptions OptionsMenu { get; } = new PropertyGridOptions();
         public BaseRow FocusedRow => grid.CurrentRow?.Tag as BaseRow;

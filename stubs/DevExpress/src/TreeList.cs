@@ -437,7 +437,9 @@ namespace DevExpress.XtraTreeList
             ActiveEditor = editor;
             editorColumn = column;
             State = TreeListState.Editing;
-            view.Controls.Add(editor);
+            // Like DevExpress, the in-place editor is a child of the tree list itself, laid over the node.
+            Controls.Add(editor);
+            editor.BringToFront();
             editor.Focus();
             if (OptionsBehavior.AutoSelectAllInEditor) editor.SelectAll();
             ShownEditor?.Invoke(this, EventArgs.Empty);
@@ -452,6 +454,8 @@ namespace DevExpress.XtraTreeList
             if (editor == null) return;
             var node = focused;
             object value = editor.EditValue;
+            // Like DevExpress, the editor validates its value before it is posted; a cancel keeps it open.
+            if (!editor.DoValidate()) return;
             HideEditor();
             if (node != null && editor.IsModified)
             {
@@ -468,7 +472,7 @@ namespace DevExpress.XtraTreeList
             if (editor == null) return;
             ActiveEditor = null;
             State = TreeListState.Regular;
-            view.Controls.Remove(editor);
+            Controls.Remove(editor);
             editor.Dispose();
             HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
@@ -511,6 +515,8 @@ namespace DevExpress.XtraTreeList
             syncing = true;
             view.BeginUpdate();
             view.CheckBoxes = OptionsView.ShowCheckBoxes;
+            var skin = Skins.SkinManager.Default.Skins[LookAndFeel.UserLookAndFeel.Default.SkinName];
+            if (skin != null) { view.BackColor = skin.TreeBackColor; view.ForeColor = skin.TreeForeColor; }
             if (!Appearance.Empty.BackColor.IsEmpty) view.BackColor = Appearance.Empty.BackColor;
             view.Nodes.Clear();
             Fill(view.Nodes, Nodes);
@@ -546,6 +552,7 @@ namespace DevExpress.XtraTreeList
         {
             if (!(e.Node.Tag is TreeListNode node) || e.Bounds.IsEmpty) { e.DrawDefault = true; return; }
             var appearance = new AppearanceObject { Font = view.Font, ForeColor = view.ForeColor };
+            using (var back = new SolidBrush(view.BackColor)) e.Graphics.FillRectangle(back, e.Bounds);
             if (!Appearance.Row.BackColor.IsEmpty) appearance.BackColor = Appearance.Row.BackColor;
             bool selected = (e.State & TreeNodeStates.Selected) != 0 || Selection.Contains(node);
             if (selected) { appearance.BackColor = SystemColors.Highlight; appearance.ForeColor = SystemColors.HighlightText; }

@@ -98,8 +98,10 @@ namespace DevExpress.Utils
     }
 
     /// <summary>Images kept by key, at one size.</summary>
-    public class ImageCollection : Component
+    public class ImageCollection : Component, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public ImageCollection() { }
         public ImageCollection(IContainer container) { container.Add(this); }
         public Size ImageSize { get; set; } = new Size(16, 16);
@@ -361,7 +363,7 @@ namespace DevExpress.Skins
         {
             foreach (var t in assembly.GetTypes())
                 foreach (SkinAttribute a in t.GetCustomAttributes(typeof(SkinAttribute), false))
-                    if (Skins[a.Name] == null) Skins.Add(new SkinContainer(a.Name));
+                    if (Skins[a.Name] == null) Skins.Add(new SkinContainer(a.Name) { TreeBackColor = Color.FromArgb(a.TreeBackColor), TreeForeColor = Color.FromArgb(a.TreeForeColor) });
         }
     }
 
@@ -369,6 +371,8 @@ namespace DevExpress.Skins
     {
         internal SkinContainer(string name) { SkinName = name; }
         internal string SkinName { get; }
+        internal Color TreeBackColor { get; set; }
+        internal Color TreeForeColor { get; set; }
     }
 
     public class SkinCollection : List<SkinContainer>
@@ -381,13 +385,17 @@ namespace DevExpress.Skins
     {
         public SkinAttribute(string name) { Name = name; }
         public string Name { get; }
+        /// <summary>The background and text colours (ARGB) of the trees the skin paints.</summary>
+        public int TreeBackColor { get; set; } = SystemColors.Window.ToArgb();
+        public int TreeForeColor { get; set; } = SystemColors.WindowText.ToArgb();
     }
 }
 
 namespace DevExpress.UserSkins
 {
-    /// <summary>The project's skin assembly: it declares the "AP Default" skin that the programs apply.</summary>
-    [DevExpress.Skins.Skin("AP Default")]
+    /// <summary>The project's skin assembly: it declares the "AP Default" skin that the programs apply, a dark one
+    /// (the editor draws its tree nodes' text in white on the grey it also gives an unfiltered tree).</summary>
+    [DevExpress.Skins.Skin("AP Default", TreeBackColor = unchecked((int)0xFF646464), TreeForeColor = unchecked((int)0xFFFFFFFF))]
     public class SkinProject1 { }
 }
 

@@ -100,6 +100,14 @@ namespace LabCalc.Tests.Compiler
         }
 
         [TestMethod]
+        public void Compile_PatternedChannel_IsCompiledForAllPatternValues()
+        {
+            string folder = CompilerFixture.CalcSetFolder(Instance, "Patterned", "Pattern.xml");
+            Assert.AreEqual(string.Empty, CompilerFixture.Build(folder, "Patterned", false));
+            Assert.IsTrue(File.Exists(Path.Combine(folder, "Binary", "Patterned.dll")));
+        }
+
+        [TestMethod]
         public void CompiledCalcSet_ListsItsOutputChannels()
         {
             string folder = CompilerFixture.CalcSetFolder(Instance, "Listed");

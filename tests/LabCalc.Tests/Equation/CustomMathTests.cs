@@ -12,7 +12,7 @@ namespace LabCalc.Tests.Equation
         const string Ns = "BRARANIX.LabCalc.Equation.Math.Custom.";
 
         [ClassInitialize]
-        public static void Init(TestContext c) { var core = EquationFixture.Core; }
+        public static void Init(TestContext c) { EquationFixture.Core.Tracker = EquationFixture.Tracker; }
 
         [TestMethod]
         public void Reg1065_ChemicalBalance_IsConsistent()

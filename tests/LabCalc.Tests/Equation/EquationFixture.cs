@@ -21,8 +21,8 @@ namespace LabCalc.Tests.Equation
         internal static readonly RecordingTracker Tracker = new RecordingTracker();
 
         /// <summary>
-        /// The test exe lies in deploy/Tests/, not under Binary/, so Deployment is given the root
-        /// it would have found for a program in Binary/Shared/.
+        /// The test host is not under Binary/, so Deployment takes the root two folders above the
+        /// working directory, as for a program in Binary/Shared/.
         /// </summary>
         internal static Core Core
         {
@@ -33,24 +33,13 @@ namespace LabCalc.Tests.Equation
                     var slot = typeof(Core).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
                     if (slot.GetValue(null) == null)
                     {
-                        SetDeployment();
-                        Core.Initialize(new ApplicationSettings(new[] { "-i", Instance }, true)).Tracker = Tracker;
+                        System.Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                        Deployment.EntryAssemblyName = "BRARANIX.LabCalc";
+                        Core.Initialize(new ApplicationSettings(new[] { "-i", Instance }, true));
                     }
                     return Core.Instance;
                 }
             }
-        }
-
-        internal static void SetDeployment()
-        {
-            Set("_pathToRootFolderLabCalc", Deploy);
-            Set("_relativePathFromBinaryFolder", Deployment.SharedFolderName);
-            Set("_exeAssemblyName", "LabCalc.Tests");
-        }
-
-        private static void Set(string name, object value)
-        {
-            typeof(Deployment).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
         }
 
         /// <summary>A new library from Core, filled from the stream as Connect(stream) does after the licence check.</summary>

@@ -27,6 +27,7 @@ namespace LabCalc.Tests.Equation
 
             Assert.AreEqual(string.Empty, parser.Parse("42", true));
             Assert.AreEqual(0, parser.UsedChannels.Count);
+            Assert.AreEqual((int)EquationExpressionType.EquationConstant, parser.ExpressionType);
             Assert.AreNotEqual(string.Empty, parser.Parse("Trans:tFuel +", true));
             Assert.AreNotEqual(string.Empty, parser.Parse("NoSuchFunction(Trans:tFuel)", true));
         }

@@ -20,6 +20,7 @@ namespace LabCalc.Tests.Equation
         [ClassInitialize]
         public static void Init(TestContext c)
         {
+            EquationFixture.Core.Tracker = EquationFixture.Tracker;
             var scv = new[] { 1, 1, 2, 2, 2 };
             EquationFixture.Core.CurrentSection = new Section(string.Empty) { SectionControlVector = new Channel(new Vector<int>(scv)) };
         }

@@ -26,6 +26,8 @@ namespace LabCalc.Tests.Executor
         {
             var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            // The Cache's one-at-a-time lock lives in the temp folder: one of its own keeps other Caches out.
+            psi.EnvironmentVariables["TMPDIR"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Instance)).FullName;
             var text = new System.Text.StringBuilder();
             using (Process p = Process.Start(psi))
             {
@@ -61,7 +63,7 @@ namespace LabCalc.Tests.Executor
         static string Data => Path.Combine(Binary, "..", "Data", Instance);
         static string Dat => Path.Combine(Data, "Run.dat");
         static readonly Lazy<string> Imported = new Lazy<string>(() =>
-            Executor(out string text, "-i", Instance, "-tid", "ImportOnly", "-s", Dat, "-n", "Stored", "-p", "1", "-udb", "none", "-mi", Dat + ".map", "-t", Data) + text);
+            Executor(out string text, "-i", Instance, "-tid", "ImportOnly", "-s", Dat, "-n", "Stored", "-p", "1", "-udb", "none", "-mi", Dat + ".map", "-t", Directory.CreateDirectory(Path.Combine(Data, "Imported")).FullName) + text);
 
         /// <summary>
         /// The instance: the calc set HDDT_DEMO as built for Demo, a .dat with 12061 rows of the channel FuelIn,
@@ -90,12 +92,12 @@ namespace LabCalc.Tests.Executor
             finally { listener.Stop(); }
         }
 
-        /// <summary>The exported phase results: the minimum and the maximum of the imported channel.</summary>
+        /// <summary>The exported phase results: the mean, the minimum and the maximum of the imported channel.</summary>
         static void AssertExported(string folder, string test)
         {
             string[] lines = File.ReadAllLines(Path.Combine(folder, test + "_PhaseResults.dat"));
-            Assert.AreEqual("Temp_Fuel_Min\tTemp_Fuel_Max", lines[0].TrimStart('\uFEFF'));
-            Assert.AreEqual("20\t30", lines[2]);
+            Assert.AreEqual("Temp_Fuel_Mean\tTemp_Fuel_Min\tTemp_Fuel_Max", lines[0].TrimStart('\uFEFF'));
+            Assert.AreEqual("24.9987563220297\t20\t30", lines[2]);
         }
 
         static string Export(string test) => Path.Combine(Data, "Export", "iTest", test + "_HDDT_DEMO");
@@ -115,6 +117,7 @@ namespace LabCalc.Tests.Executor
         {
             StringAssert.StartsWith(Imported.Value, "0", Imported.Value);
             Assert.IsTrue(File.Exists(Path.Combine(Data, "CalculationResults", "Stored", "TestData", "Structure.dat")));
+            StringAssert.Contains(File.ReadAllText(Path.Combine(Data, "Imported", "DataFileList.dat")), Dat); // the run's file list goes to -t
         }
 
         [TestMethod]
@@ -133,6 +136,20 @@ namespace LabCalc.Tests.Executor
             string target = Path.Combine(Data, "Exported");
             Assert.AreEqual(0, Executor(out text, "-i", Instance, "-tid", "ExportOnly", "-n", "Stored", "-p", "1", "-cs", "HDDT_DEMO", "-udb", "none", "-t", target), text);
             AssertExported(target, "Stored");
+        }
+
+        [TestMethod]
+        public void ImporterAndExporter_AreTakenFromTheIni_UnknownNamesFallBackToITest()
+        {
+            Assert.AreEqual(0, Executor(out string text, "-i", Instance, "-d"), text); // writes the local ini
+            string ini = Path.Combine(Data, "Configuration", "CalculationExecutor", "BRARANIX.LabCalc.ExecutorConfig.ini");
+            string stored = File.ReadAllText(ini);
+            File.AppendAllText(ini, "\n[General]\nImport=BRARANIX.LabCalc.ImporterASCII\nExport=BRARANIX.LabCalc.Bogus\n");
+            try { Executor(out text, "-i", Instance, "-tid", "CalcTest", "-s", Dat, "-n", "Ascii", "-cs", "HDDT_DEMO", "-udb", "none"); }
+            finally { File.WriteAllText(ini, stored); }
+            StringAssert.Contains(text, "Importer        : " + Path.Combine(Binary, "Importer", "ASCII", "BRARANIX.LabCalc.ImporterASCII.exe"));
+            StringAssert.Contains(text, "Exporter        : " + Path.Combine(Binary, "Exporter", "ITest", "BRARANIX.LabCalc.ExporterITest.exe"));
+            StringAssert.Contains(text, "\nBRARANIX.LabCalc.ImporterASCII\n"); // its own header: it ran
         }
 
         [TestMethod]

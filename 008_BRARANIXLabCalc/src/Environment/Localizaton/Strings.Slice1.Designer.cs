@@ -551,7 +551,7 @@ namespace BRARANIX.LabCalc.Environment.Localizaton {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cannot create the child {0} inside the parent {1}..
+        ///   Looks up a localized string similar to Cannot create child '{0}' inside parrent '{1}'.
         /// </summary>
         public static string Cannot_create_child_inside_parrent {
             get {

@@ -66,7 +66,12 @@ namespace BRARANIX.LabCalc.Environment.Logging
         Zero = None,
         One = CalculationTrackerOnly,
         Two = StandardLocalAndCalculationTracker,
-        Three = AdvancedLocalAndCalculationTracker
+        Three = AdvancedLocalAndCalculationTracker,
+        Standard = StandardLocalAndCalculationTracker,
+        MinLevel = CalculationTrackerOnly,
+        ERROR = Error,
+        Never = None,
+        Status = AdvancedLocalAndCalculationTracker
     }
 
     /// <summary>
@@ -167,6 +172,14 @@ namespace BRARANIX.LabCalc.Environment.Logging
         License = Error,
         LaunchPad = Error,
         _200_Error = Error,
-        _300_Fatal = Exception
+        _300_Fatal = Exception,
+        WinformsException = Exception,
+        EnvironmentError = Error,
+        BROWSE_CALCULATION_INIT = Exception,
+        UnclassifiedEvent = Other,
+        UnexpectedProgramError = Exception,
+        LicenseVerification = License,
+        UnhandledException = Exception,
+        ChannelDescription = Info
     }
 }

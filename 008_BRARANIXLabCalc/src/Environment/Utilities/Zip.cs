@@ -17,9 +17,9 @@ namespace BRARANIX.LabCalc.Environment.Utilities
             string errorMessage = string.Empty;
             try
             {
-                // The target is RootPathToExtract\InstanceName; it is only created when
-                // createTargetFolder is set.
-                string extractFolder = RootPathToExtract + @"\" + InstanceName;
+                // The target is the folder InstanceName in RootPathToExtract; it is only created
+                // when createTargetFolder is set.
+                string extractFolder = Path.Combine(RootPathToExtract, InstanceName);
                 if (createTargetFolder && !Directory.Exists(extractFolder))
                 {
                     Directory.CreateDirectory(extractFolder);

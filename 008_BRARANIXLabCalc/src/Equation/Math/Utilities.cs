@@ -129,7 +129,7 @@ namespace BRARANIX.LabCalc.Equation.Math
         {
             // A null channel returns null without any tracker report, unlike InputChannelToDouble,
             // which reports the failure.
-            if (ch == null)
+            if (ch is null)
             {
                 return null;
             }

@@ -39,7 +39,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
         /// <exception cref="ArgumentOutOfRangeException">Thrown if <i>ordinalNumber</i> value is outside the range defined by minimal and maximal ordinal number</exception>
         /// <seealso cref="Bin.MinimalOrdinalNumber"/>
         /// <seealso cref="Bin.MaximalOrdinalNumber"/>
-        public Bin(int ordinalNumber, Interval[] intervals)
+        public Bin(int ordinalNumber, params Interval[] intervals)
         {
             // Ordinal 0 is reserved, because GetBins skips zero values, so valid ordinals start at
             // 1.

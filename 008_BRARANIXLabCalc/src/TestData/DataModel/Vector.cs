@@ -94,7 +94,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
         /// </summary>
         /// <param name="internalArray">The internal array.</param>
         /// <exception cref="ArgumentNullException"><paramref name="internalArray"/> is null.</exception>
-        public Vector(T[] internalArray)
+        public Vector(params T[] internalArray)
         {
             if (internalArray == null)
             {

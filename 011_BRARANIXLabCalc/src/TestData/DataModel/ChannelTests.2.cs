@@ -195,7 +195,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Channel ch1 = new Channel(new double[] { 1, 2, 3, 4 });
             // workaround for the static debug only buhavior
             typeof(NonBinMathBase).GetField("differentVectSizeBehavior", BindingFlags.NonPublic | BindingFlags.Static)
-                ?.SetValue(null, UndefinedDifferentSize.Throw);
+                ?.SetValue(null, UndefinedDifferentSize.DoNotCalculate);
 
             // The test passes only if the product throws with exactly this message. If no
             // exception is thrown, control falls through to Assert.Fail.
@@ -349,7 +349,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Channel ch1 = new Channel(new double[] { 1, 2, 3, 4, 5 });
             // workaround for the static debug only buhavior
             typeof(NonBinMathBase).GetField("differentVectSizeBehavior", BindingFlags.NonPublic | BindingFlags.Static)
-                ?.SetValue(null, UndefinedDifferentSize.Throw);
+                ?.SetValue(null, UndefinedDifferentSize.DoNotCalculate);
 
             try
             {

@@ -6,8 +6,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
     /// Covers Channel's &gt;= operator between channels and scalars, and + and - on single indexed
     /// values mixed with numbers, booleans, strings and null.
     /// </summary>
-    [TestClass]
-    public class ChannelTests
+    public partial class ChannelTests
     {
         [TestMethod]
         public void op_GreaterEq_NumericVectorsOfDifferentSize()
@@ -196,7 +195,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             // An index past the end, or an indexer on a channel built from null, yields null for
             // +. No exception is thrown.
             Assert.AreEqual(new Channel(new string[] { "2", "5", "10" })[5] + 4, null);
-            Assert.AreEqual(new Channel(null)[0] + 1, null);
+            Assert.AreEqual(new Channel((System.Array)null)[0] + 1, null);
         }
 
         [TestMethod]
@@ -460,7 +459,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
         {
             // As with addition, - on a missing element yields null.
             Assert.AreEqual(new Channel(new string[] { "2", "5", "10" })[5] - 4, null);
-            Assert.AreEqual(new Channel(null)[0] - 1, null);
+            Assert.AreEqual(new Channel((System.Array)null)[0] - 1, null);
         }
 
         [TestMethod]

@@ -4,8 +4,6 @@ using Assert = Microsoft.VisualStudio.TestTools.UnitTesting.Assert;
 using BRARANIX.LabCalc.Equation.Math;
 using BRARANIX.LabCalc.Equation.Library;
 using BRARANIX.LabCalc.Calculation.Compiler;
-using static BRARANIX.LabCalc.Calculation.Compiler.LabCalcEquationCalculator;
-using BRARANIX.LabCalc.Logging;
 
 namespace BRARANIX.LabCalc.TestData.DataModel
 {
@@ -13,8 +11,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
     /// Tests class for ChannelTests and is intended
     /// to contain all ChannelTests Unit Tests
     /// </summary>
-    [TestClass]
-    public class ChannelTests
+    public partial class ChannelTests
     {
 
         #region Subtraction
@@ -68,23 +65,23 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Channel expectedL = new Channel(new double[] { -3.2 });
             // Doubles that come from parsed text are compared within 1e-7, because 1 - 4.2 is not
             // exactly -3.2 in binary floating point.
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 1e-7), true);
 
             // The comma form "4,2" must parse to the same 4.2 as "4.2", so both decimal separators
             // are accepted.
             l = "4,2" - c[1];
             expectedL = new Channel(new double[] { 3.2 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 1e-7), true);
 
             // Unparsable text gives NaN instead of throwing, whichever side it is on.
             l = c[1] - "5.x";
             expectedL = new Channel(new double[] { double.NaN });
             // The tolerance is 0 here, so CompareDoubleVectors is relied on to treat NaN as equal
             // to NaN, which a plain == would not.
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
 
             l = "5.x" - c[1];
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
         }
 
         /// <summary>
@@ -125,10 +122,10 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             //Types: int and string [NaN check]
             IndexChannelValue l = c[1] - "4.x";
             Channel expectedL = new Channel(new double[] { double.NaN });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
 
             l = "4.x" - c[1];
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
         }
 
         /// <summary>
@@ -174,19 +171,19 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             //Types: double and string
             IndexChannelValue l = c[1] - "2.1";
             Channel expectedL = new Channel(new double[] { 0.9 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 1e-7), true);
 
             // "2,1" parses as 2.1, so 2.1 - 3 = -0.9, checked within 1e-7.
             l = "2,1" - c[1];
             expectedL = new Channel(new double[] { -0.9 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 1e-7), true);
 
             l = c[1] - "2.x";
             expectedL = new Channel(new double[] { double.NaN });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
 
             l = "2.x" - c[1];
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
         }
         #endregion Subtraction
 
@@ -205,7 +202,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             IndexChannelValue i = c[5] * 4;
 
             Assert.AreEqual(i, default(IndexChannelValue)); // Index out of bounds.
-            Assert.AreEqual((new Channel(null))[0] * 2, default(IndexChannelValue));  // Channel is null.
+            Assert.AreEqual((new Channel((System.Array)null))[0] * 2, default(IndexChannelValue));  // Channel is null.
         }
 
         [TestMethod]
@@ -216,14 +213,14 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             // String elements are parsed when used: "10.1" * 4 = 40.4.
             IndexChannelValue i = c[2] * 4;
             Channel expected = new Channel(new double[] { 40.4 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 1e-7), true);
 
             //Types: ParsedString and ParsedString [unparsable arguement chcecking]
             c = new Channel(new string[] { "2.1", "5.x", "10,1" });
             // Only the element at the index is parsed, so the unparsable "5.x" elsewhere in the
             // channel does not affect c[2]; "10,1" reads as 10.1.
             i = c[2] * 4;
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 1e-7), true);
             // Multiplying by false gives an int 0 rather than the double 0.0, so the result type
             // follows the bool operand here.
             i = c[2] * false;
@@ -244,9 +241,9 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             // bool operands.
             IndexChannelValue i = c[1] * 4;
             Channel expected = new Channel(new double[] { double.NaN });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 0), true);
             i = true * c[1];
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 0), true);
         }
 
         [TestMethod]
@@ -273,7 +270,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             // * 9.1 = 76.44.
             IndexChannelValue i = c[1] * d[0];
             Channel expected = new Channel(new double[] { 76.44 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 1e-7), true);
 
             //Types: ParsedString and ParsedString [two unparsable indexers check]
             d = new Channel(new string[] { "9.2", "10.4", "11.5x" });
@@ -281,7 +278,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             // 9.2 = 77.28.
             i = c[1] * d[0];
             expected = new Channel(new double[] { 77.28 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 1e-7), true);
 
             //Types: int and bool [two indexers check]
             c = new Channel(new int[] { 7, 18, 29 });
@@ -337,11 +334,11 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             //NaN
             l = c[1] * "5.x";
             expectedL = new Channel(new double[] { double.NaN });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
 
             l = "5.x" * c[1];
             expectedL = new Channel(new double[] { double.NaN });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
         }
 
         [TestMethod]
@@ -368,18 +365,18 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             //Types: int and string
             IndexChannelValue l = c[1] * "4.1";
             Channel expectedL = new Channel(new double[] { 12.3 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 1e-7), true);
 
             l = "4,1" * c[1];
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 1e-7), true);
 
             //Types: int and string [NaN check]
             l = c[1] * "4.x";
             expectedL = new Channel(new double[] { double.NaN });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
 
             l = "4.x" * c[1];
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
         }
 
         [TestMethod]
@@ -417,18 +414,18 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             //Types: double and string
             IndexChannelValue l = c[1] * "2,1";
             Channel expectedL = new Channel(new double[] { 6.3 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 1e-7), true);
 
             l = "2.1" * c[1];
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 1e-7), true);
 
             //Types: double and string [NaN check]
             l = c[1] * "2.x";
             expectedL = new Channel(new double[] { double.NaN });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
 
             l = "2,x" * c[1];
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expectedL.Vector, l.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expectedL.Vector, (Vector<double>)((Channel)l).Vector, 0), true);
         }
         #endregion Multiplication
 
@@ -444,7 +441,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             IndexChannelValue i = c[5] / 4;
 
             Assert.AreEqual(i, default(IndexChannelValue)); // Index out of bounds.
-            Assert.AreEqual((new Channel(null))[0] / 2, default(IndexChannelValue));  // Channel is null.
+            Assert.AreEqual((new Channel((System.Array)null))[0] / 2, default(IndexChannelValue));  // Channel is null.
         }
 
         [TestMethod]
@@ -454,17 +451,17 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Channel c = new Channel(new string[] { "2,1", "5,1", "10.1" });
             IndexChannelValue i = c[2] / 5;
             Channel expected = new Channel(new double[] { 2.02 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 1e-7), true);
 
             c = new Channel(new string[] { "2,1", "5.x", "10,1" });
             i = c[2] / 5;
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 1e-7), true);
 
             // Dividing by false divides by 0 and gives positive infinity, not an exception, for a
             // positive numerator.
             i = c[2] / false;
             expected = new Channel(new double[] { double.PositiveInfinity});
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 0), true);
             // Dividing by true leaves the value unchanged: 10.1 / 1 = 10.1.
             i = c[2] / true;
             expected = new Channel(new double[] { 10.1 });
@@ -478,10 +475,10 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Channel c = new Channel(new string[] { "2", "5x", "10" });
             IndexChannelValue i = c[1] / 4;
             Channel expected = new Channel(new double[] { double.NaN });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 0), true);
             // An unparsable divisor gives NaN, just as an unparsable dividend does.
             i = true / c[1];
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 0), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 0), true);
         }
 
         [TestMethod]
@@ -514,14 +511,14 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             // 8.4 / 9.1 = 0.923076923..., checked within 1e-7.
             IndexChannelValue i = c[1] / d[0];
             Channel expected = new Channel(new double[] { 0.92307692307 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 1e-7), true);
 
             //Types: ParsedString and ParsedString [two unparsable indexers check]
             d = new Channel(new string[] { "9.2", "10.4", "11.5x" });
             // 8.4 / 9.2 = 0.913043478...; the unparsable "11.5x" at index 2 is not read.
             i = c[1] / d[0];
             expected = new Channel(new double[] { 0.91304347826 });
-            Assert.AreEqual(Utilities.CompareDoubleVectors(expected.Vector, i.Vector, 1e-7), true);
+            Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)expected.Vector, (Vector<double>)((Channel)i).Vector, 1e-7), true);
 
             //Types: int and bool [two indexers check]
             c = new Channel(new int[] { 7, 18, 29 });

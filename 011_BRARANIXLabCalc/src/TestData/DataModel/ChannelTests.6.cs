@@ -38,7 +38,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel {
             // than Channel equality.
             ret = true / ch[0];
             expect = new Channel( new double[] { double.PositiveInfinity } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
 
             // A null operand on either side makes the whole result null rather than throwing.
             Assert.AreEqual( ch[1] / null, null );
@@ -47,22 +47,22 @@ namespace BRARANIX.LabCalc.TestData.DataModel {
 
             ret = ch[1] / (IndexChannelValue)"2.5";
             expect = new Channel( new double[] { 0.4 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
 
             // A comma works as the decimal separator as well as a dot: "2,5" / true gives 2.5 and
             // true / "2.5" gives 0.4.
             ret = (IndexChannelValue)"2,5" / ch[1];
             expect = new Channel( new double[] { 2.5 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
 
             // Text that does not parse as a number makes the quotient NaN, whichever side it is
             // on. NaN never equals NaN under ==, so only CompareDoubleVectors can confirm it.
             ret = ch[1] / (IndexChannelValue)"5.x";
             expect = new Channel( new double[] { double.NaN } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
 
             ret = (IndexChannelValue)"5.x" / ch[1];
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
         }
 
         [TestMethod]
@@ -72,11 +72,11 @@ namespace BRARANIX.LabCalc.TestData.DataModel {
             Channel expect = new Channel( new double[] { 1.5 } );
             // The expected literals are rounded values such as 0.666... and 1.333..., so these
             // checks allow a 1e-07 tolerance instead of exact equality.
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             ret = 2d / ch[1];
             expect = new Channel( new double[] { 0.66666666667 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             ret = ch[1] / 6;
             expect = new Channel( new double[] { 0.5 } );
@@ -90,20 +90,20 @@ namespace BRARANIX.LabCalc.TestData.DataModel {
 
             ret = ch[1] / (IndexChannelValue)"4";
             expect = new Channel( new double[] { 0.75 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
             // 3 / 4 = 0.75 is exact in binary, so plain Channel equality also holds here.
             Assert.AreEqual( expect, (Channel)ret );
 
             ret = (IndexChannelValue)"4" / ch[1];
             expect = new Channel( new double[] { 1.333333333 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             ret = ch[1] / (IndexChannelValue)"4.x";
             expect = new Channel( new double[] { double.NaN } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
 
             ret = (IndexChannelValue)"4.x" - ch[1];
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
         }
 
         [TestMethod]
@@ -111,19 +111,19 @@ namespace BRARANIX.LabCalc.TestData.DataModel {
             Channel ch = new Channel( new double[] { 2, 3, 4 } );
             IndexChannelValue ret = ch[1] / 2d;
             Channel expect = new Channel( new double[] { 1.5 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             ret = 2d / ch[1];
             expect = new Channel( new double[] { 0.666666667 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             ret = ch[1] / 5;
             expect = new Channel( new double[] { 0.6 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             ret = 5 / ch[1];
             expect = new Channel( new double[] { 1.66666666667 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             // true acts as 1 in double division: 3 / true gives 3 and true / 3 gives 0.333...
             ret = ch[1] / true;
@@ -132,7 +132,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel {
 
             ret = true / ch[1];
             expect = new Channel( new double[] { 0.333333333 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             Assert.AreEqual( ch[1] / null, null );
 
@@ -140,18 +140,18 @@ namespace BRARANIX.LabCalc.TestData.DataModel {
 
             ret = ch[1] / (IndexChannelValue)"2,5";
             expect = new Channel( new double[] { 1.2 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             ret = (IndexChannelValue)"2.5" / ch[1];
             expect = new Channel( new double[] { 0.83333333333 } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector, 1e-07 ), true );
 
             ret = ch[1] / (IndexChannelValue)"2.x";
             expect = new Channel( new double[] { double.NaN } );
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
 
             ret = (IndexChannelValue)"2.x" / ch[1];
-            Assert.AreEqual( Utilities.CompareDoubleVectors( expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
+            Assert.AreEqual( Utilities.CompareDoubleVectors( (Vector<double>)expect.Vector, (Vector<double>)( (Channel)ret ).Vector ), true );
         }
 
         #region Indexer Checks to stop IDE warnings
@@ -200,7 +200,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel {
             // An index past the end, or any index on a channel built from null, makes the
             // comparison false. It does not throw.
             Assert.IsFalse( ch[5] <= "2" );
-            Channel empty = new Channel( null );
+            Channel empty = new Channel( (System.Array)null );
             Assert.IsFalse( empty[0] <= "1" );
         }
 
@@ -361,7 +361,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel {
             Channel ch = new Channel( new string[] { "2", "5", "10" } );
             // An out-of-range or null-channel element gives false for < as well as for <=.
             Assert.IsFalse( ch[5] < "2" );
-            Channel empty = new Channel( null );
+            Channel empty = new Channel( (System.Array)null );
             Assert.IsFalse( empty[0] < "1" );
         }
 

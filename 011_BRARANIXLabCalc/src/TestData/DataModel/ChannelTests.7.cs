@@ -1,4 +1,3 @@
-using BRARANIX.LabCalc.DataModel;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using System;
 
@@ -173,7 +172,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Assert.IsFalse(new Channel(new string[] { "2", "5", "10" })[5] >= "2");
             // A Channel built from null has no elements, so any index is missing and compares as
             // false.
-            Assert.IsFalse(new Channel(null)[0] >= "1");
+            Assert.IsFalse(new Channel((System.Array)null)[0] >= "1");
         }
 
         [TestMethod]
@@ -392,7 +391,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             // value that is outside indexer range- we insert literal into channel and test against it
             Assert.IsFalse(new Channel(new string[] { "2", "5", "10" })[5] > "2");
             // Strict greater-than on an element of an empty channel is false as well, matching >=.
-            Assert.IsFalse(new Channel(null)[0] > "1");
+            Assert.IsFalse(new Channel((System.Array)null)[0] > "1");
         }
 
         [TestMethod]

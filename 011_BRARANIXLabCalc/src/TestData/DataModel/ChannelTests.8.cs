@@ -1,8 +1,7 @@
 namespace BRARANIX.LabCalc.TestData.DataModel
 {
     /// <summary>Test fixture for <c>Channel</c> entities validation.</summary>
-    [Microsoft.VisualStudio.TestTools.UnitTesting.TestClass]
-    public class ChannelTests
+    public partial class ChannelTests
     {
         /// <summary>
         /// A test for indexer of Channel.

@@ -4,7 +4,6 @@ using BRARANIX.LabCalc;
 using BRARANIX.LabCalc.Environment;
 using BRARANIX.LabCalc.TestData.Transformation.UnitProvider;
 using BRARANIX.LabCalc.Equation.Math;
-using BRARANIX.LabCalc.Equation.Math.Natives.Functions;
 using M = BRARANIX.LabCalc.TestData.Transformation.VectorMath;
 
 namespace BRARANIX.LabCalc.TestData.DataModel
@@ -13,7 +12,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
 	/// Summary description for ChannelTests
 	/// </summary>
 	[TestClass]
-	public class ChannelTests
+	public partial class ChannelTests
 	{
 		/// <summary>
 		/// Runs before every test, so each test starts with the same static stubs regardless of
@@ -27,7 +26,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
 			StubCoreInitializer.SetUnitProvider(unitProvider);
 			// Tracking is set up for unit-test mode with logging turned off, so operators that
 			// report to the tracker work without any real tracking endpoint.
-			var trackerClient = new BRARANIX.LabCalc.ProxyCalculationTrackerClient(BRARANIX.LabCalc.Calculation.Tracker.ApplicationType.UnitTest, "", "", "", "", "", Environment.Logging.LogLevel.Off);
+			var trackerClient = new BRARANIX.LabCalc.ProxyCalculationTrackerClient(BRARANIX.LabCalc.Calculation.Tracker.ApplicationType.CalculatorGeneric, "", "", "", "", "", Environment.Logging.LogLevel.Off);
 			StubCoreInitializer.SetCalculationTrackerProvider(trackerClient);
 		}
 
@@ -36,7 +35,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
 		[TestMethod]
 		public void CreateNullInVB()
 		{
-			Channel ch = new Channel("channelName", "channelUnit", DataType.Undefined, "channelDescription");
+			Channel ch = new Channel("channelName", "channelUnit", DataType.Null, "channelDescription");
 			// A channel whose data type is Undefined and has no vector compares equal to null
 			// through the overloaded == and != operators, from either side.
 			Assert.IsTrue(ch == null);
@@ -319,7 +318,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
 			// field is renamed nothing is set and no error is raised; the test then fails through
 			// Assert.Fail instead. The value stays in place for every later test in the same
 			// process.
-			typeof(NonBinMathBase).GetField("differentVectSizeBehavior", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.SetValue(null, UndefinedDifferentSize.ThrowException);
+			typeof(NonBinMathBase).GetField("differentVectSizeBehavior", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.SetValue(null, UndefinedDifferentSize.DoNotCalculate);
 			try
 			{
 				Channel chSum = ch1 + ch2;
@@ -548,7 +547,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
 			Channel ch2 = new Channel(new Double[] { 1, 2, 3, 4 });
 			// Same reflection switch as in the addition test. It has to run before the operator
 			// call, or a size mismatch may not throw.
-			typeof(NonBinMathBase).GetField("differentVectSizeBehavior", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.SetValue(null, UndefinedDifferentSize.ThrowException);
+			typeof(NonBinMathBase).GetField("differentVectSizeBehavior", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.SetValue(null, UndefinedDifferentSize.DoNotCalculate);
 			try
 			{
 				Channel chDiff = ch1 - ch2;

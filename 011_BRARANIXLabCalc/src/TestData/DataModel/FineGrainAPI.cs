@@ -72,11 +72,11 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Test t = new Test("MyTest");
             Section s = new Section("mySection");
             t.Sections.Add(s);
-            Channel ch = new Channel("myChannel", "g", DataType.CodSecFloat, "my channel");
+            Channel ch = new Channel("myChannel", "g", DataType.Double, "my channel");
             t.Sections[0].Channels.Add(ch);
             var testVector = new Vector<double>(new[] { 10.1d, 11, 20 });
             ch.Vector = testVector;
-            var ch2 = new Channel("myChannel2", "kg", DataType.CodSecFloat, "my channel 2");
+            var ch2 = new Channel("myChannel2", "kg", DataType.Double, "my channel 2");
             t.Sections["mySection"].Channels.Add(ch2);
 
             // act
@@ -104,9 +104,9 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Section s2 = new Section("mySection2");
             t.Sections.Add(s1);
             t.Sections.Add(s2);
-            Channel ch = new Channel("myChannel", "g", DataType.CodSecFloat, "my channel");
+            Channel ch = new Channel("myChannel", "g", DataType.Double, "my channel");
             t.Sections[0].Channels.Add(ch);
-            Channel ch2 = new Channel("myChannel2", "kg", DataType.CodSecFloat, "my channel 2");
+            Channel ch2 = new Channel("myChannel2", "kg", DataType.Double, "my channel 2");
             t.Sections["mySection"].Channels.Add(ch2);
 
             // act
@@ -128,7 +128,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Test t = new Test("MyTest");
             Section s = new Section("mySection");
             t.Sections.Add(s);
-            Channel ch = new Channel("myChannel", "g", DataType.CodSecFloat, "my channel");
+            Channel ch = new Channel("myChannel", "g", DataType.Double, "my channel");
             t.Sections[0].Channels.Add(ch);
             var testVector = new Vector<double>(new[] { 10.1d, 11, 20 });
             ch.Vector = testVector;
@@ -155,15 +155,15 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             Test t = new Test("MyTest");
             Section s = new Section("mySection");
             t.Sections.Add(s);
-            Channel ch = new Channel("myChannel", "g", DataType.CodSecFloat, "my channel");
+            Channel ch = new Channel("myChannel", "g", DataType.Double, "my channel");
             t.Sections[0].Channels.Add(ch);
             var testVector = new Vector<double>(new[] { 10.1d, 10.2, 10.3 });
             ch.Vector = testVector;
-            var ch2 = new Channel("myChannel2", "kg", DataType.CodSecFloat, "my channel 2");
+            var ch2 = new Channel("myChannel2", "kg", DataType.Double, "my channel 2");
             t.Sections["mySection"].Channels.Add(ch2);
             var testVector2 = new Vector<double>(new[] { 20.1d, 20.2, 20.3 });
             t.Sections["mySection"].Channels["myChannel2"].Vector = testVector2;
-            var ch3 = new Channel("myChannel3", "kg", DataType.CodSecFloat, "my channel 3");
+            var ch3 = new Channel("myChannel3", "kg", DataType.Double, "my channel 3");
             t.Sections["mySection"].Channels.Add(ch3);
             var testVector3 = new Vector<double>(new[] { 30.1d, 30.2, 30.3 });
             t.Sections["mySection"].Channels["myChannel3"].Vector = testVector3;
@@ -188,7 +188,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             t.MaximumChunkSize = 3;
             Section s = new Section("mySection");
             t.Sections.Add(s);
-            Channel ch = new Channel("myChannel", "g", DataType.CodSecFloat, "my channel");
+            Channel ch = new Channel("myChannel", "g", DataType.Double, "my channel");
             t.Sections[0].Channels.Add(ch);
             var testVector = new Vector<double>(new[] { 10.1d, 10.2, 10.3, 10.4 });
             ch.Vector = testVector;

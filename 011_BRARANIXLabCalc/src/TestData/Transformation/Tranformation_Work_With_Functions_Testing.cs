@@ -1,6 +1,5 @@
 using BRARANIX.LabCalc.Equation.Library;
 using BRARANIX.LabCalc.TestData.DataModel;
-using BRARANIX.LabCalc.TestData.DataProviders.Transformation.UnitDataProvider;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using System.Globalization;
 using System.Threading;
@@ -106,10 +105,10 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var vector = new Vector<bool>(true, false);
             var result = default(object);
 
-            // DataType.BIN is the target type, and the result keeps the input container: a Vector
+            // DataType.Boolean is the target type, and the result keeps the input container: a Vector
             // in gives a Vector out. An empty or whitespace error string means the conversion
             // succeeded.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.BIN); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Boolean); // default format, current culture
 
             // The returned error text is passed as the assert message, so a failure shows the
             // service's own reason.
@@ -128,7 +127,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
 
             // An array input must come back as a bool[], not as a Vector. The cast below depends
             // on that container rule.
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.BIN); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Boolean); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -146,7 +145,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // default format, current culture
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.BIN);
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Boolean);
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -161,7 +160,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { "True", "False" };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.BIN); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Boolean); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -177,7 +176,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // Any non-zero double maps to true, so 23.6 gives true.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.BIN); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Boolean); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -192,7 +191,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12.5, 23.6 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.BIN); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Boolean); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -208,7 +207,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // For int to bool, 0 maps to false and 1 to true.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.BIN); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Boolean); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -223,7 +222,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 1, 0 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.BIN); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Boolean); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -245,7 +244,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // default format, current culture
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.FLT);
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Double);
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -261,7 +260,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { "12.5", "23,6" };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.FLT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Double); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -281,7 +280,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // Ints widen to doubles without change: 23 becomes 23.0.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.FLT); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Double); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -300,7 +299,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12, 23 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.FLT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Double); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -316,7 +315,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // false converts to 0.0, the numeric form of bool.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.FLT); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Double); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -331,7 +330,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { true, false };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.FLT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Double); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -348,7 +347,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
 
             // A double-to-double conversion must return the values unchanged, so 23.6 is compared
             // exactly.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.FLT); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Double); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -363,7 +362,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12.5, 23.6 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.FLT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Double); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -379,7 +378,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // false converts to 0 when the target is INT.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.INT); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -394,7 +393,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { true, false };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -409,7 +408,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var vector = new Vector<double>(12.5, 23.6);
             var result = default(object);
 
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.INT); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -427,7 +426,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12.5, 23.6 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -444,7 +443,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // An int-to-int conversion must pass the values through unchanged.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.INT); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -459,7 +458,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12, 23 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -475,7 +474,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // Integer strings parse to ints, so "23" becomes 23.
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -490,7 +489,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { "12", "23" };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -509,7 +508,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
 
             // With no format and no culture given, 3.6 must still print as "3.6" with a dot. The
             // default output is invariant, not the machine culture.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.STR); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.String); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -525,7 +524,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // The array form must give the same dot-separated "3.6" by default.
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.STR); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.String); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -542,7 +541,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
 
             // The format "0.000" forces three decimals: 3.6 becomes "3.600". Invariant culture
             // keeps the dot.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.STR, CultureInfo.InvariantCulture, "0.000");
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.String, CultureInfo.InvariantCulture, "0.000");
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -557,7 +556,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12.5, 3.6 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.STR, CultureInfo.InvariantCulture, "0.000");
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.String, CultureInfo.InvariantCulture, "0.000");
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -574,7 +573,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
 
             // The same format under de-DE gives a comma, "3,600". The culture argument controls
             // the separator while the format controls the number of digits.
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.STR, CultureInfo.GetCultureInfo("de-DE"), "0.000");
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.String, CultureInfo.GetCultureInfo("de-DE"), "0.000");
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -589,7 +588,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12.5, 3.6 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.STR, CultureInfo.GetCultureInfo("de-DE"), "0.000");
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.String, CultureInfo.GetCultureInfo("de-DE"), "0.000");
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -606,7 +605,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
 
             // A culture without a format uses the shortest form with that culture's separator: 3.6
             // becomes "3,6" in de-DE.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.STR, CultureInfo.GetCultureInfo("de-DE"));
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.String, CultureInfo.GetCultureInfo("de-DE"));
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -621,7 +620,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12.5, 3.6 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.STR, CultureInfo.GetCultureInfo("de-DE"));
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.String, CultureInfo.GetCultureInfo("de-DE"));
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -637,7 +636,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // Ints have no decimal separator, so "3" is the same in any culture.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.STR); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.String); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -652,7 +651,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12, 3 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.STR); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.String); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -668,7 +667,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // A string-to-string conversion must return the text unchanged.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.STR); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.String); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -683,7 +682,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { "12", "3" };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.STR); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.String); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -700,7 +699,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
 
             // Booleans format as "True" and "False", which is the same text the string-to-bool
             // tests parse back.
-            var error = TypeCastServices.Convert(vector, DataType.BLN, out result, DataType.STR); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.String); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -715,7 +714,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { true, false };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.BLN, out result, DataType.STR); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.String); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");

@@ -26,7 +26,7 @@ namespace BRARANIX.LabCalc
             EL = new Equation.Library.StorageXML.CalcsetDefinition();
             // Connect reports failure as a non-empty message rather than by throwing, so the
             // message is turned into an exception to stop the test.
-            var result = EL.Connect(Constants_IT.XML_file_SyntaxExample_CS, false);
+            var result = Equation.BehindLicenceCheck.Connect(EL, Constants_IT.XML_file_SyntaxExample_CS, false);
             if (!string.IsNullOrWhiteSpace(result))
             {
                 throw new ApplicationException(result);
@@ -45,7 +45,7 @@ namespace BRARANIX.LabCalc
             Assert.AreEqual("VectorCondition", parser[1]);
             Assert.AreEqual("Input_C(0)_bigger_Constants_Zero", parser[2]);
             Assert.AreEqual("Input_A( i)_bigger_Input_B( i)", parser[3]);
-            Assert.AreEqual(ELtagsInXML.IsCondition, parser.EntityType);
+            Assert.AreEqual(ELtagsInXML.cond, parser.EntityType);
 
             string recoveryURI = parser.ToString();
             Assert.AreEqual(uri, recoveryURI);
@@ -57,18 +57,18 @@ namespace BRARANIX.LabCalc
             Initialize();
 
             String[] names;
-            EL.GetPropertyNames(EquationEntity.Section, TestData.Cache.PropertyKind.ALL, out names);
+            EL.GetPropertyNames(EquationEntity.Section, TestData.Cache.PropertyKind.All, out names);
             // The expected counts are tied to the SyntaxExample_CS sample file and change if that
             // file or the property set changes.
             Assert.AreEqual(15, names.Length);
 
-            EL.GetPropertyNames(EquationEntity.Chapter, TestData.Cache.PropertyKind.ALL, out names);
+            EL.GetPropertyNames(EquationEntity.Section, TestData.Cache.PropertyKind.All, out names);
             Assert.AreEqual(5, names.Length);
 
-            EL.GetPropertyNames(EquationEntity.IsCondition, TestData.Cache.PropertyKind.ALL, out names);
+            EL.GetPropertyNames(EquationEntity.Condition, TestData.Cache.PropertyKind.All, out names);
             Assert.AreEqual(7, names.Length);
 
-            EL.GetPropertyNames(EquationEntity.TableOfTest, TestData.Cache.PropertyKind.ALL, out names);
+            EL.GetPropertyNames(EquationEntity.Channel, TestData.Cache.PropertyKind.All, out names);
             Assert.AreEqual(7, names.Length);
         }
 
@@ -79,7 +79,7 @@ namespace BRARANIX.LabCalc
             EquationPropertyValue[] properties;
 
             // An empty path asks for the properties of the calculation set itself.
-            EL.GetProperties("", TestData.Cache.PropertyKind.GENERAL, out properties);
+            EL.GetProperties("", TestData.Cache.PropertyKind.All, out properties);
             var tags = Array.Find(properties, p => p.Name == "Tags");
             var OutputName = Array.Find(properties, p => p.Name == "OutputName");
             Assert.AreNotEqual(OutputName, null, "cannot find outputName");
@@ -103,7 +103,7 @@ namespace BRARANIX.LabCalc
             Initialize();
 
             EquationPropertyValue[] properties;
-            EL.GetProperties("/[sect]Conditional/[ch]VectorCondition", TestData.Cache.PropertyKind.LIMITS, out properties);
+            EL.GetProperties("/[sect]Conditional/[ch]VectorCondition", TestData.Cache.PropertyKind.Scalar, out properties);
 
             var dataTypeProperty = Array.Find(properties, p => p.Name == "DataType");
             var tags = Array.Find(properties, p => p.Name == "Tags");

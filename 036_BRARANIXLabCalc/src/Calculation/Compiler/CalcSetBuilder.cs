@@ -832,11 +832,11 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                             temp = @"""{" + patternChannel.Section.Name + ":" + patternChannel.Name + @"}"", Wildcard" + patternChannel.ChannelNameInVb;
                             sbPatternedValues2.AppendLine(temp);
                         }
-                        // Drops the trailing "\r\n" that AppendLine left after the last pair. If
-                        // wildcards is empty, Length would be set to -2 and throw, so a patterned
+                        // Drops the line break that AppendLine left after the last pair. If
+                        // wildcards is empty, Length would be set below 0 and throw, so a patterned
                         // channel needs at least one wildcard in its section.
-                        sbPatternedValues.Length = sbPatternedValues.Length - 2;
-                        sbPatternedValues2.Length = sbPatternedValues2.Length - 2;
+                        sbPatternedValues.Length = sbPatternedValues.Length - System.Environment.NewLine.Length;
+                        sbPatternedValues2.Length = sbPatternedValues2.Length - System.Environment.NewLine.Length;
                         stencil.Variables[CodeStencils.VariablesName.ListPatternedKeyValue] = sbPatternedValues.ToString();
                         stencil.Variables[CodeStencils.VariablesName.ListPatternedKeyValue2] = sbPatternedValues2.ToString();
                         var blockTemp = stencil.FillWithVariables(CodeStencils.StencilNames.Section_PatternedChannelName);

@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Text;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LabCalc.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BRARANIX.LabCalc.Unit.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("BRARANIX.LabCalc.Integration.Tests")]
 
 namespace BRARANIX.LabCalc.Calculation.Compiler
 {

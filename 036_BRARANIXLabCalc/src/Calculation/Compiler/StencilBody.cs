@@ -47,10 +47,10 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
       // returns an empty string.
       if (String.IsNullOrWhiteSpace(body)) return;
 
-      // Lines are split only on Environment.NewLine, which is "\n" under Mono on Linux (the stencil
-      // files have LF line ends). A file with other line ends reads as one line and fails the
-      // header check below.
-      var linesFull = body.Split(new [] { System.Environment.NewLine}, StringSplitOptions.None);
+      // Lines are split on "\r\n" and on Environment.NewLine, which is "\n" under Mono on Linux
+      // (the stencil files have LF line ends). A file with other line ends reads as one line and
+      // fails the header check below.
+      var linesFull = body.Split(new [] { "\r\n", System.Environment.NewLine}, StringSplitOptions.None);
       if (linesFull == null || linesFull.Length < 2)
       {
         throw new Exception(BRARANIX.LabCalc.Environment.Localizaton.Strings.Stencil_is_so_short_No_header_found);
@@ -95,7 +95,8 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
         {
           data.Append(line);
           // No line break is added after the last line, so the body does not end with a newline.
-          if(i < linesFull.Length-1)data.AppendLine();
+          // The body uses "\r\n", as the filled output does, whatever Environment.NewLine is.
+          if(i < linesFull.Length-1)data.Append("\r\n");
         }
       }
       // A stencil without a blank line after its header, or with nothing after that blank line, is
@@ -133,7 +134,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
         return Body;
       }
 
-      string[] lines = Body.Split(new[] { System.Environment.NewLine }, StringSplitOptions.None);
+      string[] lines = Body.Split(new[] { "\r\n", System.Environment.NewLine }, StringSplitOptions.None);
       if (lines == null || lines.Length==0) return String.Empty;
 
       foreach (var placeHolderVariables in UsedVariables)

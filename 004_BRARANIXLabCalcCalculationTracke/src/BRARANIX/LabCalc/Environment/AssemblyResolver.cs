@@ -1,3 +1,5 @@
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LabCalc.Tests")]
+
 namespace BRARANIX.LabCalc.Environment
 {
     using System;
@@ -22,7 +24,7 @@ namespace BRARANIX.LabCalc.Environment
         /// <summary>
         /// Holds-on paths to assemblies.
         /// </summary>
-        public static readonly List<string> PathsToAssemblies = new List<string> { @"Binary\Shared\CustomMath\", @"Binary\Shared\", @"Binary\" };
+        public static readonly List<string> PathsToAssemblies = new List<string> { Path.Combine("Binary", "Shared", "CustomMath") + Path.DirectorySeparatorChar, Path.Combine("Binary", "Shared") + Path.DirectorySeparatorChar, "Binary" + Path.DirectorySeparatorChar };
         #endregion
 
         /// <summary>
@@ -64,7 +66,7 @@ namespace BRARANIX.LabCalc.Environment
                 {
                     // Each assignment inserts a new entry at the front; setting it twice leaves
                     // both folders in the list, the latest one searched first.
-                    PathsToAssemblies.Insert(0, @"Data\" + value + @"\");
+                    PathsToAssemblies.Insert(0, Path.Combine("Data", value) + Path.DirectorySeparatorChar);
                 }
             }
         }

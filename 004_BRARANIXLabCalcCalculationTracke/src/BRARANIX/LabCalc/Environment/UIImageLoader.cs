@@ -20,13 +20,11 @@ namespace BRARANIX.LabCalc.Environment
             // every icon file that fails to load.
             imageList.Images.Clear();
 
-            // The folder is appended without a separator, so exeFolder must already end with a
-            // backslash.
-            String iconFileFolder = exeFolder + "Ico\\";
+            String iconFileFolder = System.IO.Path.Combine(exeFolder, "Ico");
 
             foreach (String imageName in imageNames)
             {
-                String imageFile = iconFileFolder + imageName;
+                String imageFile = System.IO.Path.Combine(iconFileFolder, imageName);
                 try
                 {
                     // Each image is keyed by its file name, so widgets can look it up by the same
@@ -55,10 +53,8 @@ namespace BRARANIX.LabCalc.Environment
 
             try
             {
-                // BaseDirectory ends with a separator, so "Ico" lands directly under the
-                // application folder.
-                String iconFileFolder = AppDomain.CurrentDomain.BaseDirectory + "Ico\\";
-                String iconFile = iconFileFolder + iconFileName;
+                String iconFileFolder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ico");
+                String iconFile = System.IO.Path.Combine(iconFileFolder, iconFileName);
 
                 iconObject = new System.Drawing.Icon(iconFile);
             }

@@ -532,8 +532,9 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                     return string.Format(Strings.CopyToClipboardFailed, errorMessage);
                 }
 
-                // Data object will serialize ClipBoardEquationLibraryStorage class only and can not serialize class derived of ClipBoardEquationLibraryStorage
-                Clipboard.SetDataObject(new ClipBoardEquationLibraryStorage(xmlversion, uris));
+                // Data object will serialize ClipBoardEquationLibraryStorage class only and can not serialize class derived of ClipBoardEquationLibraryStorage.
+                // The DataObject is made here: Mono's clipboard registers no format for a bare object.
+                Clipboard.SetDataObject(new DataObject(new ClipBoardEquationLibraryStorage(xmlversion, uris)));
             }
             catch (Exception ex)
             {

@@ -11,6 +11,8 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         /// <summary>The parser's integer code of the expression, cast to EquationExpressionType.</summary>
         int ExpressionType { get; }
 
+        bool IsEquation { get; }
+
         IList<ParserChannel> UsedChannels { get; }
 
         IList<Function> UsedFunctions { get; }

@@ -129,7 +129,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
             int[] value = null;
             // Null input is an error, unlike empty or whitespace input, which is treated as "no
             // slices" with no error.
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(null, ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(null, out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -138,7 +138,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         public void TryGetSliceDescriptorsValue_EmptyString_NoValues()
         {
             int[] value = null;
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(string.Empty, ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam(string.Empty, out value);
             Assert.AreEqual(string.Empty, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -147,7 +147,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         public void TryGetSliceDescriptorsValue_WhitespaceString_NoValues()
         {
             int[] value = null;
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("   ", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("   ", out value);
             Assert.AreEqual(string.Empty, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -157,7 +157,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         {
             int[] value = null;
             // Values must be enclosed in parentheses; a bare number is rejected.
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("5", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("5", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -168,7 +168,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
             int[] value = null;
             // Even a well-formed pair can be rejected on its values, so the check covers the
             // numbers themselves and not only the syntax.
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,8)", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,8)", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -177,7 +177,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         public void TryGetSliceDescriptorsValue_OneWrongValue_Error()
         {
             int[] value = null;
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(9)", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(9)", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -186,7 +186,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         public void TryGetSliceDescriptorsValue_TwoValuesWithoutBrackets_PositiveIndex_PositiveOffset_Error()
         {
             int[] value = null;
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("2,8", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("2,8", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -197,7 +197,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
             int[] value = null;
             // Negative numbers in either position, and a zero in the second position, are
             // rejected.
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(-2,-8)", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(-2,-8)", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -206,7 +206,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         public void TryGetSliceDescriptorsValue_TwoValues_PositiveIndex_NegativeOffset_Error()
         {
             int[] value = null;
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,-8)", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,-8)", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -215,7 +215,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         public void TryGetSliceDescriptorsValue_TwoValues_PositiveIndex_ZeroOffset_Error()
         {
             int[] value = null;
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,0)", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,0)", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -226,7 +226,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
             int[] value = null;
             // Any stray character or empty element between the parentheses makes the whole input
             // invalid, with no partial result kept.
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("({2,1)", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("({2,1)", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -235,7 +235,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         public void TryGetSliceDescriptorsValue_ManyCommas_Error()
         {
             int[] value = null;
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,,1)", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,,1)", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -244,7 +244,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         public void TryGetSliceDescriptorsValue_ManyCommas2_Error()
         {
             int[] value = null;
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,1,)", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("(2,1,)", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -254,7 +254,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         {
             int[] value = null;
             // Only round parentheses are accepted as delimiters; square and curly braces fail.
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("[2,1]", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("[2,1]", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }
@@ -263,7 +263,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Tests
         public void TryGetSliceDescriptorsValue_WrongCurlyBraces_Error()
         {
             int[] value = null;
-            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("{2,1}", ref value);
+            var error = CommandLineHelpers.TryGetSliceDescriptorValuesFromParam("{2,1}", out value);
             Assert.AreEqual(Strings.WrongSliceValues, error);
             Assert.AreEqual(0, value.Length);
         }

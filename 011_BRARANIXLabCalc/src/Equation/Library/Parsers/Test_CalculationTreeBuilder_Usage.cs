@@ -43,9 +43,9 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
 							"_Instance_"
 						}, true));
 				// The expression parser factory must exist before the mockup tree is built.
-				Core.Instance.ConstructExpressionParserFactory();
+				Core.Instance.ConstructExpressionParserFactory(null);
 
-				CalculationTreeBuilder.MockupTree.LayeredMockupTree(ref equationStorage);
+				CalculationTreeBuilder.MockupTree.LayeredMockupTree(out equationStorage);
 				// Refresh comes after the layered mockup is filled so the storage reflects the
 				// sections and channels just added.
 				equationStorage.Refresh();
@@ -129,17 +129,17 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
 			string expectedtreeStructureXml = string.Empty;
 			// Test data is found two folders above the working directory, which assumes the usual
 			// bin\<configuration> output layout.
-			String path = Path.GetFullPath(System.Environment.CurrentDirectory + "\\..\\..\\") + "Data\\";
-			string calcsetXmlFile = path
-			                        + "IntegrationTest\\CalculationSets\\HDDT_Demo_CS\\XML\\HDDT_Demo_CS.xml";
-			string equationFile =
+			String path = Path.Combine(Path.GetFullPath(Path.Combine(System.Environment.CurrentDirectory, "..", "..")), "Data");
+			string calcsetXmlFile = Path.Combine(path
+			                        , "IntegrationTest", "CalculationSets", "HDDT_Demo_CS", "XML", "HDDT_Demo_CS.xml");
+			string equationFile = Path.Combine(
 					path
-					+ "IntegrationTest_ChassisDynoEU\\CalculationLibrary\\Standard\\ChassisDynoEU_EL.xml";
+					, "IntegrationTest_ChassisDynoEU", "CalculationLibrary", "Standard", "ChassisDynoEU_EL.xml");
 
 			// Set up Equation Library
 			EquationLibrary library = new EquationLibrary();
 
-			library.Connect(equationFile, false);
+			BehindLicenceCheck.Connect(library, equationFile, false);
 			// Connect must run before GetEquationStorage, which reads from the connected library.
 			DataModel.EquationStorage storage = DataModel.EquationStorage.GetEquationStorage(library, Core.Instance);
 
@@ -184,62 +184,62 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
 			outputChannels.Add("TestResults:TimeOfDay.Recorder.Begin.Abs");
 
 			// Each OutputChannel repeats a name from outputChannels with its data type and unit;
-			// pattern channels also carry PatternPermutationType.Modal.
+			// pattern channels also carry PatternPermutationType.All.
 			List<OutputChannel> outputValues = new List<OutputChannel>
       {
-        new OutputChannel("PhaseResultsFromCycleResults:Time.Quantum", DataType.Physical, "s"),
-        new OutputChannel("PhaseResultsFromCycleResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Physical,
-                          "ppm", PatternPermutationType.Modal),
-        new OutputChannel("PhaseResultsFromCycleResults:Distance.Dyno", DataType.Physical, "m"),
-        new OutputChannel("PhaseResultsFromCycleResults:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Physical,
-                          "g", PatternPermutationType.Modal),
-        new OutputChannel("PhaseResultsFromCycleResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Physical,
-                          "g/km", PatternPermutationType.Modal),
-        new OutputChannel("PhaseResultsFromPhaseDevices:Factor.Dilution", DataType.Physical, "1"),
-        new OutputChannel("PhaseResultsFromPhaseDevices:Conc.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Physical, "ppm",
-                          PatternPermutationType.Modal),
-        new OutputChannel("PhaseResultsFromPhaseDevices:Mass.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Physical, "g",
-                          PatternPermutationType.Modal),
-        new OutputChannel("PhaseResultsFromPhaseDevices:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Physical,
-                          "g/km", PatternPermutationType.Modal),
-        new OutputChannel("TestResults:Factor.Dilution", DataType.Physical, "1"),
-        new OutputChannel("TestResults:Conc.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Physical, "ppm",
-                          PatternPermutationType.Modal),
-        new OutputChannel("TestResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Physical,
-                          "ppm", PatternPermutationType.Modal),
-        new OutputChannel("TestResults:Distance.Dyno", DataType.Physical, "m"),
-        new OutputChannel("TestResults:Mass.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Physical, "g",
-                          PatternPermutationType.Modal),
-        new OutputChannel("TestResults:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Physical, "g",
-                          PatternPermutationType.Modal),
-        new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Physical, "g/km",
-                          PatternPermutationType.Modal),
-        new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Physical,
-                          "g/km", PatternPermutationType.Modal),
-        new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag.Weighted", DataType.Physical, "g/km",
-                          PatternPermutationType.Modal),
-        new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}.Weighted", DataType.Physical,
-                          "g/km", PatternPermutationType.Modal),
-        new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.Begin.Abs", DataType.Physical, "s"),
-        new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.End.Abs", DataType.Physical, "s"),
-        new OutputChannel("PhaseResultsFromCycleResults:Date.Recorder.Begin.Abs", DataType.Text, "YYYY/MM/DD"),
-        new OutputChannel("PhaseResultsFromCycleResults:TimeOfDay.Recorder.Begin.Abs", DataType.Text, "HH:MM:SS.SSS"),
-        new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.Begin.Abs", DataType.Physical, "s"),
-        new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.End.Abs", DataType.Physical, "s"),
-        new OutputChannel("PhaseResultsFromPhaseDevices:Date.Recorder.Begin.Abs", DataType.Text, "YYYY/MM/DD"),
-        new OutputChannel("PhaseResultsFromPhaseDevices:TimeOfDay.Recorder.Begin.Abs", DataType.Text, "HH:MM:SS.SSS"),
-        new OutputChannel("TestResults:Time.Recorder.Begin.Abs", DataType.Physical, "s"),
-        new OutputChannel("TestResults:Time.Recorder.End.Abs", DataType.Physical, "s"),
-        new OutputChannel("TestResults:Date.Recorder.Begin.Abs", DataType.Text, "YYYY/MM/DD"),
-        new OutputChannel("TestResults:TimeOfDay.Recorder.Begin.Abs", DataType.Text, "HH:MM:SS.SSS")
+        new OutputChannel("PhaseResultsFromCycleResults:Time.Quantum", DataType.Double, "s"),
+        new OutputChannel("PhaseResultsFromCycleResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double,
+                          "ppm", PatternPermutationType.All),
+        new OutputChannel("PhaseResultsFromCycleResults:Distance.Dyno", DataType.Double, "m"),
+        new OutputChannel("PhaseResultsFromCycleResults:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double,
+                          "g", PatternPermutationType.All),
+        new OutputChannel("PhaseResultsFromCycleResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double,
+                          "g/km", PatternPermutationType.All),
+        new OutputChannel("PhaseResultsFromPhaseDevices:Factor.Dilution", DataType.Double, "1"),
+        new OutputChannel("PhaseResultsFromPhaseDevices:Conc.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "ppm",
+                          PatternPermutationType.All),
+        new OutputChannel("PhaseResultsFromPhaseDevices:Mass.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "g",
+                          PatternPermutationType.All),
+        new OutputChannel("PhaseResultsFromPhaseDevices:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double,
+                          "g/km", PatternPermutationType.All),
+        new OutputChannel("TestResults:Factor.Dilution", DataType.Double, "1"),
+        new OutputChannel("TestResults:Conc.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "ppm",
+                          PatternPermutationType.All),
+        new OutputChannel("TestResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double,
+                          "ppm", PatternPermutationType.All),
+        new OutputChannel("TestResults:Distance.Dyno", DataType.Double, "m"),
+        new OutputChannel("TestResults:Mass.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "g",
+                          PatternPermutationType.All),
+        new OutputChannel("TestResults:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double, "g",
+                          PatternPermutationType.All),
+        new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "g/km",
+                          PatternPermutationType.All),
+        new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double,
+                          "g/km", PatternPermutationType.All),
+        new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag.Weighted", DataType.Double, "g/km",
+                          PatternPermutationType.All),
+        new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}.Weighted", DataType.Double,
+                          "g/km", PatternPermutationType.All),
+        new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.Begin.Abs", DataType.Double, "s"),
+        new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.End.Abs", DataType.Double, "s"),
+        new OutputChannel("PhaseResultsFromCycleResults:Date.Recorder.Begin.Abs", DataType.String, "YYYY/MM/DD"),
+        new OutputChannel("PhaseResultsFromCycleResults:TimeOfDay.Recorder.Begin.Abs", DataType.String, "HH:MM:SS.SSS"),
+        new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.Begin.Abs", DataType.Double, "s"),
+        new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.End.Abs", DataType.Double, "s"),
+        new OutputChannel("PhaseResultsFromPhaseDevices:Date.Recorder.Begin.Abs", DataType.String, "YYYY/MM/DD"),
+        new OutputChannel("PhaseResultsFromPhaseDevices:TimeOfDay.Recorder.Begin.Abs", DataType.String, "HH:MM:SS.SSS"),
+        new OutputChannel("TestResults:Time.Recorder.Begin.Abs", DataType.Double, "s"),
+        new OutputChannel("TestResults:Time.Recorder.End.Abs", DataType.Double, "s"),
+        new OutputChannel("TestResults:Date.Recorder.Begin.Abs", DataType.String, "YYYY/MM/DD"),
+        new OutputChannel("TestResults:TimeOfDay.Recorder.Begin.Abs", DataType.String, "HH:MM:SS.SSS")
       };
 
 			//alternate outputChannel test
 			List<OutputChannel> outputValues2 = new List<OutputChannel>
       {
-          new OutputChannel("PhaseResultsFromCycleResults:Time.Quantum", DataType.Physical, "s"),
-          new OutputChannel("PhaseResultsFromCycleResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Physical,
-                          "ppm", PatternPermutationType.Modal)
+          new OutputChannel("PhaseResultsFromCycleResults:Time.Quantum", DataType.Double, "s"),
+          new OutputChannel("PhaseResultsFromCycleResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double,
+                          "ppm", PatternPermutationType.All)
      };
 
 			// The context gets a null first argument and an absolute output path on drive D.

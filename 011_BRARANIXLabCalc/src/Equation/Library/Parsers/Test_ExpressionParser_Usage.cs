@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using BRARANIX.LabCalc.Equation.Library.Intents;
 using BRARANIX.LabCalc.Equation.Library.DataModel;
 
 namespace BRARANIX.LabCalc.Equation.Library.Parsers
@@ -27,10 +26,10 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
                                         {
                                             Path.GetFullPath(
                                                 Path.Combine(System.Environment.CurrentDirectory,
-                                                             @"..\..\Binary\Shared\NativeMath\BRARANIX.LabCalc.Equation.Math.Native.dll")),
+                                                             "..", "..", "Binary", "Shared", "NativeMath", "BRARANIX.LabCalc.Equation.Math.Native.dll")),
                                             Path.GetFullPath(
                                                 Path.Combine(System.Environment.CurrentDirectory,
-                                                             @"..\..\Data\_Instance_\CalculationLibrary\CustomMath\BRARANIX.LabCalc.Equation.Math.Custom.dll"))
+                                                             "..", "..", "Data", "_Instance_", "CalculationLibrary", "CustomMath", "BRARANIX.LabCalc.Equation.Math.Custom.dll"))
                                         }, BRARANIX.LabCalc.Environment.Core.Instance);
         }
 
@@ -48,7 +47,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             var parser = new ExpressionParserFactory().CreateExpressionParser(BRARANIX.LabCalc.Environment.Core.Instance, string.Empty);
             // The second argument is passed as true in both normalization tests. Its effect is not
             // exercised here with false.
-            Assert.IsTrue(parser.NormalizeExpressionForVB(expressionText, true, ref errors).Equals(expected));
+            Assert.IsTrue(parser.NormalizeExpressionForVB(expressionText, true, out errors).Equals(expected));
         }
 
         [TestMethod]
@@ -61,7 +60,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             // Only the first ":" of each channel, the section separator, turns into ".".
             string expected = "BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.INTEG(OnlineResultsPatterned.Conc_Attributes_Comp_Dot_Wet_FTIR_Attributes_Probe_Shift * OnlineResultsPatterned.Factor_Dot_MassFlow_Weight_FTIR_Attributes_Probe)";
             var parser = new ExpressionParserFactory().CreateExpressionParser(BRARANIX.LabCalc.Environment.Core.Instance, string.Empty);
-            Assert.IsTrue(parser.NormalizeExpressionForVB(expressionText, true, ref errors).Equals(expected), errors);
+            Assert.IsTrue(parser.NormalizeExpressionForVB(expressionText, true, out errors).Equals(expected), errors);
         }
 
         [TestMethod]
@@ -73,7 +72,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             // an error, as the empty-errors assertion shows.
             string expected = "Trans_Dollar_'.tEng1FuelInlet";
             var parser = new ExpressionParserFactory().CreateExpressionParser(BRARANIX.LabCalc.Environment.Core.Instance, string.Empty);
-            string result = parser.NormalizeChannelIdentifierForVB(identifier, ref errors);
+            string result = parser.NormalizeChannelIdentifierForVB(identifier, out errors);
             Assert.IsTrue(string.IsNullOrEmpty(errors));
             Assert.IsTrue(result.Equals(expected));
         }
@@ -82,7 +81,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithFunctionsAndExpressions_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.MAX(Input:A(i)) + Input:B(i)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.MAX(Input:A(i)) + Input:B(i)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -94,7 +93,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithExpressionAndTermainateSymbols_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Input:A + Constants:Zero\r", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:A + Constants:Zero\r", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -106,7 +105,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithExpressionFunction_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Custom.TransformationFuncs.DEFINE1(12061, 1)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Custom.TransformationFuncs.DEFINE1(12061, 1)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -120,7 +119,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // A carriage return between the function name and its parenthesis is tolerated, and
             // the call is still found.
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS\r(Input:A + Constants:Zero)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS\r(Input:A + Constants:Zero)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -134,7 +133,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // Leading and trailing carriage returns and spaces are trimmed before classification.
             var parser = ExpressionParser.Parse(
-                "\r   BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Input:A + Constants:Zero)  \r", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+                "\r   BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Input:A + Constants:Zero)  \r", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -149,7 +148,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             // The second argument selects condition parsing, false, or equation parsing, true.
             // IsEquation mirrors that flag. The (0) index marks a scalar read, so the type remains
             // Equation.
-            var parser = ExpressionParser.Parse("Input:C(0) > Constants:Zero", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:C(0) > Constants:Zero", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -161,7 +160,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithVectorLogicalExpressions_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Input:A(i) > Input:B(i)", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:A(i) > Input:B(i)", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             // Any (i) index makes the whole condition a vector expression. Here both sides are
@@ -175,7 +174,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithScalarLogicalExpressions_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Input:A(0) > Input:B(0)", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:A(0) > Input:B(0)", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             // When every operand is indexed by (0), the condition is scalar and reports Equation.
@@ -188,7 +187,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithVectorandScalarLogicalExpressions_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Input:A(0) > Input:B(i)", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:A(0) > Input:B(i)", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             // A single (i) operand is enough. Mixing it with a scalar (0) operand still yields
@@ -203,7 +202,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         {
             string errors = String.Empty;
             // Quoted strings are literals and are not counted as channels.
-            var parser = ExpressionParser.Parse("Input:D + \"EPA\"", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:D + \"EPA\"", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -215,7 +214,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithDefault_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("DEFAULT", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("DEFAULT", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Default);
@@ -227,7 +226,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithElse_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("ELSE", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("ELSE", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Else);
@@ -241,7 +240,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // Empty input returns null rather than a parser. Errors are reported through the ref
             // parameter.
-            var parser = ExpressionParser.Parse(string.Empty, false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse(string.Empty, false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNull(parser);
         }
 
@@ -249,7 +248,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithFunctionRecursive_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Input:A)))", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Input:A)))", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -263,7 +262,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithFunctionRecursiveWithDifferentNumberOfParams_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.AVG(BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.AVG(BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.AVG(Input:A, 3)))", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.AVG(BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.AVG(BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.AVG(Input:A, 3)))", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -278,7 +277,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithFunction_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Input:A)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Input:A)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -290,7 +289,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithFunctionOfOptionalParametersNoOptionalArguments_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.POSITIVE(Input:A)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.POSITIVE(Input:A)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -304,7 +303,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // The optional second argument does not add a function entry. The count stays 1,
             // matching the call that omits it.
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.POSITIVE(Input:A, 12)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.POSITIVE(Input:A, 12)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -316,7 +315,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithEquationIncludingNothing_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Nothing", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Nothing", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             // A bare Nothing, a bare number and an array literal all report Vector for equations.
@@ -331,7 +330,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithConditionScalarIncludingNothing_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Input:A > Nothing", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:A > Nothing", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             // Nothing is not counted as a channel. Only Input:A is counted.
@@ -345,7 +344,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithConditionVectorIncludingNothing_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Input:A(i) > Nothing", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:A(i) > Nothing", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Vector);
@@ -358,7 +357,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithFunctionWithNothingArgument_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Nothing)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Nothing)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -373,7 +372,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // Constants are counted as channels in the same way as inputs: Input:A, Constants:PI
             // and Input:B give 3.
-            var parser = ExpressionParser.Parse("(-Input:A(0) - Constants:PI)/Input:B", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("(-Input:A(0) - Constants:PI)/Input:B", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -385,7 +384,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithSimpleExpressions_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Input:A * Input:B + 2.00", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:A * Input:B + 2.00", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -397,7 +396,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithAnOnlyExpression_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Constants:PI", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Constants:PI", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -409,7 +408,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithAnOnlyScalarExpression_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Constants:PI(0)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Constants:PI(0)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -421,7 +420,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithAnOnlyVectorExpression_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("Constants:PI(i)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Constants:PI(i)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             // For an equation with a single constant, the (i) index does not switch the type to
@@ -435,7 +434,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithSimpleNumericExpression_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("1 > 2", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("1 > 2", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -447,7 +446,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithSimpleStringExpression_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("\"EPA\" = \"EPA\"", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("\"EPA\" = \"EPA\"", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -459,7 +458,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithSimpleStringAndNumericExpression_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("1 = \"EPA\"", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("1 = \"EPA\"", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -471,7 +470,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithArrayOfDoubleValues_GetInfoAboutInputData()
         {
             string errors = string.Empty;
-            var parser = ExpressionParser.Parse("{ 1.1, 1.7, 2.3 }", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("{ 1.1, 1.7, 2.3 }", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             // A brace-enclosed array literal is a vector value and is not a pattern placeholder.
@@ -485,7 +484,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringWithDoubleValue_GetInfoAboutInputData()
         {
             string errors = string.Empty;
-            var parser = ExpressionParser.Parse("2.3", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("2.3", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Vector);
@@ -497,7 +496,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveComplexStandardStringWithDoubleValue_GetInfoAboutInputData()
         {
             string errors = string.Empty;
-            var parser = ExpressionParser.Parse("Input:D + 2.3", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:D + 2.3", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -509,7 +508,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveComplexLogicalStringWithDoubleValue_GetInfoAboutInputData()
         {
             string errors = string.Empty;
-            var parser = ExpressionParser.Parse("Input:D = \"EPA\"", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:D = \"EPA\"", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -521,7 +520,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveComplexLogicalStringWithNothing_GetInfoAboutInputData()
         {
             string errors = string.Empty;
-            var parser = ExpressionParser.Parse("Input:D = \"\"", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("Input:D = \"\"", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -583,7 +582,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveStringEquationAndChangeEquationInsideInstance_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Input:A)", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.ABS(Input:A)", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             // Re-parsing the same instance replaces its state entirely. The function and channel
             // from the first parse are not retained. This overload returns the error text instead
             // of using a ref parameter.
@@ -600,7 +599,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveComplexStringWithPatterns_GetInfoAboutInputData()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.INTEG(OnlineResultsPatterned:Conc_{Attributes:Comp}.Wet_FTIR_{Attributes:Probe}_Shift * OnlineResultsPatterned:Factor.MassFlow_Weight_FTIR_{Attributes:Probe})", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.INTEG(OnlineResultsPatterned:Conc_{Attributes:Comp}.Wet_FTIR_{Attributes:Probe}_Shift * OnlineResultsPatterned:Factor.MassFlow_Weight_FTIR_{Attributes:Probe})", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsTrue(parser.IsEquation);
             // An equation containing pattern placeholders reports Default as its type. The same
@@ -617,7 +616,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         public void Parse_GiveComplexStringWithPatterns_GetInfoAboutInputData2()
         {
             string errors = String.Empty;
-            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.INTEG(OnlineResultsPatterned:Conc_{Attributes:Comp}.Wet_FTIR_{Attributes:Probe}_Shift * OnlineResultsPatterned:Factor.MassFlow_Weight_FTIR_{Attributes:Probe}) > 0", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.INTEG(OnlineResultsPatterned:Conc_{Attributes:Comp}.Wet_FTIR_{Attributes:Probe}_Shift * OnlineResultsPatterned:Factor.MassFlow_Weight_FTIR_{Attributes:Probe}) > 0", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser);
             Assert.IsFalse(parser.IsEquation);
             Assert.IsTrue(parser.ExpressionType == ExpressionType.Equation);
@@ -632,7 +631,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // Although the name says otherwise, this asserts that a patterned channel is accepted
             // in a condition and that no error is reported.
-            Assert.IsNotNull(ExpressionParser.Parse("OnlineResultsPatterned:Conc_{Attributes:Comp}.Wet_FTIR_{Attributes:Probe} > Phase:A(0)", false, BRARANIX.LabCalc.Environment.Core.Instance, ref errors));
+            Assert.IsNotNull(ExpressionParser.Parse("OnlineResultsPatterned:Conc_{Attributes:Comp}.Wet_FTIR_{Attributes:Probe} > Phase:A(0)", false, BRARANIX.LabCalc.Environment.Core.Instance, out errors));
             Assert.IsTrue(string.IsNullOrEmpty(errors));
         }
 
@@ -642,7 +641,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // A placeholder may not begin the expression before any section prefix. Parsing fails
             // with an error.
-            Assert.IsNull(ExpressionParser.Parse("{Attributes:Comp}OnlineResultsPatterned_Conc", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors));
+            Assert.IsNull(ExpressionParser.Parse("{Attributes:Comp}OnlineResultsPatterned_Conc", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors));
             Assert.IsFalse(string.IsNullOrEmpty(errors));
         }
 
@@ -652,7 +651,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // The placeholder body must itself have the "Section:Name" form. "{AttributesComp}"
             // has no colon and is rejected.
-            Assert.IsNull(ExpressionParser.Parse("OnlineResults:Patterned_Conc_{AttributesComp}", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors));
+            Assert.IsNull(ExpressionParser.Parse("OnlineResults:Patterned_Conc_{AttributesComp}", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors));
             Assert.IsFalse(string.IsNullOrEmpty(errors));
         }
 
@@ -683,7 +682,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // Whitespace inside the braces around the section and name is ignored. "{ Attributes
             // :Comp      }" resolves the same as "{Attributes:Comp}".
-            var parser = ExpressionParser.Parse("OnlineResultsPatterned:Conc_{ Attributes :Comp      }.Wet_FTIR_{Attributes:Probe}_Shift", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("OnlineResultsPatterned:Conc_{ Attributes :Comp      }.Wet_FTIR_{Attributes:Probe}_Shift", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser, "ExpressionParser returned NULL.");
             Assert.IsTrue(string.IsNullOrEmpty(errors), "Error list is not empty (contains error messages).");
             Assert.IsTrue(parser.IsEquation, "Parsed expression is not an equation.");
@@ -699,7 +698,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             string errors = String.Empty;
             // Placeholders can form whole dot-separated segments and can be followed by an index.
             // The index is not treated as part of the placeholder.
-            var parser = ExpressionParser.Parse("ModeResultsFromContinuous:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}(i)/ModeResultsFromContinuous:Distance.Dyno(i)*1000", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("ModeResultsFromContinuous:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}(i)/ModeResultsFromContinuous:Distance.Dyno(i)*1000", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser, "ExpressionParser returned NULL.");
             Assert.IsTrue(string.IsNullOrEmpty(errors), "Error list is not empty (contains error messages).");
             Assert.IsTrue(parser.IsEquation, "Parsed expression is not an equation.");
@@ -714,7 +713,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         {
             string errors = String.Empty;
             // A literal numeric index after a placeholder is accepted just as (i) is.
-            var parser = ExpressionParser.Parse("ModeResultsFromContinuous:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}(12345345)/ModeResultsFromContinuous:Distance.Dyno(i)*1000", true, BRARANIX.LabCalc.Environment.Core.Instance, ref errors);
+            var parser = ExpressionParser.Parse("ModeResultsFromContinuous:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}(12345345)/ModeResultsFromContinuous:Distance.Dyno(i)*1000", true, BRARANIX.LabCalc.Environment.Core.Instance, out errors);
             Assert.IsNotNull(parser, "ExpressionParser returned NULL.");
             Assert.IsTrue(string.IsNullOrEmpty(errors), "Error list is not empty (contains error messages).");
             Assert.IsTrue(parser.IsEquation, "Parsed expression is not an equation.");
@@ -829,5 +828,16 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
                 Assert.IsTrue(expectedChannelsNames.Count == generatedChannelNames.Count && expectedChannelsNames.All(item => generatedChannelNames.ContainsKey(item)), "Permutation with PatternPermutationType.OneToOne failed. Expected channels names don`t equal generated channels names");
             }
         }
+    }
+
+    /// <summary>
+    /// The parser's integer codes (IExpressionParser.ExpressionType) under the names these tests use.
+    /// </summary>
+    internal static class ExpressionType
+    {
+        public const int Equation = (int)EquationExpressionType.EquationRegular;
+        public const int Vector = (int)EquationConditionType.LogicalExpressionVector;
+        public const int Default = (int)EquationConditionType.Default;
+        public const int Else = (int)EquationConditionType.Else;
     }
 }

@@ -30,7 +30,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         {
             StubCoreInitializer.SetLogger(null);
             StubCoreInitializer.SetUnitProvider(new StubUnitProvider(""));
-            StubCoreInitializer.SetCalculationTrackerProvider(new ProxyCalculationTrackerClient(ApplicationType.LabCalc, "", "", "", "", "", LogLevel.Warning));
+            StubCoreInitializer.SetCalculationTrackerProvider(new ProxyCalculationTrackerClient(ApplicationType.CalculatorGeneric, "", "", "", "", "", LogLevel.Warning));
             // 36 ordinals in three runs of 12 define bins 1, 2 and 3. A 36-element input therefore
             // splits as elements 0–11, 12–23 and 24–35, and each statistic returns three values.
             int[] ordinalNumbers = new []{1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3};
@@ -39,7 +39,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             // found, the null-conditional call does nothing and the previous behaviour for
             // differently sized vectors stays in effect. The field is static, so the value
             // persists across tests in the same process.
-            typeof (NonBinMathBase).GetField("differentVectSizeBehavior", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, UndefinedDifferentSize.CrachApplication);
+            typeof (NonBinMathBase).GetField("differentVectSizeBehavior", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, UndefinedDifferentSize.ExtendVector);
         }
         
         /// <summary>

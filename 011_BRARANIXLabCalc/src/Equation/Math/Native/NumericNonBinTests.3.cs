@@ -21,15 +21,8 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
     /// </list>
     /// </note>
     /// </remarks>
-    [TestClass]
-    public class NumericNonBinTests
+    public partial class NumericNonBinTests
     {
-        #region Fields
-        /// <summary>
-        /// Default epsilon value = 1e-6.
-        /// </summary>
-        private const double Epsilon_06 = 1e-6;
-        #endregion // Fields
 
         #region NonBin-Numeric exp tests
         /// <summary>
@@ -140,7 +133,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         {
             // A channel wrapping a null vector is also expected to produce null, not an empty
             // channel.
-            Channel actualResponse = Numeric.POW(new Channel(null), E);
+            Channel actualResponse = Numeric.POW(new Channel((System.Array)null), E);
             Channel expectedResponse = null;
             Assert.AreEqual(actualResponse, expectedResponse);
         }
@@ -361,7 +354,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void PowNullInputVectorReturnsNull()
         {
-            Channel actualResponse = Numeric.POW(new Channel(null), -0.1);
+            Channel actualResponse = Numeric.POW(new Channel((System.Array)null), -0.1);
             Channel expectedResponse = null;
             Assert.AreEqual(actualResponse, expectedResponse);
         }

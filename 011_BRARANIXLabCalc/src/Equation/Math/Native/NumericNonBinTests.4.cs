@@ -1,6 +1,5 @@
 using BRARANIX.LabCalc.Equation.Math.Native;
 using BRARANIX.LabCalc.TestData.DataModel;
-using BRARANIX.LabCalc.Equation.Math.File;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BRARANIX.LabCalc.Equation.Math.Native
@@ -39,7 +38,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 
       // The comparison allows a tolerance of Epsilon_06 per element, so the expected values only
       // need to match to about six decimal places.
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -51,7 +50,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       Vector<double> expectedOutput = new Vector<double>(new[] { 4.787491743 });
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -70,7 +69,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
     {
       // The data vector is null and the base is negative. A null result is still expected, so a
       // missing vector must be detected before the base is checked.
-      Channel response = Numeric.LOG(new Channel(null), -0.1);
+      Channel response = Numeric.LOG(new Channel((System.Array)null), -0.1);
 
       Channel expectedOutput = null;
 
@@ -133,7 +132,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -177,7 +176,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -221,7 +220,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -266,7 +265,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -309,7 +308,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -354,7 +353,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -401,9 +400,9 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response1.Vector, expectedOutput, Epsilon_06), true);
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response2.Vector, expectedOutput, Epsilon_06), true);
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response3.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response1.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response2.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response3.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -446,7 +445,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -489,7 +488,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -533,7 +532,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -561,7 +560,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       // The base channel has a null vector. The expected results are natural logarithms, so LOG
       // must fall back to base e rather than return null. For example, ln(16) ≈ 2.77258872 and
       // ln(10000) ≈ 9.21034037.
-      Channel baseInput = new Channel(null);
+      Channel baseInput = new Channel((System.Array)null);
 
       Channel response = Numeric.LOG(inputChannel, baseInput);
 
@@ -585,7 +584,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -636,7 +635,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -683,7 +682,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -737,7 +736,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -767,7 +766,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       );
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -779,7 +778,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
       Vector<double> expectedOutput = new Vector<double>(new[] { 3d });
       new Channel(expectedOutput);
 
-      Assert.AreEqual(Utilities.CompareDoubleVectors(response.Vector, expectedOutput, Epsilon_06), true);
+      Assert.AreEqual(Utilities.CompareDoubleVectors((Vector<double>)response.Vector, expectedOutput, Epsilon_06), true);
     }
 
     [TestMethod]
@@ -798,7 +797,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
     {
       // A channel whose vector is null is treated like a null channel, and the result is null
       // rather than an empty channel.
-      Channel response = Numeric.POSITIVE(new Channel(null), 0);
+      Channel response = Numeric.POSITIVE(new Channel((System.Array)null), 0);
 
       Channel expectedOutput = null;
 

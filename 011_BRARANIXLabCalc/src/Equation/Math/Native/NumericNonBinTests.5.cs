@@ -494,7 +494,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                                                             11.03));
             // The fill channel wraps a null vector. It must not throw, and it behaves like a fill
             // of 0.0.
-            Channel aExp = new Channel(null);
+            Channel aExp = new Channel((System.Array)null);
             // This overload takes a Channel as the fill and returns a Channel typed result
             // directly, so no cast is needed.
             Channel Result = Numeric.POSITIVE(aInput, aExp);
@@ -851,7 +851,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         {
             // A channel whose vector is null also gives a null result, not an empty channel.
             // Callers have to be ready for null.
-            Channel Result = Numeric.NEGATIVE(new Channel(null), 0.0);
+            Channel Result = Numeric.NEGATIVE(new Channel((System.Array)null), 0.0);
             Channel Expected = null;
             Assert.AreEqual(Result, Expected);
         }

@@ -62,7 +62,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         {
             // A channel whose vector is null yields a null channel, the same result as passing a
             // null channel.
-            Channel result = Numeric.ROUND(new Channel(null), 0.0);
+            Channel result = Numeric.ROUND(new Channel((System.Array)null), 0.0);
             Channel expected = null;
             Assert.AreEqual(result, expected);
         }
@@ -133,7 +133,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void RoundNullInputVectorReturnsNull()
         {
             // With a null vector the result is null even for a negative precision.
-            Channel result = Numeric.ROUND(new Channel(null), -0.1);
+            Channel result = Numeric.ROUND(new Channel((System.Array)null), -0.1);
             Channel expected = null;
             Assert.AreEqual(result, expected);
         }

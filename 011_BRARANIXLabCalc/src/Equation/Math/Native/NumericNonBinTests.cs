@@ -26,7 +26,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             Environment.StubCoreInitializer.SetLogger(null);
             Environment.StubCoreInitializer.SetUnitProvider(new StubUnitProvider(string.Empty));
             Environment.StubCoreInitializer.SetCalculationTrackerProvider(new ProxyCalculationTrackerClient(
-                Calculation.Tracker.ApplicationType.Console,
+                Calculation.Tracker.ApplicationType.CalculatorGeneric,
                 string.Empty,
                 string.Empty,
                 string.Empty,
@@ -57,7 +57,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void AbsNullInputVectorReturnsNull()
         {
             // A channel whose vector is null gives a null result, just as a null channel does.
-            Channel outputChannel = Numeric.ABS(new Channel(null));
+            Channel outputChannel = Numeric.ABS(new Channel((System.Array)null));
             Assert.AreEqual(outputChannel, null);
         }
 
@@ -151,7 +151,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void RootDfltDimNullInputVectorReturnsNull()
         {
-            Channel outputChannel = Numeric.ROOT(new Channel(null), 2d);
+            Channel outputChannel = Numeric.ROOT(new Channel((System.Array)null), 2d);
             Assert.AreEqual(outputChannel, null);
         }
 
@@ -275,7 +275,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         {
             // The degree is -0.1 and the result is still null. This means the null-vector check
             // has to come before any check on the degree.
-            Channel outputChannel = Numeric.ROOT(new Channel(null), -0.1);
+            Channel outputChannel = Numeric.ROOT(new Channel((System.Array)null), -0.1);
             Assert.AreEqual(outputChannel, null);
         }
 

@@ -25,7 +25,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             // carry into the next.
             StubCoreInitializer.SetLogger(null);
             StubCoreInitializer.SetUnitProvider(new StubUnitProvider(string.Empty));
-            StubCoreInitializer.SetCalculationTrackerProvider(new ProxyCalculationTrackerClient(ApplicationType.LabCalc, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, LogLevel.Info));
+            StubCoreInitializer.SetCalculationTrackerProvider(new ProxyCalculationTrackerClient(ApplicationType.CalculatorGeneric, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, LogLevel.Info));
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void LeftNullInputVectorReturnsNull()
         {
             // A channel whose vector is null gives null. The negative count does not change this.
-            Channel result = String.LEFT(new Channel(null), -2);
+            Channel result = String.LEFT(new Channel((System.Array)null), -2);
             Channel expected = null;
 
             Assert.AreEqual(result, expected);
@@ -175,7 +175,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void LeftChannelNullVectorNumCh()
         {
             Channel vectorInput = new Channel(new Vector<string>(new[] { null, "", "a", "ab", "abc" }));
-            Channel numChVector = new Channel(null);
+            Channel numChVector = new Channel((System.Array)null);
 
             Channel result = String.LEFT(vectorInput, numChVector);
             // A null count channel acts as a count of 0: null stays null and every other element
@@ -267,7 +267,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void RightNullInputVectorReturnsNull()
         {
-            Channel result = String.RIGHT(new Channel(null), -2);
+            Channel result = String.RIGHT(new Channel((System.Array)null), -2);
             Channel expected = null;
 
             Assert.AreEqual(result, expected);
@@ -338,7 +338,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void RightChannelNullVectorNumCh()
         {
             Channel vectorInput = new Channel(new Vector<string>(new[] { null, "", "a", "ab", "abc" }));
-            Channel numChVector = new Channel(null);
+            Channel numChVector = new Channel((System.Array)null);
 
             Channel result = String.RIGHT(vectorInput, numChVector);
             // A null count channel acts as a count of 0.
@@ -430,7 +430,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void MidNumCharDfltNullInputVectorReturnsNull()
         {
             // A null vector gives null before the start value is looked at.
-            Channel result = String.MID(new Channel(null), -2);
+            Channel result = String.MID(new Channel((System.Array)null), -2);
             Channel expected = null;
 
             Assert.AreEqual(true, result == expected);
@@ -509,7 +509,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void MidNumCharDfltVectorStartPosNull()
         {
             Channel vectorInput = new Channel(new Vector<string>(new[] { null, "", "a", "ab", "abc" }));
-            Channel startPos = new Channel(null);
+            Channel startPos = new Channel((System.Array)null);
 
             Channel result = String.MID(vectorInput, startPos);
             // A null start channel acts as a start of 1, so every string comes back whole.
@@ -602,7 +602,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void MidNullInputVectorReturnsNull()
         {
             // A null vector gives null no matter what the start and count are.
-            Channel result = String.MID(new Channel(null), -2, 7);
+            Channel result = String.MID(new Channel((System.Array)null), -2, 7);
             Channel expected = null;
 
             Assert.AreEqual(true, result == expected);
@@ -702,7 +702,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void MidVectorNumChNull()
         {
             Channel vectorInput = new Channel(new Vector<string>(new[] { null, "", "a", "ab", "abc" }));
-            Channel numChVector = new Channel(null);
+            Channel numChVector = new Channel((System.Array)null);
 
             Channel result = String.MID(vectorInput, 2, numChVector);
             // A null count channel acts as a count of 0, so every non-null element becomes "".
@@ -824,7 +824,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void LenNullInputVectorReturnsNull()
         {
-            Channel result = String.LEN(new Channel(null));
+            Channel result = String.LEN(new Channel((System.Array)null));
             Channel expected = null;
 
             Assert.AreEqual(result, expected);
@@ -903,7 +903,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void TrimNullInputVectorReturnsNull()
         {
-            Channel result = String.TRIM(new Channel(null));
+            Channel result = String.TRIM(new Channel((System.Array)null));
             Channel expected = null;
 
             Assert.AreEqual(true, result == expected);
@@ -954,7 +954,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void ToNumDfltReplNullInputVectorReturnsNull()
         {
-            Channel result = String.TONUM(new Channel(null), 0);
+            Channel result = String.TONUM(new Channel((System.Array)null), 0);
             Channel expected = null;
 
             Assert.AreEqual(result, expected);
@@ -1027,7 +1027,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void ToNumNullInputVectorReturnsNull()
         {
-            Channel result = String.TONUM(new Channel(null), -200.34);
+            Channel result = String.TONUM(new Channel((System.Array)null), -200.34);
             Channel expected = null;
 
             Assert.AreEqual(result, expected);
@@ -1072,7 +1072,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void ToNumVectorReplNull()
         {
             Channel vectorInput = new Channel(new Vector<string>(new[] { null, "", "true", "0.017", "0,018", "1.24E+5", "1,25E+5", "     7.44    ", "8,55  ", "   6" }));
-            Channel numChVector = new Channel(null);
+            Channel numChVector = new Channel((System.Array)null);
 
             Channel result = String.TONUM(vectorInput, numChVector);
             // A null replacement channel acts as a replacement of 0.
@@ -1182,7 +1182,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void JoinNullInputVector1ReturnsNull()
         {
-            Channel channel1 = new Channel(null);
+            Channel channel1 = new Channel((System.Array)null);
             Channel channel2 = new Channel(new Vector<string>(new[] { "s2" }));
 
             Channel result = String.JOIN(channel1, channel2);
@@ -1195,7 +1195,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void JoinNullInputVector2ReturnsNullVector()
         {
             Channel channel1 = new Channel(new Vector<string>(new[] { "s1" }));
-            Channel channel2 = new Channel(null);
+            Channel channel2 = new Channel((System.Array)null);
 
             Channel result = String.JOIN(channel1, channel2);
             Channel expected = null;
@@ -1383,7 +1383,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void UcaseNullInputVectorReturnsNull()
         {
-            Channel result = String.UCASE(new Channel(null));
+            Channel result = String.UCASE(new Channel((System.Array)null));
             Channel expected = null;
 
             Assert.AreEqual(result, expected);
@@ -1441,7 +1441,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void LcaseNullInputVectorReturnsNull()
         {
-            Channel result = String.LCASE(new Channel(null));
+            Channel result = String.LCASE(new Channel((System.Array)null));
             Channel expected = null;
 
             Assert.AreEqual(result == expected, true);
@@ -1514,7 +1514,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void ISmatchNullInputVector1ReturnsNull()
         {
-            Channel channel1 = new Channel(null);
+            Channel channel1 = new Channel((System.Array)null);
             Channel channel2 = new Channel(new Vector<string>(new[] { "s2" }));
 
             Channel result = String.ISMATCH(channel1, channel2);
@@ -1527,7 +1527,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void IsmatchNullInputVector2ReturnsNull()
         {
             Channel channel1 = new Channel(new Vector<string>(new[] { "s1" }));
-            Channel channel2 = new Channel(null);
+            Channel channel2 = new Channel((System.Array)null);
 
             Channel result = String.ISMATCH(channel1, channel2);
             Channel expected = null;

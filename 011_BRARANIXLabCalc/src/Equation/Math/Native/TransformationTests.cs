@@ -19,7 +19,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         {
             StubCoreInitializer.SetLogger( null );
             StubCoreInitializer.SetUnitProvider( new StubUnitProvider( string.Empty ) );
-            StubCoreInitializer.SetCalculationTrackerProvider( new ProxyCalculationTrackerClient( ApplicationType.UserCalc, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, LogLevel.Debug ) );
+            StubCoreInitializer.SetCalculationTrackerProvider( new ProxyCalculationTrackerClient( ApplicationType.CalculatorGeneric, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, LogLevel.Debug ) );
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         [TestMethod]
         public void ResizeNullInputVectorReturnsNull()
         {
-            Channel input = new Channel(null);
+            Channel input = new Channel((System.Array)null);
             var result = Transformation.RESIZE(input, 3.0);
             Channel expectedresult = null;
             Assert.AreEqual(result, expectedresult);
@@ -392,7 +392,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
         public void SizeofNullInputChannelNullOrEmptyInputVectorReturnsZero()
         {
             Assert.AreEqual(Transformation.SIZEOF(null), 0);
-            Assert.AreEqual(Transformation.SIZEOF(new Channel(null)), 0);
+            Assert.AreEqual(Transformation.SIZEOF(new Channel((System.Array)null)), 0);
             Assert.AreEqual(Transformation.SIZEOF(new Channel(new Vector<string>(new string[0]))), 0);
         }
 

@@ -70,7 +70,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel.Old
             // assert
             Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(101, result.Size);
             // The element type follows the generic argument, so bool maps to CodSecBool.
-            Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(DataType.CodSecBool, result.ElementType);
+            Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(DataType.Boolean, result.ElementType);
         }
 
         /// <summary>A test for Slice.
@@ -106,7 +106,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel.Old
 
             // assert
             Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(30, res.Size);
-            Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(DataType.CodSecInt32, res.ElementType);
+            Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(DataType.Int32, res.ElementType);
         }
 
         /// <summary>A test for Slice.
@@ -130,7 +130,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel.Old
 
             // assert
             Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(70, res.Size);
-            Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(DataType.CodSecInt32, res.ElementType);
+            Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(DataType.Int32, res.ElementType);
         }
 
         /// <summary>A test for Slice.
@@ -152,7 +152,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel.Old
 
             // assert
             Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(23, res.Size);
-            Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(DataType.CodSecString, res.ElementType);
+            Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(DataType.String, res.ElementType);
         }
         #endregion
     }

@@ -25,7 +25,7 @@ namespace BRARANIX.LabCalc.Environment
             // Cleared first so Initialize builds a fresh instance with the given settings instead
             // of keeping an earlier test's one.
             Core.Instance = null;
-            return Core.Initialize(
+            return s_core = Core.Initialize(
                 new ApplicationSettings(new string[] { "-i", instance ?? string.Empty }, true)
             );
         }
@@ -44,7 +44,7 @@ namespace BRARANIX.LabCalc.Environment
                     .Invoke(null);
 
                 typeof(Core)
-                    .GetField("s_core", BindingFlags.NonPublic | BindingFlags.Static)
+                    .GetField("instance", BindingFlags.NonPublic | BindingFlags.Static)
                     .SetValue(null, s_core);
             }
 

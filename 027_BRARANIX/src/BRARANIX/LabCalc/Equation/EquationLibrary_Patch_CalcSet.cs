@@ -30,7 +30,7 @@ namespace BRARANIX.LabCalc.Equation
         Stream stream = new MemoryStream(Encoding.UTF8.GetBytes(text ?? ""));
 
         EquationLibrary eq = new EquationLibrary();
-        ((IEquationAccessor)eq).Connect(stream, text);
+        BehindLicenceCheck.Connect(eq, stream, text);
         return eq;
       }
       catch (Exception)
@@ -50,7 +50,7 @@ namespace BRARANIX.LabCalc.Equation
         EquationLibrary eq = new EquationLibrary();
 
         // Connect returns its error as text instead of throwing, hence the check below.
-        string errorMessage = ((IEquationAccessor)eq).Connect(text, true);
+        string errorMessage = BehindLicenceCheck.Connect(eq, text, true);
         if (!string.IsNullOrWhiteSpace(errorMessage))
           throw new Exception(errorMessage);
 
@@ -367,35 +367,35 @@ namespace BRARANIX.LabCalc.Equation
 
       //create output channel
       List<OutputChannel> outputChannels = new List<OutputChannel>() {
-            new OutputChannel("PhaseResultsFromCycleResults:Time.Quantum", DataType.NUMERIC, "s"),
-            new OutputChannel("PhaseResultsFromCycleResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.NUMERIC, "ppm", PatternPermutationType.Unlimited),
-            new OutputChannel("PhaseResultsFromCycleResults:Distance.Dyno", DataType.NUMERIC, "m"),
-            new OutputChannel("PhaseResultsFromCycleResults:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.NUMERIC, "g", PatternPermutationType.Unlimited),
-            new OutputChannel("PhaseResultsFromCycleResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.NUMERIC, "g/km", PatternPermutationType.Unlimited),
-            new OutputChannel("PhaseResultsFromPhaseDevices:Factor.Dilution", DataType.NUMERIC, "1"),
-            new OutputChannel("PhaseResultsFromPhaseDevices:Conc.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.NUMERIC, "ppm", PatternPermutationType.Unlimited),
-            new OutputChannel("PhaseResultsFromPhaseDevices:Mass.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.NUMERIC, "g", PatternPermutationType.Unlimited),
-            new OutputChannel("PhaseResultsFromPhaseDevices:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.NUMERIC, "g/km", PatternPermutationType.Unlimited),
-            new OutputChannel("TestResults:Factor.Dilution", DataType.NUMERIC, "1"),
-            new OutputChannel("TestResults:Conc.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.NUMERIC, "ppm", PatternPermutationType.Unlimited),
-            new OutputChannel("TestResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.NUMERIC, "ppm", PatternPermutationType.Unlimited),
-            new OutputChannel("TestResults:Distance.Dyno", DataType.NUMERIC, "m"),
-            new OutputChannel("TestResults:Mass.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.NUMERIC, "g", PatternPermutationType.Unlimited),
-            new OutputChannel("TestResults:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.NUMERIC, "g", PatternPermutationType.Unlimited),
-            new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.NUMERIC, "g/km", PatternPermutationType.Unlimited),
-            new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.NUMERIC, "g/km", PatternPermutationType.Unlimited),
-            new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag.Weighted", DataType.NUMERIC, "g/km", PatternPermutationType.Unlimited),
-            new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}.Weighted", DataType.NUMERIC, "g/km", PatternPermutationType.Unlimited),
-            new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.Begin.Abs", DataType.NUMERIC, "s"),
-            new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.End.Abs", DataType.NUMERIC, "s"),
+            new OutputChannel("PhaseResultsFromCycleResults:Time.Quantum", DataType.Double, "s"),
+            new OutputChannel("PhaseResultsFromCycleResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double, "ppm", PatternPermutationType.All),
+            new OutputChannel("PhaseResultsFromCycleResults:Distance.Dyno", DataType.Double, "m"),
+            new OutputChannel("PhaseResultsFromCycleResults:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double, "g", PatternPermutationType.All),
+            new OutputChannel("PhaseResultsFromCycleResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double, "g/km", PatternPermutationType.All),
+            new OutputChannel("PhaseResultsFromPhaseDevices:Factor.Dilution", DataType.Double, "1"),
+            new OutputChannel("PhaseResultsFromPhaseDevices:Conc.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "ppm", PatternPermutationType.All),
+            new OutputChannel("PhaseResultsFromPhaseDevices:Mass.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "g", PatternPermutationType.All),
+            new OutputChannel("PhaseResultsFromPhaseDevices:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "g/km", PatternPermutationType.All),
+            new OutputChannel("TestResults:Factor.Dilution", DataType.Double, "1"),
+            new OutputChannel("TestResults:Conc.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "ppm", PatternPermutationType.All),
+            new OutputChannel("TestResults:Conc.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double, "ppm", PatternPermutationType.All),
+            new OutputChannel("TestResults:Distance.Dyno", DataType.Double, "m"),
+            new OutputChannel("TestResults:Mass.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "g", PatternPermutationType.All),
+            new OutputChannel("TestResults:Mass.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double, "g", PatternPermutationType.All),
+            new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag", DataType.Double, "g/km", PatternPermutationType.All),
+            new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}", DataType.Double, "g/km", PatternPermutationType.All),
+            new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredPhaseComponents}.Bag.Weighted", DataType.Double, "g/km", PatternPermutationType.All),
+            new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}.Weighted", DataType.Double, "g/km", PatternPermutationType.All),
+            new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.Begin.Abs", DataType.Double, "s"),
+            new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.End.Abs", DataType.Double, "s"),
             new OutputChannel("PhaseResultsFromCycleResults:Date.Recorder.Begin.Abs", DataType.STRING, "YYYY/MM/DD"),
             new OutputChannel("PhaseResultsFromCycleResults:TimeOfDay.Recorder.Begin.Abs", DataType.STRING, "HH:MM:SS.SSS"),
-            new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.Begin.Abs", DataType.NUMERIC, "s"),
-            new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.End.Abs", DataType.NUMERIC, "s"),
+            new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.Begin.Abs", DataType.Double, "s"),
+            new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.End.Abs", DataType.Double, "s"),
             new OutputChannel("PhaseResultsFromPhaseDevices:Date.Recorder.Begin.Abs", DataType.STRING, "YYYY/MM/DD"),
             new OutputChannel("PhaseResultsFromPhaseDevices:TimeOfDay.Recorder.Begin.Abs", DataType.STRING, "HH:MM:SS.SSS"),
-            new OutputChannel("TestResults:Time.Recorder.Begin.Abs", DataType.NUMERIC, "s"),
-            new OutputChannel("TestResults:Time.Recorder.End.Abs", DataType.NUMERIC, "s"),
+            new OutputChannel("TestResults:Time.Recorder.Begin.Abs", DataType.Double, "s"),
+            new OutputChannel("TestResults:Time.Recorder.End.Abs", DataType.Double, "s"),
             new OutputChannel("TestResults:Date.Recorder.Begin.Abs", DataType.STRING, "YYYY/MM/DD"),
             new OutputChannel("TestResults:TimeOfDay.Recorder.Begin.Abs", DataType.STRING, "HH:MM:SS.SSS")
           };

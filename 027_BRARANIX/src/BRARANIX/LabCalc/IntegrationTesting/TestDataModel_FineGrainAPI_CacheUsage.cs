@@ -31,7 +31,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
             StubCoreInitializer.SetUnitProvider(new TestData.Transformation.UnitProvider.StubUnitProvider(""));
             StubCoreInitializer.SetCalculationTrackerProvider(
                 new Calculation.Tracker.TCPClient.CalculationTrackerClient(
-                    BRARANIX.LabCalc.Calculation.Tracker.ApplicationType.None, "", "", "", "", "", "", "", LogLevel.Debug));
+                    BRARANIX.LabCalc.Calculation.Tracker.ApplicationType.Undefined, "", "", "", "", "", "", "", LogLevel.Debug));
         }
 
         private static ITestDataAccessor _testDataAccessor = null;
@@ -89,11 +89,11 @@ namespace BRARANIX.LabCalc.IntegrationTesting
                 // The test is reloaded on a fresh connection, so the asserts see what the server
                 // stored, not the local object.
                 Test LoadFromServer = (Test)DataModelBase.GetInstanceByUri(test.Uri, TestDataAccessor); 
-                double valueGetFromServer_0 = LoadFromServer.Sections["mySection"].Channels["myChannel"][0];
+                double valueGetFromServer_0 = (double)LoadFromServer.Sections["mySection"].Channels["myChannel"][0];
                 // The index-1 value is stored as a double and read here into int variables. 15 and
                 // 20 round-trip exactly, while index 0 is read as double to keep 10.1.
-                int valueGetFromServer_1 = LoadFromServer.Sections["mySection"].Channels["myChannel"][1];
-                int valueGetFromServer_2 = LoadFromServer.Sections["mySection"].Channels["myChannel"][2];
+                int valueGetFromServer_1 = (int)LoadFromServer.Sections["mySection"].Channels["myChannel"][1];
+                int valueGetFromServer_2 = (int)LoadFromServer.Sections["mySection"].Channels["myChannel"][2];
                 Assert.AreEqual(10.1, valueGetFromServer_0);
                 Assert.AreEqual(15, valueGetFromServer_1);
                 Assert.AreEqual(20, valueGetFromServer_2);

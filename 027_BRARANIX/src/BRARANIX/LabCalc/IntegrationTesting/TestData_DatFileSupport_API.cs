@@ -154,7 +154,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
          MappingFileModel model = new MappingFileModel();
          IEquationAccessor accessor = new EquationLibrary();
 
-         string s = accessor.Connect(equationsPath1, false);
+         string s = Equation.BehindLicenceCheck.Connect(accessor, equationsPath1, false);
          Assert.IsTrue(String.IsNullOrEmpty(s), s);
 
          // Core.Instance is shared state, so the storage built here reads the library that was
@@ -199,7 +199,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
          string s = model.LoadDatFileInfo(datImport.ImportDatFilesSet);
 
          IEquationAccessor accessor = new EquationLibrary();
-         s = accessor.Connect(equationsPath1, false);
+         s = Equation.BehindLicenceCheck.Connect(accessor, equationsPath1, false);
          Assert.IsTrue(String.IsNullOrEmpty(s), s);
          EquationStorage storage = new EquationStorage(accessor, Core.Instance);
 
@@ -226,7 +226,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
          // The placeholder in braces is replaced by each value of the replacement pair, so the 3
          // values CO2, CH4 and Pu yield exactly 3 channel names.
          string[] errors = model.PermutePatternedChannel("PhaseDeviceResults:Conc.{PatternVectors:MeasuredPhaseComponents}.SampleBag", new KeyValuePair<string, string[]>[]{ replacement }, 
-                  PatternPermutationType.Replicate, out permutationStrings);
+                  PatternPermutationType.OneToOne, out permutationStrings);
          Assert.IsTrue(errors.Length == 0, String.Format("{0} occured during permutation of patterned channel 'PhaseDeviceResults:Conc.[PatternVectors:MeasuredPhaseComponents].SampleBag'.", 
                   errors.Length));
          Assert.IsTrue(permutationStrings.Length == 3, 
@@ -295,7 +295,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
          string s = model.LoadDatFileInfo(datImport.ImportDatFilesSet);
 
          IEquationAccessor accessor = new EquationLibrary();
-         s = accessor.Connect(equationsPath1, false);
+         s = Equation.BehindLicenceCheck.Connect(accessor, equationsPath1, false);
          Assert.IsTrue(String.IsNullOrEmpty(s), s);
          EquationStorage storage = new EquationStorage(accessor, Core.Instance);
          s = model.LoadLabCalcInfo(storage);

@@ -98,22 +98,22 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
 
             // create tracker file                 
             TrackerFile        trckFile = null;
-            TrackerFile.Create(projectName, testName, sessionID, ref trckFile);
+            TrackerFile.Create(projectName, testName, sessionID, out trckFile);
 
             // create tracker section
             TrackerSection section = null;
-            trckFile.CreateSection(ApplicationType.CalculatorGeneric, 1001, ref section);
+            trckFile.CreateSection(ApplicationType.CalculatorGeneric, 1001, out section);
 
             // create context context
             TrackerContext context = null;
-            section.CreateContext(ContextType.IndependentStart, channelName1, ContextResult.Ok, 1001, ref context);
+            section.CreateContext(ContextType.ChannelCalculation, channelName1, ContextResult.Ok, 1001, out context);
 
             ApplicationType appType0 = trckFile.Sections[0].SectionType;
             IList<TrackerContext> myContext = null;
             if (trckFile.Sections[0] != null)
             {
                 // Passing ContextSize as the count from 0 gets every context of the section.
-                trckFile.Sections[0].GetContextSlice(0, trckFile.Sections[0].ContextSize, ref myContext);
+                trckFile.Sections[0].GetContextSlice(0, trckFile.Sections[0].ContextSize, out myContext);
             }
             string channel1_0 = string.Empty;
             if (myContext != null)
@@ -126,24 +126,24 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
 
             Tuple<string, string, ContextResult> tuple0 = new Tuple<string, string, ContextResult>(message_01, message_02, ContextResult.Ok);
 
-            context.Add(message_01, message_02, ContextResult.Ok);
+            context.Add(message_01, message_02, ContextResult.Ok, 1001);
 
             // The file is closed before it is reopened so the written messages can be read back
             // from the stored file.
             trckFile.Close();
 
             // Open for read only
-            TrackerFile.Open(projectName, testName, sessionID, ref trckFile);
+            TrackerFile.Open(projectName, testName, sessionID, out trckFile);
             string fileName = string.Empty;
             if (trckFile != null)
             {
                 fileName = trckFile.FullPathToFile;
             }
-            TrackerFile.Open(fileName, ref trckFile);
+            TrackerFile.Open(fileName, out trckFile);
 
             if (trckFile.Sections[0] != null)
             {
-                trckFile.Sections[0].GetContextSlice(0, trckFile.Sections[0].ContextSize, ref myContext);
+                trckFile.Sections[0].GetContextSlice(0, trckFile.Sections[0].ContextSize, out myContext);
             }
             // The message Add call stores (message_01, message_02, Ok) as one tuple, checked field
             // by field below.
@@ -188,19 +188,19 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
             TrackerFile    trckFileForRead = null;
             // The first Open only locates the file through project, test and session, to get
             // FullPathToFile. The second Open reads it by path.
-            TrackerFile.Open(projectName, testName, sessionID, ref trckFile);
+            TrackerFile.Open(projectName, testName, sessionID, out trckFile);
             string fileName = string.Empty;
             if (trckFile != null)
             {
                 fileName = trckFile.FullPathToFile;
             }
             // Open returns an error string, and an empty one means the file opened.
-            Assert.AreEqual(string.IsNullOrEmpty(TrackerFile.Open(fileName, ref trckFileForRead)), true);
+            Assert.AreEqual(string.IsNullOrEmpty(TrackerFile.Open(fileName, out trckFileForRead)), true);
             ApplicationType appType0 = trckFileForRead.Sections[0].SectionType;
             IList<TrackerContext> myContext = null;
             if (trckFileForRead.Sections[0] != null)
             {
-                trckFileForRead.Sections[0].GetContextSlice(0, trckFileForRead.Sections[0].ContextSize, ref myContext);
+                trckFileForRead.Sections[0].GetContextSlice(0, trckFileForRead.Sections[0].ContextSize, out myContext);
             }
             string channel1_0 = string.Empty;
             if (myContext != null)
@@ -248,24 +248,24 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
 
             // create tracker file                 
             TrackerFile trckFile = null;
-            TrackerFile.Create(projectName, testName, sessionID, ref trckFile);
+            TrackerFile.Create(projectName, testName, sessionID, out trckFile);
 
             // create tracker section
             TrackerSection section = null;
-            trckFile.CreateSection(ApplicationType.CalculatorGeneric, 1001, ref section);
+            trckFile.CreateSection(ApplicationType.CalculatorGeneric, 1001, out section);
 
             // create context context
             TrackerContext context1 = null;
             TrackerContext context2 = null;
             TrackerContext context3 = null;
             TrackerContext context4 = null;
-            section.CreateContext(ContextType.IndependentStart, channelName1, ContextResult.Ok, 1001, ref context1);
+            section.CreateContext(ContextType.ChannelCalculation, channelName1, ContextResult.Ok, 1001, out context1);
             {
                 ApplicationType appType = trckFile.Sections[0].SectionType;
                 IList<TrackerContext> myContext = null;
                 if (trckFile.Sections[0] != null)
                 {
-                    trckFile.Sections[0].GetContextSlice(0, trckFile.Sections[0].ContextSize, ref myContext);
+                    trckFile.Sections[0].GetContextSlice(0, trckFile.Sections[0].ContextSize, out myContext);
                 }
                 string channelUri = string.Empty;
                 if (myContext != null)
@@ -293,13 +293,13 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
 
 
             Tuple<string, string, ContextResult> myMessage = new Tuple<string, string, ContextResult>(message_01, message_02, ContextResult.Ok);
-            context1.Add(message_01, message_02, ContextResult.Ok);
-            context1.Add(channel, indDouble, sizeDouble, "Dumped Channel 000", ContextResult.Ok);
+            context1.Add(message_01, message_02, ContextResult.Ok, 1001);
+            context1.Add(channel, indDouble, sizeDouble, "Dumped Channel 000", ContextResult.Ok, 1001);
 
             
 
-            section.CreateContext(ContextType.IndependentStart, channelName2, ContextResult.Ok, 1001, ref context2);
-            context2.Add(message_01, message_02, ContextResult.Ok);
+            section.CreateContext(ContextType.ChannelCalculation, channelName2, ContextResult.Ok, 1001, out context2);
+            context2.Add(message_01, message_02, ContextResult.Ok, 1001);
 
             //addding dumped channel: string vector
             BRARANIX.LabCalc.TestData.DataModel.Channel channel1 = new BRARANIX.LabCalc.TestData.DataModel.Channel(
@@ -315,10 +315,10 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
                 new Tuple<BRARANIX.LabCalc.TestData.DataModel.Channel, int, int, string, ContextResult>
                     (channel1, indString, sizeString, "Dumped Channel 001", ContextResult.Ok);
 
-            context2.Add(channel1, indString, sizeString, "Dumped Channel 001", ContextResult.Ok);
+            context2.Add(channel1, indString, sizeString, "Dumped Channel 001", ContextResult.Ok, 1001);
 
-            section.CreateContext(ContextType.IndependentStart, channelName3, ContextResult.Ok, 1001, ref context3);
-            context3.Add(message_01, message_02, ContextResult.Ok);
+            section.CreateContext(ContextType.ChannelCalculation, channelName3, ContextResult.Ok, 1001, out context3);
+            context3.Add(message_01, message_02, ContextResult.Ok, 1001);
 
             //addding dumped channel: int vector
             BRARANIX.LabCalc.TestData.DataModel.Channel channel2 = new BRARANIX.LabCalc.TestData.DataModel.Channel(
@@ -334,10 +334,10 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
                 new Tuple<BRARANIX.LabCalc.TestData.DataModel.Channel, int, int, string, ContextResult>
                     (channel2, indInt, sizeInt, "Dumped Channel 002", ContextResult.Ok);
 
-            context3.Add(channel2, indInt, sizeInt, "Dumped Channel 002", ContextResult.Ok);
+            context3.Add(channel2, indInt, sizeInt, "Dumped Channel 002", ContextResult.Ok, 1001);
 
-            section.CreateContext(ContextType.IndependentStart, channelName4, ContextResult.Ok, 1001, ref context4);
-            context4.Add(message_01, message_02, ContextResult.Ok);
+            section.CreateContext(ContextType.ChannelCalculation, channelName4, ContextResult.Ok, 1001, out context4);
+            context4.Add(message_01, message_02, ContextResult.Ok, 1001);
 
             //addding dumped channel: bool vector
             BRARANIX.LabCalc.TestData.DataModel.Channel channel3 = new BRARANIX.LabCalc.TestData.DataModel.Channel(
@@ -353,7 +353,7 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
                 new Tuple<BRARANIX.LabCalc.TestData.DataModel.Channel, int, int, string, ContextResult>
                     (channel3, indBool, sizeBool, "Dumped Channel 003", ContextResult.Ok);
 
-            context4.Add(channel3, indBool, sizeBool, "Dumped Channel 003", ContextResult.Ok);
+            context4.Add(channel3, indBool, sizeBool, "Dumped Channel 003", ContextResult.Ok, 1001);
 
             trckFile.Close();
 
@@ -411,13 +411,13 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
             // open tracker file                 
             TrackerFile    trckFile = null;
             TrackerFile    trckFileForRead = null;
-            TrackerFile.Open(projectName, testName, sessionID, ref trckFile);
-            Assert.AreEqual(string.IsNullOrEmpty(TrackerFile.Open(trckFile.FullPathToFile, ref trckFileForRead)), true);
+            TrackerFile.Open(projectName, testName, sessionID, out trckFile);
+            Assert.AreEqual(string.IsNullOrEmpty(TrackerFile.Open(trckFile.FullPathToFile, out trckFileForRead)), true);
             var section0 = trckFileForRead.Sections[0];
             IList<TrackerContext> myContext = null;
             if (trckFileForRead.Sections[0] != null)
             {
-                trckFileForRead.Sections[0].GetContextSlice(0, trckFileForRead.Sections[0].ContextSize, ref myContext);
+                trckFileForRead.Sections[0].GetContextSlice(0, trckFileForRead.Sections[0].ContextSize, out myContext);
             }
 
             //checking dumped channel: double vector=
@@ -510,8 +510,8 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
             TrackerFile    trckFileForRead = null;
             // The session ID passed with -SSID is used as both test name and session here,
             // matching the "-n" and "-SSID" arguments.
-            TrackerFile.Open("IntegrationTest_TrackerFiles_with_statuses", "TrackerFile_Failed", "TrackerFile_Failed", ref trckFile);
-            Assert.AreEqual(string.IsNullOrEmpty(TrackerFile.Open(trckFile.FullPathToFile, ref trckFileForRead)), true);
+            TrackerFile.Open("IntegrationTest_TrackerFiles_with_statuses", "TrackerFile_Failed", "TrackerFile_Failed", out trckFile);
+            Assert.AreEqual(string.IsNullOrEmpty(TrackerFile.Open(trckFile.FullPathToFile, out trckFileForRead)), true);
             // status starts as "undefined" and is emptied only when FileResult matches. The assert
             // on an empty string therefore checks the expected result.
             string status = "undefined";
@@ -544,8 +544,8 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
             trckFileForRead = null;
             // Here the error string from the locating Open is the value checked, not the one from
             // the Open by path.
-            string errorString = TrackerFile.Open("IntegrationTest_TrackerFiles_with_statuses", "TrackerFile_Warning", "TrackerFile_Warning", ref trckFile);
-            TrackerFile.Open(trckFile.FullPathToFile, ref trckFileForRead);
+            string errorString = TrackerFile.Open("IntegrationTest_TrackerFiles_with_statuses", "TrackerFile_Warning", "TrackerFile_Warning", out trckFile);
+            TrackerFile.Open(trckFile.FullPathToFile, out trckFileForRead);
             Assert.AreEqual(string.IsNullOrEmpty(errorString), true);
             status = "undefined";
             if (trckFileForRead.FileResult.ToString() == "Warning")
@@ -574,8 +574,8 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
             //...Analysis of calculation result while Status_Ok
             trckFile = null;
             trckFileForRead = null;
-            errorString = TrackerFile.Open("IntegrationTest_TrackerFiles_with_statuses", "TrackerFile_Ok", "TrackerFile_Ok", ref trckFile);
-            TrackerFile.Open(trckFile.FullPathToFile, ref trckFileForRead);
+            errorString = TrackerFile.Open("IntegrationTest_TrackerFiles_with_statuses", "TrackerFile_Ok", "TrackerFile_Ok", out trckFile);
+            TrackerFile.Open(trckFile.FullPathToFile, out trckFileForRead);
             Assert.AreEqual(string.IsNullOrEmpty(errorString), true);
             status = "undefined";
             if (trckFileForRead.FileResult.ToString() == "Ok")

@@ -43,7 +43,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             // CalcsetDefinition is an accessor for calculation set definition files; the later
             // tests use EquationLibrary for library files.
             IEquationAccessor accessor = new CalcsetDefinition();
-            var connectionErrorMessage = accessor.Connect(Constants_IT.XML_file_SyntaxExample_CS, false);
+            var connectionErrorMessage = BehindLicenceCheck.Connect(accessor, Constants_IT.XML_file_SyntaxExample_CS, false);
             // A non-empty string from Connect means the connection failed; the test stops here
             // instead of failing later on a null tree.
             if (!string.IsNullOrWhiteSpace(connectionErrorMessage))
@@ -108,7 +108,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             Assert.IsTrue(channel.Conditions.Count == 1);
             Assert.IsTrue(channel.Conditions[0].Name == "DEFAULT");
             Assert.IsTrue(channel.Conditions["DEFAULT"].LogicalExpression == "DEFAULT");
-            Assert.IsTrue(channel.Conditions["DEFAULT"].ConditionType == EquationConditionType.CONST);
+            Assert.IsTrue(channel.Conditions["DEFAULT"].ConditionType == EquationConditionType.Default);
             Assert.IsTrue(channel.Conditions["DEFAULT"].Equation.Trim() == "-1");
             Assert.IsTrue(channel.Conditions["DEFAULT"].EquationType == EquationExpressionType.EquationConstant);
             Assert.IsTrue(channel.ChildrenChannels.Count == 0);
@@ -140,7 +140,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             Assert.IsTrue(channel.Conditions.Count == 1);
             Assert.IsTrue(channel.Conditions[0].Name == "ELSE");
             Assert.IsTrue(channel.Conditions["ELSE"].LogicalExpression == "ELSE");
-            Assert.IsTrue(channel.Conditions["ELSE"].ConditionType == EquationConditionType.ELSE);
+            Assert.IsTrue(channel.Conditions["ELSE"].ConditionType == EquationConditionType.Else);
             // "Input:A * Input:B + 2.00" refers to two channels, which gives the ChildrenChannels
             // count of 2 below.
             Assert.IsTrue(channel.Conditions["ELSE"].Equation.Trim() == "Input:A * Input:B + 2.00");
@@ -155,7 +155,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             Assert.IsTrue(channelVectorCondition.Name == "VectorCondition");
             Assert.IsTrue(channelVectorCondition.Conditions[0].Name == "Input_C(0)_bigger_Constants_Zero");
             Assert.IsTrue(channelVectorCondition.Conditions[0].LogicalExpression == "Input:C(0) > Constants:Zero");
-            Assert.IsTrue(channelVectorCondition.Conditions[0].ConditionType == EquationConditionType.Regular);
+            Assert.IsTrue(channelVectorCondition.Conditions[0].ConditionType == EquationConditionType.ScalarCondition);
             Assert.IsTrue(channelVectorCondition.Conditions[0].EquationType == EquationExpressionType.EquationFalse);
             Assert.IsTrue(channelVectorCondition.ChildrenChannels.Count == 4);
             Assert.IsTrue(channelVectorCondition.ChildrenFunctions.Count == 1, $"channelVectorCondition.ChildrenFunctions.Count == 1, channelVectorCondition.ChildrenFunctions.Count = {channelVectorCondition.ChildrenFunctions.Count}");
@@ -196,7 +196,7 @@ namespace BRARANIX.LabCalc.Equation.Library
         public void EquationLibraryDataModel_BrowseTree_HddtDemoCs()
         {
             IEquationAccessor accessor = new CalcsetDefinition();
-            var connectionErrorMessage = accessor.Connect(Constants_IT.XML_file_HddtDemoCs, false);
+            var connectionErrorMessage = BehindLicenceCheck.Connect(accessor, Constants_IT.XML_file_HddtDemoCs, false);
             if (!string.IsNullOrWhiteSpace(connectionErrorMessage))
             {
                 Assert.Fail(connectionErrorMessage);
@@ -220,7 +220,7 @@ namespace BRARANIX.LabCalc.Equation.Library
         public void EquationLibraryDataModel_BrowseTree_InvalidCSD()
         {
             IEquationAccessor accessor = new CalcsetDefinition();
-            var connectionErrorMessage = accessor.Connect(Constants_IT.XML_file_InvalidCs, false);
+            var connectionErrorMessage = BehindLicenceCheck.Connect(accessor, Constants_IT.XML_file_InvalidCs, false);
             if (!string.IsNullOrWhiteSpace(connectionErrorMessage))
             {
                 Assert.Fail(connectionErrorMessage);
@@ -237,7 +237,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             equationChannel = sectionTransResult.Channels["SCV_Phases"];
             // The invalid file must still load: bad entries are typed as LogicalConstant,
             // EquationUnknown or EquationFalse instead of raising errors.
-            Assert.IsTrue(equationChannel.Conditions[0].ConditionType == EquationConditionType.LogicalConstant);
+            Assert.IsTrue(equationChannel.Conditions[0].ConditionType == EquationConditionType.LogicalExpressionVector);
             Assert.IsTrue(equationChannel.DependencyErrors.Count == 0);
             // Reading ChildrenFunctions on a channel from an invalid file must not throw.
             bool isException = false;
@@ -284,7 +284,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             String section1Description = "Section1 description.";
             String section1Channel1Name = "Section1Channel1_name";
             String section1Channel1Description = "Section1Channel1 description.";
-            TestData.DataModel.DataType section1Channel1DataType = TestData.DataModel.DataType.DateTime;
+            TestData.DataModel.DataType section1Channel1DataType = TestData.DataModel.DataType.Date;
             PatternPermutationType _section1Channel1PermutationType = PatternPermutationType.None;
             String section1Channel1Unit = "Section1Channel1 unit";
 
@@ -292,7 +292,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             String section2Description = "Section2 description.";
             String section2Channel1Name = "Section2Channel1_name";
             String section2Channel1Description = "Section2Channel1 description.";
-            TestData.DataModel.DataType section2Channel1DataType = TestData.DataModel.DataType.Bool;
+            TestData.DataModel.DataType section2Channel1DataType = TestData.DataModel.DataType.Boolean;
             PatternPermutationType _section2Channel1PermutationType = PatternPermutationType.None;
             String section2Channel1Unit = "Section2Channel1 unit";
 
@@ -307,7 +307,7 @@ namespace BRARANIX.LabCalc.Equation.Library
 
             String section3Channel1Name = "Section3Channel1_name";
             String section3Channel1Description = "Section3Channel1 description.";
-            TestData.DataModel.DataType section3Channel1DataType = TestData.DataModel.DataType.Bool;
+            TestData.DataModel.DataType section3Channel1DataType = TestData.DataModel.DataType.Boolean;
             PatternPermutationType _section3Channel1PermutationType = PatternPermutationType.None;
             String section3Channel1Unit = "Section3Channel1 unit";
 
@@ -326,7 +326,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             // EquationLibrary is the accessor for library files; the file at FL_nameWithPath is
             // the one written by Store and read back below.
             IEquationAccessor accessor = new EquationLibrary();
-            String FL_connectionError = accessor.Connect(FL_nameWithPath, true);
+            String FL_connectionError = BehindLicenceCheck.Connect(accessor, FL_nameWithPath, true);
             if (!string.IsNullOrWhiteSpace(FL_connectionError))
             {
                 Assert.Fail(FL_connectionError);
@@ -445,7 +445,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             //////////////////////////////////////////////////////////////////////////////////
             // Read...
             accessor = new EquationLibrary();
-            FL_connectionError = accessor.Connect(FL_nameWithPath, true);
+            FL_connectionError = BehindLicenceCheck.Connect(accessor, FL_nameWithPath, true);
             if (!string.IsNullOrWhiteSpace(FL_connectionError))
             {
                 Assert.Fail(FL_connectionError);
@@ -640,7 +640,7 @@ namespace BRARANIX.LabCalc.Equation.Library
                 var equationSection = equationStorage.Sections[2];
                 var equationChannel = new EquationChannel("ChannelR", equationStorage.Core);
                 equationChannel.Description = "Description R";
-                equationChannel.DataType = TestData.DataModel.DataType.Bool;
+                equationChannel.DataType = TestData.DataModel.DataType.Boolean;
                 equationChannel.PermutationType = PatternPermutationType.None;
                 equationChannel.Unit = "xxx";
                 equationSection.Channels.Add(equationChannel);
@@ -690,7 +690,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             // The channel is renamed on reload; the new name must be written by the next Store.
             section1Channel1Name = "Section1Channel1_new_name";
             section1Channel1Description = "Section14Channel1 new description.";
-            section1Channel1DataType = TestData.DataModel.DataType.DateTime;
+            section1Channel1DataType = TestData.DataModel.DataType.Date;
             _section1Channel1PermutationType = PatternPermutationType.None;
             section1Channel1Unit = "Section4Channel1 new unit";
 
@@ -698,12 +698,12 @@ namespace BRARANIX.LabCalc.Equation.Library
             String section4Description = "Section4 description.";
             String section4Channel1Name = "Section4Channel1";
             String section4Channel1Description = "Section4Channel1 description.";
-            TestData.DataModel.DataType section4Channel1DataType = TestData.DataModel.DataType.DateTime;
+            TestData.DataModel.DataType section4Channel1DataType = TestData.DataModel.DataType.Date;
             PatternPermutationType _section4Channel1PermutationType = PatternPermutationType.None;
             String section4Channel1Unit = "Section4Channel1Unit";
 
             accessor = new EquationLibrary();
-            FL_connectionError = accessor.Connect(FL_nameWithPath, true);
+            FL_connectionError = BehindLicenceCheck.Connect(accessor, FL_nameWithPath, true);
             if (!string.IsNullOrWhiteSpace(FL_connectionError))
             {
                 Assert.Fail(FL_connectionError);
@@ -752,7 +752,7 @@ namespace BRARANIX.LabCalc.Equation.Library
 
             // Read...
             accessor = new EquationLibrary();
-            FL_connectionError = accessor.Connect(FL_nameWithPath, true);
+            FL_connectionError = BehindLicenceCheck.Connect(accessor, FL_nameWithPath, true);
             if (!string.IsNullOrWhiteSpace(FL_connectionError))
             {
                 Assert.Fail(FL_connectionError);
@@ -855,7 +855,7 @@ namespace BRARANIX.LabCalc.Equation.Library
 
             String FL_nameWithPath = $"{Constants_IT.dataPath}IntegrationTest_ChassisDynoEU_EquationStorage_Read\\CalculationLibrary\\Standard\\ChassisDynoEU_EL.xml";
             IEquationAccessor accessor = new EquationLibrary();
-            String FL_connectionError = accessor.Connect(FL_nameWithPath, false);
+            String FL_connectionError = BehindLicenceCheck.Connect(accessor, FL_nameWithPath, false);
             if (!string.IsNullOrWhiteSpace(FL_connectionError))
             {
                 Assert.Fail(FL_connectionError);
@@ -947,7 +947,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             condition = channel.Conditions[0];
             Assert.AreSame(channel, condition.Channel);
             Assert.IsTrue(condition.Children.Count == 0, "Sections[0].Channels[0].Conditions[0] children has unexpected items count");
-            Assert.IsTrue(condition.ConditionType == EquationConditionType.ELSE);
+            Assert.IsTrue(condition.ConditionType == EquationConditionType.Else);
             Assert.IsTrue(condition.Conditions.Count == 0, "Sections[0].Channels[0].Conditions[0] conditions has unexpected items count");
             Assert.IsTrue(String.Equals(condition.Description, "Default density", StringComparison.Ordinal));
             Assert.IsTrue(condition.EntityType == Storage.EquationEntity.Condition);
@@ -991,7 +991,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             condition = channel.Conditions[0];
             Assert.AreSame(channel, condition.Channel);
             Assert.IsTrue(condition.Children.Count == 0, "Sections[0].Channels[0].Conditions[0] children has unexpected items count");
-            Assert.IsTrue(condition.ConditionType == EquationConditionType.ELSE);
+            Assert.IsTrue(condition.ConditionType == EquationConditionType.Else);
             Assert.IsTrue(condition.Conditions.Count == 0, "Sections[0].Channels[0].Conditions[0] conditions has unexpected items count");
             Assert.IsTrue(String.Equals(condition.Description, "Default density", StringComparison.Ordinal));
             Assert.IsTrue(condition.EntityType == Storage.EquationEntity.Condition);
@@ -1376,7 +1376,7 @@ namespace BRARANIX.LabCalc.Equation.Library
 
             IEquationAccessor accessor = new EquationLibrary();
             // The tree is loaded from the copy, so each Store below writes to inputFile.
-            accessor.Connect(inputFile, true);
+            BehindLicenceCheck.Connect(accessor, inputFile, true);
 
             var equationStorage = EquationStorage.GetEquationStorage(accessor, thisTestCore);
 
@@ -1530,7 +1530,7 @@ namespace BRARANIX.LabCalc.Equation.Library
 
             // Perform our operation.....
             IEquationAccessor accessorFromFileRead = new EquationLibrary();
-            accessorFromFileRead.Connect(FL_nameWithPath, true);
+            BehindLicenceCheck.Connect(accessorFromFileRead, FL_nameWithPath, true);
             EquationStorage equationStorageFileRead = EquationStorage.GetEquationStorage(accessorFromFileRead, thisTestCore);
             // Attach moves the section built in memory under the accessor of the file-based
             // library, so Store writes it to that file.
@@ -1597,7 +1597,7 @@ namespace BRARANIX.LabCalc.Equation.Library
 
             // Perform our operation.....
             IEquationAccessor accessorFromFileRead = new EquationLibrary();
-            accessorFromFileRead.Connect(FL_nameWithPath, true);
+            BehindLicenceCheck.Connect(accessorFromFileRead, FL_nameWithPath, true);
             EquationStorage equationStorageFileRead = EquationStorage.GetEquationStorage(accessorFromFileRead, thisTestCore);
             testSection.Attach("", accessorFromFileRead);
             equationStorageFileRead.Store();
@@ -1625,7 +1625,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             String FL_nameWithPath = Constants_IT.dataPath + "IntegrationTest_CalculationLibrary_CRUD\\Create_Duplicate_Name\\EL_Unhappy_DuplicateName.xml";
 
             IEquationAccessor accessor = new EquationLibrary();
-            accessor.Connect(FL_nameWithPath, true);
+            BehindLicenceCheck.Connect(accessor, FL_nameWithPath, true);
             EquationStorage equationStorage = EquationStorage.GetEquationStorage(accessor, thisTestCore);
 
             // Create test section
@@ -1670,7 +1670,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             String FL_nameWithPath = Constants_IT.dataPath + "IntegrationTest_CalculationLibrary_CRUD\\CheckNames\\EL_CheckNames.xml";
 
             IEquationAccessor accessor = new EquationLibrary();
-            accessor.Connect(FL_nameWithPath, true);
+            BehindLicenceCheck.Connect(accessor, FL_nameWithPath, true);
             EquationStorage equationStorage = EquationStorage.GetEquationStorage(accessor, thisTestCore);
 
             Tools_IT.DirectoryCopy($"{Constants_IT.dataPath}IntegrationTest\\IntegrationTestsData\\InputFiles\\CalculationLibrary_CRUD\\CheckNames",
