@@ -8,11 +8,12 @@ dotnet build LabCalc.sln -nologo -v q -clp:ErrorsOnly || exit 1
 passed=0; failed=0; rc=0
 # WinForms needs an X display even for forms that are never shown.
 xvfb=""; [ -z "$DISPLAY" ] && xvfb="xvfb-run -a"
-# Tests that need what this machine cannot have are filtered out by name (see README, "Tests").
+# Tests that need what this machine cannot have are filtered out by name (tests/excluded-tests.txt, README "Tests").
+filter=$(sed -e 's/#.*//' -e 's/[[:space:]]//g' -e '/^$/d' -e 's/^/FullyQualifiedName!=/' tests/excluded-tests.txt | paste -sd'&')
 for exe in deploy/Tests/*/*.Tests.exe; do
   [ -f "$exe" ] || continue
   echo "== $exe"
-  out=$(cd "$(dirname "$exe")" && timeout -s KILL 1800 $xvfb mono "$(basename "$exe")" $LABCALC_TEST_FILTER 2>&1); r=$?
+  out=$(cd "$(dirname "$exe")" && timeout -s KILL 1800 $xvfb mono "$(basename "$exe")" --filter "$filter" 2>&1); r=$?
   echo "$out" | tail -8
   [ $r -ne 0 ] && rc=1
   p=$(echo "$out" | sed -n 's/^ *succeeded: *\([0-9]*\).*/\1/p' | tail -1); f=$(echo "$out" | sed -n 's/^ *failed: *\([0-9]*\).*/\1/p' | tail -1)

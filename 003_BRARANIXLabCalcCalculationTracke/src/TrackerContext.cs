@@ -188,7 +188,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File
                 args.Add(System.Text.Encoding.UTF8.GetBytes(currentNode.Data.Contextheader.UriName));
                 args.Add(System.Text.Encoding.UTF8.GetBytes(dependencyExpression));
                 args.Add(System.Text.Encoding.UTF8.GetBytes(childId));
-                Section.TrackerFile.CreateFrameHeader(args, ContextResult.OK, transactionId, out frame);
+                Section.TrackerFile.CreateFrameHeader(args, ContextResult.Ok, transactionId, out frame);
                 // add frame id for later object serialization
                 frame.FrameID = (UInt16)NodeType.Dependency;
                 node.Frameheader = frame;
@@ -258,7 +258,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File
                 frame.FrameID = (UInt16)NodeType.StandardTaggedMessage;
                 node.Frameheader = frame;
                 currentNode.AddChild(node);
-                if (result != ContextResult.OK)
+                if (result != ContextResult.Ok)
                 {
                     // Keeps the larger of the stored and new result bytes, so a context's result
                     // never goes down. For example, stored 1 and frame 3 give 3. OK messages leave
@@ -322,7 +322,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File
                 frame.FrameID = (UInt16)NodeType.UserTaggedMessage;
                 node.Frameheader = frame;
                 currentNode.AddChild(node);
-                if(result!=ContextResult.OK)
+                if(result!=ContextResult.Ok)
                 {
                     // Same rule as for standard messages: the context result can only rise.
                     currentNode.Data.Contextheader.ContextResult = Math.Max(currentNode.Data.Contextheader.ContextResult, node.Frameheader.FrameResult);
@@ -615,7 +615,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File
                 node.Frameheader =frame;
 
                 currentNode.AddChild(node);
-                if (result != ContextResult.OK)
+                if (result != ContextResult.Ok)
                 {
                     // The context result only rises, as with messages, so a faulty dump with a
                     // worse result raises the whole context.

@@ -159,7 +159,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                 trackerLogFolderFullName = GetTrackerFileName(ssid,
                                     instanceName,
                                     testName,
-                                    pathToTrackerLogFolder,ContextResult.PASS);
+                                    pathToTrackerLogFolder,ContextResult.Ok);
                 }
                   
 
@@ -225,7 +225,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
               var sessionFileName = GetTrackerFileName(ssid,
                                   instanceName,
                                   testName,
-                                  pathToTrackerLogFolder,ContextResult.PASS);
+                                  pathToTrackerLogFolder,ContextResult.Ok);
 
               var fileStream = System.IO.File.Open(sessionFileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
               trackerFile = new TrackerFile
@@ -342,7 +342,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                 { 
                    // Skips a file whose name carries UNKNOWN, which marks a file being rewritten
                    // by another closer.
-                   if (!ses.Contains(ContextResult.UNKNOWN.ToString()))
+                   if (!ses.Contains(ContextResult.Undefined.ToString()))
                     {
                         sessionFileName = ses;
                     }
@@ -437,7 +437,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                 var trackerLogFolderFullNamePrefix = string.Empty;
 
                 var headerx = new FileHeader();
-                headerx.Overallstatus = (byte)ContextResult.UNKNOWN;
+                headerx.Overallstatus = (byte)ContextResult.Undefined;
 
                 byte[] headerC = null;
                 long start = System.Environment.TickCount;
@@ -469,7 +469,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                                 mes = "currentFile " + currentFile;
                                 Core.Instance.Logger.WriteLogMessage(LogMessageType.USER, LogLevel.ATTENTION, mes);
 
-                                if (!currentFile.Contains(ContextResult.UNKNOWN + ".ltf"))
+                                if (!currentFile.Contains(ContextResult.Undefined + ".ltf"))
                                 {
                                     trackerLogFolderFullNamePrefix = currentFile;
                                     mes = "trackerFileName " + trackerLogFolderFullNamePrefix;
@@ -493,7 +493,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                     }
                 }
 
-                while (headerx.Overallstatus == (byte)ContextResult.UNKNOWN);
+                while (headerx.Overallstatus == (byte)ContextResult.Undefined);
 
                 mes = " Found tracker file with name = "+ trackerLogFolderFullNamePrefix;
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.USER, LogLevel.ATTENTION, mes);
@@ -504,7 +504,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                 var trcIN = new System.IO.FileInfo(GetTrackerFileName(ssid,
                                                                       instanceName,
                                                                       testName,
-                                                                      pathToTrackerLogFolderTmp,ContextResult.UNKNOWN));
+                                                                      pathToTrackerLogFolderTmp,ContextResult.Undefined));
                 var fs = trcIN.Create();
                 fs.Close();
                 var trackerFileIN = new TrackerFile
@@ -725,7 +725,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                 var overallstatus = (ContextResult)FileNodeRoot.Data.Fileheader.Overallstatus;
                 // Header is first written with status UNKNOWN so a reader sees the file as busy
                 // until the rewrite completes.
-                FileNodeRoot.Data.Fileheader.Overallstatus = (byte)(int)ContextResult.UNKNOWN;
+                FileNodeRoot.Data.Fileheader.Overallstatus = (byte)(int)ContextResult.Undefined;
                 var byteFileHeader = FileHeaderToByte(FileNodeRoot.Data.Fileheader);
                 //перевали дерево
 
@@ -776,9 +776,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                     }
                 }
                 // No result recorded anywhere counts as PASS.
-                if (overallstatus == ContextResult.UNKNOWN)
+                if (overallstatus == ContextResult.Undefined)
                 {
-                    overallstatus = ContextResult.PASS;
+                    overallstatus = ContextResult.Ok;
 
                 }
 
@@ -961,7 +961,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                     sectionNode.Sectionheader.SectionTempFileName = tempFile;
                     sectionNode.Sectionheader.SectionLenght = 0;
                     sectionNode.Sectionheader.NumberofContext = 0;
-                    sectionNode.Sectionheader.SectionResult = (byte)ContextResult.UNKNOWN;
+                    sectionNode.Sectionheader.SectionResult = (byte)ContextResult.Undefined;
                     sectionNode.Sectionheader.RecentTransactionId = 0;
                     sectionNode.Sectionheader.ContextsOffsets = new long[0];
                     sectionNode.AbsoluteOffset = 0;
@@ -1156,7 +1156,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
             {
                 switch (channelType)
                 {
-                    case DataType.BOOL:
+                    case DataType.Boolean:
                         // Skips the 4-byte length prefix of the vector bytes.
                         startArg = startArg + 4;
 
@@ -1176,7 +1176,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                         subVector = Channel.CreateVector(subVectorBool);
 
                         break;
-                    case DataType.INT:
+                    case DataType.Int32:
 
                         startArg = startArg + 4;
 
@@ -1194,7 +1194,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                         subVector = Channel.CreateVector(subVectorInt);
                         break;
 
-                    case DataType.DOUBLE:
+                    case DataType.Double:
 
                         startArg = startArg + 4;
 
@@ -1213,7 +1213,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                         break;
 
 
-                    case DataType.STRING:
+                    case DataType.String:
 
                         var subVectorStr = new String[subVectorLenght];
                         startArg = startArg + 4;
@@ -1263,7 +1263,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
             var strResult = Encoding.UTF8.GetString(arg5Byte);
             startIndex = startIndex + arg5Byte.Length + 4;
 
-            ContextResult channelResult = ContextResult.UNKNOWN;
+            ContextResult channelResult = ContextResult.Undefined;
             Enum.TryParse(strResult, out channelResult);
             var inDump = false;
             if (frameHeader.NumberofArgs>5)
@@ -1884,7 +1884,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                 {
                     switch (channel.DataType)
                     {
-                        case DataType.BOOL:
+                        case DataType.Boolean:
 
 
 
@@ -1917,7 +1917,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                             }
 
                             break;
-                        case DataType.INT:
+                        case DataType.Int32:
 
 
 
@@ -1951,7 +1951,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
 
                             break;
 
-                        case DataType.DOUBLE:
+                        case DataType.Double:
 
 
 
@@ -1984,7 +1984,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                             }
 
                             break;
-                        case DataType.STRING:
+                        case DataType.String:
 
 
 
@@ -2094,7 +2094,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
             string instanceName, 
             string testName, 
             string folderLocation,
-            ContextResult currentOverallResult= ContextResult.UNKNOWN)
+            ContextResult currentOverallResult= ContextResult.Undefined)
         {
             var nextFullPathName = string.Join("_",new string[] { testName, instanceName ,ssid });
             return Path.Combine(folderLocation, String.Join("_", new string[] {nextFullPathName,currentOverallResult.ToString()}) + ".ltf");
@@ -3114,9 +3114,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                     byte[] overallstatusByte = new byte[1];
                     _ = reader.Read(overallstatusByte, 0, overallstatusByte.Length);
 
-                    if (overallstatusByte[0] == (byte)ContextResult.UNKNOWN)
+                    if (overallstatusByte[0] == (byte)ContextResult.Undefined)
                     {
-                        error = "File  is busy. File status is " + ContextResult.UNKNOWN.ToString();
+                        error = "File  is busy. File status is " + ContextResult.Undefined.ToString();
                     }
 
                     byte[] numbersection = new byte[4];

@@ -19,7 +19,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File
             SectionType = appType;
             Seed = sessionSeed;
             ContextSize = 0;
-            SectionResult = ContextResult.Success;
+            SectionResult = ContextResult.Ok;
             this.tempFileInfo = tempFileInfo;
             sectionPosition = position;
             ContextSize = 0;

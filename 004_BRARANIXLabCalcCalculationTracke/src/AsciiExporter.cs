@@ -84,6 +84,11 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         AppendNode(node, channel.Name, channel);
                 }
             }
+
+            if (treeList.Nodes.Count > 0)
+            {
+                treeList.FocusedNode = treeList.Nodes[0];
+            }
         }
 
         private TreeListNode AppendNode(TreeListNode parent, string name, object model)

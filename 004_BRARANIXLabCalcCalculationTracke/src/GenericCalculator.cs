@@ -286,7 +286,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 						// image. IndexOfKey returns -1 for an unknown key.
 						node.ImageIndex = GetImageIndex(ProjectConstants
 							.TreeIconsDictionaryByContextResult[test.Value.Status][
-								ContextType.TestData], imageList16x16);
+								ContextType.TestImportExport], imageList16x16);
 						node.SelectImageIndex = node.ImageIndex;
 					}
 					catch
@@ -301,7 +301,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 						{
 							nodeSection.ImageIndex = GetImageIndex(ProjectConstants
 								.TreeIconsDictionaryByContextResult[section.Value.Status][
-									ContextType.SECTION], imageList16x16);
+									ContextType.SectionImportExport], imageList16x16);
 							nodeSection.SelectImageIndex = nodeSection.ImageIndex;
 						}
 						catch
@@ -318,7 +318,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 								// calculation level shows as channels in the tree.
 								nodeChannel.ImageIndex = GetImageIndex(ProjectConstants
 									.TreeIconsDictionaryByContextResult[channel.Value.Status][
-										ContextType.Channel], imageList16x16);
+										ContextType.ChannelImportExport], imageList16x16);
 								nodeChannel.SelectImageIndex = nodeChannel.ImageIndex;
 							}
 							catch

@@ -73,7 +73,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             this.values = Strings.TrackerUI_not_available;
             this.longName = Strings.TrackerUI_not_available;
             this.name = Strings.TrackerUI_not_available;  
-            this.status = ContextResult.Success;
+            this.status = ContextResult.Ok;
             // The property map has to exist before InitializeContext, which routes each tagged
             // message through it.
             GeneratePropertyList();

@@ -29,10 +29,34 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         {
             if (m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN)
             {
-                OnKeyPressed?.Invoke(this, new KeyPressedArgs(KeyInterop.KeyFromVirtualKey((int)m.WParam.ToInt64())));
+                OnKeyPressed?.Invoke(this, new KeyPressedArgs(ToKey((Keys)m.WParam.ToInt64())));
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// The key of a virtual-key code, as KeyInterop.KeyFromVirtualKey gives it (which Mono
+        /// lacks): the Ctrl and Alt codes are the left or right key, the others have the same name.
+        /// </summary>
+        private static Key ToKey(Keys virtualKey)
+        {
+            switch (virtualKey)
+            {
+                case Keys.ControlKey:
+                case Keys.LControlKey:
+                    return Key.LeftCtrl;
+                case Keys.RControlKey:
+                    return Key.RightCtrl;
+                case Keys.Menu:
+                case Keys.LMenu:
+                    return Key.LeftAlt;
+                case Keys.RMenu:
+                    return Key.RightAlt;
+            }
+
+            Key key;
+            return Enum.TryParse(virtualKey.ToString(), out key) ? key : Key.None;
         }
     }
 }

@@ -89,9 +89,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         /// </summary>
         public static IDictionary<ContextType, string> OkTreeIconByContextType { get; } = new Dictionary<ContextType, string>
         {
-            { ContextType.TestData, "Test_Ok.ico" },
-            { ContextType.SECTION, "Section_Ok.ico" },
-            { ContextType.Channel, "Channel_Ok.ico" }
+            { ContextType.TestImportExport, "Test_Ok.ico" },
+            { ContextType.SectionImportExport, "Section_Ok.ico" },
+            { ContextType.ChannelImportExport, "Channel_Ok.ico" }
         };
 
         /// <summary>
@@ -99,9 +99,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         /// </summary>
         public static IDictionary<ContextType, string> WarningTreeIconByContextType { get; } = new Dictionary<ContextType, string>
         {
-            { ContextType.TestData, "Test_Warning.ico" },
-            { ContextType.SECTION, "Section_Warning.ico" },
-            { ContextType.Channel, "Channel_Warning.ico" }
+            { ContextType.TestImportExport, "Test_Warning.ico" },
+            { ContextType.SectionImportExport, "Section_Warning.ico" },
+            { ContextType.ChannelImportExport, "Channel_Warning.ico" }
         };
 
         /// <summary>
@@ -109,9 +109,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         /// </summary>
         public static IDictionary<ContextType, string> FailedTreeIconByContextType { get; } = new Dictionary<ContextType, string>
         {
-            { ContextType.TestData, "Test_Failed.ico" },
-            { ContextType.SECTION, "Section_Failed.ico" },
-            { ContextType.Channel, "Channel_Failed.ico" }
+            { ContextType.TestImportExport, "Test_Failed.ico" },
+            { ContextType.SectionImportExport, "Section_Failed.ico" },
+            { ContextType.ChannelImportExport, "Channel_Failed.ico" }
         };
 
         /// <summary>
@@ -119,9 +119,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         /// </summary>
         public static IDictionary<ContextType, string> UndefinedTreeIconByContextType { get; } = new Dictionary<ContextType, string>
         {
-            { ContextType.TestData, "Test_Undefined.ico" },
-            { ContextType.SECTION, "Section_Undefined.ico" },
-            { ContextType.Channel, "Channel_Undefined.ico" }
+            { ContextType.TestImportExport, "Test_Undefined.ico" },
+            { ContextType.SectionImportExport, "Section_Undefined.ico" },
+            { ContextType.ChannelImportExport, "Channel_Undefined.ico" }
         };
 
         /// <summary>

@@ -113,9 +113,9 @@ public static object ThrowIfCancellationRequested()
 public override OutputChannel[] GetOutputChannels(string uriTest, bool debug)
 {
    return new OutputChannel[] { 
-   new OutputChannel("PhaseResults:Temp_Fuel_Mean", DataType.Float, "°C"), 
-   new OutputChannel("PhaseResults:Temp_Fuel_Min", DataType.Float, "°C"), 
-   new OutputChannel("PhaseResults:Temp_Fuel_Max", DataType.Float, "°C") };
+   new OutputChannel("PhaseResults:Temp_Fuel_Mean", DataType.Double, "°C"), 
+   new OutputChannel("PhaseResults:Temp_Fuel_Min", DataType.Double, "°C"), 
+   new OutputChannel("PhaseResults:Temp_Fuel_Max", DataType.Double, "°C") };
    
 }
 

@@ -218,7 +218,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
       foreach(XmlTag tag in xmlTag.Children())
       {
         // Undefined acts as a wildcard for the entity type, as stated in the parameter docs.
-        if(entityType == EquationEntity.Undefined || tag.Uri.ELType == entityType)
+        if(entityType == EquationEntity.Any || tag.Uri.ELType == entityType)
         {
           if(matchNamePattern.Match(tag.Name).Success)
           {
@@ -344,7 +344,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
       // get generic (non type specific) properties
       this.GetGenericProperties(xmlTag, propertyKindsToFilter, ref propertyValueList);
 
-      if(xmlTag.Uri.ELType == EquationEntity.Calculation)
+      if(xmlTag.Uri.ELType == EquationEntity.Storage)
       {
         if(MatchKind(propertyKindsToFilter, "DirtyFlag"))
         {
@@ -634,7 +634,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
       // Undefined collects the names of every entity type. A name can appear twice, because Tags
       // is added both as a generic name and for Input.
-      if(entityType == EquationEntity.Calculation || entityType == EquationEntity.Undefined)
+      if(entityType == EquationEntity.Storage || entityType == EquationEntity.Any)
       {
         if(MatchKind(propertyKindsToFilter, "DirtyFlag"))
         {
@@ -692,7 +692,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
         }
       }
 
-      if(entityType == EquationEntity.Channel || entityType == EquationEntity.Undefined)
+      if(entityType == EquationEntity.Channel || entityType == EquationEntity.Any)
       {
         if(MatchKind(propertyKindsToFilter, "Scv"))
         {
@@ -700,7 +700,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
         }
       }
 
-      if(entityType == EquationEntity.Input || entityType == EquationEntity.Undefined)
+      if(entityType == EquationEntity.Channel || entityType == EquationEntity.Any)
       {
         if(MatchKind(propertyKindsToFilter, "Unit"))
         {
@@ -718,7 +718,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
         }
       }
 
-      if(entityType == EquationEntity.Condition || entityType == EquationEntity.Undefined)
+      if(entityType == EquationEntity.Condition || entityType == EquationEntity.Any)
       {
         if(MatchKind(propertyKindsToFilter, "Condition"))
         {

@@ -401,7 +401,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                 var parent = library.GetXMLTag(parentKey);
                 // When a used channel belongs to an instrument, the user is also recorded against
                 // that instrument, even if the channel itself cannot be found.
-                if (parent != null && parent.ELType == EquationEntity.Instrument)
+                if (parent != null && parent.ELType == EquationEntity.Section)
                 {
                     parent = parent.FirstFeedBack();
                     HashSet<XmlTag> set = null;

@@ -416,7 +416,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
             var handlerparentUri = new UriELHandler(parentUri);
             // The parent URI decides which child type is allowed. Asking for another type is
             // refused before anything is created.
-            if (entityType == EquationEntity.Undefined)
+            if (entityType == EquationEntity.Any)
             {
                 return string.Format(Strings.Something_wrong_Cannot_create_child_of_the_with_type_Parent, handlerparentUri.ChildEquationEntityType(), entityType, parentUri);
             }
@@ -536,7 +536,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
             var listResult = new List<string>();
             foreach (XmlTag child in xmlTag.Children())
             {
-                if ((entityType == EquationEntity.Undefined) || (child.Uri.ELType == entityType))
+                if ((entityType == EquationEntity.Any) || (child.Uri.ELType == entityType))
                 {
                     if (regExp.Match(child.Name).Success)
                     {
@@ -837,7 +837,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                         xmlTag.attr["readonly"] = epv.Value.ToString();
                         continue;
                     }
-                    else if (xmlTag.ELType == EquationEntity.ELFile)
+                    else if (xmlTag.ELType == EquationEntity.Storage)
                     {
                         if ("Major".Equals(epv.Name)
                             || "Minor".Equals(epv.Name)
@@ -1388,7 +1388,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
             this.GetGenericProperties(xmlTag, propertyKindsToFilter, ref propsEpv);
 
-            if (xmlTag.Uri.ELType == EquationEntity.ELFile)
+            if (xmlTag.Uri.ELType == EquationEntity.Storage)
             {
                 if (MatchKind(propertyKindsToFilter, "DirtyFlag"))
                 {
@@ -1427,7 +1427,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                         return error;
                     }
 
-                    epv = new EquationPropertyValue("Major", false, DataType.Int, intValue);
+                    epv = new EquationPropertyValue("Major", false, DataType.Int32, intValue);
                     propsEpv.Add(epv);
                 }
 
@@ -1443,7 +1443,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                         return error;
                     }
 
-                    epv = new EquationPropertyValue("Minor", false, DataType.Int, intValue);
+                    epv = new EquationPropertyValue("Minor", false, DataType.Int32, intValue);
                     propsEpv.Add(epv);
                 }
 
@@ -1472,13 +1472,13 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
                 if (MatchKind(propertyKindsToFilter, "TimeLow"))
                 {
-                    epv = new EquationPropertyValue("TimeLow", false, DataType.Int, intTmValueLow);
+                    epv = new EquationPropertyValue("TimeLow", false, DataType.Int32, intTmValueLow);
                     propsEpv.Add(epv);
                 }
 
                 if (MatchKind(propertyKindsToFilter, "TimeHigh"))
                 {
-                    epv = new EquationPropertyValue("TimeHigh", false, DataType.Int, intTmValueHigh);
+                    epv = new EquationPropertyValue("TimeHigh", false, DataType.Int32, intTmValueHigh);
                     propsEpv.Add(epv);
                 }
 
@@ -1551,7 +1551,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                             maj.Add(value);
                         }
 
-                        epv = new EquationPropertyValue("HistoryMajor", true, DataType.Int, maj.ToArray());
+                        epv = new EquationPropertyValue("HistoryMajor", true, DataType.Int32, maj.ToArray());
                         propsEpv.Add(epv);
                     }
 
@@ -1572,7 +1572,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                             minor.Add(value);
                         }
 
-                        epv = new EquationPropertyValue("HistoryMinor", true, DataType.Int, minor.ToArray());
+                        epv = new EquationPropertyValue("HistoryMinor", true, DataType.Int32, minor.ToArray());
                         propsEpv.Add(epv);
                     }
 
@@ -1603,20 +1603,20 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
                     if (MatchKind(propertyKindsToFilter, "HistoryTimeLow"))
                     {
-                        epv = new EquationPropertyValue("HistoryTimeLow", true, DataType.Int, tmlow.ToArray());
+                        epv = new EquationPropertyValue("HistoryTimeLow", true, DataType.Int32, tmlow.ToArray());
                         propsEpv.Add(epv);
                     }
 
                     if (MatchKind(propertyKindsToFilter, "HistoryTimeHigh"))
                     {
-                        epv = new EquationPropertyValue("HistoryTimeHigh", true, DataType.Int, tmhigh.ToArray());
+                        epv = new EquationPropertyValue("HistoryTimeHigh", true, DataType.Int32, tmhigh.ToArray());
                         propsEpv.Add(epv);
                     }
                 }
 
                 if (MatchKind(propertyKindsToFilter, "RevisionInt"))
                 {
-                    epv = new EquationPropertyValue("RevisionInt", false, DataType.Int, 0);
+                    epv = new EquationPropertyValue("RevisionInt", false, DataType.Int32, 0);
                     propsEpv.Add(epv);
                 }
 
@@ -1634,13 +1634,13 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
                 if (MatchKind(propertyKindsToFilter, "OutputPermute"))
                 {
-                    epv = new EquationPropertyValue("OutputPermute", true, DataType.Int, new int[0]);
+                    epv = new EquationPropertyValue("OutputPermute", true, DataType.Int32, new int[0]);
                     propsEpv.Add(epv);
                 }
 
                 if (MatchKind(propertyKindsToFilter, "OutputType"))
                 {
-                    epv = new EquationPropertyValue("OutputType", true, DataType.Int, new int[0]);
+                    epv = new EquationPropertyValue("OutputType", true, DataType.Int32, new int[0]);
                     propsEpv.Add(epv);
                 }
 
@@ -1741,7 +1741,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
             // The file node and an undefined type both get the fixed file-level list. The set
             // removes repeats.
-            if (entityType == EquationEntity.ELFile || entityType == EquationEntity.Undefined)
+            if (entityType == EquationEntity.Storage || entityType == EquationEntity.Any)
             {
                 var allowedprops = new HashSet<string>();
                 foreach (var item in new string[]

@@ -81,7 +81,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                         fileName, uriEntity, "dtype", dataTypeString);
                 }
 
-                items.Add(new EquationPropertyValue("DataType", false, DataType.Int, (int)dataType));
+                items.Add(new EquationPropertyValue("DataType", false, DataType.Int32, (int)dataType));
             }
 
             Tuple<int, int>[] selOut = default;
@@ -122,7 +122,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                     }
                 }
 
-                items.Add(new EquationPropertyValue("Permute", false, DataType.Int, (int)type));
+                items.Add(new EquationPropertyValue("Permute", false, DataType.Int32, (int)type));
             }
 
             if (MatchKind(propertyKindsToFilter, "ReadOnly"))
@@ -145,7 +145,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
             {
                 // The library name is the file name without its extension, taken from the
                 // connection. It is empty when the object is not an IEquationAccessor.
-                if (parent.Uri.ELType == EquationEntity.Library)
+                if (parent.Uri.ELType == EquationEntity.Storage)
                 {
                     string fileName = (this as IEquationAccessor)?.Connection??"";
                     if (!string.IsNullOrWhiteSpace(fileName))

@@ -289,7 +289,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
         // Children() on list of children in tree
         public IEnumerable<XmlTag> Children()
         {
-            if (ELType == EquationEntity.Library)
+            if (ELType == EquationEntity.Storage)
             {
                 foreach (XmlTag real in _children)
                 {
@@ -478,7 +478,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                 last._children.Clear();
             }
             else
-            if (chield.Uri.ELType == EquationEntity.Library)
+            if (chield.Uri.ELType == EquationEntity.Storage)
             {
                 if(chield.Parent != this)
                 {
@@ -562,7 +562,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                 }
             }
             else
-            if (chield.Uri.ELType == EquationEntity.Library)
+            if (chield.Uri.ELType == EquationEntity.Storage)
             {
                 if (chield.Parent != this)
                 {
@@ -654,7 +654,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
         {
             IsFlat = true;
 
-            if (Uri.ELType != EquationEntity.Library || storage.Uri.ELType != EquationEntity.Library)
+            if (Uri.ELType != EquationEntity.Storage || storage.Uri.ELType != EquationEntity.Storage)
             {
                 return $"This node {Uri} or pathed nod is not a storage {storage.Uri}";
             }
@@ -819,7 +819,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
         /// <param name="newChannelName">New channel name.</param>
         public void DeepRename(string oldSectionName, string oldChannelName, string newSectionName, string newChannelName)
         {
-            if (ELType != EquationEntity.Library)
+            if (ELType != EquationEntity.Storage)
             {
                 throw new Exception("Incorrect level to start of Deep Renaming: " + (string)Uri);
             }

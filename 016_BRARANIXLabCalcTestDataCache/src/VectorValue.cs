@@ -86,7 +86,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
     /// Gets or sets data type of the vector.
     /// </summary>
     /// <remarks>
-    /// Default value is DataType.Empty. If the value being set is different the current one the vector
+    /// Default value is DataType.Null. If the value being set is different the current one the vector
     /// is automatically cleared from the data.
     /// </remarks>
     public DataType DataType
@@ -102,7 +102,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
 
         switch (value)
         {
-          case DataType.Empty:
+          case DataType.Null:
             this.Data = null;
             break;
 
@@ -114,7 +114,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
             this.Data = new double[0];
             break;
 
-          case DataType.Integer:
+          case DataType.Int32:
             this.Data = new int[0];
             break;
 
@@ -131,19 +131,19 @@ namespace BRARANIX.LabCalc.TestData.Cache
 
     /// <summary>
     /// Tries to cast the vector data to a new data type.
-    /// If the datatype of the vector is different from DataType.Empty, the operation can fail.
+    /// If the datatype of the vector is different from DataType.Null, the operation can fail.
     /// </summary>
     /// <param name="newType">New data type.</param>
     public bool TryCastVectorToDataType(SsidContext context, DataType newType, out string error)
     {
       error = string.Empty;
-      if (newType == DataType.Empty)
+      if (newType == DataType.Null)
       {
         this.Data = null;
         SsidHelper.TraceInfo(context, Strings.WARNING_Vector_DataType_set_to_DataType_Null_vector_set_to_empty_colection);
         return true;
       }
-      if (this.DataType == DataType.Empty)
+      if (this.DataType == DataType.Null)
       {
         this.DataType = newType;
         SsidHelper.TraceInfo(context, Strings.WARNING_Vector_DataType_is_DataType_Null_nothing_to_convert);
@@ -401,7 +401,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
                                             if (value == null)
                                             {
                                               _data = null;
-                                              _dataType = DataType.Empty;
+                                              _dataType = DataType.Null;
                                               return;
                                             }
 

@@ -44,13 +44,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 			string str = string.Format("{0} :", "ChemicalBalance()");
 			try {
 				if (Result == null || Result.Size == 0) {
-					MathBase.Core.Tracker.MessageWarning("The Chemical Balance calculation routine was not initiated. Missing input parameter: index of the calculation result . To specify desired calculation result please pass one of the next values: <0> to get xDilExh, <1> to get xH2Oexh, <2> to get xCcombdry, <3> to get xRawExhDry , <4> to get xIntExhDry, <5> to get xH2OExhDry, <6> to get xH2Dry.", ContextResult.Error);
+					MathBase.Core.Tracker.MessageWarning("The Chemical Balance calculation routine was not initiated. Missing input parameter: index of the calculation result . To specify desired calculation result please pass one of the next values: <0> to get xDilExh, <1> to get xH2Oexh, <2> to get xCcombdry, <3> to get xRawExhDry , <4> to get xIntExhDry, <5> to get xH2OExhDry, <6> to get xH2Dry.", ContextResult.Failed);
 					return default(Channel);
 				}
 				// The index is truncated toward zero, so 2.9 selects output 2.
 				int idx = (int)Result[0];
 				if (idx < 0 || idx > 6) {
-					MathBase.Core.Tracker.MessageWarning("The Chemical Balance calculation routine was not initiated. The specified index of the calculation result is incorrect. To specify desired calculation result please pass one of the next values: <0> to get xDilExh, <1> to get xH2Oexh, <2> to get xCcombdry, <3> to get xRawExhDry , <4> to get xIntExhDry, <5> to get xH2OExhDry, <6> to get xH2Dry.", ContextResult.Error);
+					MathBase.Core.Tracker.MessageWarning("The Chemical Balance calculation routine was not initiated. The specified index of the calculation result is incorrect. To specify desired calculation result please pass one of the next values: <0> to get xDilExh, <1> to get xH2Oexh, <2> to get xCcombdry, <3> to get xRawExhDry , <4> to get xIntExhDry, <5> to get xH2OExhDry, <6> to get xH2Dry.", ContextResult.Failed);
 					return default(Channel);
 				}
 				// The order of this list is the cache key. It must match the order used when the
@@ -109,11 +109,11 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				} catch (Exception ex1) {
 					ProjectData.SetProjectError(ex1);
 					Exception ex = ex1;
-					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 					ProjectData.ClearProjectError();
 				}
 				if (!success) {
-					MathBase.Core.Tracker.MessageError("The Chemical Balance calculation was not successfull.", ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError("The Chemical Balance calculation was not successfull.", ContextResult.Failed);
 					return default(Channel);
 				}
 				try {
@@ -122,14 +122,14 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				} catch (Exception ex2) {
 					ProjectData.SetProjectError(ex2);
 					Exception ex = ex2;
-					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 					ProjectData.ClearProjectError();
 					return default(Channel);
 				}
 			} catch (Exception ex1) {
 				ProjectData.SetProjectError(ex1);
 				Exception ex = ex1;
-				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 				ProjectData.ClearProjectError();
 			}
 			return default(Channel);
@@ -145,25 +145,25 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 			string str = string.Format("{0} :", "ChemicalBalance()");
 			try {
 				if (Result == null || Result.Size == 0) {
-					MathBase.Core.Tracker.MessageWarning("The Chemical Balance calculation routine was not initiated. Missing input parameter: index of the calculation result . To specify desired calculation result please pass one of the next values: <0> to get xDilExh, <1> to get xH2Oexh, <2> to get xCcombdry, <3> to get xRawExhDry , <4> to get xIntExhDry, <5> to get xH2OExhDry, <6> to get xH2Dry.", ContextResult.Error);
+					MathBase.Core.Tracker.MessageWarning("The Chemical Balance calculation routine was not initiated. Missing input parameter: index of the calculation result . To specify desired calculation result please pass one of the next values: <0> to get xDilExh, <1> to get xH2Oexh, <2> to get xCcombdry, <3> to get xRawExhDry , <4> to get xIntExhDry, <5> to get xH2OExhDry, <6> to get xH2Dry.", ContextResult.Failed);
 					return default(Channel);
 				}
 				int idx = (int)Result[0];
 				if (idx < 0 || idx > 6) {
-					MathBase.Core.Tracker.MessageWarning("The Chemical Balance calculation routine was not initiated. The specified index of the calculation result is incorrect. To specify desired calculation result please pass one of the next values: <0> to get xDilExh, <1> to get xH2Oexh, <2> to get xCcombdry, <3> to get xRawExhDry , <4> to get xIntExhDry, <5> to get xH2OExhDry, <6> to get xH2Dry.", ContextResult.Error);
+					MathBase.Core.Tracker.MessageWarning("The Chemical Balance calculation routine was not initiated. The specified index of the calculation result is incorrect. To specify desired calculation result please pass one of the next values: <0> to get xDilExh, <1> to get xH2Oexh, <2> to get xCcombdry, <3> to get xRawExhDry , <4> to get xIntExhDry, <5> to get xH2OExhDry, <6> to get xH2Dry.", ContextResult.Failed);
 					return default(Channel);
 				}
 				if (kH2OGas == null || kH2OGas.Size == 0) {
-					MathBase.Core.Tracker.MessageWarning(string.Format("The water-gas reaction equilibrium coefficient was not specified. The default value '{0}' will be used according (c)(3) '1065.655 Chemical balances of fuel, intake air, and exhaust' (e-CFR update: April 1, 2019).", 3.5), ContextResult.Error);
+					MathBase.Core.Tracker.MessageWarning(string.Format("The water-gas reaction equilibrium coefficient was not specified. The default value '{0}' will be used according (c)(3) '1065.655 Chemical balances of fuel, intake air, and exhaust' (e-CFR update: April 1, 2019).", 3.5), ContextResult.Failed);
 				}
 				if (xDilExhInitial == null || xDilExhInitial.Size == 0) {
-					MathBase.Core.Tracker.MessageWarning(string.Format("The initial value for the amount of dilution gas or excess air per mole of exhaust was not specified. The default value '{0}' will be used according (c)(2) '1065.655 Chemical balances of fuel, intake air, and exhaust' (e-CFR update: April 1, 2019).", 0.8), ContextResult.Error);
+					MathBase.Core.Tracker.MessageWarning(string.Format("The initial value for the amount of dilution gas or excess air per mole of exhaust was not specified. The default value '{0}' will be used according (c)(2) '1065.655 Chemical balances of fuel, intake air, and exhaust' (e-CFR update: April 1, 2019).", 0.8), ContextResult.Failed);
 				}
 				if (xH2OExhInitial == null || xH2OExhInitial.Size == 0) {
-					MathBase.Core.Tracker.MessageWarning(string.Format("The initial value for the amount of H2O in exhaust per mole of exhaust was not specified. The initial value will be defined as 'twice the amount of water in intake ' according (c)(2) '1065.655 Chemical balances of fuel, intake air, and exhaust' (e-CFR update: April 1, 2019).", new object[0]), ContextResult.Error);
+					MathBase.Core.Tracker.MessageWarning(string.Format("The initial value for the amount of H2O in exhaust per mole of exhaust was not specified. The initial value will be defined as 'twice the amount of water in intake ' according (c)(2) '1065.655 Chemical balances of fuel, intake air, and exhaust' (e-CFR update: April 1, 2019).", new object[0]), ContextResult.Failed);
 				}
 				if (xCCombDryInitial == null || xCCombDryInitial.Size == 0) {
-					MathBase.Core.Tracker.MessageWarning(string.Format("The initial value for the amount of carbon from fuel in the exhaust per mole of dry exhaust was not specified. The initial value will be calculated as 'sum of measured CO2, CO, and THC values' according (c)(2) '1065.655 Chemical balances of fuel, intake air, and exhaust' (e-CFR update: April 1, 2019).", new object[0]), ContextResult.Error);
+					MathBase.Core.Tracker.MessageWarning(string.Format("The initial value for the amount of carbon from fuel in the exhaust per mole of dry exhaust was not specified. The initial value will be calculated as 'sum of measured CO2, CO, and THC values' according (c)(2) '1065.655 Chemical balances of fuel, intake air, and exhaust' (e-CFR update: April 1, 2019).", new object[0]), ContextResult.Failed);
 				}
 				// Cache key with 24 entries. The convergence ratio and iteration limit are wrapped
 				// in new Channel objects on every call. GetOutputSet matches by reference, so
@@ -224,11 +224,11 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				} catch (Exception ex1) {
 					ProjectData.SetProjectError(ex1);
 					Exception ex = ex1;
-					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 					ProjectData.ClearProjectError();
 				}
 				if (!success) {
-					MathBase.Core.Tracker.MessageError("The Chemical Balance calculation was not successfull.", ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError("The Chemical Balance calculation was not successfull.", ContextResult.Failed);
 					return default(Channel);
 				}
 				try {
@@ -237,14 +237,14 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				} catch (Exception ex2) {
 					ProjectData.SetProjectError(ex2);
 					Exception ex = ex2;
-					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 					ProjectData.ClearProjectError();
 					return default(Channel);
 				}
 			} catch (Exception ex1) {
 				ProjectData.SetProjectError(ex1);
 				Exception ex = ex1;
-				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 				ProjectData.ClearProjectError();
 			}
 			return default(Channel);
@@ -263,24 +263,24 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				int maxIterationLimit = 0;
 				if (maxIterationNumber <= 0) {
 					maxIterationLimit = 10;
-					MathBase.Core.Tracker.MessageInfo(string.Format("The iterations limit for the Chemical Balcance calculation was set to {0} (default value).", 10), ContextResult.Success);
+					MathBase.Core.Tracker.MessageInfo(string.Format("The iterations limit for the Chemical Balcance calculation was set to {0} (default value).", 10), ContextResult.Ok);
 				} else if (maxIterationNumber > 0 & maxIterationNumber < 100) {
 					maxIterationLimit = maxIterationNumber;
 				} else {
 					maxIterationLimit = 100;
-					MathBase.Core.Tracker.MessageInfo(string.Format("The iterations limit for the Chemical Balcance calculation was set to {0} (maximum value).", 100), ContextResult.Success);
+					MathBase.Core.Tracker.MessageInfo(string.Format("The iterations limit for the Chemical Balcance calculation was set to {0} (maximum value).", 100), ContextResult.Ok);
 				}
 				double convergentRatio = 0;
 				// The ratio is clamped: values of zero or below become 0.01, values strictly
 				// between 0 and 1 are kept, and 1 or more become 1.
 				if (convergenceRatio <= 0) {
 					convergentRatio = 0.01;
-					MathBase.Core.Tracker.MessageInfo(string.Format("The convergence ratio for the Chemical Balcance calculation was set to {0} (default value).", 0.01), ContextResult.Success);
+					MathBase.Core.Tracker.MessageInfo(string.Format("The convergence ratio for the Chemical Balcance calculation was set to {0} (default value).", 0.01), ContextResult.Ok);
 				} else if (convergenceRatio > 0 & convergenceRatio < 1) {
 					convergentRatio = convergenceRatio;
 				} else {
 					convergentRatio = 1;
-					MathBase.Core.Tracker.MessageInfo(string.Format("The convergence ratio for the Chemical Balcance calculation was set to {0} (maximum value).", 1d), ContextResult.Success);
+					MathBase.Core.Tracker.MessageInfo(string.Format("The convergence ratio for the Chemical Balcance calculation was set to {0} (maximum value).", 1d), ContextResult.Ok);
 				}
 				int nRows = 0;
 				List<Channel> inputs = new List<Channel>();
@@ -302,11 +302,11 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				// or double data. xH2OInt is the reference length.
 				foreach (Channel channel2 in inputs) {
 					if (channel2 == null || Equals(channel2.Size, 0) || !Equals(channel2.Size, xH2OInt.Size)) {
-						MathBase.Core.Tracker.MessageError(string.Format("{0} Calculation stopped. Input parameter have invalid vector length.", str), ContextResult.Failure);
+						MathBase.Core.Tracker.MessageError(string.Format("{0} Calculation stopped. Input parameter have invalid vector length.", str), ContextResult.Failed);
 						return default(bool);
 					}
-					if (channel2.Vector.ElementType != DataType.Float && channel2.Vector.ElementType != DataType.Double) {
-						MathBase.Core.Tracker.MessageError(string.Format("{0} Calculation stopped. Input parameters have invalid data type.", str), ContextResult.Failure);
+					if (channel2.Vector.ElementType != DataType.Double && channel2.Vector.ElementType != DataType.Double) {
+						MathBase.Core.Tracker.MessageError(string.Format("{0} Calculation stopped. Input parameters have invalid data type.", str), ContextResult.Failed);
 						return default(bool);
 					}
 				}
@@ -322,11 +322,11 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				foreach (Channel channel3 in inputs) {
 					Channel channel2 = channel3;
 					if (channel2 == null || Equals(channel2.Size, 0) || channel2.Size > xH2OInt.Size || (channel2.Size < xH2OInt.Size & channel2.Size != 1)) {
-						MathBase.Core.Tracker.MessageError(string.Format("{0} Calculation stopped. Input parameter have invalid vector length.", str), ContextResult.Failure);
+						MathBase.Core.Tracker.MessageError(string.Format("{0} Calculation stopped. Input parameter have invalid vector length.", str), ContextResult.Failed);
 						return default(bool);
 					}
-					if (channel2.Vector.ElementType != DataType.Float && channel2.Vector.ElementType != DataType.Double) {
-						MathBase.Core.Tracker.MessageError(string.Format("{0} Calculation stopped. Input parameters have invalid data type.", str), ContextResult.Failure);
+					if (channel2.Vector.ElementType != DataType.Double && channel2.Vector.ElementType != DataType.Double) {
+						MathBase.Core.Tracker.MessageError(string.Format("{0} Calculation stopped. Input parameters have invalid data type.", str), ContextResult.Failed);
 						return default(bool);
 					}
 				}
@@ -525,7 +525,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 							data_xCCombDryInitialAsArray[ii] = xCCombDryVector[ii];
 							pass++;
 							if (pass > maxIterationLimit) {
-								MathBase.Core.Tracker.MessageWarning(string.Format("Calculation reached the maximum number of '{0}' iterations. Solution results are not converged.", pass), ContextResult.Error);
+								MathBase.Core.Tracker.MessageWarning(string.Format("Calculation reached the maximum number of '{0}' iterations. Solution results are not converged.", pass), ContextResult.Failed);
 								break;
 							}
 						} while (!converged);
@@ -551,7 +551,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 			} catch (Exception ex1) {
 				ProjectData.SetProjectError(ex1);
 				Exception ex = ex1;
-				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 				ProjectData.ClearProjectError();
 			}
 			return default(bool);
@@ -575,7 +575,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 			} catch (Exception ex1) {
 				ProjectData.SetProjectError(ex1);
 				Exception ex = ex1;
-				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 				ProjectData.ClearProjectError();
 			}
 			return default(double[]);
@@ -613,7 +613,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 			} catch (Exception ex1) {
 				ProjectData.SetProjectError(ex1);
 				Exception ex = ex1;
-				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+				MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 				ProjectData.ClearProjectError();
 			}
 			return result;
@@ -637,7 +637,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				} catch (Exception ex1) {
 					ProjectData.SetProjectError(ex1);
 					Exception ex = ex1;
-					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 					throw new Exception(string.Format("{0} Exception occurred: {1}", str, ex.ToString()));
 				}
 				return result;
@@ -653,14 +653,14 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 					foreach (double item in vector) {
 						double num = item;
 						if (double.IsNaN(num) || double.IsInfinity(num) || double.IsNegativeInfinity(num) || double.IsPositiveInfinity(num)) {
-							MathBase.Core.Tracker.DumpChannelValueError(channel, index, 5, string.Format("{0} Invalid value", str), ContextResult.Error);
+							MathBase.Core.Tracker.DumpChannelValueError(channel, index, 5, string.Format("{0} Invalid value", str), ContextResult.Failed);
 						}
 						index = checked(index + 1);
 					}
 				} catch (Exception ex1) {
 					ProjectData.SetProjectError(ex1);
 					Exception ex = ex1;
-					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 					ProjectData.ClearProjectError();
 				}
 			}
@@ -686,7 +686,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				} catch (Exception ex1) {
 					ProjectData.SetProjectError(ex1);
 					Exception ex = ex1;
-					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 					throw new Exception(string.Format("{0} Exception occurred: {1}", str, ex.ToString()));
 				}
 				return result;
@@ -711,7 +711,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 				} catch (Exception ex1) {
 					ProjectData.SetProjectError(ex1);
 					Exception ex = ex1;
-					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failure);
+					MathBase.Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", str, ex.ToString()), ContextResult.Failed);
 					throw new Exception(string.Format("{0} Exception occurred: {1}", str, ex.ToString()));
 				}
 				return result;

@@ -148,14 +148,14 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                             {
                                 Core.Tracker.ReportMessage(
                                     string.Format("{0} Result vector replaces the following undefined bins of SCV with NaN: {1}",
-                                        msgPrefix, sbundefinedbinids), MessageTag.AdditionalResultTag);
+                                        msgPrefix, sbundefinedbinids), MessageTag.Info);
                                 break;
                             }
                         case UndefinedBin.ReturnZeroInUndefinedBin:
                             {
                                 Core.Tracker.ReportMessage(
                                     string.Format("{0} Result vector replaces the following undefined bins of SCV with 0: {1}",
-                                        msgPrefix, sbundefinedbinids), MessageTag.AdditionalResultTag);
+                                        msgPrefix, sbundefinedbinids), MessageTag.Info);
                                 break;
                             }
                         case UndefinedBin.AbortEquationOnUndefinedBin:
@@ -164,7 +164,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                                 // (reference error to measured data does not make sense and leads to evaluation abort):
                                 Core.Tracker.MessageError(string.Format("{0} Result vector is not calculated because of the following undefined bins of SCV: {1}",
                                     msgPrefix, sbundefinedbinids),
-                                    ContextResult.IrresolvableInputError);
+                                    ContextResult.Failed);
                                 // Returning null makes callers return null as well. Together with
                                 // the IrresolvableInputError result, this ends the evaluation of
                                 // the equation.
@@ -251,7 +251,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                                                      string.Format(Environment.Localizaton.Strings.VectAreOfDiffSize0And1, sizeV, sizeW))
                                                  + string.Format(Environment.Localizaton.Strings.Vect0ExtendedWith12ValuesFromIndx2,
                                                      vectorName, System.Math.Abs(diff), fillValue.ToString(), startIndex);
-                                Core.Tracker.AddMessage(MessageTag.AdditionalResultTag, message, null);
+                                Core.Tracker.AddMessage(MessageTag.Info, message, null);
                                 break;
                             }
                         case UndefinedDifferentSize.TrimLongerVector:
@@ -276,7 +276,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                                                      string.Format(Environment.Localizaton.Strings.VectAreOfDiffSize0And1, sizeV, sizeW))
                                                  + string.Format(Environment.Localizaton.Strings.Chan0ValuesStartFromInx1AreTrimmed,
                                                      vectorName, startIndex);
-                                Core.Tracker.ReportMessage(message, MessageTag.AdditionalResultTag);
+                                Core.Tracker.ReportMessage(message, MessageTag.Info);
                                 break;
                             }
                     }
@@ -377,21 +377,21 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                             {
                                 Core.Tracker.ReportMessage(
                                     string.Format("{0} Result vector replaces the following undefined bins of SCV with NaN: {1}",
-                                        msgPrefix, sbundefinedbinids), MessageTag.AdditionalResultTag);
+                                        msgPrefix, sbundefinedbinids), MessageTag.Info);
                                 break;
                             }
                         case UndefinedBin.ReturnZeroInUndefinedBin:
                             {
                                 Core.Tracker.ReportMessage(
                                     string.Format("{0} Result vector replaces the following undefined bins of SCV with 0: {1}",
-                                        msgPrefix, sbundefinedbinids), MessageTag.AdditionalResultTag);
+                                        msgPrefix, sbundefinedbinids), MessageTag.Info);
                                 break;
                             }
                         case UndefinedBin.AbortEquationOnUndefinedBin:
                             {
                                 Core.Tracker.MessageError(string.Format("{0} Result vector is not calculated because of the following undefined bins of SCV: {1}",
                                     msgPrefix, sbundefinedbinids),
-                                    ContextResult.IrresolvableInputError);
+                                    ContextResult.Failed);
                                 return null;
                             }
                     }

@@ -48,7 +48,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -58,7 +58,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (vCast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failed);
                     return null;
                 }
 
@@ -93,7 +93,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -134,7 +134,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -155,7 +155,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -165,7 +165,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (vCast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failed);
                     return null;
                 }
 
@@ -195,7 +195,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -231,7 +231,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -252,7 +252,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -262,7 +262,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (vCast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failed);
                     return null;
                 }
 
@@ -292,7 +292,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -329,7 +329,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -350,7 +350,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -360,7 +360,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (vCast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failed);
                     return null;
                 }
 
@@ -390,7 +390,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -425,7 +425,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -462,7 +462,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -497,7 +497,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -518,7 +518,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -528,7 +528,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (vCast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failed);
                     return null;
                 }
 
@@ -557,7 +557,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -575,7 +575,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -585,7 +585,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (vCast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failed);
                     return null;
                 }
 
@@ -614,7 +614,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -632,7 +632,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -642,7 +642,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (vCast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failed);
                     return null;
                 }
 
@@ -672,7 +672,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -690,7 +690,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -700,7 +700,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (vCast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failed);
                     return null;
                 }
 
@@ -729,7 +729,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -751,7 +751,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -761,7 +761,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (vCast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input Channel can't be cast to String", ContextResult.Failed);
                     return null;
                 }
 
@@ -790,7 +790,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -826,7 +826,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -848,13 +848,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v1 is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} First input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} First input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
                 if (v2 is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Second input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Second input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -864,7 +864,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (v1Cast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} First input Channel can't be cast to Double", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} First input Channel can't be cast to Double", ContextResult.Failed);
                     return null;
                 }
 
@@ -872,7 +872,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 
                 if (v2Cast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Second input Channel can't be cast to Double", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Second input Channel can't be cast to Double", ContextResult.Failed);
                     return null;
                 }
 
@@ -932,7 +932,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -953,13 +953,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 0. Check if the input is not null
                 if (v1 is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} First input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} First input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
                 if (v2 is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Second input Channel is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Second input Channel is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -969,7 +969,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // 1.1. Check if cast succeeded
                 if (v1Cast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} First input Channel can't be cast to Double", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} First input Channel can't be cast to Double", ContextResult.Failed);
                     return null;
                 }
 
@@ -977,7 +977,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 
                 if (v2Cast is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Second input Channel can't be cast to Double", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Second input Channel can't be cast to Double", ContextResult.Failed);
                     return null;
                 }
 
@@ -1021,7 +1021,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -1042,13 +1042,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             {
                 if (str is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input string is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Input string is null", ContextResult.Failed);
                     return null;
                 }
 
                 if (delim is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} Delim string is null", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} Delim string is null", ContextResult.Failed);
                     return null;
                 }
 
@@ -1065,7 +1065,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -1085,7 +1085,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 
                 if (str is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} For input string casting channel to Scalar Double failed.", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} For input string casting channel to Scalar Double failed.", ContextResult.Failed);
                     return null;
                 }
 
@@ -1093,7 +1093,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -1113,7 +1113,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 
                 if (delim is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} For delimeter string casting channel to Scalar Double failed.", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} For delimeter string casting channel to Scalar Double failed.", ContextResult.Failed);
                     return null;
                 }
 
@@ -1123,7 +1123,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 
@@ -1143,7 +1143,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 
                 if (delim is null)
                 {
-                    Core.Instance.Tracker.MessageError($"{msgPrefix} For delimeter string  casting channel to Scalar Double failed.", ContextResult.Failure);
+                    Core.Instance.Tracker.MessageError($"{msgPrefix} For delimeter string  casting channel to Scalar Double failed.", ContextResult.Failed);
                     return null;
                 }
 
@@ -1151,7 +1151,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception exc)
             {
-                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failure);
+                Core.Instance.Tracker.MessageError($"{msgPrefix} Unknown exception: {exc.ToString()}", ContextResult.Failed);
                 rslt = null;
             }
 

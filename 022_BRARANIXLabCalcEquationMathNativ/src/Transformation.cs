@@ -9,7 +9,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
 {
     /// <summary>
     /// Formula functions that build, resize and measure vectors. Every public method logs failures
-    /// to the tracker with ContextResult.Fail and returns null, or -1 from SIZEOF, instead of
+    /// to the tracker with ContextResult.Failed and returns null, or -1 from SIZEOF, instead of
     /// throwing.
     /// </summary>
     public class Transformation : NonBinMathBase
@@ -48,7 +48,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 // unlike RESIZE, which accepts zero.
                 if (isize < 1)
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for new vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for new vector: {1}", msgPrefixMethod, isize), ContextResult.Failed);
                     return null;
                 }
 
@@ -60,7 +60,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
 
             return null;
@@ -78,7 +78,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
                 
             return null;
@@ -97,7 +97,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 int isize = checked((int) System.Math.Round(size));
                 if (isize < 1)
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for new vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for new vector: {1}", msgPrefixMethod, isize), ContextResult.Failed);
                     return null;
                 }
 
@@ -109,7 +109,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
 
             return null;
@@ -127,7 +127,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 double size = Utilities.InputChannelToScalarDouble(vsize);
                 if (double.IsNaN(size))
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Failed);
                     return null;
                 }
 
@@ -135,7 +135,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
                 
             return null;
@@ -149,7 +149,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 double size = Utilities.InputChannelToScalarDouble(vsize);
                 if (double.IsNaN(size))
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Failed);
                     return null;
                 }
 
@@ -157,7 +157,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
                 
             return null;
@@ -171,7 +171,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                 double size = Utilities.InputChannelToScalarDouble(vsize);
                 if (double.IsNaN(size))
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'size' casting channel to Scalar Double failed.", msgPrefixMethod), ContextResult.Failed);
                     return null;
                 }
 
@@ -179,7 +179,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
                 
             return null;
@@ -204,7 +204,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                     // a valid fill value.
                     if (sval == null)
                     {
-                        Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'value' casting channel to Scalar Double or Scalar Striing failed.", msgPrefixMethod), ContextResult.Fail);
+                        Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'value' casting channel to Scalar Double or Scalar Striing failed.", msgPrefixMethod), ContextResult.Failed);
                         return null;
                     }
 
@@ -215,7 +215,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
                 
             return null;
@@ -236,7 +236,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
                     string sval = Utilities.InputChannelToScalarString(vval);
                     if (sval == null)
                     {
-                        Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'value' casting channel to Scalar Double or Scalar Striing failed.", msgPrefixMethod), ContextResult.Fail);
+                        Core.Instance.Tracker.MessageError(System.String.Format("{0} For param 'value' casting channel to Scalar Double or Scalar Striing failed.", msgPrefixMethod), ContextResult.Failed);
                         return null;
                     }
 
@@ -247,7 +247,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
                 
             return null;
@@ -264,7 +264,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             {
                 if (v == null)
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Failed);
                     return null;
                 }
 
@@ -277,7 +277,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
                 
             return null;
@@ -295,14 +295,14 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             {
                 if (v == null)
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Failed);
                     return null;
                 }
 
                 int isize = checked((int) System.Math.Round(size));
                 if (isize < 0)
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for resized vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for resized vector: {1}", msgPrefixMethod, isize), ContextResult.Failed);
                     return null;
                 }
 
@@ -326,7 +326,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
                 
             return null;
@@ -343,13 +343,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             {
                 if (v == null)
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Input Channel is null", msgPrefixMethod), ContextResult.Failed);
                     return null;
                 }
                 int isize = checked((int) System.Math.Round(size));
                 if (isize < 0)
                 {
-                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for resized vector: {1}", msgPrefixMethod, isize), ContextResult.Fail);
+                    Core.Instance.Tracker.MessageError(System.String.Format("{0} Invalid size for resized vector: {1}", msgPrefixMethod, isize), ContextResult.Failed);
                     return null;
                 }
 
@@ -368,7 +368,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
                 
             return null;
@@ -388,7 +388,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Native
             }
             catch (Exception ex)
             {
-                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Fail);
+                Core.Instance.Tracker.MessageError(System.String.Format("{0} Unknown exception: {1}", msgPrefixMethod, ex.ToString()), ContextResult.Failed);
             }
 
             return -1;

@@ -148,7 +148,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // None is left out of the choices because section nodes use it to mean "no data type".
             foreach (DataType type in Enum.GetValues(typeof(DataType)))
             {
-                if (type.Equals(DataType.None))
+                if (type.Equals(DataType.Null))
                     continue;
 
                 treeComboBox.Items.Add(type);
@@ -165,10 +165,10 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
                 var sectionModel = new CalcSetBuilderModel(
                     eqSection.Name,
-                    DataType.None,
+                    DataType.Null,
                     null,
                     eqSection.Name,
-                    PatternPermutationType.NoPermutation,
+                    PatternPermutationType.None,
                     eqSection);
                 var sectionNode = calcSetSpecChTree.AppendNode(null, null, sectionModel);
 
@@ -396,7 +396,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         }
 
         private void NodeSetValue(TreeListNode node, string name, bool calculate, bool export,
-            string unit = null, DataType dataType = DataType.None)
+            string unit = null, DataType dataType = DataType.Null)
         {
             // Indexes 0 to 4 follow the column order in InitializeComponent: name, calculate,
             // export, unit and data type.
@@ -406,7 +406,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // Section rows pass no unit and no data type, so those cells stay blank.
             if (!string.IsNullOrWhiteSpace(unit))
                 node.SetValue(3, unit);
-            if (dataType != DataType.None)
+            if (dataType != DataType.Null)
                 node.SetValue(4, dataType);
         }
 

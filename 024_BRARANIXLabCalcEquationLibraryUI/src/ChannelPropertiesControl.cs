@@ -222,15 +222,15 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             {
                 PermutationTypeComboBoxEdit.Properties.Items.BeginUpdate();
                 PermutationTypeComboBoxEdit.Properties.Items.Clear();
-                PermutationTypeComboBoxEdit.Properties.Items.Add(PatternPermutationType.Sequential);
-                PermutationTypeComboBoxEdit.Properties.Items.Add(PatternPermutationType.Combinatorial);
+                PermutationTypeComboBoxEdit.Properties.Items.Add(PatternPermutationType.OneToOne);
+                PermutationTypeComboBoxEdit.Properties.Items.Add(PatternPermutationType.All);
                 PermutationTypeComboBoxEdit.Properties.Items.EndUpdate();
             }
             else
             {
                 PermutationTypeComboBoxEdit.Properties.Items.BeginUpdate();
                 PermutationTypeComboBoxEdit.Properties.Items.Clear();
-                PermutationTypeComboBoxEdit.Properties.Items.Add(PatternPermutationType.Undefined);
+                PermutationTypeComboBoxEdit.Properties.Items.Add(PatternPermutationType.None);
                 PermutationTypeComboBoxEdit.Properties.Items.EndUpdate();
                 PermutationTypeComboBoxEdit.ReadOnly = true;
             }
@@ -392,12 +392,12 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     if (equationChannel.IsPatterned)
                     {
                         PermutationTypeComboBoxEdit.ReadOnly = false;
-                        PermutationTypeComboBoxEdit.EditValue = PatternPermutationType.Sequential;
+                        PermutationTypeComboBoxEdit.EditValue = PatternPermutationType.OneToOne;
                     }
                     else
                     {
                         PermutationTypeComboBoxEdit.ReadOnly = true;
-                        PermutationTypeComboBoxEdit.EditValue = PatternPermutationType.Undefined;
+                        PermutationTypeComboBoxEdit.EditValue = PatternPermutationType.None;
                     }
                 }
                 else

@@ -464,7 +464,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
             // wrap new Name property
             var newProperty = new EquationPropertyValue[] {
-                new EquationPropertyValue("Name", false, BRARANIX.LabCalc.TestData.DataModel.DataType.TEXT, textEdit.Text)
+                new EquationPropertyValue("Name", false, BRARANIX.LabCalc.TestData.DataModel.DataType.String, textEdit.Text)
             };
             // wrap pair <equationCondition, newProperty>
             var dict = new Dictionary<EquationStorageEntity, EquationPropertyValue[]>
@@ -537,7 +537,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
             // wrap new Expression property
             var newProperty = new EquationPropertyValue[] {
-                new EquationPropertyValue("Expression", false, BRARANIX.LabCalc.TestData.DataModel.DataType.TEXT, memoEdit.Text)
+                new EquationPropertyValue("Expression", false, BRARANIX.LabCalc.TestData.DataModel.DataType.String, memoEdit.Text)
             };
             // wrap pair <equationCondition, newProperty>
             var dict = new Dictionary<EquationStorageEntity, EquationPropertyValue[]>
@@ -603,7 +603,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
             // wrap new Condition property
             var newProperty = new EquationPropertyValue[] {
-                new EquationPropertyValue("Condition", false, BRARANIX.LabCalc.TestData.DataModel.DataType.TEXT, memoEdit.Text)
+                new EquationPropertyValue("Condition", false, BRARANIX.LabCalc.TestData.DataModel.DataType.String, memoEdit.Text)
             };
             // wrap pair <equationCondition, newProperty>
             var dict = new Dictionary<EquationStorageEntity, EquationPropertyValue[]>
@@ -674,7 +674,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
             // wrap new Description property
             var newProperty = new EquationPropertyValue[] {
-                new EquationPropertyValue("Description", false, BRARANIX.LabCalc.TestData.DataModel.DataType.TEXT, memoEdit.Text)
+                new EquationPropertyValue("Description", false, BRARANIX.LabCalc.TestData.DataModel.DataType.String, memoEdit.Text)
             };
             // wrap pair <equationCondition, newProperty>
             var dict = new Dictionary<EquationStorageEntity, EquationPropertyValue[]>
@@ -710,7 +710,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // wrap new linkTO (as string) property
             string linkedToStr = comboBox.Text.Equals(Strings.None) ? string.Empty : comboBox.Text;
             var newProperty = new EquationPropertyValue[] {
-                new EquationPropertyValue("Link", false, BRARANIX.LabCalc.TestData.DataModel.DataType.TEXT, linkedToStr)
+                new EquationPropertyValue("Link", false, BRARANIX.LabCalc.TestData.DataModel.DataType.String, linkedToStr)
             };
             // wrap pair <equationCondition, newProperty>
             var dict = new Dictionary<EquationStorageEntity, EquationPropertyValue[]>

@@ -113,7 +113,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 // An accessor that reports equation properties decides the dirty state through its
                 // "DirtyFlag" property. Otherwise the tree's own flag is used. If the property is
                 // missing, Find returns null and .Value throws.
-                accessor.GetProperties(string.Empty, PropertyKind.Equation, out var properties);
+                accessor.GetProperties(string.Empty, PropertyKind.All, out var properties);
 
                 if (properties != null && properties.Length > 0)
                 {
@@ -321,7 +321,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     // Each channel can have at most one Default condition and at most one Scalar
                     // (else) condition. The menu entries go off once one exists.
                     MenuDefaultEnabled = !storage.IsCalcSet && editable && !types.Contains(EquationConditionType.Default);
-                    MenuElseEnabled = !storage.IsCalcSet && editable && !types.Contains(EquationConditionType.Scalar);
+                    MenuElseEnabled = !storage.IsCalcSet && editable && !types.Contains(EquationConditionType.Else);
                 }
                 else
                 {
@@ -364,7 +364,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                         types.Add(c.ConditionType);
                     }
 
-                    MenuElseEnabled = !storage.IsCalcSet && editable && !types.Contains(EquationConditionType.Scalar);
+                    MenuElseEnabled = !storage.IsCalcSet && editable && !types.Contains(EquationConditionType.Else);
                 }
                 else
                 {
@@ -402,7 +402,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     itemName = ELReusableOperations.CreateItemName(focusedNode, Environment.Localizaton.Strings.Condition);
                     break;
 
-                case EquationEntity.ConditionOfEquation:
+                case EquationEntity.Condition:
                     itemName = ELReusableOperations.CreateItemName(focusedNode, Environment.Localizaton.Strings.Condition);
                     break;
 
@@ -472,7 +472,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     {
                         // Linked conditions go to the front of the list, so
                         // ELReusableOperations.Deletion handles them before unlinked ones.
-                        case EquationEntity.ConditionOfEquation:
+                        case EquationEntity.Condition:
                             if ((tag as EquationCondition).LinkedTo != null)
                             {
                                 parentsToDelete.Insert(0, tag);
@@ -1932,7 +1932,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                             FillConditions(conditons, e.Node);
                             break;
 
-                        case EquationEntity.ConditionOfEquation:
+                        case EquationEntity.Condition:
 
                             var condition = (EquationCondition)entity;
                             var conditionConditions = condition.Conditions;
@@ -2451,7 +2451,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // A condition with an equation is shown as one equation child node. When the new child
             // is the first sub-condition, that equation node is removed, because a condition shows
             // either sub-conditions or its equation, never both.
-            if (parentListNode.EntityType == EquationEntity.ConditionOfEquation && listNode.ParentNode.Nodes.Count > 1)
+            if (parentListNode.EntityType == EquationEntity.Condition && listNode.ParentNode.Nodes.Count > 1)
             {
                 EquationEntityTreeListNode lnode = null;
                 for (int i = 0; i < listNode.ParentNode.Nodes.Count; i++)
@@ -2812,20 +2812,20 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     return false;
                 }
 
-                EquationEntity toPaste = EquationEntity.None;
+                EquationEntity toPaste = EquationEntity.Any;
                 if (listOfCopiedEntities[0] != null)
                 {
                     // The kind of the pasted items comes from the first copied Uri only.
                     toPaste = UriELHandler.Create(listOfCopiedEntities[0]).ELType;
                 }
-                if (parentEntity.EntityType == EquationEntity.None || toPaste == EquationEntity.None)
+                if (parentEntity.EntityType == EquationEntity.Any || toPaste == EquationEntity.Any)
                 {
                     return false;
                 }
 
                 // Same-kind pasting is only allowed for conditions. A condition can hold
                 // sub-conditions, but a section cannot hold a section.
-                if (parentEntity.EntityType == toPaste && toPaste != EquationEntity.ConditionOfEquation)
+                if (parentEntity.EntityType == toPaste && toPaste != EquationEntity.Condition)
                 {
                     return false;
                 }
@@ -2834,8 +2834,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 // and conditions take conditions.
                 if ((parentEntity.EntityType == EquationEntity.Storage && toPaste == EquationEntity.Section)
                     || (parentEntity.EntityType == EquationEntity.Section && toPaste == EquationEntity.Channel)
-                    || (parentEntity.EntityType == EquationEntity.Channel && toPaste == EquationEntity.ConditionOfEquation)
-                    || (parentEntity.EntityType == EquationEntity.ConditionOfEquation && toPaste == EquationEntity.ConditionOfEquation))
+                    || (parentEntity.EntityType == EquationEntity.Channel && toPaste == EquationEntity.Condition)
+                    || (parentEntity.EntityType == EquationEntity.Condition && toPaste == EquationEntity.Condition))
                 {
                     // A default condition cannot take pasted children.
                     if ((parentEntity is EquationCondition) && (parentEntity as EquationCondition).LogicalExpression.Equals(Environment.Settings.Constants.EL.ExpressionDefault,

@@ -148,7 +148,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             {
                 // Libraries and sections always stay visible, so a matching channel never loses
                 // its ancestors.
-                case EquationEntity.Library:
+                case EquationEntity.Storage:
                     e.Visible = true;
                     e.Handled = true;
                     break;

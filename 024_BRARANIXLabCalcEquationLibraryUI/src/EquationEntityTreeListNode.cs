@@ -128,7 +128,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI {
         /// <param name="nodeModel"> The associated node model. </param>
         public void UpdateNodeTagAndImage(EquationStorageEntity nodeModel) {
             // DELETE
-            if (nodeModel.SynchronizationState == SynchronizationStatus.ToBeDeleted) {
+            if (nodeModel.SynchronizationState == SynchronizationStatus.DeletedObject) {
                 base.ParentNode.Nodes.Remove(this);
             }
 
@@ -195,7 +195,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI {
                         e.Appearance.DrawString(e.Cache, channel.Name, new Rectangle(new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + OffsetY), stringWidth), defaultfont, brush, e.Appearance.GetTextOptions().GetStringFormat());
                     }
                     break;
-                case Storage.EquationEntity.SimpleCondition:
+                case Storage.EquationEntity.Condition:
                     EquationCondition condition = nodeEntity as EquationCondition;
                     if (condition is null) {
                         e.Handled = false;
@@ -211,7 +211,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI {
                         System.Drawing.Size stringWidth = TextUtils.GetStringSize(e.Graphics, name, defaultfont, e.Appearance.GetTextOptions().GetStringFormat()); //right size for the string to create a rectagle.Size.
                         e.Appearance.DrawString(e.Cache, name, new Rectangle(new System.Drawing.Point(e.Bounds.X + OffsetX, e.Bounds.Y + OffsetY), stringWidth), defaultfont, brush, e.Appearance.GetTextOptions().GetStringFormat());
 
-                        if (instanceManager.RenderingFeatures.HasFlag(NodeRenderingFeatures.ShowProperties) && condition.ConditionType != EquationConditionType.Default && condition.EquationType != EquationExpressionType.Single) {
+                        if (instanceManager.RenderingFeatures.HasFlag(NodeRenderingFeatures.ShowProperties) && condition.ConditionType != EquationConditionType.Default && condition.EquationType != EquationExpressionType.EquationConstant) {
                             int x = stringWidth.Width + OffsetX;
                             name = "[";
                             stringWidth = TextUtils.GetStringSize(e.Graphics, name, e.Appearance.Font, e.Appearance.GetTextOptions().GetStringFormat()); //right size for the string to create a rectagle.Size.
@@ -237,7 +237,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI {
                         }
                     } else {
                         EquationCondition equationCondition = condition;
-                        if (condition.ConditionType != EquationConditionType.Default && condition.EquationType != EquationExpressionType.Single) {
+                        if (condition.ConditionType != EquationConditionType.Default && condition.EquationType != EquationExpressionType.EquationConstant) {
                             if (string.IsNullOrEmpty(oldNameValue) || !oldNameValue.Equals(equationCondition.Equation) || equationDependencies is null || logicalExpressionDependencies is null
                                 || !CollectionsEqualByName(equationDependencies, condition.EquationChildrenChannels) || !CollectionsEqualByName(logicalExpressionDependencies, condition.LogicalExpressionChildrenChannels)) {
                                 // Generate attrbiutes for the expression
@@ -331,7 +331,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI {
                         EquationChannel channel = Tag as EquationChannel;
                         iconType = TreeViewIconsManager.GetChannelIconType(channel);
                         break;
-                    case Storage.EquationEntity.SimpleCondition:
+                    case Storage.EquationEntity.Condition:
                         if (IsEquation) {
                             iconType = TreeViewIconsManager.GetEquationIconType(Tag as EquationCondition, false);
                         } else {

@@ -657,11 +657,11 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         var entity = (e.Node.Tag as EquationStorageEntity).EntityType;
         switch (entity)
         {
-          case Storage.EquationEntity.EquationStorage:
+          case Storage.EquationEntity.Storage:
             ShowStoragePropertiesView(e);
             barButtonDelete.Enabled = false;
             break;
-          case Storage.EquationEntity.EquationSection:
+          case Storage.EquationEntity.Section:
             var section = e.Node.Tag as EquationSection;
             // Dependency errors of every invalid channel in the section go to the output pane.
             if (section.Channels != null && section.Channels.Count > 0)
@@ -681,7 +681,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             }
             ShowSectionPropertiesView(e);
             break;
-          case Storage.EquationEntity.EquationChannel:
+          case Storage.EquationEntity.Channel:
             // add channel errors to the output panel.
             var channel2 = e.Node.Tag as EquationChannel;
             if (!channel2.Valid)
@@ -693,11 +693,11 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             }
             ShowChannelPropertiesView(e);
             break;
-          case Storage.EquationEntity.EquationCondition:
+          case Storage.EquationEntity.Condition:
             var condition = e.Node.Tag as EquationCondition;
             // Only If conditions write their condition and expression errors. Empty errors still
             // add a blank line each.
-            if (condition.ConditionType == EquationConditionType.If)
+            if (condition.ConditionType == EquationConditionType.LogicalExpressionVector)
             {
               errorPanelView.WriteLog(condition.EquationConditionError + "\n");
               errorPanelView.WriteLog(condition.EquationExpressionError + "\n");
@@ -1869,7 +1869,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
           switch (data.EntityType)
           {
-            case Storage.EquationEntity.EquationStorage:
+            case Storage.EquationEntity.Storage:
               barSectionButton.Visibility = BarItemVisibility.Always;
               barSectionButton.Enabled = !(data as EquationStorage).IsCalcSet && !(this.ActiveDocument?.IsReadOnlyMode ?? false);
               barChannelButton.Visibility = BarItemVisibility.Never;
@@ -1878,7 +1878,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
               barIFCondButton.Visibility = BarItemVisibility.Never;
               barIFCondScalarButton.Visibility = BarItemVisibility.Never;
               break;
-            case Storage.EquationEntity.EquationSection:
+            case Storage.EquationEntity.Section:
               barSectionButton.Visibility = BarItemVisibility.Never;
               barChannelButton.Visibility = BarItemVisibility.Always;
               barChannelButton.Enabled = !this.ActiveDocument.Storage.IsCalcSet;
@@ -1887,7 +1887,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
               barIFCondButton.Visibility = BarItemVisibility.Never;
               barIFCondScalarButton.Visibility = BarItemVisibility.Never;
               break;
-            case Storage.EquationEntity.EquationChannel:
+            case Storage.EquationEntity.Channel:
               barSectionButton.Visibility = BarItemVisibility.Never;
               barChannelButton.Visibility = BarItemVisibility.Never;
               barElseCondButton.Caption = Strings.ElseCondition;
@@ -1899,7 +1899,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
               barIFCondButton.Enabled = ActiveDocument.MenuIfEnabled;
               barIFCondScalarButton.Visibility = BarItemVisibility.Never;
               break;
-            case Storage.EquationEntity.EquationCondition:
+            case Storage.EquationEntity.Condition:
               barSectionButton.Visibility = BarItemVisibility.Never;
               barChannelButton.Visibility = BarItemVisibility.Never;
               barElseCondButton.Caption = Strings.ElseCondition;

@@ -230,8 +230,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // counts as a constant; anything else yields no values.
             if (channel != null && !channel.IsDependent && channel.Conditions.Count == 1 && channel.Conditions[0].Conditions.Count == 0)
             {
-                if (channel.Conditions[0].ConditionType == EquationConditionType.Parse ||
-                    channel.Conditions[0].ConditionType == EquationConditionType.Equivalent)
+                if (channel.Conditions[0].ConditionType == EquationConditionType.Default ||
+                    channel.Conditions[0].ConditionType == EquationConditionType.Default)
                 {
                     if (!string.IsNullOrWhiteSpace(channel.Conditions[0].Equation))
                     {

@@ -519,7 +519,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // The storage node counts as input or export as soon as any section is. Sections are
             // matched by name, and channels by the full "Section:Channel" key inside their
             // section's dictionary.
-            if (entity.EntityType == EquationEntity.eStorage)
+            if (entity.EntityType == EquationEntity.Storage)
             {
                 if (this.inputSections.Count > 0)
                 {
@@ -535,7 +535,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
                 return newNode;
             }
-            else if (entity.EntityType == EquationEntity.eSection)
+            else if (entity.EntityType == EquationEntity.Section)
             {
                 if (this.inputSections.ContainsKey(entity.Name))
                 {
@@ -549,7 +549,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     newNode.IsExportNode = true;
                 }
             }
-            else if (entity.EntityType == EquationEntity.eChannel)
+            else if (entity.EntityType == EquationEntity.Channel)
             {
                 // This channel is not patterned, so
                 // Set the channel count to 1
@@ -1190,16 +1190,16 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 {
                     switch (entity?.EntityType)
                     {
-                        case EquationEntity.eStorage:
+                        case EquationEntity.Storage:
                             var storage = node.EquationStorageEntity as EquationStorage;
                             iconType = TreeViewIconsManager.GetStorageIconType(storage, storage.Provider.StackOfPatches.Length != 0);
                             break;
 
-                        case EquationEntity.eSection:
+                        case EquationEntity.Section:
                             iconType = TreeViewIconsManager.GetSectionIconType(node.EquationStorageEntity as EquationSection);
                             break;
 
-                        case EquationEntity.eChannel:
+                        case EquationEntity.Channel:
                             var channel = node.EquationStorageEntity as EquationChannel;
                             iconType = TreeViewIconsManager.GetChannelIconType(channel);
                             break;
@@ -1270,8 +1270,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 channel.Conditions.Count == 1 && 
                 channel.Conditions[0].Conditions.Count == 0)
             {
-                if (channel.Conditions[0].ConditionType == EquationConditionType.eVector 
-                    || channel.Conditions[0].ConditionType == EquationConditionType.eScalar)
+                if (channel.Conditions[0].ConditionType == EquationConditionType.Default 
+                    || channel.Conditions[0].ConditionType == EquationConditionType.Default)
                 {
                     if (!string.IsNullOrWhiteSpace(channel.Conditions[0].Equation))
                     {

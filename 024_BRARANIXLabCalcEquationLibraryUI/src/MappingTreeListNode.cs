@@ -154,18 +154,18 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
             switch (equationStorageEntity.EntityType)
             {
-                case EquationEntity.EquationStorage:
+                case EquationEntity.Storage:
                     NodeType = MappingTreeListNodeType.Storage;
                     break;
-                case EquationEntity.EquationSection:
+                case EquationEntity.Section:
                     NodeType = MappingTreeListNodeType.Section;
                     break;
-                case EquationEntity.EquationChannel:
+                case EquationEntity.Channel:
                     // Patterned channels get a separate node type from plain channels.
                     var channel = equationStorageEntity as EquationChannel;
                     NodeType = channel.IsPatterned ? MappingTreeListNodeType.PatternedChannel : MappingTreeListNodeType.Channel;
                     break;
-                case EquationEntity.Undefined:
+                case EquationEntity.Any:
                     NodeType = MappingTreeListNodeType.Undefined;
                     break;
                 default:

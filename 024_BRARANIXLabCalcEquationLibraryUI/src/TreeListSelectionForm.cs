@@ -430,7 +430,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 				{
 					switch (storageEntity.EntityType)
 					{
-						case EquationEntity.EquationStorage:
+						case EquationEntity.Storage:
 						{
 							if (markedChannels.Count > 0)
 							{
@@ -452,7 +452,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 							break;
 						}
 
-						case EquationEntity.EquationSection:
+						case EquationEntity.Section:
 						{
 							foreach (TreeListNode node in e.Node.Nodes)
 							{
@@ -503,7 +503,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 				{
 					switch (storageEntity.EntityType)
 					{
-						case EquationEntity.EquationStorage:
+						case EquationEntity.Storage:
 						{
 							EquationStorage eqStorage = storageEntity as EquationStorage;
 							if (eqNode.Checked)
@@ -528,7 +528,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 							break;
 						}
 
-						case EquationEntity.EquationSection:
+						case EquationEntity.Section:
 						{
 							EquationSection eqSection = storageEntity as EquationSection;
 							if (eqNode.Checked)
@@ -557,7 +557,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 							break;
 						}
 
-						case EquationEntity.EquationChannel:
+						case EquationEntity.Channel:
 						{
 							EquationChannel eqChannel = storageEntity as EquationChannel;
 							string channelIndentifier = eqChannel.Section.Name + ":" + eqChannel.Name;

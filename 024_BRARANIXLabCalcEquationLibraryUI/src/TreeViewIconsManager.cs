@@ -118,8 +118,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             {
                 // A null condition throws here and the catch returns ScalarCondition, so the later
                 // null-conditional checks only apply to non-null conditions.
-                if (condition.ConditionType == EquationConditionType.Empty ||
-                    condition.EquationType == EquationExpressionType.Empty)
+                if (condition.ConditionType == EquationConditionType.None ||
+                    condition.EquationType == EquationExpressionType.None)
                 {
                     return TreeViewIconTypes.InvalidStatus;
                 }
@@ -130,8 +130,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 {
                     foreach (EquationCondition child in condition.Conditions)
                     {
-                        if (child.ConditionType == EquationConditionType.Empty ||
-                            child.EquationType == EquationExpressionType.Empty)
+                        if (child.ConditionType == EquationConditionType.None ||
+                            child.EquationType == EquationExpressionType.None)
                         {
                             return TreeViewIconTypes.InvalidStatus;
                         }
@@ -142,7 +142,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 // type, and this comes before the switch.
                 if (condition?.LinkedTo != null)
                 {
-                    return condition.LinkedTo.ConditionType == EquationConditionType.VectorCondition ?
+                    return condition.LinkedTo.ConditionType == EquationConditionType.LogicalExpressionVector ?
                            TreeViewIconTypes.VectorConditionLinked :
                            TreeViewIconTypes.ConditionLinked;
                 }
@@ -151,15 +151,15 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 {
                     case EquationConditionType.ScalarCondition:
                         return TreeViewIconTypes.ScalarCondition;
-                    case EquationConditionType.VectorCondition:
+                    case EquationConditionType.LogicalExpressionVector:
                         return TreeViewIconTypes.VectorCondition;
                     // Multiple and Selected conditions show as vectors when any sibling under the
                     // same Father is a VectorCondition.
-                    case EquationConditionType.Multiple:
+                    case EquationConditionType.Default:
                         return CheckVectorExists(condition)
                                ? TreeViewIconTypes.VectorCondition
                                : TreeViewIconTypes.ScalarCondition;
-                    case EquationConditionType.Selected:
+                    case EquationConditionType.Else:
                         return CheckVectorExists(condition)
                                ? TreeViewIconTypes.VectorCondition
                                : TreeViewIconTypes.ScalarCondition;
@@ -215,7 +215,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                         continue;
                     }
 
-                    if (cnd.ConditionType == EquationConditionType.VectorCondition)
+                    if (cnd.ConditionType == EquationConditionType.LogicalExpressionVector)
                     {
                         return true;
                     }

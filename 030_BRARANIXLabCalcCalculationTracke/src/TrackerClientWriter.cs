@@ -59,7 +59,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
             string errorDescription = string.Empty;
             supported = (ApplicationType)e.Client.ApplicationType;
 
-            if (supported == ApplicationType.NotSupported)
+            if (supported == ApplicationType.Undefined)
             {
                 errorDescription = " Not implemented environment " + supported.ToString();
             }
@@ -576,7 +576,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
                             //Make sure that if DataType is ""
                             if (string.IsNullOrEmpty(dataType))
                             {
-                                sampleType = DataType.ST_UNDEF;
+                                sampleType = DataType.Null;
                             }
 
                             Channel channelClone = new Channel("Unit");
@@ -622,7 +622,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
                             //Make sure that if DataType is ""
                             if (string.IsNullOrEmpty(dataType))
                             {
-                                sampleType = DataType.ST_UNDEF;
+                                sampleType = DataType.Null;
                             }
 
                             Channel channelClone = new Channel("Unit");
@@ -715,7 +715,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
                 return argumentVector;
             }
             //Parse the vector 
-            DataType sampleType = DataType.ST_UNDEF;
+            DataType sampleType = DataType.Null;
             Enum.TryParse(dataType, out sampleType);
             try
             {

@@ -995,13 +995,13 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             }
             else if (bCycleValid == false && (dblResult >= 0 && dblResult <= 8))
             {
-                Core.Tracker.MessageError(string.Format("{0} No pass result for regression for {1}", strName, strActiveMode), ContextResult.Error);
+                Core.Tracker.MessageError(string.Format("{0} No pass result for regression for {1}", strName, strActiveMode), ContextResult.Failed);
                 return (Channel)(-1);
             }
             else
             {
                 // Any result outside 0 to 15 gets -1 and an error.
-                Core.Tracker.MessageError(string.Format("{0} Requested Result not valid. Check requested result", strName), ContextResult.Error);
+                Core.Tracker.MessageError(string.Format("{0} Requested Result not valid. Check requested result", strName), ContextResult.Failed);
                 return (Channel)(-1);
             }
         }
@@ -1385,7 +1385,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             }
             catch (Exception ex)
             {
-                Core.Tracker.MessageError(string.Format("{0} Exception occurred:in Custom function Cycle Validation {1}", strName, ex.Message), ContextResult.Error);
+                Core.Tracker.MessageError(string.Format("{0} Exception occurred:in Custom function Cycle Validation {1}", strName, ex.Message), ContextResult.Failed);
             }
 
             return null;
@@ -1409,7 +1409,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             }
             catch (Exception ex)
             {
-                Core.Tracker.MessageError(string.Format("{0} Exception occurred:in Custom function Cycle Validation {1}", strName, ex.Message), ContextResult.Error);
+                Core.Tracker.MessageError(string.Format("{0} Exception occurred:in Custom function Cycle Validation {1}", strName, ex.Message), ContextResult.Failed);
             }
 
             // Missing or failing scalar inputs read as 0, not as an error.

@@ -32,28 +32,28 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
             // generic product name.
             switch (type)
             {
-                case ApplicationType.SilverCalcWf:
+                case ApplicationType.CalculatorGeneric:
                     productName = "BRARANIX.LabCalc.Calculator";
                     break;
-                case ApplicationType.SilverGridWf:
+                case ApplicationType.ImporterDAT:
                     productName = "BRARANIX.LabCalc.Importer";
                     break;
-                case ApplicationType.SilverGridDataManager:
+                case ApplicationType.ImporterASCII:
                     productName = "BRARANIX.LabCalc.Importer";
                     break;
-                case ApplicationType.SilverGridExam:
+                case ApplicationType.ImporterGeneric:
                     productName = "BRARANIX.LabCalc.Importer";
                     break;
-                case ApplicationType.SilverOutputWf:
+                case ApplicationType.ExporterDAT:
                     productName = "BRARANIX.LabCalc.Exporter";
                     break;
-                case ApplicationType.SilverOutputAsciiExport:
+                case ApplicationType.ExporterASCII:
                     productName = "BRARANIX.LabCalc.Exporter";
                     break;
-                case ApplicationType.SilverOutputAsciiWf:
+                case ApplicationType.ExporterGeneric:
                     productName = "BRARANIX.LabCalc.Exporter";
                     break;
-                case ApplicationType.CacheServer:
+                case ApplicationType.CacheGeneric:
                     productName = "BRARANIX.LabCalc.Cache";
                     break;
                 default:

@@ -145,7 +145,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
             this.InvokeMethod(Messages.MethodIndex.Message, 0, inputArguments);
         }
 
-        public override void DumpChannelValues(Channel channel, int startIndex = 0, int length = 0, string userMessage = "", ContextResult newContextResult = ContextResult.None)
+        public override void DumpChannelValues(Channel channel, int startIndex = 0, int length = 0, string userMessage = "", ContextResult newContextResult = ContextResult.Undefined)
         {
             if (this.currentLogLevel == LogLevel.None)
             {
@@ -243,7 +243,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
             this.InvokeMethod(Messages.MethodIndex.DumpVector, 1, inputArguments);
         }
 
-        public override void DumpChannelValueError(Channel channel, int faultyIndex, int numOfNeighbors, string userMessage, ContextResult newContextResult = ContextResult.Error)
+        public override void DumpChannelValueError(Channel channel, int faultyIndex, int numOfNeighbors, string userMessage, ContextResult newContextResult = ContextResult.Failed)
         {
             if (this.currentLogLevel == LogLevel.None)
             {
@@ -328,7 +328,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
             this.InvokeMethod(Messages.MethodIndex.AddDependency, 0, inputArguments);
         }
 
-        public override void Framework_SetContext(string contextURI, ContextType typeOfContext, ContextResult initialResult = ContextResult.None)
+        public override void Framework_SetContext(string contextURI, ContextType typeOfContext, ContextResult initialResult = ContextResult.Undefined)
         {
             if (this.currentLogLevel == LogLevel.None)
             {
@@ -405,7 +405,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             switch (type)
             {
-                case DataType.Empty:
+                case DataType.Null:
                     // An empty data type gives a zero-length array rather than null.
                     ret = Encoding.UTF8.GetBytes(string.Empty);
                     break;
@@ -427,7 +427,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
                     }
                     break;
 
-                case DataType.Integer32:
+                case DataType.Int32:
                     intVecBase = (TypedVectorBase<int>)vectorBase;
                     if (intVecBase == null)
                     {
@@ -443,7 +443,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 
                     break;
 
-                case DataType.Float64:
+                case DataType.Double:
                     doubleVecBase = (TypedVectorBase<double>)vectorBase;
                     if (doubleVecBase == null)
                     {
@@ -480,7 +480,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
         {
             // No connection is made for an unknown application or when logging is off;
             // isServerOnline then stays false and every call returns early.
-            if (this.currentApplicationType == ApplicationType.Unknown ||
+            if (this.currentApplicationType == ApplicationType.Undefined ||
                 this.currentLogLevel == LogLevel.None)
             {
                 return;

@@ -737,7 +737,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             catch (Exception ex)
             {
                 // message error
-                Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", test, ex.ToString()), Calculation.Tracker.ContextResult.Error);
+                Core.Tracker.MessageError(string.Format("{0} Exception occurred: {1}", test, ex.ToString()), Calculation.Tracker.ContextResult.Failed);
             }
             return null;
         }

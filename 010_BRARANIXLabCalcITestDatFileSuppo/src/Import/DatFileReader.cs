@@ -1774,7 +1774,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
                 {
                     case DataType.Boolean:
                         return resArr as bool[];
-                    case DataType.Integer:
+                    case DataType.Int32:
                         return resArr as int[];
                     case DataType.Double:
                         return resArr as double[];

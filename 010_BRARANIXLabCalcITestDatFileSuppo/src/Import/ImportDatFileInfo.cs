@@ -150,7 +150,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
             {
                 // If the result is not a string array, the cast gives null and the method still
                 // returns an empty message.
-                vectorValue = reader.GetVectorValues(vect, TestData.DataModel.DataType.string_) as string[];
+                vectorValue = reader.GetVectorValues(vect, TestData.DataModel.DataType.String) as string[];
                 reader.Terminate();
             }
             catch (Exception e)

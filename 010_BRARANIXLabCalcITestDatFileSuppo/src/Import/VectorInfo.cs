@@ -68,7 +68,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
             // A new vector starts with an empty section and Integer data type until the setters
             // change them.
             this.sectionNameValue = string.Empty;
-            this.dataTypeValue = DataType.Integer;
+            this.dataTypeValue = DataType.Int32;
         }
 
         #region Public properties

@@ -60,7 +60,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                 string message = string.Format(Strings.MappingErrorException, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
-                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failure);
+                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
 
                 exitCode = ConsoleExitCode.MappingError;
 
@@ -80,7 +80,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                 string message = string.Format(Strings.MappingErrorException, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
-                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failure);
+                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
 
                 exitCode = ConsoleExitCode.MappingError;
 
@@ -144,7 +144,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                 if (!string.IsNullOrEmpty(message))
                 {
                     Core.Instance.Logger.WriteLogMessage(LogMessageType.Error, LogLevel.Detailed, message);
-                    Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Error);
+                    Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
 
                     exitCode = ConsoleExitCode.MappingFileLoadError;
 
@@ -157,7 +157,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                     foreach (string s in warnTexts)
                     {
                         Core.Instance.Logger.WriteLogMessage(LogMessageType.InputParameter, LogLevel.Detailed, s);
-                        Core.Instance.Tracker.ReportItemResult(testNameValue, s, ContextResult.Failure);
+                        Core.Instance.Tracker.ReportItemResult(testNameValue, s, ContextResult.Failed);
                     }
                 }
 
@@ -167,7 +167,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                 if (!string.IsNullOrEmpty(message))
                 {
                     Core.Instance.Logger.WriteLogMessage(LogMessageType.Error, LogLevel.Detailed, message);
-                    Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Error);
+                    Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
 
                     exitCode = ConsoleExitCode.MappingFileLoadError;
 
@@ -185,7 +185,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                 string message = string.Format(Strings.MappingErrorException, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
-                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failure);
+                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
 
                 exitCode = ConsoleExitCode.MappingError;
 
@@ -220,7 +220,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                 string message = string.Format(Strings.MappingErrorException, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
-                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failure);
+                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
 
                 return MapItem.NullItem;
             }
@@ -307,7 +307,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                 string message = string.Format(Strings.MappingErrorException, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
-                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failure);
+                Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
 
                 exitCode = ConsoleExitCode.MappingError;
 

@@ -1522,7 +1522,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
 
             // With null Conditions, both comparisons are false, so the method returns false.
             if (channel.Conditions?.Count == 0 ||
-                (channel.Conditions?.Count == 1 && channel.Conditions[0].ConditionType == EquationConditionType.Switch))
+                (channel.Conditions?.Count == 1 && channel.Conditions[0].ConditionType == EquationConditionType.Default))
             {
                 if (channel.IsPatterned)
                 { return channel.ChildrenChannels.Count == channel.PatternChannels.Count && channel.PatternChannels.All(channel.ChildrenChannels.Contains); }
@@ -1556,8 +1556,8 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                     var section = $"{patChannel.Section.Name}:{patChannel.Name}";
                     if (!patChannel.IsDependent && patChannel.Conditions.Count == 1 && patChannel.Conditions[0].Conditions.Count == 0)
                     {
-                        if (patChannel.Conditions[0].ConditionType == EquationConditionType.Switch ||
-                            patChannel.Conditions[0].ConditionType == EquationConditionType.MultiSwitch
+                        if (patChannel.Conditions[0].ConditionType == EquationConditionType.Default ||
+                            patChannel.Conditions[0].ConditionType == EquationConditionType.Default
                             )
                         {
                             if (!string.IsNullOrWhiteSpace(patChannel.Conditions[0].Equation))

@@ -490,8 +490,8 @@ namespace BRARANIX.LabCalc.Equation
       EquationPropertyValue dtype = Array.Find(values, (EquationPropertyValue p) => p.Name == "DataType");
       EquationPropertyValue tags = Array.Find(values, (EquationPropertyValue p) => p.Name == "Tags");
 
-      // The dtype attribute string "Double" is mapped to the DataType.DOUBLE enum member.
-      Assert.AreEqual(dtype.DataType, DataType.DOUBLE);
+      // The dtype attribute string "Double" is mapped to the DataType.Double enum member.
+      Assert.AreEqual(dtype.DataType, DataType.Double);
       // Asking with PropertyKind.Scalar does not return a Tags property, even though this channel's
       // description contains '#' tags; the next test finds tags only by asking with
       // PropertyKind.All.

@@ -2259,7 +2259,7 @@ namespace BRARANIX.LabCalc.Equation
             EquationChannel newChannel = new EquationChannel("A", storage.Core);
             newChannel.Description = "Expression with virtual channel inside";
             newChannel.DataType = DataType.Null;
-            newChannel.PermutationType = PatternPermutationType.Undefined;
+            newChannel.PermutationType = PatternPermutationType.None;
             newChannel.Unit = "kg";
             EquationChannel channelA = newChannel;
             // The channel is added to the section before the condition is added to it. This makes
@@ -2295,7 +2295,7 @@ namespace BRARANIX.LabCalc.Equation
             EquationChannel newChannel1 = new EquationChannel("X", storage.Core);
             newChannel1.Description = "Replace virtual channel on creating";
             newChannel1.DataType = DataType.Null;
-            newChannel1.PermutationType = PatternPermutationType.Undefined;
+            newChannel1.PermutationType = PatternPermutationType.None;
             newChannel1.Unit = "kg";
             EquationChannel channelConstants_X = newChannel1;
             sectionConstants.Channels.Add(channelConstants_X);
@@ -2312,7 +2312,7 @@ namespace BRARANIX.LabCalc.Equation
             EquationChannel newChannel2 = new EquationChannel("Y", storage.Core);
             newChannel2.Description = "Replace virtual channel on creating";
             newChannel2.DataType = DataType.Null;
-            newChannel2.PermutationType = PatternPermutationType.Undefined;
+            newChannel2.PermutationType = PatternPermutationType.None;
             newChannel2.Unit = "kg";
             EquationChannel channelConstants_Y = newChannel2;
             sectionConstants.Channels.Add(channelConstants_Y);

@@ -124,7 +124,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
         {
             // Reports Unknown without loading the vector; the setter does nothing, so the type
             // changes only through the DataType property in SetProperties.
-            get { return _vector == null ? DataType.Unknown : _vector.DataType; }
+            get { return _vector == null ? DataType.Null : _vector.DataType; }
             set { }
         }
 
@@ -197,7 +197,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
             // When no typed data is loaded the file is removed by its path derived from Uri, so a
             // file never loaded into memory is removed as well.
-            if (_vector == null || _vector.DataType == DataType.Unknown)
+            if (_vector == null || _vector.DataType == DataType.Null)
             {
                 VectorValue.DeleteVectorFile(context, VectorValue.GetDataFilePath(context, Uri));
             }
@@ -253,7 +253,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
         /// </summary>
         internal void SaveVectorToFile()
         {
-            if (_vectorInitialized && _vector != null && _vector.DataType != DataType.Unknown && _vector.ItWasChanged)
+            if (_vectorInitialized && _vector != null && _vector.DataType != DataType.Null && _vector.ItWasChanged)
             {
                 _vector.SaveFile();
             }
@@ -551,9 +551,9 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 {
                     case DataType.Double: return new Double[0];
                     case DataType.Boolean: return new Boolean[0];
-                    case DataType.Integer: return new Int32[0];
+                    case DataType.Int32: return new Int32[0];
                     case DataType.String: return new String[0];
-                    case DataType.Unknown: return null;
+                    case DataType.Null: return null;
                 } //switch
             }
 
@@ -566,9 +566,9 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
             {
                 case DataType.Double: return vector.Read<Double>(startIndex, length);
                 case DataType.Boolean: return vector.Read<Boolean>(startIndex, length);
-                case DataType.Integer: return vector.Read<Int32>(startIndex, length);
+                case DataType.Int32: return vector.Read<Int32>(startIndex, length);
                 case DataType.String: return vector.Read<String>(startIndex, length);
-                case DataType.Unknown: return null;
+                case DataType.Null: return null;
                 default: return null;
             } //switch
         }
@@ -708,7 +708,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
             }
 
             // если данных нет, то пишем все
-            if (vector.DataType == DataType.Unknown)
+            if (vector.DataType == DataType.Null)
             {
                 vector.Data = values as Array;
                 return string.Empty;
@@ -737,7 +737,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                 case DataType.Double: vector.Insert(startIndex, (double[])values); break;
 
-                case DataType.Integer: vector.Insert(startIndex, (int[])values); break;
+                case DataType.Int32: vector.Insert(startIndex, (int[])values); break;
 
                 case DataType.String: vector.Insert(startIndex, (string[])values); break;
             }
@@ -816,7 +816,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
             var valuesDataType = elementType.ToDataType();
 
             // если данных нет, то пишем все
-            if (vector.DataType == DataType.Unknown)
+            if (vector.DataType == DataType.Null)
             {
                 vector.Data = values as Array;
                 return string.Empty;
@@ -840,7 +840,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                 case DataType.Double: vector.Update(startIndex, (double[])values); break;
 
-                case DataType.Integer: vector.Update(startIndex, (int[])values); break;
+                case DataType.Int32: vector.Update(startIndex, (int[])values); break;
 
                 case DataType.String: vector.Update(startIndex, (string[])values); break;
             }
@@ -884,7 +884,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                 case DataType.Double: vector.Remove<Double>(startIndex, length); break;
 
-                case DataType.Integer: vector.Remove<Int32>(startIndex, length); break;
+                case DataType.Int32: vector.Remove<Int32>(startIndex, length); break;
 
                 case DataType.String: vector.Remove<String>(startIndex, length); break;
             }

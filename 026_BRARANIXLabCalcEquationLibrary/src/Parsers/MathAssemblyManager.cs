@@ -295,9 +295,9 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
                 }
             }
 
-            this.nativeMathMethods = this.SeekerOfFunctions(notTypedfoundFunctions, FunctionType.NativeMath);
-            this.cusMathMethods = this.SeekerOfFunctions(notTypedfoundFunctions, FunctionType.CustomMath);
-            this.duplicateMethods = this.SeekerOfFunctions(notTypedfoundFunctions, FunctionType.Duplicate);
+            this.nativeMathMethods = this.SeekerOfFunctions(notTypedfoundFunctions, FunctionType.Native);
+            this.cusMathMethods = this.SeekerOfFunctions(notTypedfoundFunctions, FunctionType.Custom);
+            this.duplicateMethods = this.SeekerOfFunctions(notTypedfoundFunctions, FunctionType.Duplicat);
             this.hasCached = true;
 
             // Reading this property here does not rescan, because hasCached was just set. The
@@ -399,20 +399,20 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
                 var typeFunction = FunctionType.Unknown;
                 if (this.isCalcSetAssemblyManager)
                 {
-                    typeFunction = FunctionType.NativeMath;
+                    typeFunction = FunctionType.Native;
                 }
                 else
                 {
                     if (assemblyPaths.Contains(MathAssemblyManagerConstants.NativeMath))
                     {
                         appType = MathAssemblyManagerConstants.NativeMath;
-                        typeFunction = this.GetTypeOrCustom(assembly, FunctionType.NativeMath);
+                        typeFunction = this.GetTypeOrCustom(assembly, FunctionType.Native);
                     }
                     else if (assemblyPaths.Contains(MathAssemblyManagerConstants.CalculationLibrary) ||
                             assemblyPaths.Contains(MathAssemblyManagerConstants.CustomMath))
                     {
                         appType = MathAssemblyManagerConstants.CalculationLibrary;
-                        typeFunction = this.GetTypeOrCustom(assembly, FunctionType.CustomMath);
+                        typeFunction = this.GetTypeOrCustom(assembly, FunctionType.Custom);
                     }
                 }
                 

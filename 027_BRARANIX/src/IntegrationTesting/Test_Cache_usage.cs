@@ -213,7 +213,7 @@ namespace IntegrationTesting
          prop.GetValue(DataType.Null, string.Empty, ref value);
          Assert.AreEqual(null, value, "Get DataType.Null return not NULL array.");
 
-         prop.GetValue(DataType.Int, string.Empty, ref value);
+         prop.GetValue(DataType.Int32, string.Empty, ref value);
          Assert.AreNotEqual(null, value, "prop.GetValue return NULL array.");
          Assert.AreEqual(typeof(int[]), value.GetType(), "GetProperty as DataType.Double does not return a double[].");
          int[] vect = value as int[];
@@ -260,7 +260,7 @@ namespace IntegrationTesting
          uname.Name = "Unit";
          ((dynamic)uname).DataType = DataType.String;
          udatatype.Name = "DataType";
-         ((dynamic)udatatype).DataType = DataType.Int;
+         ((dynamic)udatatype).DataType = DataType.Int32;
 
          uname.SetValue(new string[] { "cm3" }, "", false);
          // DataType is set as a DataType[] on a property declared Int; the enum values are treated
@@ -276,7 +276,7 @@ namespace IntegrationTesting
 
          // set different unit names
          uname.SetValue(new string[] { "cm4" }, "", false);
-         udatatype.SetValue(new DataType[] { DataType.Int }, "", false);
+         udatatype.SetValue(new DataType[] { DataType.Int32 }, "", false);
          // The second insert uses a unit named cm4; its result is not asserted.
          server.SetProperties(@"\[Test]SetChannelUnit\[Section]sec\[Channel]channelInt32Incm4", new IPropertyValue[] { uname, udatatype }, SetMode.Insert, out failedIndexes, out errorMessages);
 
@@ -408,7 +408,7 @@ namespace IntegrationTesting
          // An int scalar becomes an Int array; a double[] then resets the type to Double because
          // autoCast is false.
          Assert.AreEqual(true, prop.SetValue(7, string.Empty, false), "prop.SetValue #1");
-         Assert.AreEqual(DataType.Int, prop.DataType);
+         Assert.AreEqual(DataType.Int32, prop.DataType);
          Assert.AreEqual(true, ((dynamic)prop).IsArray);
          Assert.AreEqual(true, prop.SetValue(new double[] { 1.21, 2.1, 3.1, 4.1 }, string.Empty, false), "prop.SetValue #2");
          Assert.AreEqual(DataType.Double, prop.DataType);
@@ -611,7 +611,7 @@ namespace IntegrationTesting
          server.GetProperties(uri.CurrentUri, PropertyKind.All, out properties);
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
-         Assert.AreEqual(true, prop_Vector.GetValue(DataType.Int, string.Empty, ref val_Vector));
+         Assert.AreEqual(true, prop_Vector.GetValue(DataType.Int32, string.Empty, ref val_Vector));
          int[] result = val_Vector as int[];
          Assert.AreEqual(5, result.Length);
          Assert.AreEqual(8, result[0]);
@@ -652,7 +652,7 @@ namespace IntegrationTesting
          server.GetProperties(uri.CurrentUri, PropertyKind.All, out properties);
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
-         Assert.AreEqual(true, prop_Vector.GetValue(DataType.Int, string.Empty, ref val_Vector));
+         Assert.AreEqual(true, prop_Vector.GetValue(DataType.Int32, string.Empty, ref val_Vector));
          int[] result = val_Vector as int[];
          Assert.AreEqual(3, result.Length);
          Assert.AreEqual(5, result[0]);
@@ -728,7 +728,7 @@ namespace IntegrationTesting
             if ("Vector".Equals(name))
             {
                object val = null;
-               pp.GetValue(DataType.Int, string.Empty, ref val);
+               pp.GetValue(DataType.Int32, string.Empty, ref val);
                int[] vector = val as int[];
                Assert.AreEqual(5, vector.Length, "Lenth of the new Channel is not 5");
                Assert.AreEqual(1, vector[0], " 1 element not equal 1");
@@ -1062,7 +1062,7 @@ namespace IntegrationTesting
          server.GetProperties(@"\[Test]RenameTest3\[Section]sec1\[Channel]k1", PropertyKind.All, out properties);
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
-         prop_Vector.GetValue(DataType.Int, prop_Vector.Unit, ref val_Vector);
+         prop_Vector.GetValue(DataType.Int32, prop_Vector.Unit, ref val_Vector);
          int[] result = val_Vector as int[];
          Assert.AreNotEqual(null, result, "GetProperty() return null collection");
          Assert.AreEqual(5, result.Length, "Lenth of the new Channel is not 5");
@@ -1093,7 +1093,7 @@ namespace IntegrationTesting
          server.GetProperties(@"\[Test]Channel_SetFathers\[Section]sec1\[Channel]k1", PropertyKind.All, out properties);
          IPropertyValue prop_Vector = properties[0];
          object val_Vector = null;
-         prop_Vector.GetValue(DataType.Int, string.Empty, ref val_Vector);
+         prop_Vector.GetValue(DataType.Int32, string.Empty, ref val_Vector);
          int[] result = val_Vector as int[];
          Assert.AreEqual(5, result.Length, "Lenth of the new Channel is not 5");
          Assert.AreEqual(1, result[0], " 1 element not equal 1");
@@ -1121,7 +1121,7 @@ namespace IntegrationTesting
 
          // verify if exists in new place
          server.GetProperties(@"\[ Test]Channel_SetFathers\[Section]sec2\[Channel]k1", PropertyKind.All, out properties);
-         prop_Vector.GetValue(DataType.Int, string.Empty, ref val_Vector);
+         prop_Vector.GetValue(DataType.Int32, string.Empty, ref val_Vector);
          Assert.AreEqual(5, result.Length, "Lenth of the new Channel is not 5");
          Assert.AreEqual(1, result[0], " 1 element not equal 1");
          Assert.AreEqual(2, result[1], " 2 element not equal 2");
@@ -1157,27 +1157,27 @@ namespace IntegrationTesting
 
          // Set forcibly the property type and check of  resetting int -> null 
          prop.Name = "Vector";
-         ((dynamic)prop).DataType = DataType.Int;
+         ((dynamic)prop).DataType = DataType.Int32;
          // Null with autoCast false resets the type to Null.
          prop.SetValue(null, string.Empty, false);
          Assert.AreEqual(DataType.Null, prop.DataType, "autoCaset=false does not DataType of IProperty");
 
          // Set forcibly the property type and check that autoCast keeps int
-         ((dynamic)prop).DataType = DataType.Int;
+         ((dynamic)prop).DataType = DataType.Int32;
          // Null with autoCast true keeps the preset Int type and succeeds.
          propSet = prop.SetValue(null, string.Empty, true);
          Assert.AreEqual(true, propSet);
-         Assert.AreEqual(DataType.Int, prop.DataType, "autoCaset=true reset DataType of IProperty");
+         Assert.AreEqual(DataType.Int32, prop.DataType, "autoCaset=true reset DataType of IProperty");
 
          // set string to int[]
-         ((dynamic)prop).DataType = DataType.Int;
+         ((dynamic)prop).DataType = DataType.Int32;
          // With autoCast true and type Int, a non-numeric string cannot be cast, so SetValue
          // returns false.
          propSet = prop.SetValue("zzzz", string.Empty, true);
          Assert.AreEqual(false, propSet, "Cast string to int exist for the value='zzzz'");
 
          // Set forcibly the property type and check of  resetting int -> string[]
-         ((dynamic)prop).DataType = DataType.Int;
+         ((dynamic)prop).DataType = DataType.Int32;
          // With autoCast false the string replaces the value and the type becomes StringArray.
          propSet = prop.SetValue("zzzz", string.Empty, false);
          Assert.AreEqual(true, propSet, "Cast string with autoCast=true fail.");
@@ -1186,7 +1186,7 @@ namespace IntegrationTesting
          // Try to cast back string to int
          object value = null;
          // Reading a non-numeric string as Int fails and GetValue returns false.
-         propSet = prop.GetValue(DataType.Int, string.Empty, ref value);
+         propSet = prop.GetValue(DataType.Int32, string.Empty, ref value);
          Assert.AreEqual(false, propSet, "Cast string to int exist for the value='zzzz'");
 
          server.Disconnect();

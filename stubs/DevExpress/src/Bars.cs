@@ -544,7 +544,7 @@ namespace DevExpress.XtraBars.Navigation
         public string Hint { get; set; }
         public object Tag { get; set; }
         public ElementStyle Style { get; set; }
-        public bool Expanded { get => expanded; set { expanded = value; Owner?.Changed(); } }
+        public bool Expanded { get => expanded; set { if (expanded == value) return; expanded = value; Owner?.Changed(); } }
         public bool Visible { get => visible; set { visible = value; Owner?.Changed(); } }
         public Image Image { get => ImageOptions.Image; set { ImageOptions.Image = value; Owner?.Changed(); } }
         public ImageOptions ImageOptions { get; } = new ImageOptions();

@@ -371,6 +371,9 @@ namespace DevExpress.XtraVerticalGrid
         {
             if (e.RowIndex < 0 || !(grid.Rows[e.RowIndex].Tag is BaseRow row)) return;
             var appearance = new AppearanceObject();
+            // The skin paints the row headers as it paints trees.
+            var skin = DevExpress.Skins.SkinManager.Default.Skins[DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName];
+            if (e.ColumnIndex == 0 && skin != null) { e.CellStyle.BackColor = skin.TreeBackColor; e.CellStyle.ForeColor = skin.TreeForeColor; }
             if (e.ColumnIndex == 0) CustomDrawRowHeaderCell?.Invoke(this, new CustomDrawRowHeaderCellEventArgs(row, appearance));
             else CustomDrawRowValueCell?.Invoke(this, new CustomDrawRowValueCellEventArgs(row, appearance));
             if (!appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = appearance.ForeColor;

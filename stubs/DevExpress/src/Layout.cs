@@ -220,7 +220,8 @@ namespace DevExpress.XtraLayout
         public DefaultBoolean ShowTabHeader { get; set; }
         public DefaultBoolean HeaderAutoFill { get; set; }
         public int SelectedTabPageIndex { get => selected; set { selected = value; Owner?.PerformLayout(); } }
-        public LayoutControlGroup SelectedTabPage { get => selected >= 0 && selected < TabPages.Count ? TabPages[selected] : null; set => SelectedTabPageIndex = TabPages.IndexOf(value); }
+        /// <summary>A page hidden with Visibility Never is not shown: the first page that is not hidden is shown instead.</summary>
+        public LayoutControlGroup SelectedTabPage { get => selected >= 0 && selected < TabPages.Count && TabPages[selected].Visibility != LayoutVisibility.Never ? TabPages[selected] : TabPages.FirstOrDefault(p => p.Visibility != LayoutVisibility.Never); set => SelectedTabPageIndex = TabPages.IndexOf(value); }
         internal override bool ShowsChildren(BaseLayoutItem item) => Shown && (!(item is LayoutControlGroup g) || !TabPages.Contains(g) || g == SelectedTabPage);
 
         internal override void Arrange(LayoutControl control, Rectangle bounds)

@@ -72,6 +72,9 @@ namespace LabCalc.Tests.Executor
         [ClassInitialize]
         public static void Init(TestContext context)
         {
+            // The Executor reuses any running Cache, as it does with the one COM server; a Cache that an
+            // earlier test left for another instance (another port) is stopped first.
+            Process.Start("pkill", "-KILL -f BRARANIX.LabCalc.Cache.exe").WaitForExit();
             if (Directory.Exists(Data)) Directory.Delete(Data, true);
             string binary = Directory.CreateDirectory(Path.Combine(Data, "CalculationSets", "HDDT_DEMO", "Binary")).FullName;
             File.Copy(Path.Combine(Binary, "..", "Data", "Demo", "CalculationSets", "HDDT_DEMO", "Binary", "HDDT_DEMO.dll"), Path.Combine(binary, "HDDT_DEMO.dll"));

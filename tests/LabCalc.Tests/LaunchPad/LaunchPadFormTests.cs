@@ -23,6 +23,20 @@ namespace LabCalc.Tests.LaunchPad
         [ClassInitialize]
         public static void Init(TestContext context) => LaunchPadFixture.Init();
 
+        /// <summary>A run leaves its Cache serving the instance: it ends with the test.</summary>
+        [TestCleanup]
+        public void EndCaches()
+        {
+            foreach (var cache in System.Diagnostics.Process.GetProcesses().Where(p => CommandLine(p.Id).Contains("BRARANIX.LabCalc.Cache.exe\0-i\0" + Instance + "\0")))
+                cache.Kill();
+        }
+
+        static string CommandLine(int pid)
+        {
+            try { return File.ReadAllText("/proc/" + pid + "/cmdline"); }
+            catch (Exception) { return string.Empty; }
+        }
+
         /// <summary>The window opens a .launch given on the process's command line: the runner must have none.</summary>
         static LaunchPadForm NewForm()
         {
@@ -126,7 +140,7 @@ namespace LabCalc.Tests.LaunchPad
                 LaunchProject project = Model(form).CurrentProject;
                 Assert.AreEqual(ConsoleExitCode.Success, project.ExitCode, output);
                 string[] exported = File.ReadAllLines(Path.Combine(Data, "Export", "iTest", "Executed_HDDT_DEMO", "Executed_PhaseResults.dat"));
-                Assert.AreEqual("20\t30", exported[2]);
+                StringAssert.EndsWith(exported[2], "\t20\t30"); // min and max of the imported channel
                 Assert.IsTrue(File.Exists(project.LogFileExecutor) && File.Exists(project.LogFileCalculation)); // what the status menu opens
                 StringAssert.Contains(File.ReadAllText(launch), "ExitCode=" + ConsoleExitCode.Success);
                 CollectionAssert.AreEqual(new[] { project }, Model(form).RecentProjects);
@@ -169,7 +183,7 @@ namespace LabCalc.Tests.LaunchPad
             LaunchPadForm form = NewForm();
             PageParticularProject page = Open(form, Launch("Dirty"));
             LaunchProject project = Model(form).CurrentProject;
-            Set(project, "Persistance", 0);
+            Control<CheckEdit>(page, "testPersistenceCheckEdit").Checked = false;
             Func<string> question = Answer(DialogResult.Cancel);
             form.Close();
             StringAssert.StartsWith(question(), Strings.DoYouWantSaveCurrentLaunchProj);

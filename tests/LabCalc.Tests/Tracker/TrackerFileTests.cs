@@ -110,7 +110,7 @@ namespace LabCalc.Tests.Tracker
         /// <summary>Create, from `new TrackerFile` on: the _PASS file with a header of no sections.</summary>
         private static TrackerFile CreateBehindCheck(string folder, string test)
         {
-            string name = (string)typeof(TrackerFile).GetMethod("GetTrackerFileName", Any).Invoke(null, new object[] { "S1", Instance, test, folder, ContextResult.PASS });
+            string name = (string)typeof(TrackerFile).GetMethod("GetTrackerFileName", Any).Invoke(null, new object[] { "S1", Instance, test, folder, ContextResult.Ok });
             File.Open(name, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite).Close();
             TrackerFile tf = Behind(folder, name, true);
             tf.FileNodeRoot.Data.IsChanged = false;
@@ -127,8 +127,8 @@ namespace LabCalc.Tests.Tracker
         /// </summary>
         private static void Close(TrackerFile tf, string folder)
         {
-            string onDisk = Directory.GetFiles(folder, "*.ltf").Single(f => !f.EndsWith("_" + ContextResult.UNKNOWN + ".ltf"));
-            File.Create((string)typeof(TrackerFile).GetMethod("GetTrackerFileName", Any).Invoke(null, new object[] { "S1", Instance, tf.TestName, folder, ContextResult.UNKNOWN })).Close();
+            string onDisk = Directory.GetFiles(folder, "*.ltf").Single(f => !f.EndsWith("_" + ContextResult.Undefined + ".ltf"));
+            File.Create((string)typeof(TrackerFile).GetMethod("GetTrackerFileName", Any).Invoke(null, new object[] { "S1", Instance, tf.TestName, folder, ContextResult.Undefined })).Close();
             Assert.AreEqual(string.Empty, tf.MergeInto(Behind(folder, onDisk, true), "S1", folder, onDisk, string.Empty));
         }
 

@@ -1,3 +1,5 @@
+extern alias TrackerUI;
+
 namespace LabCalc.Tests.TrackerUI
 {
     using System;
@@ -9,7 +11,7 @@ namespace LabCalc.Tests.TrackerUI
     using System.Windows.Forms;
     using BRARANIX.LabCalc.Calculation.Tracker;
     using BRARANIX.LabCalc.Calculation.Tracker.File;
-    using BRARANIX.LabCalc.Calculation.Tracker.UI;
+    using TrackerUI::BRARANIX.LabCalc.Calculation.Tracker.UI;
     using BRARANIX.LabCalc.Environment;
     using BRARANIX.LabCalc.Environment.Settings;
     using BRARANIX.LabCalc.TestData.DataModel;
@@ -47,7 +49,7 @@ namespace LabCalc.Tests.TrackerUI
                         tf.CreateSection(writers[i], i, out TrackerSection section);
                         Fill(section);
                         string onDisk = Directory.GetFiles(folder, "*.ltf").Single();
-                        File.Create(FileName(folder, ContextResult.UNKNOWN)).Close();
+                        File.Create(FileName(folder, ContextResult.Undefined)).Close();
                         tf.MergeInto(Behind(onDisk, true), "S1", folder, onDisk, string.Empty);
                     }
                     path = Directory.GetFiles(folder, "*.ltf").Single();
@@ -100,7 +102,7 @@ namespace LabCalc.Tests.TrackerUI
         /// <summary>Create, from `new TrackerFile` on: the _PASS file with a header of no sections.</summary>
         private static TrackerFile Create(string folder)
         {
-            string name = FileName(folder, ContextResult.PASS);
+            string name = FileName(folder, ContextResult.Ok);
             File.Open(name, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite).Close();
             TrackerFile tf = Behind(name, true);
             tf.FileNodeRoot.Data.IsChanged = false;
@@ -149,7 +151,8 @@ namespace LabCalc.Tests.TrackerUI
         }
 
         /// <summary>
-        /// The main window, shown on its Home page. It reads the runner's command line: with one
+        /// The main window as Program shows it (skin loaded before the licence check), on its Home
+        /// page. It reads the runner's command line: with one
         /// argument (a --filter=...) it tries to open that as a file and says it is missing.
         /// Program starts no Core before the window, whose Manager starts one: the Core of the
         /// other tests is put back afterwards.
@@ -157,6 +160,7 @@ namespace LabCalc.Tests.TrackerUI
         internal static MainForm NewMainForm()
         {
             InitCore();
+            typeof(Program).GetMethod("LoadSkin", Any).Invoke(null, null);
             FieldInfo slot = typeof(Core).GetField("instance", Any);
             object core = slot.GetValue(null);
             slot.SetValue(null, null);
@@ -202,7 +206,8 @@ namespace LabCalc.Tests.TrackerUI
 
         private static string Texts(Control c)
         {
-            return string.Join(" ", c.Controls.Cast<Control>().Select(x => x.Text + " " + Texts(x)));
+            string message = c.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(c) as string; // Mono's MessageBox draws its text
+            return message + " " + string.Join(" ", c.Controls.Cast<Control>().Select(x => x.Text + " " + Texts(x)));
         }
 
         /// <summary>The controls of type T under c, depth first.</summary>

@@ -1302,8 +1302,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
                                 // produces no unit lines at all.
                                 if (_directive.CanConvert)
                                 {
-                                    AddMessage(MessageTag.ChannelUnitFactor, _directive.Factor.ToString());
-                                    AddMessage(MessageTag.ChannelUnitOffset, _directive.Offset.ToString());
+                                    AddMessage(MessageTag.UnitMultiplier, _directive.Factor.ToString());
+                                    AddMessage(MessageTag.UnitOffset, _directive.Offset.ToString());
                                 }
                             }
                             else { Environment.Core.Instance.Logger.WriteLogMessage(Environment.Logging.LogMessageType.Exception, BRARANIX.LabCalc.Environment.Logging.LogLevel.StandardLocalAndCalculationTracker, _report); }

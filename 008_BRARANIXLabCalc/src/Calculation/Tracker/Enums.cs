@@ -9,22 +9,6 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         Warning,
 
         Failed,
-        Inconclusive = Undefined,
-        Success = Ok,
-        Failure = Failed,
-        Fail = Failed,
-        IrresolvableInputError = Failed,
-        UNKNOWN = Undefined,
-        None = Undefined,
-        PASS = Ok,
-        OK = Ok,
-        Error = Failed,
-        Info = Ok,
-        ERROR = Failed,
-        NEUTRAL = Undefined,
-        Unknown = Undefined,
-        WARNING = Warning,
-        DependsOnCombo = Failed
     }
 
     /// <summary>
@@ -36,7 +20,6 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         Undefined = 0,
 
         Info,
-        AdditionalResultTag = Info,
 
         Warning,
 
@@ -119,8 +102,6 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         UnitMultiplier,
 
         UnitOffset,
-        ChannelUnitFactor = UnitMultiplier,
-        ChannelUnitOffset = UnitOffset
     }
 
     public enum ContextType : ushort
@@ -140,10 +121,6 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         ChannelImportExport,
 
         TestCalculation,
-        FrameworkCalculator = TestCalculation,
-        TestData = TestImportExport,
-        Channel = ChannelImportExport,
-        SECTION = SectionImportExport
     }
 
     public enum ApplicationType : ushort
@@ -169,16 +146,6 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         CalculatorGeneric = 3000,
 
         CacheGeneric = 4000,
-        Unknown = Undefined,
-        SilverCalcWf = CalculatorGeneric,
-        SilverGridWf = ImporterDAT,
-        SilverGridDataManager = ImporterASCII,
-        SilverGridExam = ImporterGeneric,
-        SilverOutputWf = ExporterDAT,
-        SilverOutputAsciiExport = ExporterASCII,
-        SilverOutputAsciiWf = ExporterGeneric,
-        CacheServer = CacheGeneric,
-        NotSupported = Undefined
     }
 
     public enum DependencyTag
@@ -235,22 +202,6 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         Exported,
         Tag,
         ChangedUnit,
-        SourceDatFile = File,
-        FileExport = File,
-        DataType = ChannelDataType,
-        RealName = SourceName,
-        DBName = SourceName,
-        TryName = TargetName,
-        MappedName = TargetName,
-        BaseUnit = SourceUnit,
-        Unit = TargetUnit,
-        UsedUnit = TargetUnit,
-        UnitPrec = TargetUnit,
-        TryUnit = MappedTargetUnit,
-        MappedUnit = MappedTargetUnit,
-        ChangedName = UsedMapping,
-        UnitFactor = UnitMultiplier,
-        ContextDescription = Description
     }
 
     public enum SectionPropertyType
@@ -262,7 +213,6 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         File,
 
         Description,
-        SourceDatFile = File
     }
 
     public enum TestPropertyType
@@ -284,23 +234,5 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         Instance,
 
         CommandLine,
-        CalculationTime = Duration,
-        TestDataBase = TestDBLocation,
-        UnitConverterBase = UnitDBLocation,
-        InstallationFolderForCalculationRun = Instance,
-        StartParameters = CommandLine,
-        CommandLineArgs = CommandLine,
-        TDBLocation = TestDBLocation,
-        UDBLocation = UnitDBLocation,
-        InstanceName = Instance,
-        SourceDatFile = File,
-        TargetFile = File,
-        TestDescription = Description,
-        CallDurationMs = Duration,
-        ElapsedTime = Duration,
-        ArgTDB = TestDBLocation,
-        ArgUDB = UnitDBLocation,
-        ArgInstance = Instance,
-        ArgCommon = CommandLine
     }
 }

@@ -28,7 +28,6 @@ namespace BRARANIX.LabCalc.TestData.Cache
         EL_OBJECT_INFORMATION = 16,
         EL_OBJECT_CHANNEL_TAG = 32,
         All = Updatable | ReadOnly | Scalar | Arrayed,
-        Equation = All,
     }
 
     /// <summary>

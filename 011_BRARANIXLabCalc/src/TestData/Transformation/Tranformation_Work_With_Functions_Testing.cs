@@ -378,7 +378,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // false converts to 0 when the target is INT.
-            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Int32); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -393,7 +393,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { true, false };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Int32); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -408,7 +408,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var vector = new Vector<double>(12.5, 23.6);
             var result = default(object);
 
-            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Int32); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -426,7 +426,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12.5, 23.6 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Int32); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -443,7 +443,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // An int-to-int conversion must pass the values through unchanged.
-            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(vector, DataType.Null, out result, DataType.Int32); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -458,7 +458,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { 12, 23 };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Int32); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -474,7 +474,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var result = default(object);
 
             // Integer strings parse to ints, so "23" becomes 23.
-            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Int32); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");
@@ -489,7 +489,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var array = new[] { "12", "23" };
             var result = default(object);
 
-            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.INT); // default format, current culture
+            var error = TypeCastServices.Convert(array, DataType.Null, out result, DataType.Int32); // default format, current culture
 
             Assert.IsTrue(string.IsNullOrWhiteSpace(error), error);
             Assert.AreNotEqual(null, result, "no result");

@@ -577,9 +577,9 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.TrackerMessage, LogLevel.Profiling, string.Format(Strings.CalculationFinishedIn0Ms, time));
 
                 string testId = BaseUriHandler<TestData.Cache.Entity>.ConstructPart(TestData.Cache.Entity.Test, arguments[Constants.Uri.KeyN]);
-                Core.Instance.Tracker.Framework_SetContext(testId, ContextType.FrameworkCalculator, ContextResult.Inconclusive);
-                Core.Instance.Tracker.AddMessage(TestPropertyType.CalculationTime.ToString(), time.ToString());
-                Core.Instance.Tracker.MessageInfo(Strings.CalculationTrackerCalculationFinished, ContextResult.Success);
+                Core.Instance.Tracker.Framework_SetContext(testId, ContextType.TestCalculation, ContextResult.Undefined);
+                Core.Instance.Tracker.AddMessage(TestPropertyType.Duration.ToString(), time.ToString());
+                Core.Instance.Tracker.MessageInfo(Strings.CalculationTrackerCalculationFinished, ContextResult.Ok);
             }
             catch (Exception e)
             {
@@ -603,8 +603,8 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
                 string valueI = arguments[Constants.Uri.KeyI];
 
                 string testId = BaseUriHandler<TestData.Cache.Entity>.ConstructPart(TestData.Cache.Entity.Test, arguments[Constants.Uri.KeyN]);
-                Core.Instance.Tracker.Framework_SetContext(testId, ContextType.FrameworkCalculator, ContextResult.Inconclusive);
-                Core.Instance.Tracker.MessageInfo(Strings.CalculationTrackerCalculationStarted, ContextResult.Success);
+                Core.Instance.Tracker.Framework_SetContext(testId, ContextType.TestCalculation, ContextResult.Undefined);
+                Core.Instance.Tracker.MessageInfo(Strings.CalculationTrackerCalculationStarted, ContextResult.Ok);
 
                 // This indexer throws if the unit assembly key is missing. The outer catch then
                 // returns an unknown-error message, which stops the calculation.
@@ -616,7 +616,7 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
                     // and a failure is returned as the pre-calculation error.
                     var udb = Core.Instance.UnitProvider.UDB;
                     string unitProviderMessage = string.Format(Strings.TheInstance0IsConfiguredToUseUnitProvider1, valueI, udbName);
-                    Core.Instance.Tracker.MessageInfo(unitProviderMessage, ContextResult.Inconclusive);
+                    Core.Instance.Tracker.MessageInfo(unitProviderMessage, ContextResult.Undefined);
                     Core.Instance.Logger.WriteLogMessage(LogMessageType.Info, LogLevel.Warn, unitProviderMessage);
                 }
                 catch (Exception e)
@@ -644,7 +644,7 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
                             case LogMessageType.TrackerMessage:
                                 {
                                     Core.Instance.Logger.WriteLogMessage(log.Item1, LogLevel.Warn, message);
-                                    Core.Instance.Tracker.MessageInfo(message, ContextResult.Inconclusive);
+                                    Core.Instance.Tracker.MessageInfo(message, ContextResult.Undefined);
                                     break;
                                 }
                             case LogMessageType.TrackerMessageWarning:
@@ -683,11 +683,11 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
 
                 // From here on, tracker messages go to the test data context instead of the
                 // calculator context.
-                Core.Instance.Tracker.Framework_SetContext(testId, ContextType.TestData, ContextResult.Inconclusive);
-                Core.Instance.Tracker.AddMessage(TestPropertyType.TestDataBase.ToString(), valueTdb);
-                Core.Instance.Tracker.AddMessage(TestPropertyType.UnitConverterBase.ToString(), valueUdb);
+                Core.Instance.Tracker.Framework_SetContext(testId, ContextType.TestImportExport, ContextResult.Undefined);
+                Core.Instance.Tracker.AddMessage(TestPropertyType.TestDBLocation.ToString(), valueTdb);
+                Core.Instance.Tracker.AddMessage(TestPropertyType.UnitDBLocation.ToString(), valueUdb);
 
-                Core.Instance.Tracker.AddMessage(TestPropertyType.InstallationFolderForCalculationRun.ToString(), valueI);
+                Core.Instance.Tracker.AddMessage(TestPropertyType.Instance.ToString(), valueI);
 
                 var rowArguments = new System.Text.StringBuilder();
 
@@ -697,7 +697,7 @@ namespace BRARANIX.LabCalc.Calculation.Calculator
                     rowArguments.Append(string.Format(" {0} {1}", parameter.Name, argument.Value));
                 }
 
-                Core.Instance.Tracker.AddMessage(TestPropertyType.StartParameters.ToString(), rowArguments.ToString());
+                Core.Instance.Tracker.AddMessage(TestPropertyType.CommandLine.ToString(), rowArguments.ToString());
             }
             catch (Exception ex)
             {

@@ -108,7 +108,7 @@ namespace BRARANIX.LabCalc
             var dataTypeProperty = Array.Find(properties, p => p.Name == "DataType");
             var tags = Array.Find(properties, p => p.Name == "Tags");
 
-            Assert.AreEqual(dataTypeProperty.DataType, BRARANIX.LabCalc.TestData.DataModel.DataType.STRING);
+            Assert.AreEqual(dataTypeProperty.DataType, BRARANIX.LabCalc.TestData.DataModel.DataType.String);
             // Tags is expected to be absent from the LIMITS kind for a channel.
             Assert.AreEqual(null, tags);
         }

@@ -697,7 +697,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                         // A non-Single channel that is not patterned gets an info comment and then
                         // falls through to the normal If block. Patterned ones skip it through
                         // continue.
-                        if (calc.PermutationType != PatternPermutationType.Single)
+                        if (calc.PermutationType != PatternPermutationType.None)
                         {
                             if (calc.IsPatterned)
                             {
@@ -884,7 +884,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                     return "String";
                 case DataType.Int32:
                     return "Int32";
-                case DataType.Scalar:
+                case DataType.Double:
                     return "Double";
                 default:
                     throw new ApplicationException(string.Format(Strings.CannotcreateVectorwithDataType, name, source.ToString()));
@@ -952,7 +952,7 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                         // A Single output channel that is not in the tree is still registered, on
                         // the assumption that it comes from elsewhere. Permuted ones are skipped
                         // with a warning, because their wildcards cannot be expanded.
-                        if (Chan.PermutationType == PatternPermutationType.Single)
+                        if (Chan.PermutationType == PatternPermutationType.None)
                         {
                             sb.AppendLine(@"outputChannels.Add( New OutputChannel( """ + Chan.ChannelIndentifier + @""", DataType." + Chan.DataType.ToString() + @", """ + Chan.Unit + @""" ) )");
                         }

@@ -95,7 +95,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				{
 					error = Strings.ImportErrorNoSource;
 					Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
-					Core.Instance.Tracker.ReportItemResult(testName, error, ContextResult.Fail);
+					Core.Instance.Tracker.ReportItemResult(testName, error, ContextResult.Failed);
 					exitCode = ConsoleExitCode.CoreComponentError;
 					return error;
 				}
@@ -103,10 +103,10 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				#region Initialize Test Object and Tracker Object
 				#region Initial Report to Tracker
 				testValue = new Test(testName);
-				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.CommandLineArgs, cmdLineArgs, ContextResult.Info, null);
-				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.TDBLocation, TDBloc, ContextResult.Info, null);
-				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.UDBLocation, UDBloc, ContextResult.Info, null);
-				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.InstanceName, instName, ContextResult.Info, null);
+				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.CommandLine, cmdLineArgs, ContextResult.Ok, null);
+				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.TestDBLocation, TDBloc, ContextResult.Ok, null);
+				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.UnitDBLocation, UDBloc, ContextResult.Ok, null);
+				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.Instance, instName, ContextResult.Ok, null);
 
 				if (!String.IsNullOrWhiteSpace(encodParam))
 				{
@@ -123,7 +123,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				long initialDateTimeTicks = currTimeDT.Ticks;
 				double timeUnitProvider = 0;
 				#endregion
-				Core.Instance.Tracker.ReportItemResult(testValue, Strings.ImportTrackerImportStarted, ContextResult.Info);
+				Core.Instance.Tracker.ReportItemResult(testValue, Strings.ImportTrackerImportStarted, ContextResult.Ok);
 
 				// Initialize the Unit Provider
 				error = InitializeUnitProvider(out exitCode);
@@ -151,7 +151,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				{
 					exitCode = ConsoleExitCode.FolderNotFound;
 					error = String.Format(Strings.FileOrFolderNotFoundForImport_, this.sourceLoc);
-					Core.Instance.Tracker.ReportItemResult(testName, error, ContextResult.Fail);
+					Core.Instance.Tracker.ReportItemResult(testName, error, ContextResult.Failed);
 					return error;
 				}
 				#endregion
@@ -178,7 +178,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					if (!String.IsNullOrEmpty(error))
 					{
 						Core.Instance.Logger.WriteStdError(error);
-						Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Fail);
+						Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Failed);
 						exitCode = ConsoleExitCode.CoreComponentError;
 						return error;
 					}
@@ -186,7 +186,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					if (!String.IsNullOrEmpty(error))
 					{
 						Core.Instance.Logger.WriteStdError(error);
-						Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Fail);
+						Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Failed);
 						return error;
 					}
 					exitCode = ConsoleExitCode.Success;
@@ -201,7 +201,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				#region Creating the dat file reader(s)
 				for (int numInputFiles = 0; numInputFiles < this.datFiles.Length; numInputFiles++)
 				{
-					Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.SourceDatFile, this.datFiles[numInputFiles], ContextResult.Info, Strings.ImportTrackerSourceDatFile);
+					Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, this.datFiles[numInputFiles], ContextResult.Ok, Strings.ImportTrackerSourceDatFile);
 
 					// Report dat-File directory into File-mapping (*.ini)
 					Deployment.ReportFileName(this.instName, this.datFiles[numInputFiles]);
@@ -229,7 +229,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				// than all dat files with a higher i (specially dat file  i==0 has the lowest or same vector start time)  
 				lstDatFileReader.Sort(lstDatFileReader[0]);
 
-				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.TestDescription, GetTestDescription(lstDatFileReader, this.mapFileValue), ContextResult.Info);
+				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.Description, GetTestDescription(lstDatFileReader, this.mapFileValue), ContextResult.Ok);
 
 				if (!this.exitSignal)
 				{
@@ -277,7 +277,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						{
 							error = String.Format(Strings.ImportErrorNoChannels, lstDatFileReader[numInputFiles].FileName);
 							Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
-							Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Fail);
+							Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Failed);
 							return Strings.ImportErrorNoChannels;
 						}
 						#endregion
@@ -453,7 +453,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 									if (tempError != String.Empty)
 									{
 										Core.Instance.Tracker.ReportItemResult(((DataModelBase)testValue).Name, null, lstDatFileReader[numInputFiles].VectorInfos[index].Name,
-											String.Format(Strings.ImportErrorPropNameNotResolved, lstDatFileReader[numInputFiles].VectorInfos[index].Name), ContextResult.Fail);
+											String.Format(Strings.ImportErrorPropNameNotResolved, lstDatFileReader[numInputFiles].VectorInfos[index].Name), ContextResult.Failed);
 										return tempError; 
 									}
 
@@ -500,7 +500,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 										// =========================== Critical-function START ===========================
 										bVecIsNumeric = lstDatFileReader[numInputFiles].VectorIsNumeric(lstDatFileReader[numInputFiles].VectorInfos[index]);
 										// ===========================  Critical-function END  ===========================
-										lstDatFileReader[numInputFiles].VectorInfos[index].DatType = bVecIsNumeric ? DataType.Float : DataType.String;
+										lstDatFileReader[numInputFiles].VectorInfos[index].DatType = bVecIsNumeric ? DataType.Double : DataType.String;
 										long totTime = DateTime.Now.Ticks;
 										vecPropConversion += (totTime - currTimeDT.Ticks) / 10000;
 
@@ -511,8 +511,8 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 											{
 												sectionValue = new Section(lstDatFileReader[numInputFiles].VectorInfos[index].SectionName);
 												testValue.Sections.Add(sectionValue);
-												Core.Instance.Tracker.ReportItemResult(sectionValue, Strings.ImportTrackerSectionCreated, ContextResult.Info);
-												Core.Instance.Tracker.ReportItemProperty(sectionValue, SectionPropertyType.SourceDatFile, lstDatFileReader[numInputFiles].FileName, ContextResult.Info);
+												Core.Instance.Tracker.ReportItemResult(sectionValue, Strings.ImportTrackerSectionCreated, ContextResult.Ok);
+												Core.Instance.Tracker.ReportItemProperty(sectionValue, SectionPropertyType.File, lstDatFileReader[numInputFiles].FileName, ContextResult.Ok);
 											}
 											// Matching ignores case, so a vector whose name
 											// differs only in case from an existing channel joins
@@ -530,7 +530,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 													Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
 													Core.Instance.Tracker.ReportItemResult(((DataModelBase)testValue).Name,
 														((DataModelBase)sectionValue).Name,
-														lstDatFileReader[numInputFiles].VectorInfos[index].Name, error, ContextResult.Fail);
+														lstDatFileReader[numInputFiles].VectorInfos[index].Name, error, ContextResult.Failed);
 
 													// Columns whose unit the unit provider rejects are
 													// collected here and removed after the loop, so
@@ -556,26 +556,26 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 													channelValue = new Channel(columnName, lstDatFileReader[numInputFiles].VectorInfos[index].Unit, lstDatFileReader[numInputFiles].VectorInfos[index].DatType,
 														String.Format(Strings.ImportChannelDescr, lstDatFileReader[numInputFiles].VectorInfos[index].Name, lstDatFileReader[numInputFiles].FileName));
 													sectionValue.Channels.Add(channelValue);
-													Core.Instance.Tracker.ReportItemResult(channelValue, Strings.ImportTrackerVectorChannelCreated, ContextResult.Info);
-													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceDatFile, lstDatFileReader[numInputFiles].FileName, ContextResult.Info);
-													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceUnit, srcPropUnit, ContextResult.Info);
+													Core.Instance.Tracker.ReportItemResult(channelValue, Strings.ImportTrackerVectorChannelCreated, ContextResult.Ok);
+													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.File, lstDatFileReader[numInputFiles].FileName, ContextResult.Ok);
+													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceUnit, srcPropUnit, ContextResult.Ok);
 
-													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.DataType, lstDatFileReader[numInputFiles].VectorInfos[index].DatType == DataType.Float ? DataType.Float.ToString() : DataType.String.ToString(), ContextResult.Info);
-													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceName, srcChannelName, ContextResult.Info);
-													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TryName, lstDatFileReader[numInputFiles].VectorInfos[index].Name, ContextResult.Info);
+													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.ChannelDataType, lstDatFileReader[numInputFiles].VectorInfos[index].DatType == DataType.Double ? DataType.Double.ToString() : DataType.String.ToString(), ContextResult.Ok);
+													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceName, srcChannelName, ContextResult.Ok);
+													Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TargetName, lstDatFileReader[numInputFiles].VectorInfos[index].Name, ContextResult.Ok);
 													if (i == 0 && srcChannelName != lstDatFileReader[numInputFiles].VectorInfos[index].Name && lstDatFileReader[numInputFiles].VectorInfos[index].Name != null)
 													{
-														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, srcChannelName, lstDatFileReader[numInputFiles].VectorInfos[index].Name, mapFileValue.FileName), ContextResult.Info);
+														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, srcChannelName, lstDatFileReader[numInputFiles].VectorInfos[index].Name, mapFileValue.FileName), ContextResult.Ok);
 													}
 													if (srcPropUnit != channelUnitsFinal && channelUnitsFinal != null)
 													{
-														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TryUnit, channelUnitsFinal, ContextResult.Info);
-														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceUnitName0WasMappedTo1UsingMappingFile2, srcPropUnit, channelUnitsFinal, mapFileValue.FileName), ContextResult.Info);
-														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedUnit, channelUnitsFinal, ContextResult.Info);
+														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.MappedTargetUnit, channelUnitsFinal, ContextResult.Ok);
+														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceUnitName0WasMappedTo1UsingMappingFile2, srcPropUnit, channelUnitsFinal, mapFileValue.FileName), ContextResult.Ok);
+														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TargetUnit, channelUnitsFinal, ContextResult.Ok);
 													}
 													else
 													{
-														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedUnit, srcPropUnit, ContextResult.Info);
+														Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TargetUnit, srcPropUnit, ContextResult.Ok);
 													}
 													if (vectorNames.Contains(srcChannelName))
 													{
@@ -590,11 +590,11 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 													{
 														error = String.Format(Strings.ImportErrorAddChannel, channelValue.Name, sectionValue.Name);
 														Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
-														Core.Instance.Tracker.ReportItemResult(channelValue, error, ContextResult.Fail);
+														Core.Instance.Tracker.ReportItemResult(channelValue, error, ContextResult.Failed);
 														return error;
 													}
 													// Creates the channel vector
-													if (lstDatFileReader[numInputFiles].VectorInfos[index].DatType == DataType.Float)
+													if (lstDatFileReader[numInputFiles].VectorInfos[index].DatType == DataType.Double)
 													{
 														channelValue.Vector = new Vector<double>(new double[] { });
 													}
@@ -607,7 +607,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 											else
 											{
 												// Vector exists from the previous dat file
-												Core.Instance.Tracker.ReportItemProperty(sectionValue.Channels[channelLoc], ChannelPropertyType.SourceDatFile, lstDatFileReader[numInputFiles].FileName, ContextResult.Info);
+												Core.Instance.Tracker.ReportItemProperty(sectionValue.Channels[channelLoc], ChannelPropertyType.File, lstDatFileReader[numInputFiles].FileName, ContextResult.Ok);
 											}
 										}
 									}
@@ -679,7 +679,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 									string pathPlusChannel = section.Name + ":" + channelValue.Name;
 									if (!addedChannels.Contains(pathPlusChannel))
 									{
-										Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.ClearCalculation, null, ContextResult.Info);
+										Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.ClearCalculation, null, ContextResult.Ok);
 										addedChannels.Add(pathPlusChannel);
 									}
 								}
@@ -798,7 +798,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						tempError = mapFileValue.TryResolveForImport("EpochTime", ref epochTimeChannelName, ref epochTimeChannelUnits, out exitCode, out mapItemWasFound);
 						if (tempError != String.Empty)
 						{
-							Core.Instance.Tracker.ReportItemResult(((DataModelBase)testValue).Name, null, "EpochTime", String.Format(Strings.ImportTrackerPropertyNotResolved, "EpochTime"), ContextResult.Fail);
+							Core.Instance.Tracker.ReportItemResult(((DataModelBase)testValue).Name, null, "EpochTime", String.Format(Strings.ImportTrackerPropertyNotResolved, "EpochTime"), ContextResult.Failed);
 							return tempError;
 						}
 
@@ -826,23 +826,23 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						if (sectionValue != null)
 						{
 							// Create the EpochTime Channel
-							channelValue = new Channel(epochTimeChannelName, epochTimeChannelUnits, DataType.Float,
+							channelValue = new Channel(epochTimeChannelName, epochTimeChannelUnits, DataType.Double,
 											 String.Format(Strings.ImportChannelDescr, epochTimeChannelName, lstDatFileReader[biggestEpochDatFileReaderIndex].FileName));
 							sectionValue.Channels.Add(channelValue);
 
-							Core.Instance.Tracker.ReportItemResult(channelValue, Strings.ImportTrackerEpochTimeChannelCreated, ContextResult.Info);
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceUnit, "ms", ContextResult.Info);
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedUnit, "ms", ContextResult.Info);
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.DataType, DataType.Float.ToString(), ContextResult.Info);
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceName, "EpochTime", ContextResult.Info);
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TryName, epochTimeChannelName, ContextResult.Info);
+							Core.Instance.Tracker.ReportItemResult(channelValue, Strings.ImportTrackerEpochTimeChannelCreated, ContextResult.Ok);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceUnit, "ms", ContextResult.Ok);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TargetUnit, "ms", ContextResult.Ok);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.ChannelDataType, DataType.Double.ToString(), ContextResult.Ok);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceName, "EpochTime", ContextResult.Ok);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TargetName, epochTimeChannelName, ContextResult.Ok);
 							if ("EpochTime" != epochTimeChannelName && epochTimeChannelName != null)
 							{
-								Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, String.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, "EpochTime", epochTimeChannelName, mapFileValue.FileName), ContextResult.Info);
+								Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, String.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, "EpochTime", epochTimeChannelName, mapFileValue.FileName), ContextResult.Ok);
 							}
 							foreach (DatFileReader df in lstDatFileReader)
 							{
-								Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceDatFile, df.FileName, ContextResult.Info);
+								Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.File, df.FileName, ContextResult.Ok);
 							}
 
 							channelValue.Vector = new Vector<double>(new double[] { });
@@ -870,9 +870,9 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 								}
 								if (epochIndex < 0 || targetData == null)
 								{
-									error = String.Format(Strings.ImportErrorReadValues, DataType.Float, epochTimeChannelName, datReader.FileName);
+									error = String.Format(Strings.ImportErrorReadValues, DataType.Double, epochTimeChannelName, datReader.FileName);
 									Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
-									Core.Instance.Tracker.ReportItemResult(((DataModelBase)testValue).Name, sectionName, epochTimeChannelName, error, ContextResult.Fail);
+									Core.Instance.Tracker.ReportItemResult(((DataModelBase)testValue).Name, sectionName, epochTimeChannelName, error, ContextResult.Failed);
 									return error;
 								}
 								#endregion
@@ -887,14 +887,14 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 								channelValue.VectorAppend(new Vector<double>(epochTimeValues), epochTimeChannelUnits);
 								// Clears the calculation after each append so anything computed
 								// from the channel is redone with the longer vector.
-								Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.ClearCalculation, null, ContextResult.Info);
+								Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.ClearCalculation, null, ContextResult.Ok);
 							}
 						}
 						else
 						{
 							error = String.Format(Strings.NoVectSectNameFoundInConfig, epochTimeChannelName);
 							Core.Instance.Logger.WriteLogMessage(LogMessageType.Unknown, LogLevel.Always, error);
-							Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Unknown);
+							Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Undefined);
 						}
 					}
 					#endregion
@@ -934,7 +934,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					if (error != String.Empty)
 					{
 						Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, String.Format(Strings.ImportErrorTestAttach, error));
-						Core.Instance.Tracker.ReportItemResult(testValue, String.Format(Strings.ImportErrorTestAttach, error), ContextResult.Fail);
+						Core.Instance.Tracker.ReportItemResult(testValue, String.Format(Strings.ImportErrorTestAttach, error), ContextResult.Failed);
 					}
 					// The date format uses "FFF", which leaves out trailing zero fractions of a
 					// second.
@@ -948,19 +948,19 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				Double totalPTtimeMS = (finalProgramTimeTicks - initialDateTimeTicks) / 10000;
 				Core.Instance.Logger.WriteLogMessage(LogMessageType.StartContext, LogLevel.Verbose, String.Format(Strings.ImportTimeTestAttach, totalDMtimeMS, totalPTtimeMS));
 
-				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.CallDurationMs, totalPTtimeMS.ToString(), ContextResult.Info);
+				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.Duration, totalPTtimeMS.ToString(), ContextResult.Ok);
 				#endregion
 
 				exitCode = exitSignal ? ConsoleExitCode.Cancel : ConsoleExitCode.Success;
 
-				Core.Instance.Tracker.ReportItemResult(testValue, Strings.ImportTrackerImportFinished, ContextResult.Info);
+				Core.Instance.Tracker.ReportItemResult(testValue, Strings.ImportTrackerImportFinished, ContextResult.Ok);
 
 				return error;
 			}
 			catch (LabCalcException e)
 			{
 				Core.Instance.Logger.WriteLogMessage(LogMessageType.Exit, LogLevel.Always, e.Message);
-				Core.Instance.Tracker.MessageError(e.Message, ContextResult.Fail);
+				Core.Instance.Tracker.MessageError(e.Message, ContextResult.Failed);
 				exitCode = e.ExitCode;
 				return e.Message;
 			}
@@ -968,7 +968,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 			{
 				string err = String.Format(Strings.UnknownErrorOccurredGetStackTrace, exc.Message, exc.StackTrace);
 				Core.Instance.Logger.WriteLogMessage(LogMessageType.Exit, LogLevel.Always, err);
-				Core.Instance.Tracker.MessageError(err, ContextResult.Fail);
+				Core.Instance.Tracker.MessageError(err, ContextResult.Failed);
 				exitCode = ConsoleExitCode.Exception;
 				return err;
 			}
@@ -993,7 +993,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					{
 						error = String.Format(Strings.MappingErrorInvalidFileExt, Strings.Import);
 						exitCode = ConsoleExitCode.InvalidMapFileExt;
-						Core.Instance.Tracker.ReportItemResult(this.testName, error, ContextResult.Fail);
+						Core.Instance.Tracker.ReportItemResult(this.testName, error, ContextResult.Failed);
 						return error;
 					}
 
@@ -1021,7 +1021,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					{
 						error = String.Format(Strings.ImportWarningAnotherMapFileFound, this.mapFile);
 						Core.Instance.Logger.WriteLogMessage(LogMessageType.Warning, LogLevel.Always, error);
-						Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.SourceDatFile, null, ContextResult.Warning, error);
+						Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, null, ContextResult.Warning, error);
 					}
 					this.mapFiles = new string[] { this.mapFile };
 				}
@@ -1032,7 +1032,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 			{
 				this.mapFileValue = new MapFileClass(this.testName);
 				Core.Instance.Logger.WriteLogMessage(LogMessageType.Warning, LogLevel.Always, Strings.ImportWarningNoMapFile);
-				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.SourceDatFile, null, ContextResult.Info, Strings.ImportWarningNoMapFile);
+				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, null, ContextResult.Ok, Strings.ImportWarningNoMapFile);
 			}
 			else if (this.mapFiles.Length > 0) // loop through Map-File candidates until first valid parsed map-file gets found
 			{
@@ -1055,7 +1055,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 							res = string.Format(Strings.TrackerMapFileEmpty, this.mapFiles[numMapFile]);
 						}
 						Core.Instance.Logger.WriteLogMessage(LogMessageType.Warning, LogLevel.Always, res);
-						Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.SourceDatFile, this.mapFiles[numMapFile],
+						Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, this.mapFiles[numMapFile],
 							 ContextResult.Warning, res);
 
 						// Fall back to base msx for mapping, delete cached map-file-template
@@ -1067,12 +1067,12 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						var shortMapFileName = Path.GetFileName(this.mapFiles[numMapFile]);
 						error = string.Format(Strings.ITestImporter_MapFileFound, shortMapFileName);
 						Core.Instance.Logger.WriteLogMessage(LogMessageType.Unknown, LogLevel.Always, error);
-						Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.SourceDatFile, shortMapFileName,
-							 ContextResult.Info, Strings.TrackerMapFile);
+						Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, shortMapFileName,
+							 ContextResult.Ok, Strings.TrackerMapFile);
 						if (numMapFile < this.mapFiles.Length - 1)
 						{
 							Core.Instance.Logger.WriteLogMessage(LogMessageType.Warning, LogLevel.Always, Strings.ImportWarningMultipleMapFiles);
-							Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.SourceDatFile, null,
+							Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, null,
 								 ContextResult.Warning, Strings.ImportWarningMultipleMapFiles);
 						}
 						break;
@@ -1084,13 +1084,13 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					// Fall back to base msx for mapping, delete cached map-file-template
 					this.mapFileValue = new MapFileClass(this.testName);
 					Core.Instance.Logger.WriteLogMessage(LogMessageType.Warning, LogLevel.Always, Strings.ImportWarningNoValidMapFile);
-					Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.SourceDatFile, null,
+					Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, null,
 						 ContextResult.Warning, Strings.ImportWarningNoValidMapFile);
 				}
 
 				if (!String.IsNullOrEmpty(strOptionalMessage))
 				{
-					Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.SourceDatFile, null,
+					Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, null,
 							 ContextResult.Warning, strOptionalMessage);
 				}
 			}
@@ -1112,13 +1112,13 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 
 				string udbInfoMessage =
 					 string.Format(Strings.TheInstance0IsConfiguredToUseUnitProvider1, this.instName, strUDBName);
-				Core.Instance.Tracker.MessageInfo(udbInfoMessage, ContextResult.Unknown);
+				Core.Instance.Tracker.MessageInfo(udbInfoMessage, ContextResult.Undefined);
 				Core.Instance.Logger.WriteLogMessage(LogMessageType.Unknown, LogLevel.Always, udbInfoMessage);
 			}
 			catch (Exception InitException)
 			{
 				string err = String.Format(Strings.CouldNotLoadUnitProviderAssembly_01, strUDBAssembly, InitException.Message);
-				Core.Instance.Tracker.MessageError(err, ContextResult.Fail);
+				Core.Instance.Tracker.MessageError(err, ContextResult.Failed);
 				Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, err);
 				exitCode = ConsoleExitCode.UnitProviderInitFailure;
 				return err;
@@ -1138,7 +1138,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						case LogMessageType.StartContext:
 						case LogMessageType.Unknown:
 							Core.Instance.Logger.WriteLogMessage(item.Item1, LogLevel.Always, err);
-							Core.Instance.Tracker.MessageInfo(err, ContextResult.Unknown);
+							Core.Instance.Tracker.MessageInfo(err, ContextResult.Undefined);
 							break;
 						case LogMessageType.Warning:
 							Core.Instance.Logger.WriteLogMessage(item.Item1, LogLevel.Always, err);
@@ -1146,7 +1146,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 							break;
 						case LogMessageType.ErrorExit:
 							Core.Instance.Logger.WriteLogMessage(item.Item1, LogLevel.Always, err);
-							Core.Instance.Tracker.MessageError(err, ContextResult.Fail);
+							Core.Instance.Tracker.MessageError(err, ContextResult.Failed);
 							anyInitErrors = true;
 							break;
 						// Exit entries go to the log only and are not sent to the tracker, but
@@ -1160,7 +1160,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				if (anyInitErrors)
 				{
 					string error = String.Format(Strings.UnitProvider0WasInitializedWithErrors, strUDBName);
-					Core.Instance.Tracker.MessageError(error, ContextResult.Fail);
+					Core.Instance.Tracker.MessageError(error, ContextResult.Failed);
 					Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
 					exitCode = ConsoleExitCode.CoreComponentError;
 					return error;
@@ -1222,7 +1222,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				error = mapFileValue.TryResolveForImport(name, ref nameNoMapping, ref unitsConverted, out exitCode, out mapItemWasFound);
 				if (error != String.Empty)
 				{
-					Core.Instance.Tracker.ReportItemResult(this.testValue.Name, null, name, String.Format(Strings.ImportTrackerPropertyNotResolved, name), ContextResult.Fail);
+					Core.Instance.Tracker.ReportItemResult(this.testValue.Name, null, name, String.Format(Strings.ImportTrackerPropertyNotResolved, name), ContextResult.Failed);
 					return error;
 				}
 
@@ -1250,7 +1250,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				{
 					error = String.Format(Strings.NoPropSectNameFoundInConfig, name);
 					Core.Instance.Logger.WriteLogMessage(LogMessageType.Unknown, LogLevel.Always, error);
-					Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Unknown);
+					Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Undefined);
 					continue;
 				}
 
@@ -1260,7 +1260,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				currTimeDT = DateTime.Now;
 				long startTimeStamp = currTimeDT.Ticks;
 				// =========================== Critical-function START ===========================
-				bool isPropVectorNumeric = Transformation.TypeCastServices.Convert(new[] { val }, DataType.String, out vectValue, DataType.Float, currentCultureValue) == String.Empty && vectValue != null;
+				bool isPropVectorNumeric = Transformation.TypeCastServices.Convert(new[] { val }, DataType.String, out vectValue, DataType.Double, currentCultureValue) == String.Empty && vectValue != null;
 				// =========================== Critical-function END ===========================
 				currTimeDT = DateTime.Now;
 				long stopTimeStamp = currTimeDT.Ticks;
@@ -1279,8 +1279,8 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				{
 					curSection = new Section(sectionName);
 					testValue.Sections.Add(curSection);
-					Core.Instance.Tracker.ReportItemResult(curSection, Strings.ImportTrackerSectionCreated, ContextResult.Info);
-					Core.Instance.Tracker.ReportItemProperty(curSection, SectionPropertyType.SourceDatFile, reader.FileName, ContextResult.Info);
+					Core.Instance.Tracker.ReportItemResult(curSection, Strings.ImportTrackerSectionCreated, ContextResult.Ok);
+					Core.Instance.Tracker.ReportItemProperty(curSection, SectionPropertyType.File, reader.FileName, ContextResult.Ok);
 				}
 
 				// Check if channel already exists; at the first appearance it will not, so a new channel has to created
@@ -1289,27 +1289,27 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				// files only compare their value with that value and warn when it differs.
 				if (channelLoc < 0)
 				{
-					curChannel = new Channel(name, unitsConverted, (isPropVectorNumeric ? DataType.Float : DataType.String), String.Format(Strings.ImportPropDescr, name, reader.FileName));
+					curChannel = new Channel(name, unitsConverted, (isPropVectorNumeric ? DataType.Double : DataType.String), String.Format(Strings.ImportPropDescr, name, reader.FileName));
 					curSection.Channels.Add(curChannel);
 
-					Core.Instance.Tracker.ReportItemResult(curChannel, Strings.ImportTrackerPropertyChannelCreated, ContextResult.Info);
-					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.SourceUnit, unitsNoMapping, ContextResult.Info);
-					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.DataType, (isPropVectorNumeric ? DataType.Float : DataType.String).ToString(), ContextResult.Info);
-					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.SourceName, properties[numProperty], ContextResult.Info);
-					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.TryName, name, ContextResult.Info);
+					Core.Instance.Tracker.ReportItemResult(curChannel, Strings.ImportTrackerPropertyChannelCreated, ContextResult.Ok);
+					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.SourceUnit, unitsNoMapping, ContextResult.Ok);
+					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.ChannelDataType, (isPropVectorNumeric ? DataType.Double : DataType.String).ToString(), ContextResult.Ok);
+					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.SourceName, properties[numProperty], ContextResult.Ok);
+					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.TargetName, name, ContextResult.Ok);
 					if (properties[numProperty] != name && name != null)
 					{
-						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.UsedMapping, String.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, properties[numProperty], name, mapFileValue.FileName), ContextResult.Info);
+						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.UsedMapping, String.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, properties[numProperty], name, mapFileValue.FileName), ContextResult.Ok);
 					}
 					if (unitsNoMapping != unitsConverted && unitsConverted != null)
 					{
-						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.TryUnit, unitsConverted, ContextResult.Info);
-						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.UsedMapping, String.Format(Strings.SourceUnitName0WasMappedTo1UsingMappingFile2, unitsNoMapping, unitsConverted, mapFileValue.FileName), ContextResult.Info);
-						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.UsedUnit, unitsConverted, ContextResult.Info);
+						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.MappedTargetUnit, unitsConverted, ContextResult.Ok);
+						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.UsedMapping, String.Format(Strings.SourceUnitName0WasMappedTo1UsingMappingFile2, unitsNoMapping, unitsConverted, mapFileValue.FileName), ContextResult.Ok);
+						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.TargetUnit, unitsConverted, ContextResult.Ok);
 					}
 					else
 					{
-						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.UsedUnit, unitsNoMapping, ContextResult.Info);
+						Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.TargetUnit, unitsNoMapping, ContextResult.Ok);
 					}
 
 					channelLoc = GetIndexOfChannel(curSection, name);
@@ -1317,7 +1317,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					{
 						error = String.Format(Strings.ImportErrorAddChannel, curChannel.Name, curSection.Name);
 						Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
-						Core.Instance.Tracker.ReportItemResult(testValue.Name, curSection.Name, name, error, ContextResult.Fail);
+						Core.Instance.Tracker.ReportItemResult(testValue.Name, curSection.Name, name, error, ContextResult.Failed);
 						return error;
 					}
 					if (isPropVectorNumeric)
@@ -1331,7 +1331,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				}
 				curChannel = curSection.Channels[channelLoc];
 				// Add dat-file to tracker
-				Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.SourceDatFile, reader.FileName, ContextResult.Info);
+				Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.File, reader.FileName, ContextResult.Ok);
 
 				// A property channel must hold exactly one value. A channel with no values or with
 				// several values is warned about and not compared.
@@ -1346,12 +1346,12 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				{
 					Core.Instance.Logger.WriteLogMessage(LogMessageType.Warning, LogLevel.Always, String.Format(Strings.ImportWarningMultKeyValues, curChannel.Name));
 					Core.Instance.Tracker.ReportItemResult(curChannel, error, ContextResult.Warning);
-					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.ClearCalculation, null, ContextResult.Info);
+					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.ClearCalculation, null, ContextResult.Ok);
 					continue;
 				}
 
 				// Channel with same properties needs to be overwritten newly by the test-value of the specific dat-file
-				Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.ClearCalculation, null, ContextResult.Info);
+				Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.ClearCalculation, null, ContextResult.Ok);
 				// Channel is available, so only check that the value read is the same as the previously-defined vector
 				try
 				{
@@ -1448,7 +1448,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 							lstMissingSection.Add(dfReader.VectorInfos[i].Name);
 							tempError = String.Format(Strings.NoVectSectNameFoundInConfig, dfReader.VectorInfos[i].Name);
 							Core.Instance.Logger.WriteLogMessage(LogMessageType.Unknown, LogLevel.Always, tempError);
-							Core.Instance.Tracker.ReportItemResult(testValue, tempError, ContextResult.Unknown);
+							Core.Instance.Tracker.ReportItemResult(testValue, tempError, ContextResult.Undefined);
 						}
 						continue;
 					}
@@ -1459,19 +1459,19 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					{
 						tempError = String.Format(Strings.ImportErrorAddChannel, dfReader.VectorInfos[i].Name, sectionValue.Name);
 						Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, tempError);
-						Core.Instance.Tracker.ReportItemResult(testValue.Name, sectionValue.Name, dfReader.VectorInfos[i].Name, tempError, ContextResult.Fail);
+						Core.Instance.Tracker.ReportItemResult(testValue.Name, sectionValue.Name, dfReader.VectorInfos[i].Name, tempError, ContextResult.Failed);
 						continue;
 					}
 
 
-					if (dfReader.VectorInfos[i].DatType == DataType.Float)
+					if (dfReader.VectorInfos[i].DatType == DataType.Double)
 					{
-						valsDouble = dfReader.GetVectorValuesByIndex(dfReader.VectorInfos[i], numDone, chunkSize, DataType.Float) as double[];
+						valsDouble = dfReader.GetVectorValuesByIndex(dfReader.VectorInfos[i], numDone, chunkSize, DataType.Double) as double[];
 						if (valsDouble == null)
 						{
-							tempError = String.Format(Strings.ImportErrorReadValues, DataType.Float, dfReader.VectorInfos[i].Name, dfReader.FileName);
+							tempError = String.Format(Strings.ImportErrorReadValues, DataType.Double, dfReader.VectorInfos[i].Name, dfReader.FileName);
 							Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, tempError);
-							Core.Instance.Tracker.ReportItemResult(testValue.Name, sectionValue.Name, dfReader.VectorInfos[i].Name, tempError, ContextResult.Fail);
+							Core.Instance.Tracker.ReportItemResult(testValue.Name, sectionValue.Name, dfReader.VectorInfos[i].Name, tempError, ContextResult.Failed);
 							exitCode = ConsoleExitCode.CoreComponentError;
 							return tempError;
 						}
@@ -1483,7 +1483,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						{
 							tempError = String.Format(Strings.ImportErrorReadValues, DataType.String, dfReader.VectorInfos[i].Name, dfReader.FileName);
 							Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, tempError);
-							Core.Instance.Tracker.ReportItemResult(testValue.Name, sectionValue.Name, dfReader.VectorInfos[i].Name, tempError, ContextResult.Fail);
+							Core.Instance.Tracker.ReportItemResult(testValue.Name, sectionValue.Name, dfReader.VectorInfos[i].Name, tempError, ContextResult.Failed);
 							exitCode = ConsoleExitCode.CoreComponentError;
 							return tempError;
 						}
@@ -1495,7 +1495,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					{
 						Channel channel = sectionValue.Channels[channelLoc];
 						// =========================== Critical-function START ===========================
-						if (dfReader.VectorInfos[i].DatType == DataType.Float && valsDouble.Length > 0)
+						if (dfReader.VectorInfos[i].DatType == DataType.Double && valsDouble.Length > 0)
 						{
 							// The first read may have resulted in a string vector because the first read values might not be a double/float
 							if (channel.Vector.Size <= 0 && channel.Vector is Vector<string>)
@@ -1516,7 +1516,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					catch (Exception ex)
 					{
 						Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, ex.Message);
-						Core.Instance.Tracker.ReportItemResult(testValue.Name, sectionValue.Name, dfReader.VectorInfos[i].Name, ex.Message, ContextResult.Fail);
+						Core.Instance.Tracker.ReportItemResult(testValue.Name, sectionValue.Name, dfReader.VectorInfos[i].Name, ex.Message, ContextResult.Failed);
 						continue;
 					}
 				}
@@ -1543,7 +1543,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				return error;
 			}
 
-			Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.SourceDatFile, this.datFiles[0], ContextResult.Info, Strings.ImportTrackerSourceDatFile);
+			Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, this.datFiles[0], ContextResult.Ok, Strings.ImportTrackerSourceDatFile);
 
 			// Report dat-File directory into File-mapping (*.ini)
 			Deployment.ReportFileName(instName, this.datFiles[0]);
@@ -1554,7 +1554,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 			{
 				error = String.Format(Strings.ImportErrorNoChannels, reader.FileName);
 				Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
-				Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Fail);
+				Core.Instance.Tracker.ReportItemResult(testValue, error, ContextResult.Failed);
 				reader.Terminate();
 				exitCode = ConsoleExitCode.CoreComponentError;
 				return Strings.ImportErrorNoChannels;
@@ -1575,7 +1575,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 			reader.VectorInfos = updatedDataVectors.ToArray();
 
 			string msg = string.Format(Strings.ImportValueSliceOf0ValsOf1VectorsStartIndx2, slice[1], reader.VectorInfos.Length, slice[0]);
-			Core.Instance.Tracker.ReportItemResult(testValue, msg, ContextResult.Info);
+			Core.Instance.Tracker.ReportItemResult(testValue, msg, ContextResult.Ok);
 
 			// slice[0] is the start index and slice[1] is the number of values, as the message
 			// above also shows.
@@ -1601,7 +1601,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				if (error != String.Empty)
 				{
 					Core.Instance.Tracker.ReportItemResult(((DataModelBase)testValue).Name, null, reader.VectorInfos[i].Name,
-						 string.Format(Strings.ImportErrorPropNameNotResolved, reader.VectorInfos[i].Name), ContextResult.Fail);
+						 string.Format(Strings.ImportErrorPropNameNotResolved, reader.VectorInfos[i].Name), ContextResult.Failed);
 					reader.Terminate();
 					exitCode = ConsoleExitCode.CalculationDefinitionLoadFailed;
 					return error;
@@ -1631,8 +1631,8 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				{
 					section = new Section(reader.VectorInfos[i].SectionName);
 					testValue.Sections.Add(section);
-					Core.Instance.Tracker.ReportItemResult(section, Strings.ImportTrackerSectionCreated, ContextResult.Info);
-					Core.Instance.Tracker.ReportItemProperty(section, SectionPropertyType.SourceDatFile, reader.FileName, ContextResult.Info);
+					Core.Instance.Tracker.ReportItemResult(section, Strings.ImportTrackerSectionCreated, ContextResult.Ok);
+					Core.Instance.Tracker.ReportItemProperty(section, SectionPropertyType.File, reader.FileName, ContextResult.Ok);
 				}
 
 				// Create a channel if it doesn't already exist
@@ -1647,7 +1647,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						error = String.Format(Strings.CouldNotImportChannel_Message_01, reader.VectorInfos[i].Name, tempError);
 						Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
 						Core.Instance.Tracker.ReportItemResult(((DataModelBase)testValue).Name,
-							((DataModelBase)section).Name, reader.VectorInfos[i].Name, error, ContextResult.Fail);
+							((DataModelBase)section).Name, reader.VectorInfos[i].Name, error, ContextResult.Failed);
 						continue;
 					}
 					if (_ReadAdditionalDatChannelNames)
@@ -1664,33 +1664,33 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						var channelValue = new Channel(columnName, reader.VectorInfos[i].Unit, reader.VectorInfos[i].DatType,
 											 String.Format(Strings.ImportChannelDescr, reader.VectorInfos[i].Name, reader.FileName));
 						section.Channels.Add(channelValue);
-						Core.Instance.Tracker.ReportItemResult(channelValue, Strings.ImportTrackerVectorChannelCreated, ContextResult.Info);
-						var numeric = channelValue.DataType == DataType.Float;
-						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceDatFile, reader.FileName, ContextResult.Info);
-						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceUnit, sourceUnits, ContextResult.Info);
-						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.DataType, numeric ? DataType.Float.ToString() : DataType.String.ToString(), ContextResult.Info);
-						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceName, sourceName, ContextResult.Info);
-						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TryName, reader.VectorInfos[i].Name, ContextResult.Info);
+						Core.Instance.Tracker.ReportItemResult(channelValue, Strings.ImportTrackerVectorChannelCreated, ContextResult.Ok);
+						var numeric = channelValue.DataType == DataType.Double;
+						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.File, reader.FileName, ContextResult.Ok);
+						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceUnit, sourceUnits, ContextResult.Ok);
+						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.ChannelDataType, numeric ? DataType.Double.ToString() : DataType.String.ToString(), ContextResult.Ok);
+						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.SourceName, sourceName, ContextResult.Ok);
+						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TargetName, reader.VectorInfos[i].Name, ContextResult.Ok);
 						if (ic == 0 && sourceName != reader.VectorInfos[i].Name && reader.VectorInfos[i].Name != null)
 						{
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, sourceName, reader.VectorInfos[i].Name, mapFileValue.FileName), ContextResult.Info);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, sourceName, reader.VectorInfos[i].Name, mapFileValue.FileName), ContextResult.Ok);
 						}
 						if (sourceUnits != finalUnits && finalUnits != null)
 						{
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TryUnit, finalUnits, ContextResult.Info);
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceUnitName0WasMappedTo1UsingMappingFile2, sourceUnits, finalUnits, mapFileValue.FileName), ContextResult.Info);
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedUnit, finalUnits, ContextResult.Info);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.MappedTargetUnit, finalUnits, ContextResult.Ok);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceUnitName0WasMappedTo1UsingMappingFile2, sourceUnits, finalUnits, mapFileValue.FileName), ContextResult.Ok);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TargetUnit, finalUnits, ContextResult.Ok);
 						}
 						else
 						{
-							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.UsedUnit, sourceUnits, ContextResult.Info);
+							Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.TargetUnit, sourceUnits, ContextResult.Ok);
 						}
 
 						if (GetIndexOfChannel(section, reader.VectorInfos[i].Name) < 0)
 						{
 							error = String.Format(Strings.ImportErrorAddChannel, channelValue.Name, section.Name);
 							Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
-							Core.Instance.Tracker.ReportItemResult(channelValue, error, ContextResult.Fail);
+							Core.Instance.Tracker.ReportItemResult(channelValue, error, ContextResult.Failed);
 							reader.Terminate();
 							exitCode = ConsoleExitCode.CoreComponentError;
 							return error;
@@ -1700,10 +1700,10 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						var channelSlice = Enumerable.Range(0, sliceArray.GetLength(0)).Select(v => sliceArray[v, i]).ToArray();
 						if (reader.VectorIsNumeric(reader.VectorInfos[i]))
 						{
-							error = TypeCastServices.Convert(channelSlice, DataType.String, out var objValue, DataType.Float);
+							error = TypeCastServices.Convert(channelSlice, DataType.String, out var objValue, DataType.Double);
 							if (!String.IsNullOrEmpty(error))
 							{
-								Core.Instance.Tracker.ReportItemResult(channelValue, error, ContextResult.Fail);
+								Core.Instance.Tracker.ReportItemResult(channelValue, error, ContextResult.Failed);
 								Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, error);
 								reader.Terminate();
 								exitCode = ConsoleExitCode.CoreComponentError;
@@ -1716,7 +1716,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 						{
 							channelValue.Vector = new Vector<string>(channelSlice);
 						}
-						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.ClearCalculation, null, ContextResult.Info);
+						Core.Instance.Tracker.ReportItemProperty(channelValue, ChannelPropertyType.ClearCalculation, null, ContextResult.Ok);
 					}
 				}
 			}
@@ -1735,17 +1735,17 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				{
 					Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always,
 						String.Format(Strings.ImportErrorTestAttach, error));
-					Core.Instance.Tracker.ReportItemResult(testValue, string.Format(Strings.ImportErrorTestAttach, error), ContextResult.Fail);
+					Core.Instance.Tracker.ReportItemResult(testValue, string.Format(Strings.ImportErrorTestAttach, error), ContextResult.Failed);
 					reader.Terminate();
 					exitCode = ConsoleExitCode.CoreComponentError;
 					return error;
 				}
 				var now = string.Format("{0:yyyy/MM/dd/ HH:mm:ss.FFF}", DateTime.Now);
 				testValue.Description = string.Format(Strings.TestImportedAt0, now);
-				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.CallDurationMs,
-				((DateTime.Now.Ticks - initialDateTimeTicks) / 10000).ToString(), ContextResult.Info);
+				Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.Duration,
+				((DateTime.Now.Ticks - initialDateTimeTicks) / 10000).ToString(), ContextResult.Ok);
 				exitCode = exitSignal ? ConsoleExitCode.Cancel : ConsoleExitCode.Success;
-				Core.Instance.Tracker.ReportItemResult(testValue, Strings.ImportTrackerImportFinished, ContextResult.Info);
+				Core.Instance.Tracker.ReportItemResult(testValue, Strings.ImportTrackerImportFinished, ContextResult.Ok);
 			}
 			reader.Terminate();
 			return string.Empty;
@@ -1797,7 +1797,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 							{
 								mes = String.Format(Strings.ImportErrorDiffNumValues, testValue.Name, section.Name, largeVect, numVect, channel.Name, channel.Vector.Size);
 								Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorExit, LogLevel.Always, mes);
-								Core.Instance.Tracker.ReportItemResult(channel, mes, ContextResult.Fail);
+								Core.Instance.Tracker.ReportItemResult(channel, mes, ContextResult.Failed);
 								return false;
 							}
 						}
@@ -1824,7 +1824,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 			{
 				mes = String.Format(Strings.UnknownErrorOccurredGetStackTrace, exc.Message, exc.StackTrace);
 				Core.Instance.Logger.WriteLogMessage(LogMessageType.Exit, LogLevel.Always, mes);
-				Core.Instance.Tracker.MessageError(mes, ContextResult.Fail);
+				Core.Instance.Tracker.MessageError(mes, ContextResult.Failed);
 			}
 			return false;
 		}
@@ -2133,7 +2133,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 		private bool Handler(CtrlType sig)
 		{
 			Core.Instance.Logger.WriteLogMessage(LogMessageType.Exit, LogLevel.Always, Strings.ExitApplicationCancelledByUser);
-			Core.Instance.Tracker.MessageInfo(Strings.ExitApplicationCancelledByUser, ContextResult.Unknown);
+			Core.Instance.Tracker.MessageInfo(Strings.ExitApplicationCancelledByUser, ContextResult.Undefined);
 			// The handler returns true, so the process is not ended by the console. It only sets
 			// exitSignal, which the import loops check between steps.
 			exitSignal = true;

@@ -12,9 +12,6 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
         EquationConstant = 3,
         EquationFalse = 4,
         EquationPattern = 10,
-        Empty = None,
-        Standard = EquationRegular,
-        Single = EquationConstant,
     }
 
     /// <summary>
@@ -29,18 +26,6 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
         ScalarCondition = 2,
         Else = 4,
         Default = 10,
-        Switch = Default,
-        MultiSwitch = Default,
-        Empty = None,
-        If = LogicalExpressionVector,
-        VectorCondition = LogicalExpressionVector,
-        Scalar = Else,
-        Multiple = Default,
-        Selected = Else,
-        Parse = Default,
-        Equivalent = Default,
-        eVector = Default,
-        eScalar = Default,
     }
 
     /// <summary>
@@ -52,11 +37,6 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
         OneToOne = 1,
         All = 2,
         Inherited = 3,
-        Single = None,
-        NoPermutation = None,
-        Undefined = None,
-        Sequential = OneToOne,
-        Combinatorial = All,
     }
 
     /// <summary>
@@ -64,11 +44,9 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
     /// </summary>
     public enum SynchronizationStatus
     {
-        NeverSet = OK,
         OK = 1,
         OutdatedObjectProperties = 2,
         OutdatedObjectIdentity = 3,
         DeletedObject = 4,
-        ToBeDeleted = DeletedObject,
     }
 }

@@ -1005,7 +1005,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                     case "DataType":
                         // The stored DataType is used only while the current value is NULL, so a
                         // value that is already set is kept.
-                        if (DataType == DataType.NULL)
+                        if (DataType == DataType.Null)
                         {
                             var dataType = Convert.ToInt32(equationProperty.Value);
                             this.dataType = (DataType)dataType;

@@ -95,7 +95,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
             // by a positive DoNotCallRefresh count, or while the entity is in sync (NeverSet is
             // OK), so the parse below, which reads EquationChildrenFunctions, does not refresh
             // again.
-            if (BanDependencies || DoNotCallRefresh > 0 || this.SynchronizationState == SynchronizationStatus.NeverSet)
+            if (BanDependencies || DoNotCallRefresh > 0 || this.SynchronizationState == SynchronizationStatus.OK)
                 return;
 
             // The state is set to OK before the provider is read. If GetProperties reports an

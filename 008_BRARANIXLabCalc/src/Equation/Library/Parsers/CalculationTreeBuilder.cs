@@ -444,7 +444,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
 
                 EquationChannel Temp_Fuel_Mean_Channel = new EquationChannel("Temp_Fuel_Mean", Core.Instance);
                 EquationCondition Temp_Fuel_Mean_Condition = new EquationCondition("ELSE", Core.Instance);
-                Temp_Fuel_Mean_Condition.SetObject(EquationConditionType.Else, EquationExpressionType.Standard, "BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.AVG(Trans:tEng1FuelInlet)", "ELSE", new List<EquationChannel>());
+                Temp_Fuel_Mean_Condition.SetObject(EquationConditionType.Else, EquationExpressionType.EquationRegular, "BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.AVG(Trans:tEng1FuelInlet)", "ELSE", new List<EquationChannel>());
                 #region TheFunction: AVG(Trans:tEng1FuelInlet)
                 Function AVG_Method = new Function("AVG", "BRARANIX.LabCalc.Equation.Math.Native.dll", string.Empty, "BRARANIX.LabCalc.Equation.Math.Native", "/[Fun]AVG/[App]NativeMath/[Asm]BRARANIX.LabCalc.Equation.Math.Native.dll", FunctionType.Native, "BRARANIX.LabCalc.TestData.DataModel.Channel", null, false);
                 #endregion
@@ -454,7 +454,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
                 EquationChannel Temp_Fuel_Max_Channel = new EquationChannel("Temp_Fuel_Max", Core.Instance);
 
                 EquationCondition Temp_Fuel_Max_Condition = new EquationCondition("ELSE", Core.Instance);
-                Temp_Fuel_Max_Condition.SetObject(EquationConditionType.Else, EquationExpressionType.Standard, "BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.MAX(Trans:tEng1FuelInlet)", "ELSE", new List<EquationChannel>());
+                Temp_Fuel_Max_Condition.SetObject(EquationConditionType.Else, EquationExpressionType.EquationRegular, "BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.MAX(Trans:tEng1FuelInlet)", "ELSE", new List<EquationChannel>());
                 #region TheFunction: MAX(Trans:tEng1FuelInlet)
                 Function MAX_Method = new Function("MAX", "BRARANIX.LabCalc.Equation.Math.Native.dll", string.Empty, "BRARANIX.LabCalc.Equation.Math.Native", "/[Fun]MAX/[App]NativeMath/[Asm]BRARANIX.LabCalc.Equation.Math.Native.dll", FunctionType.Native, "BRARANIX.LabCalc.TestData.DataModel.Channel", null, false);
                 #endregion
@@ -464,7 +464,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
                 EquationChannel Temp_Fuel_Min_Channel = new EquationChannel("Temp_Fuel_Min", Core.Instance);
 
                 EquationCondition Temp_Fuel_Min_Condition = new EquationCondition("ELSE", Core.Instance);
-                Temp_Fuel_Min_Condition.SetObject(EquationConditionType.Else, EquationExpressionType.Standard, "BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.MIN(Trans:tEng1FuelInlet)", "ELSE", new List<EquationChannel>());
+                Temp_Fuel_Min_Condition.SetObject(EquationConditionType.Else, EquationExpressionType.EquationRegular, "BRARANIX.LabCalc.Equation.Math.Native.Numeric.Bin.MIN(Trans:tEng1FuelInlet)", "ELSE", new List<EquationChannel>());
                 #region TheFunction: MIN(Trans:tEng1FuelInlet)
                 Function MIN_Method = new Function("MIN", "BRARANIX.LabCalc.Equation.Math.Native.dll", string.Empty, "BRARANIX.LabCalc.Equation.Math.Native", "/[Fun]MIN/[App]NativeMath/[Asm]BRARANIX.LabCalc.Equation.Math.Native.dll", FunctionType.Native, "BRARANIX.LabCalc.TestData.DataModel.Channel", null, false);
                 #endregion

@@ -9,8 +9,5 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         Native = 1,
         Custom = 2,
         Duplicat = 3,
-        NativeMath = Native,
-        CustomMath = Custom,
-        Duplicate = Duplicat,
     }
 }

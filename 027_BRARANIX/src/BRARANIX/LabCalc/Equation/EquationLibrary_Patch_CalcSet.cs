@@ -253,7 +253,7 @@ namespace BRARANIX.LabCalc.Equation
       properties = new EquationPropertyValue[] { new EquationPropertyValue(
         "Name",
         false,
-        DataType.STRING,
+        DataType.String,
         "Numerator.DilFactor.Fuel_1")
       };
       el0.SetProperties(path, properties, out returnErrorRows, out returnErrorMessages, out changedUris);
@@ -262,7 +262,7 @@ namespace BRARANIX.LabCalc.Equation
       properties = new EquationPropertyValue[] { new EquationPropertyValue(
         "Name",
         false,
-        DataType.STRING,
+        DataType.String,
         "Distance.Dyno_1")
       };
       el0.SetProperties(path, properties, out returnErrorRows, out returnErrorMessages, out changedUris);
@@ -271,7 +271,7 @@ namespace BRARANIX.LabCalc.Equation
       properties = new EquationPropertyValue[] { new EquationPropertyValue(
         "Name",
         false,
-        DataType.STRING,
+        DataType.String,
         "Mass.{PatternVectors:MeasuredPhaseComponents}.Bag_1")
       };
       el0.SetProperties(path, properties, out returnErrorRows, out returnErrorMessages, out changedUris);
@@ -300,7 +300,7 @@ namespace BRARANIX.LabCalc.Equation
       var properties = new EquationPropertyValue[] { new EquationPropertyValue(
         "Name",
         false,
-        DataType.STRING,
+        DataType.String,
         "Constants_1")
       };
       string err;
@@ -330,7 +330,7 @@ namespace BRARANIX.LabCalc.Equation
       EquationPropertyValue[] properties = new EquationPropertyValue[] { new EquationPropertyValue(
         "Name",
         false,
-        DataType.STRING,
+        DataType.String,
         "B")
       };
       int[] returnErrorRows1;
@@ -388,16 +388,16 @@ namespace BRARANIX.LabCalc.Equation
             new OutputChannel("TestResults:MassPerDist.{PatternVectors:MeasuredModalComponents}.{PatternVectors:MeasuredModalProbes}.Weighted", DataType.Double, "g/km", PatternPermutationType.All),
             new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.Begin.Abs", DataType.Double, "s"),
             new OutputChannel("PhaseResultsFromCycleResults:Time.Recorder.End.Abs", DataType.Double, "s"),
-            new OutputChannel("PhaseResultsFromCycleResults:Date.Recorder.Begin.Abs", DataType.STRING, "YYYY/MM/DD"),
-            new OutputChannel("PhaseResultsFromCycleResults:TimeOfDay.Recorder.Begin.Abs", DataType.STRING, "HH:MM:SS.SSS"),
+            new OutputChannel("PhaseResultsFromCycleResults:Date.Recorder.Begin.Abs", DataType.String, "YYYY/MM/DD"),
+            new OutputChannel("PhaseResultsFromCycleResults:TimeOfDay.Recorder.Begin.Abs", DataType.String, "HH:MM:SS.SSS"),
             new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.Begin.Abs", DataType.Double, "s"),
             new OutputChannel("PhaseResultsFromPhaseDevices:Time.Recorder.End.Abs", DataType.Double, "s"),
-            new OutputChannel("PhaseResultsFromPhaseDevices:Date.Recorder.Begin.Abs", DataType.STRING, "YYYY/MM/DD"),
-            new OutputChannel("PhaseResultsFromPhaseDevices:TimeOfDay.Recorder.Begin.Abs", DataType.STRING, "HH:MM:SS.SSS"),
+            new OutputChannel("PhaseResultsFromPhaseDevices:Date.Recorder.Begin.Abs", DataType.String, "YYYY/MM/DD"),
+            new OutputChannel("PhaseResultsFromPhaseDevices:TimeOfDay.Recorder.Begin.Abs", DataType.String, "HH:MM:SS.SSS"),
             new OutputChannel("TestResults:Time.Recorder.Begin.Abs", DataType.Double, "s"),
             new OutputChannel("TestResults:Time.Recorder.End.Abs", DataType.Double, "s"),
-            new OutputChannel("TestResults:Date.Recorder.Begin.Abs", DataType.STRING, "YYYY/MM/DD"),
-            new OutputChannel("TestResults:TimeOfDay.Recorder.Begin.Abs", DataType.STRING, "HH:MM:SS.SSS")
+            new OutputChannel("TestResults:Date.Recorder.Begin.Abs", DataType.String, "YYYY/MM/DD"),
+            new OutputChannel("TestResults:TimeOfDay.Recorder.Begin.Abs", DataType.String, "HH:MM:SS.SSS")
           };
 
       // The first argument is null; the output channels, the target file and the storage built

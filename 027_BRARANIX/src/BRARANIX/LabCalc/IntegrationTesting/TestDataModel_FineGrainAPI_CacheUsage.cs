@@ -72,7 +72,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
                 TestDataAccessor.Connect("-i IntegrationTest_FineGrainApiTesting -ssid \"SSID-FineGrainApi\" ");
                 test.Attach("", TestDataAccessor);
                 test.Sections.Add(section);
-                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Float64, "my channel");
+                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Double, "my channel");
                 test.Sections[0].Channels.Add(channel1);
                 channel1.Vector = new Vector<double>(new double[] { 10.1, 11, 20 });
 
@@ -111,11 +111,11 @@ namespace BRARANIX.LabCalc.IntegrationTesting
                 var test = new Test("MyTest");
                 var section = new Section("mySection");
                 test.Sections.Add(section);
-                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Float64, "my channel");
+                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Double, "my channel");
                 test.Sections[0].Channels.Add(channel1);
                 channel1.Vector = new Vector<double>(new double[] { 10.1, 11, 20 });
                 test.Sections["mySection"].Channels.Add(
-                    new TestData.DataModel.Channel("myChannel2", "kg", DataType.Float64, "my channel 2"));
+                    new TestData.DataModel.Channel("myChannel2", "kg", DataType.Double, "my channel 2"));
                 
                 /// If you see the log in UnitTesting -->TestResults, then BRARANIX_LabCalc_IntegrationTesting_dll.e47e397a_b519_469d_ae2c_19c3228ef238\Out\Custom\..\log\SSID-FineGrainApi_TestDataAccessor_trace.log. 
                 /// you will notice that the "ChannelValue_Set myChannel[0]" is called only once.
@@ -154,7 +154,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
                 var test = new Test("MyTest");
                 var section = new Section("mySection");
                 test.Sections.Add(section);
-                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Float64, "my channel");
+                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Double, "my channel");
                 test.Sections[0].Channels.Add(channel1);
                 channel1.Vector = new Vector<double>(new double[] { 10.1, 11, 20 });
 
@@ -203,7 +203,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
                 var test = new Test("MyTest");
                 var section = new Section("mySection");
                 test.Sections.Add(section);
-                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Float64, "my channel");
+                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Double, "my channel");
                 test.Sections[0].Channels.Add(channel1);
                 channel1.Vector = new Vector<double>(new double[] { 10.1, 11, 20 });
 
@@ -244,24 +244,24 @@ namespace BRARANIX.LabCalc.IntegrationTesting
                 var test = new Test("MyTest");
                 var section = new Section("mySection");
                 test.Sections.Add(section);
-                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Float64, "my channel");
+                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Double, "my channel");
                 test.Sections[0].Channels.Add(channel1);
                 channel1.Vector = new Vector<double>(new double[] { 10.1, 10.2, 10.3 });
 
                 test.Sections["mySection"].Channels.Add(
-                    new TestData.DataModel.Channel("myChannel2", "kg", DataType.Float64, "my channel 2"));
+                    new TestData.DataModel.Channel("myChannel2", "kg", DataType.Double, "my channel 2"));
                 test.Sections["mySection"].Channels["myChannel2"].Vector = new Vector<double>(new double[] { 20.1, 20.2, 20.3 });
 
                 test.Sections["mySection"].Channels.Add(
-                    new TestData.DataModel.Channel("myChannel3", "kg", DataType.Float64, "my channel 3"));
+                    new TestData.DataModel.Channel("myChannel3", "kg", DataType.Double, "my channel 3"));
                 test.Sections["mySection"].Channels["myChannel3"].Vector = new Vector<double>(new double[] { 30.1, 30.2, 30.3 });
 
                 test.Sections["mySection"].Channels.Add(
-                    new TestData.DataModel.Channel("myChannel4", "kg", DataType.Float64, "my channel 4"));
+                    new TestData.DataModel.Channel("myChannel4", "kg", DataType.Double, "my channel 4"));
                 test.Sections["mySection"].Channels["myChannel4"].Vector = new Vector<double>(new double[] { 40.1, 40.2, 40.3 });
 
                 test.Sections["mySection"].Channels.Add(
-                    new TestData.DataModel.Channel("myChannel5", "kg", DataType.Float64, "my channel 5"));
+                    new TestData.DataModel.Channel("myChannel5", "kg", DataType.Double, "my channel 5"));
                 test.Sections["mySection"].Channels["myChannel5"].Vector = new Vector<double>(new double[] { 50.1, 50.2, 50.3 });
 
                 test.Sections["mySection"].Channels.Add(
@@ -320,7 +320,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
                 var Test1 = new Test("MyTest1");
                 var section = new Section("mySection");
                 Test1.Sections.Add(section);
-                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Float64, "my channel");
+                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Double, "my channel");
                 Test1.Sections[0].Channels.Add(channel1);
                 channel1.Vector = new Vector<double>(new double[] { 10.1, 10.2, 10.3 });
 
@@ -365,7 +365,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
 
                 var section = new Section("mySection");
                 test.Sections.Add(section);
-                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Float64, "my channel");
+                var channel1 = new TestData.DataModel.Channel("myChannel", "g", DataType.Double, "my channel");
                 test.Sections[0].Channels.Add(channel1);
                 channel1.Vector = new Vector<double>(new double[] { 10.1, 10.2, 10.3, 10.4 });
                 // An empty unit string is passed to mean "no unit conversion" for the appended
@@ -415,7 +415,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
                 TestDataAccessor.Connect("-i IntegrationTest_FineGrainApiTestingAppend -ssid \"SSID-FineGrainApiTestingAppend\" ");
                 test.Attach("", TestDataAccessor);
 
-                var channel2 = new TestData.DataModel.Channel("Temp_Fuel_Max", "°C", DataType.Float64, "my channel Temp_Fuel_Max");
+                var channel2 = new TestData.DataModel.Channel("Temp_Fuel_Max", "°C", DataType.Double, "my channel Temp_Fuel_Max");
                 test.Sections[0].Channels.Add(channel2);
                 // The channel is first stored with a null vector. It is then removed and replaced
                 // by a calculated channel under the same name.
@@ -461,7 +461,7 @@ namespace BRARANIX.LabCalc.IntegrationTesting
             var test = new Test("MyTest");
             var section = new Section("mySection");
             test.Sections.Add(section);
-            var channel1 = new TestData.DataModel.Channel("myChannel", "kg", DataType.Float64, "my channel");
+            var channel1 = new TestData.DataModel.Channel("myChannel", "kg", DataType.Double, "my channel");
             test.Sections[0].Channels.Add(channel1);
             channel1.Vector = new Vector<double>(new double[] { 10.1, 11, 20.99999, 20.45, 100, -2.2, -2.9 });
 

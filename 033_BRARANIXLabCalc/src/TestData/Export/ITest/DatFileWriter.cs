@@ -70,7 +70,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 if ((channelsInfo == null) || (channelsInfo.Count <= 0))
                 {
                     Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, Strings.ExportErrorNoTest);
-                    Core.Instance.Tracker.ReportItemResult(testName, Strings.ExportErrorNoTest, Calculation.Tracker.ContextResult.ERROR);
+                    Core.Instance.Tracker.ReportItemResult(testName, Strings.ExportErrorNoTest, Calculation.Tracker.ContextResult.Failed);
                     exitCode = ConsoleExitCode.InvalidArgument;
                     return Strings.ExportErrorNoTest;
                 }
@@ -108,7 +108,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     }
 
                     filename = GetFileNameForStreamWriter(directory, testName, section);
-                    Core.Instance.Tracker.ReportItemProperty(testValue, Calculation.Tracker.TestPropertyType.TargetFile, filename, Calculation.Tracker.ContextResult.OK, Strings.ExportTrackerTargetDatFile);
+                    Core.Instance.Tracker.ReportItemProperty(testValue, Calculation.Tracker.TestPropertyType.File, filename, Calculation.Tracker.ContextResult.Ok, Strings.ExportTrackerTargetDatFile);
                     Deployment.ReportFileName(instName, filename);
                     // This overwrites the encoding parameter with the system ANSI code page for
                     // every file.
@@ -140,14 +140,14 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                 maxLength = chnlInfo1.DBChannel.Vector.Size;
                                 maxVectorChannelName = chnlInfo1.DBChannel.Name;
                             }
-                            Core.Instance.Tracker.ReportItemProperty(chnlInfo1.DBChannel, Calculation.Tracker.ChannelPropertyType.FileExport, filename, Calculation.Tracker.ContextResult.OK, Strings.ExportTrackerChannelExportedToDatFile);
+                            Core.Instance.Tracker.ReportItemProperty(chnlInfo1.DBChannel, Calculation.Tracker.ChannelPropertyType.File, filename, Calculation.Tracker.ContextResult.Ok, Strings.ExportTrackerChannelExportedToDatFile);
                         }
                         catch (Exception ex1)
                         {
                             Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL,
                                 String.Format(Strings.ErrorReadVectorStacktrace, chnlInfo1.Name, ex1.Message));
                             Core.Instance.Tracker.ReportItemResult(chnlInfo1.DBChannel, String.Format(Strings.ErrorReadVectorStacktrace, chnlInfo1.Name, ex1.Message),
-                                Calculation.Tracker.ContextResult.NEUTRAL);
+                                Calculation.Tracker.ContextResult.Undefined);
                             continue;
                         }
                     }
@@ -187,7 +187,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                     foreach (ChannelInfo ch in chnls)
                                     {
                                         Core.Instance.Tracker.ReportItemResult(ch.DBChannel, String.Format(Strings.ExportErrorDiffNumValuesChannel, ch.DBChannel.Vector.Size, ch.DBChannel.Name, section),
-                                            Calculation.Tracker.ContextResult.WARNING);
+                                            Calculation.Tracker.ContextResult.Warning);
                                     }
                                     // The break stops the check after the first mismatch, so later
                                     // channels are not examined.
@@ -212,7 +212,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                             for (int i = 0; i < emptyVectorChannelIdx.Count; ++i)
                             {
                                 Channel ch = chnls[emptyVectorChannelIdx[i]].DBChannel;
-                                Core.Instance.Tracker.ReportItemResult(ch, String.Format(Strings.ExportWarningEmptyChannel, ch.Name, section), Calculation.Tracker.ContextResult.ERROR);
+                                Core.Instance.Tracker.ReportItemResult(ch, String.Format(Strings.ExportWarningEmptyChannel, ch.Name, section), Calculation.Tracker.ContextResult.Failed);
                             }
                         }
 
@@ -353,49 +353,49 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                     // DatFileHeaderCol{j} naming.
                                     fileContextUri = String.Format("/[Test]{0}/[Section]{1}/[Channel]{2}", testName, section, columnName);
                                     uriHandler = new UriHandler(fileContextUri);
-                                    Core.Instance.Tracker.Framework_SetContext(uriHandler.ParentUri, Calculation.Tracker.ContextType.SECTION, Calculation.Tracker.ContextResult.OK);
+                                    Core.Instance.Tracker.Framework_SetContext(uriHandler.ParentUri, Calculation.Tracker.ContextType.SectionImportExport, Calculation.Tracker.ContextResult.Ok);
                                     Core.Instance.Tracker.Framework_AddDependency(Calculation.Tracker.DependencyTag.CHANNEL, new string[] { fileContextUri });
-                                    Core.Instance.Tracker.Framework_SetContext(fileContextUri, Calculation.Tracker.ContextType.Channel, Calculation.Tracker.ContextResult.OK);
-                                    Core.Instance.Tracker.MessageInfo(String.Format("Static DAT-File header channel, configured in {0}", ini1.FileSettings.IniFileName), Calculation.Tracker.ContextResult.NEUTRAL);
+                                    Core.Instance.Tracker.Framework_SetContext(fileContextUri, Calculation.Tracker.ContextType.ChannelImportExport, Calculation.Tracker.ContextResult.Ok);
+                                    Core.Instance.Tracker.MessageInfo(String.Format("Static DAT-File header channel, configured in {0}", ini1.FileSettings.IniFileName), Calculation.Tracker.ContextResult.Undefined);
                                     string chnDatUnit = string.Empty;
                                     string chnColumnUnit = predefinedColumn.ColumnUnit;
-                                    DataType chnDataType = DataType.DT_STRING;
+                                    DataType chnDataType = DataType.String;
                                     string chnDBName = string.Empty;
                                     if (predefinedColumn.ColumnType == PredefinedColType.Constant)
                                     {
-                                        Core.Instance.Tracker.MessageInfo(String.Format("Channel type was configured as constant value of: {0}", predefinedColumn.ColumnValue), Calculation.Tracker.ContextResult.NEUTRAL);
+                                        Core.Instance.Tracker.MessageInfo(String.Format("Channel type was configured as constant value of: {0}", predefinedColumn.ColumnValue), Calculation.Tracker.ContextResult.Undefined);
                                     }
                                     else if (predefinedColumn.ColumnType == PredefinedColType.Channel)
                                     {
                                         str = predefinedColumn.ColumnName.Replace("%SectionName%", section);
                                         if (chnlInfo.DBChannel != null)
                                         {
-                                            Core.Instance.Tracker.MessageInfo(String.Format("Channel type was configured to use the values from LabCalc channel: {0}:{1}", section, chnlInfo.DBChannel.Name), Calculation.Tracker.ContextResult.NEUTRAL);
+                                            Core.Instance.Tracker.MessageInfo(String.Format("Channel type was configured to use the values from LabCalc channel: {0}:{1}", section, chnlInfo.DBChannel.Name), Calculation.Tracker.ContextResult.Undefined);
                                             chnDatUnit = chnlInfo.DBChannel.Unit;
                                             chnDataType = chnlInfo.DBChannel.DataType;
                                             chnDBName = chnlInfo.DBChannel.Name;
                                         }
                                         else
                                         {
-                                            Core.Instance.Tracker.Framework_SetContext(fileContextUri, Calculation.Tracker.ContextType.Channel, Calculation.Tracker.ContextResult.WARNING);
-                                            Core.Instance.Tracker.MessageInfo(String.Format("Channel type was configured to use the values from LabCalc channel: {0}:{1}", section, str), Calculation.Tracker.ContextResult.NEUTRAL);
-                                            Core.Instance.Tracker.MessageWarning(String.Format("Channel {0}:{1} is not present in the cache!", section, str), Calculation.Tracker.ContextResult.WARNING);
-                                            Core.Instance.Tracker.MessageWarning(String.Format("Using Default value: {0}", predefinedColumn.ColumnValue), Calculation.Tracker.ContextResult.WARNING);
+                                            Core.Instance.Tracker.Framework_SetContext(fileContextUri, Calculation.Tracker.ContextType.ChannelImportExport, Calculation.Tracker.ContextResult.Warning);
+                                            Core.Instance.Tracker.MessageInfo(String.Format("Channel type was configured to use the values from LabCalc channel: {0}:{1}", section, str), Calculation.Tracker.ContextResult.Undefined);
+                                            Core.Instance.Tracker.MessageWarning(String.Format("Channel {0}:{1} is not present in the cache!", section, str), Calculation.Tracker.ContextResult.Warning);
+                                            Core.Instance.Tracker.MessageWarning(String.Format("Using Default value: {0}", predefinedColumn.ColumnValue), Calculation.Tracker.ContextResult.Warning);
                                         }
                                     }
 
                                     Channel tmpChn = new Channel((Array)null);
-                                    tmpChn.DataType = DataType.DT_STRING;
+                                    tmpChn.DataType = DataType.String;
                                     tmpChn.Vector = new Vector<string>(new string[] { });
                                     outputChannelsByRows.Add(tmpChn);
 
-                                    Core.Instance.Tracker.Framework_SetContext(fileContextUri, Calculation.Tracker.ContextType.Channel, Calculation.Tracker.ContextResult.OK);
-                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.FileExport.ToString(), filename, null);
-                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.Unit.ToString(), chnDatUnit, null);
+                                    Core.Instance.Tracker.Framework_SetContext(fileContextUri, Calculation.Tracker.ContextType.ChannelImportExport, Calculation.Tracker.ContextResult.Ok);
+                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.File.ToString(), filename, null);
+                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.TargetUnit.ToString(), chnDatUnit, null);
                                     Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.Tag.ToString(), chnColumnUnit, null);
-                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.DataType.ToString(), chnDataType.ToString(), null);
-                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.DBName.ToString(), chnDBName, null);
-                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.ContextDescription.ToString(), predefinedColumn.ColumnName, null);
+                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.ChannelDataType.ToString(), chnDataType.ToString(), null);
+                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.SourceName.ToString(), chnDBName, null);
+                                    Core.Instance.Tracker.AddMessage(Calculation.Tracker.ChannelPropertyType.Description.ToString(), predefinedColumn.ColumnName, null);
 
 
                                 }
@@ -430,7 +430,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                     {
                                         str = String.Format(Strings.ExportErrorInvalidValues, chnlInfo.Name, section, testName);
                                         Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, str);
-                                        Core.Instance.Tracker.ReportItemResult(chnlInfo.DBChannel, str, Calculation.Tracker.ContextResult.ERROR);
+                                        Core.Instance.Tracker.ReportItemResult(chnlInfo.DBChannel, str, Calculation.Tracker.ContextResult.Failed);
                                         exitCode = ConsoleExitCode.ExportDatGeneralDataError;
                                         return str;
                                     }
@@ -477,9 +477,9 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                                 str = String.Format(Strings.ExportErrorInvalidValues, chnls[j].Name, section, testName);
                                                 Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, str);
                                                 if (j < outputChannelsByRows.Count)
-                                                    Core.Instance.Tracker.ReportItemResult(outputChannelsByRows[j], str, Calculation.Tracker.ContextResult.ERROR);
+                                                    Core.Instance.Tracker.ReportItemResult(outputChannelsByRows[j], str, Calculation.Tracker.ContextResult.Failed);
                                                 else
-                                                    Core.Instance.Tracker.ReportItemResult(testValue, str, Calculation.Tracker.ContextResult.ERROR);
+                                                    Core.Instance.Tracker.ReportItemResult(testValue, str, Calculation.Tracker.ContextResult.Failed);
                                                 exitCode = ConsoleExitCode.ExportDatGeneralDataError;
                                                 return str;
                                             }
@@ -517,7 +517,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                     {
                                         str = String.Format(Strings.ExportErrorInvalidValues, chnls[i].Name, section, testName);
                                         Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, str);
-                                        Core.Instance.Tracker.ReportItemResult(datChannel.DBChannel, str, Calculation.Tracker.ContextResult.ERROR);
+                                        Core.Instance.Tracker.ReportItemResult(datChannel.DBChannel, str, Calculation.Tracker.ContextResult.Failed);
                                         exitCode = ConsoleExitCode.ExportDatGeneralDataError;
                                         return str;
                                     }
@@ -576,9 +576,9 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                             str = String.Format(Strings.ExportErrorInvalidValues, chnls[j].Name, section, testName);
                                             Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, str);
                                             if (jj < outputChannelsByRows.Count)
-                                                Core.Instance.Tracker.ReportItemResult(outputChannelsByRows[jj], str, Calculation.Tracker.ContextResult.ERROR);
+                                                Core.Instance.Tracker.ReportItemResult(outputChannelsByRows[jj], str, Calculation.Tracker.ContextResult.Failed);
                                             else
-                                                Core.Instance.Tracker.ReportItemResult(testValue, str, Calculation.Tracker.ContextResult.ERROR);
+                                                Core.Instance.Tracker.ReportItemResult(testValue, str, Calculation.Tracker.ContextResult.Failed);
                                             exitCode = ConsoleExitCode.ExportDatGeneralDataError;
                                             return str;
                                         }
@@ -623,8 +623,8 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                             staticDatFileHeaderChnl = outputChannelsByRows[jj];
                             columnName = String.Format("DatFileHeaderCol{0}", jj);
                             fileContextUri = String.Format("/[Test]{0}/[Section]{1}/[Channel]{2}", testName, section, columnName);
-                            Core.Instance.Tracker.Framework_SetContext(fileContextUri, Calculation.Tracker.ContextType.Channel, Calculation.Tracker.ContextResult.OK);
-                            Core.Instance.Tracker.DumpChannelValues(staticDatFileHeaderChnl, null, Calculation.Tracker.ContextResult.NEUTRAL);
+                            Core.Instance.Tracker.Framework_SetContext(fileContextUri, Calculation.Tracker.ContextType.ChannelImportExport, Calculation.Tracker.ContextResult.Ok);
+                            Core.Instance.Tracker.DumpChannelValues(staticDatFileHeaderChnl, null, Calculation.Tracker.ContextResult.Undefined);
                         }
 
                         foreach (ChannelInfo ch in chnls)
@@ -636,13 +636,13 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                             {
                                 ch.DBChannel.ContextDataType = ch.CSChannel.DataType;
 
-                                Core.Instance.Tracker.ReportItemResult(ch.DBChannel, Strings.ExportTrackerChannelExported + "(" + ch.DBChannel.DataType.ToString() + " -> " + ch.CSChannel.DataType.ToString() + ")", Calculation.Tracker.ContextResult.OK);
+                                Core.Instance.Tracker.ReportItemResult(ch.DBChannel, Strings.ExportTrackerChannelExported + "(" + ch.DBChannel.DataType.ToString() + " -> " + ch.CSChannel.DataType.ToString() + ")", Calculation.Tracker.ContextResult.Ok);
                             }
                             else
                             {
-                                Core.Instance.Tracker.ReportItemResult(ch.DBChannel, Strings.ExportTrackerChannelExported, Calculation.Tracker.ContextResult.OK);
+                                Core.Instance.Tracker.ReportItemResult(ch.DBChannel, Strings.ExportTrackerChannelExported, Calculation.Tracker.ContextResult.Ok);
                             }
-                            Core.Instance.Tracker.ReportItemProperty(ch.DBChannel, Calculation.Tracker.ChannelPropertyType.Exported, null, Calculation.Tracker.ContextResult.OK, null);
+                            Core.Instance.Tracker.ReportItemProperty(ch.DBChannel, Calculation.Tracker.ChannelPropertyType.Exported, null, Calculation.Tracker.ContextResult.Ok, null);
                         }
 
                         // After a break, the remaining sections are not exported at all, and the
@@ -660,7 +660,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     }
                     str = String.Format(Strings.ExporterWarningMissingChannels, str);
                     Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.DIALOG, Logging.LogLevel.LOG_LEVEL_DETAIL, str);
-                    Core.Instance.Tracker.ReportItemResult(testValue, str, Calculation.Tracker.ContextResult.WARNING);
+                    Core.Instance.Tracker.ReportItemResult(testValue, str, Calculation.Tracker.ContextResult.Warning);
                 }
                 // A console break still returns an empty message. The caller can only tell the run
                 // was cut short from exitCode.
@@ -672,7 +672,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
             {
                 string st = String.Format(Strings.UnknownErrorOccurredGetStackTrace, ex.Message, ex.StackTrace);
                 Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.ERROR_MESSAGES, Logging.LogLevel.LOG_LEVEL_DETAIL, st);
-                Core.Instance.Tracker.ReportItemResult(testValue, st, Calculation.Tracker.ContextResult.ERROR);
+                Core.Instance.Tracker.ReportItemResult(testValue, st, Calculation.Tracker.ContextResult.Failed);
                 exitCode = ConsoleExitCode.GeneralError;
                 return st;
             }
@@ -703,21 +703,21 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 DataType csDataType = (chnlInfo.CSChannel == null) ? chnlInfo.DBChannel.DataType : chnlInfo.CSChannel.DataType;
                 object castedInstance;
                 object convertedInstance;
-                outMessage = TypeCastServices.Convert(arraySourceInstance, DataType.DT_INVALID, out convertedInstance, csDataType, CultureInfo.InvariantCulture);
+                outMessage = TypeCastServices.Convert(arraySourceInstance, DataType.Null, out convertedInstance, csDataType, CultureInfo.InvariantCulture);
                 if (!string.IsNullOrEmpty(outMessage))
                 {
                     outMessage = String.Format(Strings.ExportErrorInvalidValues, chnlInfo.Name, sectName, testName) + " : (" + outMessage + ")";
                     Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, outMessage);
-                    Core.Instance.Tracker.ReportItemResult(chnl, outMessage, Calculation.Tracker.ContextResult.ERROR);
+                    Core.Instance.Tracker.ReportItemResult(chnl, outMessage, Calculation.Tracker.ContextResult.Failed);
                     return false;
                 }
 
-                outMessage = TypeCastServices.Convert(convertedInstance, DataType.DT_INVALID, out castedInstance, DataType.DT_STRING, CultureInfo.InvariantCulture);
+                outMessage = TypeCastServices.Convert(convertedInstance, DataType.Null, out castedInstance, DataType.String, CultureInfo.InvariantCulture);
                 if (!string.IsNullOrEmpty(outMessage))
                 {
                     outMessage = String.Format(Strings.ExportErrorInvalidValues, chnlInfo.Name, sectName, testName) + " : (" + outMessage + ")";
                     Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, outMessage);
-                    Core.Instance.Tracker.ReportItemResult(chnl, outMessage, Calculation.Tracker.ContextResult.ERROR);
+                    Core.Instance.Tracker.ReportItemResult(chnl, outMessage, Calculation.Tracker.ContextResult.Failed);
                     return false;
                 }
 
@@ -727,7 +727,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
             {
                 string st = String.Format(Strings.UnknownErrorOccurredGetStackTrace, ex.Message, ex.StackTrace);
                 Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.ERROR_MESSAGES, Logging.LogLevel.LOG_LEVEL_DETAIL, st);
-                Core.Instance.Tracker.ReportItemResult(chnl, st, Calculation.Tracker.ContextResult.ERROR);
+                Core.Instance.Tracker.ReportItemResult(chnl, st, Calculation.Tracker.ContextResult.Failed);
                 return false;
             }
             return true;
@@ -743,7 +743,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
             {
                 string st = String.Format(Strings.UnknownErrorOccurredGetStackTrace, ex.Message, ex.StackTrace);
                 Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.ERROR_MESSAGES, Logging.LogLevel.LOG_LEVEL_DETAIL, st);
-                Core.Instance.Tracker.ReportItemResult(testName, sectionName, st, Calculation.Tracker.ContextResult.ERROR);
+                Core.Instance.Tracker.ReportItemResult(testName, sectionName, st, Calculation.Tracker.ContextResult.Failed);
                 return string.Empty;
             }
         }
@@ -792,7 +792,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                         string badType = ini1.FileSettings.GetKey(key, "Type", string.Empty);
                         string str = String.Format(Strings.ExportErrorPreDefColInvalidType, badType, i);
                         Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, str);
-                        Core.Instance.Tracker.ReportItemResult(testName, str, Calculation.Tracker.ContextResult.ERROR);
+                        Core.Instance.Tracker.ReportItemResult(testName, str, Calculation.Tracker.ContextResult.Failed);
                         return null;
                     }
                     type = (PredefinedColType)typeInt;
@@ -813,7 +813,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     {
                         string str = String.Format(Strings.ExportErrorPreDefColInvalidVal, i);
                         Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, str);
-                        Core.Instance.Tracker.ReportItemResult(testName, str, Calculation.Tracker.ContextResult.ERROR);
+                        Core.Instance.Tracker.ReportItemResult(testName, str, Calculation.Tracker.ContextResult.Failed);
                         return null;
                     }
                     value = value.Replace("%TestName%", testName);
@@ -835,7 +835,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                         {
                             string str = String.Format(Strings.ExportErrorPreDefColInvalidChName, value, i);
                             Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, str);
-                            Core.Instance.Tracker.ReportItemResult(testName, str, Calculation.Tracker.ContextResult.ERROR);
+                            Core.Instance.Tracker.ReportItemResult(testName, str, Calculation.Tracker.ContextResult.Failed);
                             return null;
                         }
 
@@ -856,7 +856,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
             {
                 string st = String.Format(Strings.UnknownErrorOccurredGetStackTrace, ex.Message, ex.StackTrace);
                 Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.ERROR_MESSAGES, Logging.LogLevel.LOG_LEVEL_DETAIL, st);
-                Core.Instance.Tracker.ReportItemResult(testName, st, Calculation.Tracker.ContextResult.ERROR);
+                Core.Instance.Tracker.ReportItemResult(testName, st, Calculation.Tracker.ContextResult.Failed);
                 return null;
             }
         }

@@ -67,7 +67,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                             // other type get code 11.
                             switch (sectionInfo.CSChannel?.DataType ?? sectionInfo.DBChannel.DataType)
                             {
-                                case DataType.Integer:
+                                case DataType.Int32:
                                 case DataType.Date:
                                 case DataType.Double:
                                     line = string.Format("{0}\t\t8\t{1}", sectionInfo.Name, sectionInfo.Unit);
@@ -174,7 +174,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 var startDate = DateTime.Now;
                 long startTime = startDate.Ticks;
 
-                Core.Instance.Tracker.ReportItemResult(testValue, Strings.ExportTrackerExportStarted, ContextResult.Success);
+                Core.Instance.Tracker.ReportItemResult(testValue, Strings.ExportTrackerExportStarted, ContextResult.Ok);
 
                 var unitProviderPath = Core.Instance.ApplicationSettings.SharedOptions[Uri.UnitTransformationAssemblyKey];
                 var unitProviderName = Path.GetFileNameWithoutExtension(unitProviderPath);
@@ -241,9 +241,9 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     }
                 }
 
-                Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.ArgTDB, tdbFile);
-                Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.ArgUDB, udbFile);
-                Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.ArgInstance, instName);
+                Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.TestDBLocation, tdbFile);
+                Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.UnitDBLocation, udbFile);
+                Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.Instance, instName);
 
                 // Rebuilds a readable command line from all arguments for the tracker, one " name
                 // value" pair per argument.
@@ -253,7 +253,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     Parameter option = new Parameter(argument.Key);
                     tool.Append(string.Format(" {0} {1}", option.Name, argument.Value));
                 }
-                Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.ArgCommon, tool.ToString());
+                Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.CommandLine, tool.ToString());
 
                 // Define sections and channels for export
                 var outputSections = new List<Section>();
@@ -281,10 +281,10 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     // Ticks are 100 ns units, 10,000 per millisecond. For example, 25,000,000
                     // elapsed ticks are reported as 2500 ms.
                     var duration = (endDate.Ticks - startTime) / TimeSpan.TicksPerMillisecond;
-                    Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.ElapsedTime, duration.ToString());
+                    Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.Duration, duration.ToString());
 
                     // Export with success
-                    Core.Instance.Tracker.ReportItemResult(testValue, Strings.ExportTrackerExportFinished, ContextResult.Success);
+                    Core.Instance.Tracker.ReportItemResult(testValue, Strings.ExportTrackerExportFinished, ContextResult.Ok);
                     return error;
                 }
                 else
@@ -490,7 +490,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     {
                         if (outputChannelsByNames.ContainsKey(section.Name))
                         {
-                            Core.Instance.Tracker.ReportItemResult(section, Strings.ExportTrackerSectionExported, ContextResult.Success);
+                            Core.Instance.Tracker.ReportItemResult(section, Strings.ExportTrackerSectionExported, ContextResult.Ok);
                             var outputChannel = outputChannelsByNames[section.Name];
                             // Attribute section channels keep their own names here. Their mapped
                             // names are applied later, when the header is built. Their values go
@@ -553,9 +553,9 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                 for (int i = 0; i < outputChannel.Count; i++)
                                 {
                                     var ch = outputChannel[i];
-                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.BaseUnit, ch.Unit, ContextResult.Success);
-                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.DataType, ch.DataType.ToString(), ContextResult.Success);
-                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.RealName, ch.Name, ContextResult.Success);
+                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.SourceUnit, ch.Unit, ContextResult.Ok);
+                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.ChannelDataType, ch.DataType.ToString(), ContextResult.Ok);
+                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.SourceName, ch.Name, ContextResult.Ok);
 
                                     //resolve names 
                                     var mappedSectName = section.Name;
@@ -584,7 +584,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                         {
                                             curUnit = extOutputChannelCandidates[extName].Unit != null ? extOutputChannelCandidates[extName].Unit : string.Empty;
                                         }
-                                        Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.UnitPrec, curUnit, ContextResult.Success);
+                                        Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.TargetUnit, curUnit, ContextResult.Ok);
 
                                         if (mapFileWasUsed)
                                         {
@@ -599,13 +599,13 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                                 mappedChName = arr[1];
                                             }
 
-                                            Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.MappedName, mappedChName, ContextResult.Success);
-                                            Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.ChangedName, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, ch.Name, mappedChName, mapFile.FileName), ContextResult.Success);
+                                            Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.TargetName, mappedChName, ContextResult.Ok);
+                                            Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, ch.Name, mappedChName, mapFile.FileName), ContextResult.Ok);
 
                                             if (targetUnitName != null)
                                             {
-                                                Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.ChangedName, string.Format(Strings.TargetUnitName0WasMappedTo1UsingMappingFile2, curUnit, targetUnitName, mapFile.FileName), ContextResult.Success);
-                                                Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.MappedUnit, targetUnitName, ContextResult.Success);
+                                                Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.UsedMapping, string.Format(Strings.TargetUnitName0WasMappedTo1UsingMappingFile2, curUnit, targetUnitName, mapFile.FileName), ContextResult.Ok);
+                                                Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.MappedTargetUnit, targetUnitName, ContextResult.Ok);
                                             }
                                             else
                                             {
@@ -616,7 +616,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                         }
                                         else
                                         {
-                                            Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.MappedName, ch.Name, ContextResult.Success);
+                                            Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.TargetName, ch.Name, ContextResult.Ok);
                                             targetUnitName = curUnit;
                                         }
 
@@ -632,8 +632,8 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                             {
                                                 if (directive.CanConvert)
                                                 {
-                                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.UnitFactor, directive.Factor.ToString(), ContextResult.Success);
-                                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.UnitOffset, directive.Offset.ToString(), ContextResult.Success);
+                                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.UnitMultiplier, directive.Factor.ToString(), ContextResult.Ok);
+                                                    Core.Instance.Tracker.ReportItemProperty(ch, ChannelPropertyType.UnitOffset, directive.Offset.ToString(), ContextResult.Ok);
                                                 }
                                             }
                                             else
@@ -698,10 +698,10 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     // save the test execution time
                     var endDatee = DateTime.Now;
                     var durat = (endDatee.Ticks - startTime) / TimeSpan.TicksPerMillisecond;
-                    Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.ElapsedTime, durat.ToString());
+                    Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.Duration, durat.ToString());
 
                     // Export with success
-                    Core.Instance.Tracker.ReportItemResult(testValue, Strings.ExportTrackerExportFinished, ContextResult.Success);
+                    Core.Instance.Tracker.ReportItemResult(testValue, Strings.ExportTrackerExportFinished, ContextResult.Ok);
                     return error;
                 }
             }
@@ -799,7 +799,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 return errmessage;
             }
 
-            Core.Instance.Tracker.ReportItemProperty(sliceSect, SectionPropertyType.File, fileName, ContextResult.Success);
+            Core.Instance.Tracker.ReportItemProperty(sliceSect, SectionPropertyType.File, fileName, ContextResult.Ok);
             var sliceReader = new DatFileReader(fileName, null, 1000);
             // The reader returns the current values of the range as a row-by-column table. Only
             // the columns of matched channels are overwritten before it is written back.
@@ -827,10 +827,10 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 var datName = ch.Channel;
                 var targetUnitName = ch.Unit;
                 var channel = testValue.Sections[ch.Section].Channels[ch.Channel];
-                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.File, fileName, ContextResult.Success);
-                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.RealName, channel.Name, ContextResult.Success);
-                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.BaseUnit, channel.Unit, ContextResult.Success);
-                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.DataType, channel.DataType.ToString(), ContextResult.Success);
+                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.File, fileName, ContextResult.Ok);
+                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.SourceName, channel.Name, ContextResult.Ok);
+                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.SourceUnit, channel.Unit, ContextResult.Ok);
+                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.ChannelDataType, channel.DataType.ToString(), ContextResult.Ok);
                 errmessage = mapFile.TryResolveForExport(ch.ChannelIndentifier, ref datName, ref targetUnitName, out exitCode, out bool mapFileWasUsed);
                 if (!string.IsNullOrEmpty(errmessage))
                 {
@@ -847,8 +847,8 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 {
                     datName = arr[1];
                 }
-                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.MappedName, datName, ContextResult.Success);
-                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.ChangedName, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, channel.Name, datName, mapFile.FileName), ContextResult.Success);
+                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.TargetName, datName, ContextResult.Ok);
+                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, channel.Name, datName, mapFile.FileName), ContextResult.Ok);
 
                 // A channel with no matching column in the dat file is skipped without a message,
                 // and its column stays unchanged.
@@ -858,8 +858,8 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     // The values come from the same index range in the channel that is replaced in
                     // the file.
                     var subVector = channel.Vector.GetSubVector(sliceStart, sliceEnd);
-                    Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.MappedName, datName, ContextResult.Success);
-                    Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.UnitPrec, vectorInfo.Unit, ContextResult.Success);
+                    Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.TargetName, datName, ContextResult.Ok);
+                    Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.TargetUnit, vectorInfo.Unit, ContextResult.Ok);
                     // Unlike the full export, this path converts the values into the unit found in
                     // the dat file before writing them. It uses the same conditions: non-string
                     // data, both units set, and units differing ignoring case.
@@ -870,8 +870,8 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                         {
                             if (directive.CanConvert)
                             {
-                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.UnitFactor, directive.Factor.ToString(), ContextResult.Success);
-                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.UnitOffset, directive.Offset.ToString(), ContextResult.Success);
+                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.UnitMultiplier, directive.Factor.ToString(), ContextResult.Ok);
+                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.UnitOffset, directive.Offset.ToString(), ContextResult.Ok);
 
                                 // A failed conversion is reported, but the unconverted or partly
                                 // converted values are still written.
@@ -898,8 +898,8 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     }
 
                     errmessage = string.Format(Strings.UpdValuesFinishedUpdated0ValsStartIndx1, vectors.GetLength(0), sliceStart);
-                    Core.Instance.Tracker.DumpChannelValues(channel, null, ContextResult.None);
-                    Core.Instance.Tracker.ReportItemResult(channel, errmessage, ContextResult.Success);
+                    Core.Instance.Tracker.DumpChannelValues(channel, null, ContextResult.Undefined);
+                    Core.Instance.Tracker.ReportItemResult(channel, errmessage, ContextResult.Ok);
                 }
             }
 
@@ -910,13 +910,13 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
             if (!string.IsNullOrEmpty(errmessage))
             {
                 exitCode = ConsoleExitCode.FileFormatCode;
-                Core.Instance.Tracker.ReportItemResult(testValue, errmessage, ContextResult.Success);
+                Core.Instance.Tracker.ReportItemResult(testValue, errmessage, ContextResult.Ok);
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.Info, LogLevel.Call, errmessage);
                 return errmessage;
             }
 
             errmessage = string.Format(Strings.UpdValSliceFinishedUpdated0VectStartIndx1, numOutChh.Count(), sliceStart);
-            Core.Instance.Tracker.ReportItemResult(testValue, errmessage, ContextResult.Success);
+            Core.Instance.Tracker.ReportItemResult(testValue, errmessage, ContextResult.Ok);
             Core.Instance.Logger.WriteLogMessage(LogMessageType.Info, LogLevel.Call, errmessage);
 
             exitCode = ConsoleExitCode.SuccessCode;
@@ -965,7 +965,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     }
                     else
                     {
-                        Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, mapFilePath, ContextResult.Success, Strings.TrackerMapFile);
+                        Core.Instance.Tracker.ReportItemProperty(testValue, TestPropertyType.File, mapFilePath, ContextResult.Ok, Strings.TrackerMapFile);
                     }
                 }
                 else
@@ -1214,23 +1214,23 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
 
                             header.AppendLine(mappedChName + "=" + channelValuesToBeWritten);
 
-                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.DataType, channel.DataType.ToString(), ContextResult.Success);
-                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.RealName, chName, ContextResult.Success);
-                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.MappedName, mappedChName, ContextResult.Success);
-                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.BaseUnit, chUnitName, ContextResult.Success);
-                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.UnitPrec, mappedUnitName, ContextResult.Success);
+                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.ChannelDataType, channel.DataType.ToString(), ContextResult.Ok);
+                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.SourceName, chName, ContextResult.Ok);
+                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.TargetName, mappedChName, ContextResult.Ok);
+                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.SourceUnit, chUnitName, ContextResult.Ok);
+                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.TargetUnit, mappedUnitName, ContextResult.Ok);
                             if (chName != mappedChName && mappedChName != null)
                             {
-                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.ChangedName, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, chName, mappedChName, mapFileValue.FileName), ContextResult.Success);
+                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.UsedMapping, string.Format(Strings.SourceChannelName0WasMappedTo1UsingMappingFile2, chName, mappedChName, mapFileValue.FileName), ContextResult.Ok);
                             }
 
                             if (chUnitName != mappedUnitName && mappedUnitName != null)
                             {
-                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.ChangedName, string.Format(Strings.TargetUnitName0WasMappedTo1UsingMappingFile2, chUnitName, mappedUnitName, mapFileValue.FileName), ContextResult.Success);
-                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.MappedUnit, mappedUnitName, ContextResult.Success);
+                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.UsedMapping, string.Format(Strings.TargetUnitName0WasMappedTo1UsingMappingFile2, chUnitName, mappedUnitName, mapFileValue.FileName), ContextResult.Ok);
+                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.MappedTargetUnit, mappedUnitName, ContextResult.Ok);
                             }
 
-                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.ChangedUnit, null, ContextResult.Success);
+                            Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.ChangedUnit, null, ContextResult.Ok);
 
                             // The attribute values are recorded as exported into every dat file of
                             // the non-attribute sections, since each of those files carries the
@@ -1247,7 +1247,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                             var attrFileNames = GetFileNamesForDatFiles(directory, testName, allDatFiles);
                             foreach (var attrDatFile in attrFileNames)
                             {
-                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.File, attrDatFile, ContextResult.Success, Strings.ExportTrackerPropertyExportedToDatFile);
+                                Core.Instance.Tracker.ReportItemProperty(channel, ChannelPropertyType.File, attrDatFile, ContextResult.Ok, Strings.ExportTrackerPropertyExportedToDatFile);
                             }
                         }
                     }

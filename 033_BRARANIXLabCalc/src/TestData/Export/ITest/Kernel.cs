@@ -89,7 +89,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 this.OutputToConsole(messages);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorMessage, LogLevel.Off, messages);
-                Core.Instance.Tracker.MessageError(messages, ContextResult.DependsOnCombo);
+                Core.Instance.Tracker.MessageError(messages, ContextResult.Failed);
                 return e.ExitCode;
             }
             catch (Exception e)
@@ -99,7 +99,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 this.OutputToConsole(messageWithCallStack);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ErrorMessage, LogLevel.Off, messageWithCallStack);
-                Core.Instance.Tracker.MessageError(messageWithCallStack, ContextResult.DependsOnCombo);
+                Core.Instance.Tracker.MessageError(messageWithCallStack, ContextResult.Failed);
                 return ConsoleExitCode.UnknownError;
             }
         }

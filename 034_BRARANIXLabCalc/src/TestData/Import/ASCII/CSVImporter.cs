@@ -100,10 +100,10 @@ namespace BRARANIX.LabCalc.TestData.Import.ASCII
                                         case DataType.Boolean:
                                             ((TypedVectorBase<bool>)channel.Vector)[firstRow] = value.ToBooleanNullable();
                                             break;
-                                        case DataType.Float64:
+                                        case DataType.Double:
                                             ((TypedVectorBase<Double>)channel.Vector)[firstRow] = value.ToDoubleNullable();
                                             break;
-                                        case DataType.SInt32:
+                                        case DataType.Int32:
                                             ((TypedVectorBase<int>)channel.Vector)[firstRow] = value.ToInt32Nullable();
                                             break;
                                         case DataType.String:
@@ -295,12 +295,12 @@ namespace BRARANIX.LabCalc.TestData.Import.ASCII
                         tmpTypeBool[0] = value.ToBooleanNullable();
                         vector = new Vector<bool>(tmpTypeBool);
                         break;
-                    case DataType.Float64:
+                    case DataType.Double:
                         var tmpTypeFloat = new double[rows];
                         tmpTypeFloat[0] = value.ToDoubleNullable();
                         vector = new Vector<double>(tmpTypeFloat);
                         break;
-                    case DataType.SInt32:
+                    case DataType.Int32:
                         var tmpTypeSint = new int[rows];
                         tmpTypeSint[0] = value.ToInt32Nullable();
                         vector = new Vector<int>(tmpTypeSint);

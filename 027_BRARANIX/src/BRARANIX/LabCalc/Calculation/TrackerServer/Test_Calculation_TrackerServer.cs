@@ -324,7 +324,7 @@ namespace BRARANIX.LabCalc.Calculation.TrackerServer
             BRARANIX.LabCalc.TestData.DataModel.Channel channel2 = new BRARANIX.LabCalc.TestData.DataModel.Channel(
                 "TestType",
                 "",
-                BRARANIX.LabCalc.TestData.DataModel.DataType.Integer,
+                BRARANIX.LabCalc.TestData.DataModel.DataType.Int32,
                 "integer channel");
 
             BRARANIX.LabCalc.TestData.DataModel.VectorBase vector2 = BRARANIX.LabCalc.TestData.DataModel.Channel.CreateVector(arr2);

@@ -456,7 +456,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             Assert.IsTrue(String.Equals(equationStorage.Author, equationStrgAuthor, StringComparison.Ordinal));
             Assert.IsTrue(equationStorage.Children.Count == equationStorage.Sections.Count);
             Assert.IsTrue(String.Equals(equationStorage.Description, equationStrgDescription, StringComparison.Ordinal));
-            Assert.IsTrue(equationStorage.EntityType == Storage.EquationEntity.EquationStorage);
+            Assert.IsTrue(equationStorage.EntityType == Storage.EquationEntity.Storage);
             Assert.IsTrue(equationStorage.Father == null);
             Assert.IsTrue(equationStorage.Name != String.Empty);
             Assert.IsTrue(equationStorage.OutputChannels.Count == 0);
@@ -761,7 +761,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             equationStorage = EquationStorage.GetEquationStorage(accessor, thisTestCore);
 
             Assert.IsTrue(equationStorage.Children.Count == equationStorage.Sections.Count);
-            Assert.IsTrue(equationStorage.EntityType == Storage.EquationEntity.EquationStorage);
+            Assert.IsTrue(equationStorage.EntityType == Storage.EquationEntity.Storage);
             Assert.IsTrue(equationStorage.Father == null);
             Assert.IsTrue(equationStorage.Name != String.Empty);
             Assert.IsTrue(equationStorage.OutputChannels.Count == 0);
@@ -866,7 +866,7 @@ namespace BRARANIX.LabCalc.Equation.Library
             Assert.IsTrue(String.Equals(equationStorage.Author, "Alex Sample", StringComparison.Ordinal));
             Assert.IsTrue(equationStorage.Children.Count == equationStorage.Sections.Count);
             Assert.IsTrue(String.Equals(equationStorage.Description, "This calculation is restricted analogue of real CS.xml. Designed for testing.", StringComparison.Ordinal));
-            Assert.IsTrue(equationStorage.EntityType == Storage.EquationEntity.EquationStorage);
+            Assert.IsTrue(equationStorage.EntityType == Storage.EquationEntity.Storage);
             Assert.IsTrue(equationStorage.Father == null);
             Assert.IsTrue(equationStorage.Name != String.Empty);
             Assert.IsTrue(equationStorage.OutputChannels.Count == 0);

@@ -33,14 +33,14 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             {
                 if (epochTimeChannel == null)
                 {
-                    CustomMath.DatFileSupport.Core.Tracker.MessageError(String.Format("{0} Channel epochTime is null!", sLocation), CalcTracker.ContextResult.Failure);
+                    CustomMath.DatFileSupport.Core.Tracker.MessageError(String.Format("{0} Channel epochTime is null!", sLocation), CalcTracker.ContextResult.Failed);
                     
                     return returnChannel;
                 }
 
                 if (TD.DataModel.VectorBase.IsNull(epochTimeChannel.Vector))
                 {
-                    CustomMath.DatFileSupport.Core.Tracker.MessageError(String.Format("{0} Channel epochTime vector is null!", sLocation), CalcTracker.ContextResult.Failure);
+                    CustomMath.DatFileSupport.Core.Tracker.MessageError(String.Format("{0} Channel epochTime vector is null!", sLocation), CalcTracker.ContextResult.Failed);
                     return returnChannel;
                 }
 
@@ -55,7 +55,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                 // reported against sample 0.
                 if (!string.IsNullOrEmpty(castResult) || epochTimeVectorCasted == null)
                 {
-                    CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, 0, (int)TD.DataModel.DataType.String, String.Format("{0} CastError: {1}", sLocation, (String.IsNullOrEmpty(castResult) ? "resulted in null-vector" : castResult)), CalcTracker.ContextResult.Failure);
+                    CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, 0, (int)TD.DataModel.DataType.String, String.Format("{0} CastError: {1}", sLocation, (String.IsNullOrEmpty(castResult) ? "resulted in null-vector" : castResult)), CalcTracker.ContextResult.Failed);
                    
                     return returnChannel;
                 }
@@ -94,7 +94,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             catch (Exception ex)
             {
                 String compleLocation = String.Format("{0} Exception occurred: {1}", sLocation, ex.ToString());
-                CustomMath.DatFileSupport.Core.Tracker.MessageError(compleLocation, CalcTracker.ContextResult.Failure);
+                CustomMath.DatFileSupport.Core.Tracker.MessageError(compleLocation, CalcTracker.ContextResult.Failed);
                 // Any exception gives null, never a partial channel; callers must check for null.
                 returnChannel = null;
             }
@@ -113,14 +113,14 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             {
                 if (epochTimeChannel == null)
                 {
-                    CustomMath.DatFileSupport.Core.Tracker.MessageError(String.Format("{0} Channel epochTime is null!", sLocation), CalcTracker.ContextResult.Failure);
+                    CustomMath.DatFileSupport.Core.Tracker.MessageError(String.Format("{0} Channel epochTime is null!", sLocation), CalcTracker.ContextResult.Failed);
 
                     return returnChannel;
                 }
 
                 if (TD.DataModel.VectorBase.IsNull(epochTimeChannel.Vector))
                 {
-                    CustomMath.DatFileSupport.Core.Tracker.MessageError(String.Format("{0} Channel epochTime vector is null!", sLocation), CalcTracker.ContextResult.Failure);
+                    CustomMath.DatFileSupport.Core.Tracker.MessageError(String.Format("{0} Channel epochTime vector is null!", sLocation), CalcTracker.ContextResult.Failed);
                     return returnChannel;
                 }
 
@@ -131,7 +131,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                 epochTimeVectorCasted = (TD.DataModel.Vector<double>)castTarget;
                 if (!string.IsNullOrEmpty(castResult) || epochTimeVectorCasted == null)
                 {
-                    CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, 0, (int)TD.DataModel.DataType.String, String.Format("{0} CastError: {1}", sLocation, (String.IsNullOrEmpty(castResult) ? "resulted in null-vector" : castResult)), CalcTracker.ContextResult.Failure);
+                    CustomMath.DatFileSupport.Core.Tracker.DumpChannelValueError(epochTimeChannel, 0, (int)TD.DataModel.DataType.String, String.Format("{0} CastError: {1}", sLocation, (String.IsNullOrEmpty(castResult) ? "resulted in null-vector" : castResult)), CalcTracker.ContextResult.Failed);
 
                     return returnChannel;
                 }
@@ -161,7 +161,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             catch (Exception ex)
             {
                 String compleLocation = String.Format("{0} Exception occurred: {1}", sLocation, ex.ToString());
-                CustomMath.DatFileSupport.Core.Tracker.MessageError(compleLocation, CalcTracker.ContextResult.Failure);
+                CustomMath.DatFileSupport.Core.Tracker.MessageError(compleLocation, CalcTracker.ContextResult.Failed);
                 returnChannel = null;
             }
             return returnChannel;
