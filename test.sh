@@ -13,7 +13,9 @@ filter=$(sed -e 's/#.*//' -e 's/[[:space:]]//g' -e '/^$/d' -e 's/^/FullyQualifie
 for exe in deploy/Tests/*/*.Tests.exe; do
   [ -f "$exe" ] || continue
   echo "== $exe"
-  out=$(cd "$(dirname "$exe")" && timeout -s KILL 1800 $xvfb mono "$(basename "$exe")" --filter "$filter" 2>&1); r=$?
+  # The added tests run without arguments: the LaunchPad's form reads the process's arguments as .launch files.
+  args=(--filter "$filter"); case "$exe" in */LabCalc.Tests.exe) args=() ;; esac
+  out=$(cd "$(dirname "$exe")" && timeout -s KILL 1800 $xvfb mono "$(basename "$exe")" "${args[@]}" 2>&1); r=$?
   echo "$out" | tail -8
   [ $r -ne 0 ] && rc=1
   p=$(echo "$out" | sed -n 's/^ *succeeded: *\([0-9]*\).*/\1/p' | tail -1); f=$(echo "$out" | sed -n 's/^ *failed: *\([0-9]*\).*/\1/p' | tail -1)

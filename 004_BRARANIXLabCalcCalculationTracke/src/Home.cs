@@ -42,10 +42,13 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             }
         }
 
+        /// <summary>
+        /// Reads a copy of the list, which MainForm's background updater refills every few seconds.
+        /// </summary>
         public void FillRecentlyGeneratedFilesNames()
         {
             recentlyGeneratedFiles.Controls.Clear();
-            foreach (Tuple<string, GeneratedFileState> file in Manager.Instance.ListRecentlyGeneratedFiles ?? new List<Tuple<string, GeneratedFileState>>())
+            foreach (Tuple<string, GeneratedFileState> file in Manager.Instance.ListRecentlyGeneratedFiles?.ToArray() ?? new Tuple<string, GeneratedFileState>[0])
             {
                 recentlyGeneratedFiles.Controls.Add(file.Item2 == GeneratedFileState.InProgress ? new Label { Text = file.Item1, AutoSize = true } : NewLink(file.Item1));
             }

@@ -409,10 +409,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
             /// </summary>
             public static IDictionary<string, Microsoft.Msagl.Drawing.Color> ColorByContextResultString { get; } = new Dictionary<string, Microsoft.Msagl.Drawing.Color>()
             {
-                { ContextResult.Ok.ToString(), Microsoft.Msagl.Drawing.Color.LightGreen },
-                { ContextResult.Warning.ToString(), Microsoft.Msagl.Drawing.Color.Yellow },
-                { ContextResult.Failed.ToString(), Microsoft.Msagl.Drawing.Color.Pink },
-                { ContextResult.Undefined.ToString(), Microsoft.Msagl.Drawing.Color.White },
+                { "Ok", Microsoft.Msagl.Drawing.Color.LightGreen },
+                { "Warning", Microsoft.Msagl.Drawing.Color.Yellow },
+                { "Failed", Microsoft.Msagl.Drawing.Color.Pink },
+                { "Undefined", Microsoft.Msagl.Drawing.Color.White },
             };
 
             /// <summary>

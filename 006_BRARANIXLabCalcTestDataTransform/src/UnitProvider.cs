@@ -253,7 +253,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProviderITest
                 // zero missing out of zero, and so produces the message.
                 if (notFoundIndices.Count == units.Length)
                 {
-                    var listOfUnits = new StringBuilder(string.Format(Strings.UnitDBNotContain, udbValue));
+                    var listOfUnits = new StringBuilder(string.Format(Strings.UnitDBNotContain, string.Empty, udbValue));
                     foreach (var unit in units)
                     {
                         listOfUnits.Append("'" + unit + "' (Hex: " + ToHex(unit) + ")  ");

@@ -300,7 +300,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
       if (result == null)
       {
         throw new InvalidOperationException(string.Format(Strings.Cache_Error_Vectors_internal_data_type_is_different,
-          typeof(TData).FullName));
+          _dataType, typeof(TData).FullName));
       }
       Array strectedArray = Array.CreateInstance(typeof(TData), new[] { result.Length - Length });
 
@@ -344,7 +344,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
         return result;
       }
       throw new InvalidOperationException(string.Format(Strings.Cache_Error_Channels_internal_data_type_is_different_from,
-        typeof(TData).FullName));
+        _dataType, typeof(TData).FullName));
     }
     #endregion
 
@@ -374,7 +374,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
       if (result == null)
       {
         throw new InvalidOperationException(string.Format(Strings.Cache_Error_Vectors_internal_data_type_is_different,
-          typeof(TData[])));
+          _dataType, typeof(TData[])));
       }
 
       long totalRequiredSize = position + values.Length;

@@ -97,9 +97,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     EquationStorage equationStorage = entity as EquationStorage;
                     if (equationStorage == null)
                     {
-                        // Every wrong-type branch formats its message with
-                        // typeof(EquationStorage), whichever entity type was expected.
-                        return String.Format(Strings.ELE_UI_Dependency_WrongType, typeof(EquationStorage));
+                        return String.Format(Strings.ELE_UI_Dependency_WrongType, typeof(EquationStorage), entity.EntityType);
                     }
                     errorMessage = ShowStorageDependenciesView(equationStorage);
                     break;
@@ -109,7 +107,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     EquationSection equationSection = entity as EquationSection;
                     if (equationSection == null)
                     {
-                        return String.Format(Strings.ELE_UI_Dependency_WrongType, typeof(EquationStorage));
+                        return String.Format(Strings.ELE_UI_Dependency_WrongType, typeof(EquationSection), entity.EntityType);
                     }
 
                     errorMessage = ShowSectionDependenciesView(equationSection);
@@ -120,7 +118,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     EquationChannel equationChannel = entity as EquationChannel;
                     if (equationChannel == null)
                     {
-                        return String.Format(Strings.ELE_UI_Dependency_WrongType, typeof(EquationStorage));
+                        return String.Format(Strings.ELE_UI_Dependency_WrongType, typeof(EquationChannel), entity.EntityType);
                     }
 
                     errorMessage = ShowChannelDependenciesView(equationChannel);
@@ -131,7 +129,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     EquationCondition equationCondition = entity as EquationCondition;
                     if (equationCondition == null)
                     {
-                        return String.Format(Strings.ELE_UI_Dependency_WrongType, typeof(EquationStorage));
+                        return String.Format(Strings.ELE_UI_Dependency_WrongType, typeof(EquationCondition), entity.EntityType);
                     }
 
                     errorMessage = ShowConditionDependenciesView(equationCondition);

@@ -1696,7 +1696,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         }
         if (Directory.Exists(Path.Combine(Deployment.GetPathToDataFolder(), instanceName)))
         {
-          fmsg = String.Format(Strings.InstanceExistOwerwrite, instanceName);
+          fmsg = String.Format(Strings.InstanceExistOwerwrite, instanceName, System.Environment.NewLine);
           if (XtraMessageBox.Show(fmsg, Strings.CreateNewInstance, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
           {
             fmsg = ELReusableOperations.CreateInstanceFromTemplate(frmNewInstance.InstanceName, frmNewInstance.TemplateName, true);
@@ -2206,7 +2206,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
       string error = BRARANIX.LabCalc.ITest.DatFileSupport.Mapping.MappingFileModel.ValidateMappingFile(fileName, out parseLog);
       if (!string.IsNullOrEmpty(error))
       {
-        var err = string.Format(Strings.ValidationMapFileFailedDueTo0, error);
+        var err = string.Format(Strings.ValidationMapFileFailedDueTo0, fileName, error);
         XtraMessageBox.Show(err, Strings.ValidationError, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return err;
       }
@@ -2214,7 +2214,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
       {
         error = string.Format(Strings.CountErrorsOccuredOnParsingFile1, parseLog.Length, fileName);
         string currentInstanceName = ActiveDocument.Core.ApplicationSettings.KeyInstanceName;
-        string message = string.Format(Strings.ValidationMapFileFailedDueTo0, error) + System.Environment.NewLine +
+        string message = string.Format(Strings.ValidationMapFileFailedDueTo0, fileName, error) + System.Environment.NewLine +
                                   string.Format(Strings.VerificationLogCanBeFoundAt0, ActiveDocument.Core.Logger.LogLocation) + System.Environment.NewLine +
                                   string.Format(Strings.IfNoLogFileSetLogLevelInConfig0, Path.Combine(Deployment.GetPathToConfiguratonApplicationFolder(currentInstanceName), "BRARANIX.LabCalc.EquationLibraryEditorConfig.ini"))  + System.Environment.NewLine + System.Environment.NewLine +
 

@@ -27,9 +27,7 @@ namespace BRARANIX.LabCalc.Environment
 			// The list must therefore be non-empty on entry, or this indexer throws.
 			Image defImage = imageList.Images[0];
 			imageList.Images.Clear();
-			// exeFolder must end with a directory separator, because paths are joined by plain
-			// concatenation.
-			string loc = exeFolder + "Ico" + System.IO.Path.DirectorySeparatorChar;
+			string loc = System.IO.Path.Combine(exeFolder, "Ico") + System.IO.Path.DirectorySeparatorChar;
 
 			foreach (string imgName in imageNames)
 			{

@@ -183,7 +183,7 @@ namespace BRARANIX.LabCalc.Environment
                 // surfaces on first access, and a null provider is reported as not initialized.
                 if (this.unitProvider == null || this.unitProvider.Value == null)
                 {
-                    throw new LabCalcException(string.Format(Strings.UnitProviderWasNotInitialized), ConsoleExitCode.UnknownException);
+                    throw new LabCalcException(string.Format(Strings.UnitProviderWasNotInitialized, string.Empty), ConsoleExitCode.UnknownException);
                 }
 
                 return this.unitProvider.Value;

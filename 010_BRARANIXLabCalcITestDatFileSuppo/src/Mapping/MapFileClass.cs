@@ -57,7 +57,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
             }
             catch (Exception e)
             {
-                string message = string.Format(Strings.MappingErrorException, e.Message);
+                string message = string.Format(Strings.MappingErrorException, string.Empty, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
                 Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
@@ -77,7 +77,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
             }
             catch (Exception e)
             {
-                string message = string.Format(Strings.MappingErrorException, e.Message);
+                string message = string.Format(Strings.MappingErrorException, string.Empty, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
                 Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
@@ -182,7 +182,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
             }
             catch (Exception e)
             {
-                string message = string.Format(Strings.MappingErrorException, e.Message);
+                string message = string.Format(Strings.MappingErrorException, string.Empty, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
                 Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
@@ -217,7 +217,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
             }
             catch (Exception e)
             {
-                string message = string.Format(Strings.MappingErrorException, e.Message);
+                string message = string.Format(Strings.MappingErrorException, string.Empty, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
                 Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);
@@ -304,7 +304,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
             }
             catch (Exception e)
             {
-                string message = string.Format(Strings.MappingErrorException, e.Message);
+                string message = string.Format(Strings.MappingErrorException, string.Empty, e.Message);
 
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.ComponentTesting, LogLevel.Detailed, message);
                 Core.Instance.Tracker.ReportItemResult(testNameValue, message, ContextResult.Failed);

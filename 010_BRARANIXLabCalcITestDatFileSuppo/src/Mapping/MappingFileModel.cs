@@ -581,7 +581,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Mapping
                     if (!string.IsNullOrEmpty(propWhere))
                     {
                         mapItem = MapItem.NullItem;
-                        return string.Format(Strings.CouldNotCreateUnitMappingForProp0AndChannel1, datName, labCalcName);
+                        return string.Format(Strings.CouldNotCreateUnitMappingForProp0AndChannel1, datName, labCalcName, string.Empty);
                     }
 
                     // For a permuted channel, this returns the patterned source channel, so the

@@ -235,7 +235,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                 if (_instance == null)
                 {
-                    _error = string.Format(Strings.Could_not_get_Instance_with_name, (object)instanceName);
+                    _error = string.Format(Strings.Could_not_get_Instance_with_name, (object)instanceName, string.Empty);
                     return;
                 }
 

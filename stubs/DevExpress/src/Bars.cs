@@ -372,7 +372,14 @@ namespace DevExpress.XtraBars.Docking
             }
         }
 
-        protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); caption.SendToBack(); }
+        /// <summary>As in DevExpress, a control added to a panel that has its ControlContainer goes into that container.</summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            var container = Controls.OfType<ControlContainer>().FirstOrDefault();
+            if (container != null && e.Control != caption && !(e.Control is ControlContainer)) container.Controls.Add(e.Control);
+            else caption.SendToBack();
+        }
     }
 
     public class ControlContainer : Panel

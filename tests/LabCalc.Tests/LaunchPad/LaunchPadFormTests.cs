@@ -158,8 +158,11 @@ namespace LabCalc.Tests.LaunchPad
             using (LaunchPadForm form = NewForm())
             {
                 Open(form, Launch("Broken"));
-                string output = Execute(form, text => text.Contains("Importer"));
-                Assert.AreEqual(ConsoleExitCode.CanceledByUser, Model(form).CurrentProject.ExitCode, output);
+                string output = Execute(form, text => text.Contains("Running Importer"));
+                StringAssert.Contains(output, "Importer shut down successfully.");
+                StringAssert.Contains(output, "Sequence 'CalcTest' aborted/failed");
+                Assert.AreNotEqual(ConsoleExitCode.Success, Model(form).CurrentProject.ExitCode);
+                Assert.IsFalse(Directory.Exists(Path.Combine(Data, "Export", "iTest", "Broken_HDDT_DEMO")));
             }
         }
 

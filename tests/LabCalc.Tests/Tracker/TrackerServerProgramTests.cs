@@ -78,7 +78,7 @@ namespace LabCalc.Tests.Tracker
             var timer = new System.Windows.Forms.Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
-                Form modal = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                Form modal = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && f.GetType().Assembly == typeof(HealthMonitorView).Assembly);
                 if (modal != null)
                 {
                     if (modal is HealthMonitorView) clients = Find<DataGridView>(modal).Single().Rows.Count;

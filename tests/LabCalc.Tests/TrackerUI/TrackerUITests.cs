@@ -35,7 +35,7 @@ namespace LabCalc.Tests.TrackerUI
                 if (form == null)
                 {
                     if (System.Environment.GetCommandLineArgs().Length > 2) Assert.Inconclusive("MainForm opens the runner's arguments as tracker files (the second on in new processes): run with at most --filter=...");
-                    string written = TrackerFilePath;
+                    _ = TrackerFilePath; // written first: the window lists it among the recently generated files
                     form = NewMainForm();
                     Load(form);
                 }

@@ -739,7 +739,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                 // Unbound nodes take their property names from the static table, filtered by kind.
                 if (!TestDataConstants.PropertyEntities.ContainsKey(instanceTypeString))
                 {
-                    throw new LabCalcException(string.Format(Strings.InstanceTypeHasntSpecifiedPropertyInDicrionary_, instanceTypeString), ConsoleExitCode.UnknownException);
+                    throw new LabCalcException(string.Format(Strings.InstanceTypeHasntSpecifiedPropertyInDicrionary_, which, instanceTypeString), ConsoleExitCode.UnknownException);
                 }
 
                 IList<string> results = new List<string>();

@@ -579,7 +579,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 													}
 													if (vectorNames.Contains(srcChannelName))
 													{
-														Core.Instance.Tracker.ReportItemResult(channelValue, String.Format(Strings.TrackerImportDuplicateVectorNames, srcChannelName), ContextResult.Warning);
+														Core.Instance.Tracker.ReportItemResult(channelValue, String.Format(Strings.TrackerImportDuplicateVectorNames, srcChannelName, string.Empty), ContextResult.Warning);
 													}
 													datFileInfos[numInputFiles].NoNewChannels = true;
 													// The lookup uses the vector name, not columnName.
@@ -1213,7 +1213,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				{
 					Core.Instance.Logger.WriteLogMessage(LogMessageType.Warning, LogLevel.Always, String.Format(Strings.ImportWarningValueNotFound, name));
 					Core.Instance.Tracker.ReportItemResult(this.testValue.Name, null, name,
-						 String.Format(Strings.ImportTrackerPropertySkipped, name), ContextResult.Warning);
+						 String.Format(Strings.ImportTrackerPropertySkipped, name, string.Empty), ContextResult.Warning);
 					continue;
 				}
 
@@ -1344,7 +1344,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 				}
 				else if (curChannel.Vector.Size > 1)
 				{
-					Core.Instance.Logger.WriteLogMessage(LogMessageType.Warning, LogLevel.Always, String.Format(Strings.ImportWarningMultKeyValues, curChannel.Name));
+					Core.Instance.Logger.WriteLogMessage(LogMessageType.Warning, LogLevel.Always, String.Format(Strings.ImportWarningMultKeyValues, curChannel.Name, reader.FileName));
 					Core.Instance.Tracker.ReportItemResult(curChannel, error, ContextResult.Warning);
 					Core.Instance.Tracker.ReportItemProperty(curChannel, ChannelPropertyType.ClearCalculation, null, ContextResult.Ok);
 					continue;
@@ -1538,7 +1538,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 			long initialDateTimeTicks = DateTime.Now.Ticks;
 			if (this.datFiles.Length != 1)
 			{
-				error = String.Format(Strings.ImportSliceAvailableOnlyForOneDatActual0, this.datFiles.Length);
+				error = String.Format(Strings.ImportSliceAvailableOnlyForOneDatActual0, sliceDescriptor, this.datFiles.Length);
 				exitCode = ConsoleExitCode.CoreComponentError;
 				return error;
 			}

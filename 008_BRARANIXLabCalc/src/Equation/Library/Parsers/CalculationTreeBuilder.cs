@@ -150,7 +150,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
             if (!IsSubsetOf(allChannels, allUsedChannels, out errorChannel)) {
                 return string.Format(Strings.CalcTreeChannelReferencedButNotDefined_, errorChannel?.Section?.Name != null
                     ? errorChannel.Section.Name + BRARANIX.LabCalc.Environment.Settings.Constants.EL.Separators.SectionAndChannel + errorChannel.Name
-                    : errorChannel?.Name);
+                    : errorChannel?.Name, equationStorage.Name);
             }
 
             foreach (EquationChannel channel in allChannels) {

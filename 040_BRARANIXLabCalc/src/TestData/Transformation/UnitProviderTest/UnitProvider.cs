@@ -167,7 +167,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProviderTest
 				// empty text with the indices set.
 				if (indices_.Count == units.Length)
 				{
-					StringBuilder bldr = new StringBuilder(string.Format(Strings.UnitDBNotContain, string.Empty));
+					StringBuilder bldr = new StringBuilder(string.Format(Strings.UnitDBNotContain, string.Empty, UDB));
 					foreach (var u in units)
 					{
 						// The hex form shows the bytes in the system default encoding, which
