@@ -16,6 +16,7 @@ for exe in deploy/Tests/*/*.Tests.exe; do
   # The added tests run without arguments: the LaunchPad's form reads the process's arguments as .launch files.
   args=(--filter "$filter"); case "$exe" in */LabCalc.Tests.exe) args=() ;; esac
   out=$(cd "$(dirname "$exe")" && timeout -s KILL 1800 $xvfb mono "$(basename "$exe")" "${args[@]}" 2>&1); r=$?
+  echo "$out" | grep -A3 "^failed " | head -60
   echo "$out" | tail -8
   [ $r -ne 0 ] && rc=1
   p=$(echo "$out" | sed -n 's/^ *succeeded: *\([0-9]*\).*/\1/p' | tail -1); f=$(echo "$out" | sed -n 's/^ *failed: *\([0-9]*\).*/\1/p' | tail -1)

@@ -203,8 +203,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 
                             ImporterExporterTreeTestNodeModel testNode = null;
 
-                            // A section whose test was not found among the TestingExporter
-                            // contexts is dropped silently.
+                            // A section whose test was not found among the test contexts is
+                            // dropped silently.
                             if (tests.TryGetValue(testName, out testNode))
                             {
                                 ImporterExporterTreeSectionNodeModel sectionNode = null;

@@ -139,7 +139,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 						}
 						TreeNodeModelTest testNode = null;
 						// When no test node matches the parent name, a placeholder test without a
-						// context is created under the unit name. If the unit name differs from
+						// context is created under the test name. If the test name differs from
 						// the parent name, the next section of that test misses again and Add
 						// throws on the duplicate key, which the empty catch swallows.
 						if (!this.tests.TryGetValue(parentName, out testNode))
@@ -195,8 +195,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 						}
 						TreeNodeModelTest testNode = null;
 						// The lookup key is two levels above the calculation parameters
-						// (grandparent of the CalcParams URI), while the fallback test node is
-						// keyed by the unit name, so the two can disagree for the same
+						// (grandparent of the channel URI), while the fallback test node is
+						// keyed by the test name, so the two can disagree for the same
 						// calculation.
 						if (!this.tests.TryGetValue(sectionName, out testNode))
 						{
@@ -314,7 +314,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 							nodeChannel.Tag = channel.Value;
 							try
 							{
-								// Calculation nodes use the ServiceChannel icon set, as the
+								// Calculation nodes use the channel icon set, as the
 								// calculation level shows as channels in the tree.
 								nodeChannel.ImageIndex = GetImageIndex(ProjectConstants
 									.TreeIconsDictionaryByContextResult[channel.Value.Status][

@@ -746,8 +746,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         }
 
         /// <summary>
-        /// Follows the child's CorrespondentDllTrackerContext messages to their Config contexts and
-        /// joins all distinct EquationByTracker texts with line breaks; with none found the result
+        /// Follows the child's ConditionContext messages to their ConditionCalculation contexts and
+        /// joins all distinct ConditionEquation texts with line breaks; with none found the result
         /// is the not available string.
         /// </summary>
         private string GetEquationFromTrackerContext(Tuple<string, TrackerContext> item)
@@ -824,7 +824,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         }
 
         /// <summary>
-        /// Returns the first Config context whose URI matches without regard to case, or null when
+        /// Returns the first ConditionCalculation context whose URI matches without regard to case, or null when
         /// none matches or the list is missing or empty.
         /// </summary>
         private TrackerContext GetContextByUri(string contextUri)

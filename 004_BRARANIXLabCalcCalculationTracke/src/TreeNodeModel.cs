@@ -547,7 +547,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                     {
                         if (msg.Item1 == MessageTag.ChannelUnit)
                         {
-                            // Both ChUnit and ChTargetUnit write targetUnit, so whichever of them
+                            // Both ChannelUnit and ChannelTargetUnit write targetUnit, so whichever of them
                             // comes last wins.
                             targetUnit = msg.Item2;
                         }

@@ -1,3 +1,6 @@
+// Each test class stops the programs it started (Caches, servers) when it ends, not at the end of the run.
+[assembly: Microsoft.VisualStudio.TestTools.UnitTesting.ClassCleanupExecution(Microsoft.VisualStudio.TestTools.UnitTesting.ClassCleanupBehavior.EndOfClass)]
+
 namespace LabCalc.Tests.Strings
 {
     using BRARANIX.LabCalc.Environment.Localizaton;

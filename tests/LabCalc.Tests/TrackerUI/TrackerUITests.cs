@@ -43,10 +43,12 @@ namespace LabCalc.Tests.TrackerUI
             }
         }
 
-        [ClassCleanup]
+        /// <summary>Closed before the other classes run: a window left open would ask them "Would you like to exit?".</summary>
+        [ClassCleanup(ClassCleanupBehavior.EndOfClass)]
         public static void Cleanup()
         {
             form?.Dispose();
+            Manager.Instance.ValuesViewer.CloseForm(true);
         }
 
         [TestMethod]
