@@ -1,5 +1,6 @@
 // Stand-in for the machine-wide named System.Threading.Mutex of Windows (compiled into 016,
-// BRARANIX.LabCalc.Cache, whose KernelCache keeps one Cache running at a time with it). Under Mono on
+// BRARANIX.LabCalc.Cache, whose KernelCache keeps one Cache running at a time with it, and into 030,
+// the tracker server, which keeps one server running the same way). Under Mono on
 // Linux a named mutex is local to its process, so the mutex is a lock on the file <temp>/<name>.lock,
 // which the system releases when the owning process ends.
 namespace BRARANIX.LabCalc.TestData.Cache.COM
