@@ -131,7 +131,8 @@ namespace DevExpress.XtraLayout
             else base.Arrange(control, Rectangle.Empty);
             if (Control == null) return;
             if (Control.Parent != control) control.Controls.Add(Control);
-            int height = Control is BaseEdit edit && edit.FixedHeight > 0 ? Math.Min(inner.Height, edit.FixedHeight) : inner.Height;
+            int height = Control is BaseEdit edit && edit.FixedHeight > 0 ? edit.FixedHeight : inner.Height;
+            if (height > inner.Height) inner.Y = bounds.Y + (bounds.Height - height) / 2; // a one-line editor keeps its height, centred on a smaller item
             Control.Bounds = new Rectangle(inner.X, inner.Y, Math.Max(inner.Width, 0), Math.Max(height, 0));
             Control.Visible = Shown;
         }
