@@ -67,6 +67,19 @@ namespace LabCalc.Tests.LaunchPad
         }
 
         [TestMethod]
+        public void SavedAs_TheProjectStillSavesIntoItsOwnFile()
+        {
+            string path = LaunchPadFixture.Launch("Original"), copy = Path.Combine(LaunchPadFixture.CalcSet, "OriginalCopy.launch");
+            LaunchProject.ReadProject(path, out LaunchProject project);
+            Assert.AreEqual(string.Empty, project.SaveAs(copy, true));
+            LaunchProject.ReadProject(path, out project); // opened again
+            Assert.IsNull(LaunchPadFixture.Set(project, "LogLevel", LogLevel.Three));
+            Assert.AreEqual(string.Empty, project.Save());
+            StringAssert.Contains(File.ReadAllText(path), "LogLevel=3");
+            StringAssert.Contains(File.ReadAllText(copy), "LogLevel=0");
+        }
+
+        [TestMethod]
         public void Validation_ListsTheWrongFields()
         {
             string path = LaunchPadFixture.Launch("Wrong", "SourceLocation=Missing.dat", "MapOutputFile=" + Path.Combine(LaunchPadFixture.Data, "none.map"), "Persistance=5");

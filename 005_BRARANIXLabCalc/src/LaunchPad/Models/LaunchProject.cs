@@ -1309,9 +1309,9 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
         {
             string result = string.Empty;
 
-            // The project is pointed at the new file before the overwrite check, so a refused
-            // SaveAs still leaves later Save calls writing to that file.
-            launchFile = new IniFile(fullPathToFile);
+            // The copy is written through its own ini file: the project keeps its own file, which
+            // later Save calls write.
+            IniFile copy = new IniFile(fullPathToFile);
 
             // overriding file is prohibited
             if (File.Exists(fullPathToFile) && !overrideExisting)
@@ -1320,7 +1320,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                 return result;
             }
 
-            result = WriteProperties(launchFile);
+            result = WriteProperties(copy);
             if (!string.IsNullOrEmpty(result))
             {
                 return result;
