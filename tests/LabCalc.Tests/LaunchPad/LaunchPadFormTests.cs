@@ -62,11 +62,9 @@ namespace LabCalc.Tests.LaunchPad
             LaunchPadModel model = Model(form);
             Assert.AreEqual(string.Empty, model.Execute());
             TextBox output = (TextBox)Get(form.OutputBox, "outputBox");
-            if (breakWhen != null)
-            {
-                Assert.IsTrue(Pump(() => breakWhen(output.Text), 120), output.Text);
-                model.Execute(); // the button again: Break
-            }
+            EventHandler onLine = null;
+            onLine = (s, e) => { if (breakWhen(output.Text)) { output.TextChanged -= onLine; model.Execute(); } }; // the button again: Break, while the run waits for its line to show
+            if (breakWhen != null) output.TextChanged += onLine;
             Assert.IsTrue(Pump(() => model.CurrentExecutorProcesses.Count == 0, 300), output.Text);
             return output.Text;
         }
@@ -164,6 +162,28 @@ namespace LabCalc.Tests.LaunchPad
                 Assert.AreNotEqual(ConsoleExitCode.Success, Model(form).CurrentProject.ExitCode);
                 Assert.IsFalse(Directory.Exists(Path.Combine(Data, "Export", "iTest", "Broken_HDDT_DEMO")));
             }
+        }
+
+        [TestMethod]
+        public void LogMenu_OpensTheLogInNotepad()
+        {
+            string log = Path.Combine(Data, "Executor.log"), bin = Directory.CreateDirectory(Path.Combine(Data, "bin")).FullName, opened = Path.Combine(bin, "opened");
+            File.WriteAllText(log, "log");
+            string launch = Launch("Logged");
+            File.WriteAllText(launch, File.ReadAllText(launch).Replace("[Settings]", "LogFileExecutor=" + log + "\n[Settings]"));
+            File.WriteAllText(Path.Combine(bin, "notepad.exe"), "#!/bin/sh\necho \"$*\" > " + opened + "\n"); // records what it is started on
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "notepad.exe")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                using (LaunchPadForm form = NewForm())
+                {
+                    Call(Open(form, launch), "OnLatestStatusExecutorLogMenuItem_Click", null, EventArgs.Empty);
+                    Assert.IsTrue(Pump(() => File.Exists(opened) && File.ReadAllText(opened) == log + "\n", 60));
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
         }
 
         [TestMethod]
