@@ -499,12 +499,24 @@ namespace DevExpress.XtraEditors
 
         public class EditorButtonImageOptions : ImageOptions { }
 
+        /// <summary>A button of an editor; a grid column whose editor has one shows it in each cell.</summary>
         public class EditorButton
         {
-            public EditorButton(ButtonPredefines kind) { }
+            public EditorButton(ButtonPredefines kind) { Kind = kind; }
             public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, EditorButtonImageOptions imageOptions,
                 KeyShortcut shortcut, SerializableAppearanceObject appearance, SerializableAppearanceObject appearanceHovered, SerializableAppearanceObject appearancePressed,
-                SerializableAppearanceObject appearanceDisabled, string toolTip, object tag, object superTip, ToolTipAnchor toolTipAnchor) { }
+                SerializableAppearanceObject appearanceDisabled, string toolTip, object tag, object superTip, ToolTipAnchor toolTipAnchor) : this(kind)
+            {
+                Caption = caption;
+                Shortcut = shortcut;
+                ToolTip = toolTip;
+            }
+            internal ButtonPredefines Kind { get; }
+            internal string Caption { get; }
+            internal KeyShortcut Shortcut { get; }
+            internal string ToolTip { get; }
+            /// <summary>The caption, or the kind's name when the caption is empty.</summary>
+            internal string Text => string.IsNullOrEmpty(Caption) ? Kind.ToString() : Caption;
         }
 
         public class EditorButtonCollection : List<EditorButton> { }

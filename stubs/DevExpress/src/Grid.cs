@@ -10,6 +10,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -59,10 +60,16 @@ namespace DevExpress.XtraGrid
             Grid.Columns.Clear();
             if (view != null)
                 foreach (var c in view.Columns.Where(c => c.Visible || c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex))
-                    Grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = c.FieldName, HeaderText = c.Caption ?? c.FieldName, Name = c.FieldName, Tag = c, Width = c.Width, ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly,
+                    Grid.Columns.Add((c.ColumnEdit as RepositoryItemButtonEdit)?.Buttons.FirstOrDefault() is EditorButton button
+                        ? new DataGridViewButtonColumn { HeaderText = c.Caption ?? c.FieldName, Name = c.FieldName, Tag = c, Width = c.Width, Text = button.Text, UseColumnTextForButtonValue = true, ToolTipText = button.ToolTip,
+                            AutoSizeMode = c == view.AutoFillColumn ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.NotSet }
+                        : (DataGridViewColumn)new DataGridViewTextBoxColumn { DataPropertyName = c.FieldName, HeaderText = c.Caption ?? c.FieldName, Name = c.FieldName, Tag = c, Width = c.Width, ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly,
                         AutoSizeMode = c == view.AutoFillColumn ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.NotSet });
             Grid.ReadOnly = view != null && (!view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly);
-            Grid.DataSource = view == null || !(dataSource is IEnumerable rows) ? dataSource : Ordered(rows, props, view);
+            var source = view == null || !(dataSource is IEnumerable rows) ? dataSource : Ordered(rows, props, view);
+            // The position kept for the source is read again, as the list may have lost the row it pointed at.
+            if (source != null && Grid.BindingContext?[source] is CurrencyManager manager) manager.Refresh();
+            Grid.DataSource = source;
         }
 
         /// <summary>The rows ordered by the grouped columns, then by the sorted columns (the source itself when none is set).</summary>
@@ -180,6 +187,13 @@ namespace DevExpress.XtraGrid
                 grid.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
                 grid.CellBeginEdit += (s, e) => grid.BeginInvoke((Action)(() => ShownEditor?.Invoke(this, EventArgs.Empty)));
                 grid.CellEndEdit += (s, e) => HiddenEditor?.Invoke(this, EventArgs.Empty);
+                // A pressed cell button focuses its row, then raises its editor's Click.
+                grid.CellContentClick += (s, e) =>
+                {
+                    if (e.RowIndex < 0 || !(grid.Columns[e.ColumnIndex] is DataGridViewButtonColumn column)) return;
+                    grid.CurrentCell = grid.Rows[e.RowIndex].Cells[e.ColumnIndex];
+                    (ColumnOf(column).ColumnEdit as RepositoryItemButtonEdit)?.OnClick(this);
+                };
                 grid.EditingControlShowing += (s, e) =>
                 {
                     e.Control.TextChanged -= OnEditingTextChanged;

@@ -121,7 +121,8 @@ namespace DevExpress.Utils
 
     public class KeyShortcut
     {
-        public KeyShortcut(Keys key) { }
+        public KeyShortcut(Keys key) { Key = key; }
+        internal Keys Key { get; }
     }
 
     public class ToolTipItem

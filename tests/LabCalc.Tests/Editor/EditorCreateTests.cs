@@ -51,5 +51,26 @@ namespace LabCalc.Tests.Editor
             StringAssert.Contains(File.ReadAllText(map), "<lcname>Inputs:Speed</lcname>");
             Assert.AreEqual(string.Empty, MappingFileModel.ValidateMappingFile(map, out _));
         }
+
+        [TestMethod]
+        public void DatFilesForm_RowsRemoveButton_TakesThatFileOffTheList()
+        {
+            EditorFixture.Init();
+            string dir = LabCalc.Tests.Equation.EquationFixture.Scratch("EditorDatRemove"), a = Path.Combine(dir, "a.dat"), b = Path.Combine(dir, "b.dat");
+            File.WriteAllText(a, string.Empty);
+            File.WriteAllText(b, string.Empty);
+            var form = new OpenDatFilesForm(new[] { a, b });
+            form.Show();
+            var grid = (DataGridView)EditorFixture.Field<Control>(form, "FilesGrid").Controls[0];
+            var row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["FullPath"].Value == b);
+            var button = grid.GetCellDisplayRectangle(grid.Columns["RemoveCol"].Index, row.Index, false);
+            var press = new MouseEventArgs(MouseButtons.Left, 1, button.X + button.Width / 2, button.Y + button.Height / 2, 0);
+            var asked = EditorFixture.Answer(DialogResult.Yes, () => { EditorFixture.Call(grid, "OnMouseDown", press); EditorFixture.Call(grid, "OnMouseClick", press); EditorFixture.Call(grid, "OnMouseUp", press); });
+            Assert.AreEqual(1, asked.Count, string.Join(" | ", asked));
+            var left = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["FullPath"].Value).ToList();
+            form.Close();
+            CollectionAssert.Contains(left, a);
+            CollectionAssert.DoesNotContain(left, b);
+        }
     }
 }
