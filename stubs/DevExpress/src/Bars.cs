@@ -453,6 +453,9 @@ namespace DevExpress.XtraBars.Docking2010
                     View.Parent = value;
                     var doc = View.ActiveDocument;
                     if (doc == null) return;
+                    // The maximized child fills the MDI area; left docked as well, it would resize itself without end
+                    // (and the window stop painting) whenever the area changes size, as when a dock panel is shown.
+                    doc.Control.Dock = DockStyle.None;
                     ((Form)doc.Control).WindowState = FormWindowState.Maximized;
                     var args = new DocumentEventArgs(doc);
                     DocumentActivate?.Invoke(this, args);
