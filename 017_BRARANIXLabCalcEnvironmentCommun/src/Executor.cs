@@ -553,6 +553,22 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                             resultS2 = string.Format(Localizaton.Strings.Executor_Cannot_resolve_argument_0_1, Constants.CommandLineSwitches.SourceLocation, arguments[Constants.Uri.KeyS]);
                         }
 
+                        string resultT2;
+                        if (ResolveExporterShortPathKeyT(arguments[Constants.Uri.KeyI], arguments[Constants.Uri.KeyN], arguments[Constants.Uri.KeyT], out resultT2))
+                        {
+                            // The file list goes to T. No calc set names the auto folder and no exporter makes
+                            // it here: it is the test's own folder in the export folder.
+                            if (string.Equals(resultT2, Constants.FrameworkProperties.AutoValueKeyXml, StringComparison.Ordinal))
+                            {
+                                resultT2 = Directory.CreateDirectory(Path.Combine(Deployment.GetPathToExportFolder(arguments[Constants.Uri.KeyI], Deployment.ExporterTypeiTest), arguments[Constants.Uri.KeyN])).FullName;
+                            }
+                            arguments[Constants.Uri.KeyT] = resultT2;
+                        }
+                        else
+                        {
+                            resultT2 = string.Format(Localizaton.Strings.Executor_Cannot_resolve_argument_0_1, Constants.CommandLineSwitches.OutputLocation, arguments[Constants.Uri.KeyT]);
+                        }
+
                         string resultEncoding2, encValue;
                         if (!ResolveEncodingValueFromParam(arguments[Constants.Uri.KeyEncoding], out encValue))
                         {
@@ -569,6 +585,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                         outStream.WriteLine("    UnitDataBase    : " + arguments[Constants.Uri.KeyUdb]);
                         outStream.WriteLine("    SourceLocation  : " + resultS2);
                         outStream.WriteLine("    TestName        : " + arguments[Constants.Uri.KeyN]);
+                        outStream.WriteLine("    TargetLocation  : " + resultT2);
                         outStream.WriteLine("    MapInputFile    : " + mapInputFile);
                         outStream.WriteLine("    Persistence     : " + sessionMode);
                         outStream.WriteLine("    LogLevel        : " + arguments[Constants.Uri.KeyL]);
@@ -666,7 +683,8 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                     {
                         string message = string.Format(Localizaton.Strings.UnknownErrorOccurredGetStackTrace, ex.Message, ex.StackTrace);
                         LocalCore.Logger.WriteLogMessage(Logging.LogMessageType.Exception, Logging.LogLevel.Debug, message);
-                        cec = ConsoleExitCode.GenericErrorReturnedByExecutor;
+                        if (cec == ConsoleExitCode.AssemblyExecutedSuccessfully)
+                            cec = ConsoleExitCode.GenericErrorReturnedByExecutor;
                     }
                 }
 

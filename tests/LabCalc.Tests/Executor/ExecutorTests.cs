@@ -6,7 +6,6 @@ namespace LabCalc.Tests.Executor
     using System.IO;
     using System.Linq;
     using System.Reflection;
-    using System.Threading;
     using BRARANIX.LabCalc.Environment.Utilities;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
     using Constants = BRARANIX.LabCalc.Environment.Settings.Constants;
@@ -19,12 +18,15 @@ namespace LabCalc.Tests.Executor
         internal static readonly string Binary = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "Binary"));
         const string Instance = "ExecutorTests";
 
-        /// <summary>Runs a deployed program under mono (killed after the timeout), then ends the caches it left for this instance.</summary>
+        /// <summary>
+        /// Runs a deployed program under mono in a session of its own (killed after the timeout), then ends what is left
+        /// of that session: the processes it started keep its process group (the Executor's Cache outlives it).
+        /// </summary>
         internal static int Run(out string output, string exe, params string[] args) => Run(out output, exe, null, args);
 
         internal static int Run(out string output, string exe, Action<Process, string> onLine, params string[] args)
         {
-            var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
+            var psi = new ProcessStartInfo("setsid", "mono \"" + exe + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             // The Cache's one-at-a-time lock lives in the temp folder: one of its own keeps other Caches out.
             psi.EnvironmentVariables["TMPDIR"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Instance)).FullName;
@@ -37,20 +39,23 @@ namespace LabCalc.Tests.Executor
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
                 bool done = p.WaitForExit(120000);
-                if (!done) p.Kill();
-                foreach (Process cache in Process.GetProcesses().Where(c => CommandLine(c.Id).Contains("BRARANIX.LabCalc.Cache.exe\0-i\0" + Instance)))
-                    cache.Kill();
-                Thread.Sleep(200);
+                foreach (string pid in Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(n => n.All(char.IsDigit) && Group(n) == p.Id))
+                {
+                    try { Process.GetProcessById(int.Parse(pid)).Kill(); }
+                    catch (Exception) { } // ended meanwhile
+                }
+                p.WaitForExit(); // and its output is read to the end, which the processes of its group held open
                 lock (text) output = text.ToString();
                 Assert.IsTrue(done, exe + " did not finish: " + output);
                 return p.ExitCode;
             }
         }
 
-        static string CommandLine(int pid)
+        /// <summary>The process group of a process: the fifth field of /proc/[pid]/stat, after the name in parentheses.</summary>
+        static int Group(string pid)
         {
-            try { return File.ReadAllText("/proc/" + pid + "/cmdline"); }
-            catch (Exception) { return string.Empty; }
+            try { return int.Parse(File.ReadAllText("/proc/" + pid + "/stat").Split(')').Last().Split(' ')[3]); }
+            catch (Exception) { return 0; }
         }
 
         internal static int Executor(out string output, params string[] args) => Executor(out output, null, args);
@@ -63,7 +68,7 @@ namespace LabCalc.Tests.Executor
         static string Data => Path.Combine(Binary, "..", "Data", Instance);
         static string Dat => Path.Combine(Data, "Run.dat");
         static readonly Lazy<string> Imported = new Lazy<string>(() =>
-            Executor(out string text, "-i", Instance, "-tid", "ImportOnly", "-s", Dat, "-n", "Stored", "-p", "1", "-udb", "none", "-mi", Dat + ".map", "-t", Directory.CreateDirectory(Path.Combine(Data, "Imported")).FullName) + text);
+            Executor(out string text, "-i", Instance, "-tid", "ImportOnly", "-s", Dat, "-n", "Stored", "-p", "1", "-udb", "none", "-mi", Dat + ".map") + text);
 
         /// <summary>
         /// The instance: the calc set HDDT_DEMO as built for Demo, a .dat with 12061 rows of the channel FuelIn,
@@ -72,9 +77,6 @@ namespace LabCalc.Tests.Executor
         [ClassInitialize]
         public static void Init(TestContext context)
         {
-            // The Executor reuses any running Cache, as it does with the one COM server; a Cache that an
-            // earlier test left for another instance (another port) is stopped first.
-            Process.Start("pkill", "-KILL -f BRARANIX.LabCalc.Cache.exe").WaitForExit();
             if (Directory.Exists(Data)) Directory.Delete(Data, true);
             string binary = Directory.CreateDirectory(Path.Combine(Data, "CalculationSets", "HDDT_DEMO", "Binary")).FullName;
             File.Copy(Path.Combine(Binary, "..", "Data", "Demo", "CalculationSets", "HDDT_DEMO", "Binary", "HDDT_DEMO.dll"), Path.Combine(binary, "HDDT_DEMO.dll"));
@@ -120,7 +122,25 @@ namespace LabCalc.Tests.Executor
         {
             StringAssert.StartsWith(Imported.Value, "0", Imported.Value);
             Assert.IsTrue(File.Exists(Path.Combine(Data, "CalculationResults", "Stored", "TestData", "Structure.dat")));
-            StringAssert.Contains(File.ReadAllText(Path.Combine(Data, "Imported", "DataFileList.dat")), Dat); // the run's file list goes to -t
+            Assert.IsFalse(File.Exists(Path.Combine(Data, "DataFileList.dat")));
+            StringAssert.Contains(File.ReadAllText(Path.Combine(Data, "Export", "iTest", "Stored", "DataFileList.dat")), Dat); // -t *Auto: the test's own export folder
+        }
+
+        [TestMethod]
+        public void CalcTest_StoppedWhileImporting_EndsWithTheCodeOfItsReason()
+        {
+            // A pre-import action that begins the run's file list and never ends: the importer waits for it, and the
+            // stopped run kills it. The export folder, where the list would be copied, is never made.
+            string action = Path.Combine(Directory.CreateDirectory(Path.Combine(Data, "Configuration", "Importer", "iTest")).FullName, "PreImportActions.bat");
+            File.WriteAllText(action, "echo FileList > \"" + Path.Combine(Data, "DataFileList.dat") + "\"\necho Waiting\nexec sleep infinity\n");
+            try
+            {
+                int rc = Executor(out string text, (p, line) => { if (line == "Waiting") Process.Start("kill", "-INT " + p.Id).WaitForExit(); },
+                    "-i", Instance, "-tid", "CalcTest", "-s", Dat, "-n", "Stopped", "-cs", "HDDT_DEMO", "-udb", "none", "-mi", Dat + ".map");
+                StringAssert.Contains(text, "Reason: The process did not shut down in time and was killed.");
+                Assert.AreEqual(Status(ConsoleExitCode.ProcessKilledAfterTimeout), rc, text);
+            }
+            finally { File.Delete(action); }
         }
 
         [TestMethod]
