@@ -23,7 +23,5 @@ for exe in deploy/Tests/*/*.Tests.exe; do
   passed=$((passed + ${p:-0})); failed=$((failed + ${f:-0}))
   [ -z "$p" ] && rc=1
 done
-# A Cache that the tests started ends by itself minutes after its last client: stop what is left now.
-pkill -KILL -f "$LABCALC_ROOT/deploy/Binary/" 2>/dev/null
 echo "$passed passed, $failed failed"
 exit $rc
