@@ -129,8 +129,8 @@ namespace LabCalc.Tests.Executor
         [TestMethod]
         public void CalcTest_StoppedWhileImporting_EndsWithTheCodeOfItsReason()
         {
-            // A pre-import action that begins the run's file list and never ends: the importer waits for it, and the
-            // stopped run kills it. The export folder, where the list would be copied, is never made.
+            // A pre-import action that begins the run's file list and never ends: the importer waits for it, so the
+            // stop finds it running and kills it. The export folder, where the list would be copied, is never made.
             string action = Path.Combine(Directory.CreateDirectory(Path.Combine(Data, "Configuration", "Importer", "iTest")).FullName, "PreImportActions.bat");
             File.WriteAllText(action, "echo FileList > \"" + Path.Combine(Data, "DataFileList.dat") + "\"\necho Waiting\nexec sleep infinity\n");
             try
