@@ -180,6 +180,7 @@ namespace LabCalc.Tests.TrackerUI
             Manager.Instance.AddLastOpenedFile(file.FullPathToFile);
             Call(form, "FreeControlsResources", true);
             Call(form, "SelectTrackerFile", file.FullPathToFile);
+            ((Home)Get(form, "HomePageControl")).FillLastOpenedFilesNames();
             Call(form, "PopulateNavigationPanel");
             Call(form, "StartPageSelecting", PageType.Properties);
             Application.DoEvents();

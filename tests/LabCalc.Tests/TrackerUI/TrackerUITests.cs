@@ -7,6 +7,7 @@ namespace LabCalc.Tests.TrackerUI
     using System.IO;
     using System.Linq;
     using System.Reflection;
+    using System.Threading;
     using System.Windows.Forms;
     using TrackerUI::BRARANIX.LabCalc.Calculation.Tracker.UI;
     using BRARANIX.LabCalc.Environment;
@@ -78,7 +79,11 @@ namespace LabCalc.Tests.TrackerUI
         {
             MainForm main = Form;
             var home = (Home)Get(main, "homePageControlValue");
-            Assert.AreEqual(2, Find<LinkLabel>(home).Count(l => l.Text == TrackerFilePath), "last opened and recently generated");
+            Func<string, int> links = list => Find<LinkLabel>((Control)Get(home, list)).Count(l => l.Text == TrackerFilePath);
+            // MainForm's background scan (every 5 s) empties the generated list before it fills it again (two scans at once list a file twice), then refills Home: wait for a whole one.
+            for (int i = 0; i < 600 && links("recentlyGeneratedFiles") != 1; i++) { Thread.Sleep(100); Application.DoEvents(); }
+            Assert.AreEqual(1, links("recentlyGeneratedFiles"), "recently generated");
+            Assert.AreEqual(1, links("lastOpenedFiles"), "last opened");
             Assert.AreEqual(Path.GetFileName(TrackerFilePath) + " — Calculation Tracker", main.Text);
 
             var properties = (Properties)Get(main, "selectedPage");
