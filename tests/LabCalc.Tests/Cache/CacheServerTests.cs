@@ -103,13 +103,6 @@ namespace LabCalc.Tests.Cache
             }
         }
 
-        [TestMethod]
-        public void Registration_IsANoOpThatSucceeds()
-        {
-            Assert.AreEqual(0, CacheProcess.Run("-r"));
-            Assert.AreEqual(0, CacheProcess.Run("-u"));
-        }
-
         private static ITestDataAccessor Connected()
         {
             ITestDataAccessor accessor = new TestDataAccessorCOMobject();

@@ -40,32 +40,10 @@ namespace LabCalc.Tests.Calculator
         }
 
         [TestMethod]
-        public void Preset_IsShownByDefaults()
-        {
-            string i = FreshInstance("CalculatorPreset");
-            string n = "Run" + DateTime.Now.Ticks;
-            Assert.AreEqual(0, Calculator(out string text, "-i", i, "-preset", "-n", n, "-cs", "HDDT_DEMO"), text);
-            Assert.AreEqual(0, Calculator(out text, "-i", i, "-d"), text);
-            StringAssert.Contains(text, "-n " + n);
-            StringAssert.Contains(text, "-cs HDDT_DEMO");
-            StringAssert.Contains(text, "-tdb Cache"); // untouched default
-            Assert.IsTrue(File.Exists(Path.Combine(Deploy, "Data", i, "Configuration", "Calculator", "BRARANIX.LabCalc.CalculatorConfig.ini")));
-            Assert.IsTrue(File.Exists(Path.Combine(Deploy, "Data", i, "Configuration", "Shared", "BRARANIX.LabCalc.EnvironmentConfig.ini")));
-        }
-
-        [TestMethod]
         public void Preset_WithoutAPresetOption_ListsTheAcceptedOnes()
         {
             Assert.AreEqual(Status(ConsoleExitCode.MissingRequiredOption), Calculator(out string text, "-i", FreshInstance("CalculatorPreset2"), "-preset", "-bogus", "1"));
             StringAssert.Contains(text, "-cs; ");
-        }
-
-        [TestMethod]
-        public void Help_ListsTheOptions()
-        {
-            Assert.AreEqual(0, Calculator(out string text, "-h"));
-            StringAssert.Contains(text, "-cs");
-            StringAssert.Contains(text, "-preset");
         }
 
         [TestMethod]

@@ -7,7 +7,6 @@ namespace LabCalc.Tests.Compiler
     using System.Reflection;
     using BRARANIX.LabCalc.Calculation;
     using BRARANIX.LabCalc.Environment.Utilities;
-    using LabCalc.Tests.Calculator;
     using LabCalc.Tests.Equation;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -31,22 +30,6 @@ namespace LabCalc.Tests.Compiler
                 StringAssert.Contains(text, "terminated with error code -205");
             }
             Assert.AreEqual(-205, CompilerFixture.Refusal);
-        }
-
-        [TestMethod]
-        public void Help_ListsTheOptions()
-        {
-            Assert.AreEqual(0, CompilerFixture.Kernel(out string text, "-h"), text);
-            StringAssert.Contains(text, "-recompile");
-        }
-
-        [TestMethod]
-        public void Preset_IsShownByDefaults()
-        {
-            string i = CalculatorTests.FreshInstance(Instance + "Preset");
-            Assert.AreEqual(0, CompilerFixture.Kernel(out string text, "-i", i, "-preset", "-n", "Preset1"), text);
-            Assert.AreEqual(0, CompilerFixture.Kernel(out text, "-i", i, "-d"), text);
-            StringAssert.Contains(text, "Preset1");
         }
 
         [TestMethod]

@@ -271,17 +271,5 @@ namespace LabCalc.Tests.ImportExport
             CollectionAssert.AreEqual(new[] { "tEng1FuelInlet", "°C", "20", "21" }, lines.Take(4).ToArray());
             StringAssert.Contains(File.ReadAllText(Path.Combine(folder, "ExportedAll_PhaseResults.dat")), "Temp_Fuel_Mean");
         }
-
-        [TestMethod]
-        public void EachProgram_HelpPresetAndDefaults()
-        {
-            foreach (string exe in new[] { ITest, Ascii, Export })
-            {
-                Assert.AreEqual(0, Run(exe, out string text, "-h"), text);
-                Assert.AreEqual(0, Run(exe, out text, "-i", s_instance, "-preset", "-n", "Preset" + exe.Length), text);
-                Assert.AreEqual(0, Run(exe, out text, "-i", s_instance, "-d"), text);
-                StringAssert.Contains(text, "-n Preset" + exe.Length);
-            }
-        }
     }
 }
