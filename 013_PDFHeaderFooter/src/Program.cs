@@ -56,8 +56,7 @@ namespace PDFHeaderFooter
                 return FullPath;
 
             string s = FullPath.Substring(RelativeTo.Length + 1);
-            // Extra leading separators are stripped, for example when the folder argument itself
-            // ends with a separator.
+            // Extra leading separators are stripped.
             while (s.Length > 0 && Path.DirectorySeparatorChar == s[0])
             {
                 s = s.Substring(1);
@@ -73,7 +72,8 @@ namespace PDFHeaderFooter
             {
                 using (var processor = new PdfDocumentProcessor())
                 {
-                    string strRelativePath = GetRelativePath(strSourcePdfFolderPath, pdfFile);
+                    // The folder as the file paths begin: full, without a trailing separator.
+                    string strRelativePath = GetRelativePath(Path.GetFullPath(strSourcePdfFolderPath).TrimEnd(Path.DirectorySeparatorChar), pdfFile);
                     // Forward slashes keep the printed ID the same form no matter how the path was
                     // split on disk.
                     strRelativePath = strRelativePath.Replace('\\', '/');

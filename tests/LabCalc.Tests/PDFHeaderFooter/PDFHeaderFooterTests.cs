@@ -69,6 +69,20 @@ namespace LabCalc.Tests.PDFHeaderFooter
         }
 
         [TestMethod]
+        public void Main_RelativeFolderWithTrailingSeparator_StampsThePathInTheFolder()
+        {
+            string dir = Guid.NewGuid().ToString(); // under the working directory
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            try
+            {
+                MakePdf(Path.Combine(dir, "sub", "b.pdf"), 1);
+                Assert.AreEqual(0, Run(dir + Path.DirectorySeparatorChar, "jdoe", "20240131154512", "P-42"));
+                StringAssert.StartsWith(PageText(Path.Combine(dir, "sub", "b.pdf"), 0), "ID: sub/b.pdf\n");
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [TestMethod]
         public void Main_FewerThanFourArguments_ReturnsMinusOne()
         {
             Assert.AreEqual(-1, Run("folder", "jdoe", "20240131154512"));
