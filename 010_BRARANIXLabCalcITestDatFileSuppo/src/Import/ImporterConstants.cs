@@ -87,6 +87,7 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
         /// </summary>
         public static IDictionary<string, string> ConfiguredParams = new Dictionary<string, string>()
         {
+            { GeneralSection + @"\" + VectorSectionKey, ImporterConstants.VectorsDefaultSection },
             { GeneralSection + @"\" + AttributeSectionKey, ImporterConstants.PropertiesDefaultSection },
         };
     }

@@ -61,6 +61,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities
                 // Core must be initialized before any logging, so the logger calls in both catch
                 // blocks assume this line has already run.
                 Core.Initialize(applicationSettings);
+                ConfigureParams(applicationSettings);
 
                 Core.Instance.Logger.WriteLogMessage(
                     LogMessageType.Info,

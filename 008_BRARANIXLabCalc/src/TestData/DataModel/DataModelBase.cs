@@ -282,7 +282,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     for (int i = 0; i < andIndex.Length; i++)
                     {
                         propertyName = propertyValues[andIndex[i]].Name;
-                        stringBuilder.AppendFormat("; " + propertyName + " : " + andErrorMessages[i]);
+                        stringBuilder.Append("; " + propertyName + " : " + andErrorMessages[i]);
                     }
                     string method = "ITestDataAccessor.SetProperties";
                     string message = string.Format(Strings.MethodReturnError_, method, stringBuilder.ToString());
@@ -414,7 +414,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     {
                         // Here an index from andIndex is also used to read andErrorMessages,
                         // unlike SetProperties, which reads messages by loop position.
-                        stringBuilder.AppendFormat("; " + pUri[num] + " : " + andErrorMessages[num]);
+                        stringBuilder.Append("; " + pUri[num] + " : " + andErrorMessages[num]);
                     }
                     string message = string.Format(Strings.MethodReturnError_, method, stringBuilder.ToString());
                     Core.Instance.Logger.WriteLogMessage(LogMessageType.Error, LogLevel.StandardLocalAndCalculationTracker, message);
@@ -477,7 +477,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                 StringBuilder stringBuilder = new StringBuilder();
                 foreach (int num in andIndex)
                 {
-                    stringBuilder.AppendFormat("; " + childrenNames[num] + " : " + andErrorMessages[num]);
+                    stringBuilder.Append("; " + childrenNames[num] + " : " + andErrorMessages[num]);
                 }
                 string message = string.Format(Strings.MethodReturnError_, method, stringBuilder.ToString());
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.Error, LogLevel.StandardLocalAndCalculationTracker, message);
@@ -712,7 +712,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                         foreach (int i in andIndex)
                         {
                             string selfUri = pUri[i];
-                            stringBuilder.AppendFormat("; " + selfUri + " : " + andErrorMessages[i]);
+                            stringBuilder.Append("; " + selfUri + " : " + andErrorMessages[i]);
                         }
                         string method = "ITestDataAccessor.SetFathers";
                         string message = string.Format(Strings.MethodReturnError_, method, stringBuilder.ToString());
