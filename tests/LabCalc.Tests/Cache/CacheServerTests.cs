@@ -8,6 +8,7 @@ namespace LabCalc.Tests.Cache
     using System.Net.Sockets;
     using System.Threading;
     using BRARANIX.LabCalc.Environment;
+    using BRARANIX.LabCalc.Environment.Localizaton;
     using BRARANIX.LabCalc.Environment.Settings;
     using BRARANIX.LabCalc.Environment.Utilities;
     using BRARANIX.LabCalc.TestData.Cache;
@@ -48,6 +49,7 @@ namespace LabCalc.Tests.Cache
         public static void Cleanup()
         {
             Directory.Delete(Path.Combine(s_deploy, "Data", s_instance), true);
+            if (Directory.Exists(Path.Combine(s_deploy, "Data", s_instance + "NoUdb"))) Directory.Delete(Path.Combine(s_deploy, "Data", s_instance + "NoUdb"), true);
             Directory.Delete(s_temp, true);
             Core.Instance = null;
         }
@@ -108,6 +110,26 @@ namespace LabCalc.Tests.Cache
         {
             Assert.AreEqual(0, CacheProcess.Run("-r"));
             Assert.AreEqual(0, CacheProcess.Run("-u"));
+        }
+
+        [TestMethod]
+        public void CacheErrorHoldingAFormatItem_IsReturnedAsItIs()
+        {
+            // An instance of its own with only the Cache's port in its settings: the Cache checks its units with the ITest
+            // unit provider, given no -udb.
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(s_deploy, "Data", s_instance + "NoUdb", "Configuration", "Shared")).FullName,
+                "BRARANIX.LabCalc.EnvironmentConfig.ini"), "[Cache]\nPort=" + s_port + "\n");
+            using (CacheProcess.Start("-p 0"))
+            {
+                ITestDataAccessor accessor = new TestDataAccessorCOMobject();
+                Assert.AreEqual(string.Empty, accessor.Connect("-i " + s_instance + "NoUdb -ssid \"t\""));
+                var test = new Test("NoUdb");
+                test.Sections.Add(new Section("S"));
+                Assert.AreEqual(string.Empty, test.Attach("", accessor));
+                string error = new Channel("m", "kg", DataType.Double, "mass").Attach(test.Sections[0].Uri, accessor);
+                StringAssert.Contains(error, Strings.UdbParameterWasNotSpecified); // the text holds "{0}"
+                accessor.Disconnect();
+            }
         }
 
         private static ITestDataAccessor Connected()

@@ -62,8 +62,9 @@ namespace LabCalc.Tests.Executor
 
         static string Data => Path.Combine(Binary, "..", "Data", Instance);
         static string Dat => Path.Combine(Data, "Run.dat");
+        static string Udb => Path.Combine(Binary, "..", "Data", "Demo", "units.dat"); // the shipped unit database
         static readonly Lazy<string> Imported = new Lazy<string>(() =>
-            Executor(out string text, "-i", Instance, "-tid", "ImportOnly", "-s", Dat, "-n", "Stored", "-p", "1", "-udb", "none", "-mi", Dat + ".map", "-t", Directory.CreateDirectory(Path.Combine(Data, "Imported")).FullName) + text);
+            Executor(out string text, "-i", Instance, "-tid", "ImportOnly", "-s", Dat, "-n", "Stored", "-p", "1", "-udb", Udb, "-mi", Dat + ".map", "-t", Directory.CreateDirectory(Path.Combine(Data, "Imported")).FullName) + text);
 
         /// <summary>
         /// The instance: the calc set HDDT_DEMO as built for Demo, a .dat with 12061 rows of the channel FuelIn,
@@ -79,8 +80,7 @@ namespace LabCalc.Tests.Executor
             string binary = Directory.CreateDirectory(Path.Combine(Data, "CalculationSets", "HDDT_DEMO", "Binary")).FullName;
             File.Copy(Path.Combine(Binary, "..", "Data", "Demo", "CalculationSets", "HDDT_DEMO", "Binary", "HDDT_DEMO.dll"), Path.Combine(binary, "HDDT_DEMO.dll"));
             File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(Data, "Configuration", "Shared")).FullName, "BRARANIX.LabCalc.EnvironmentConfig.ini"),
-                "[UnitProvider]\nAssembly=BRARANIX.LabCalc.TestData.Transformation.UnitProviderDummy.dll\n" +
-                "Type=BRARANIX.LabCalc.TestData.Transformation.UnitProviderDummy.UnitProvider\n[Cache]\nPort=" + FreePort() +
+                "[Cache]\nPort=" + FreePort() +
                 "\n[CalculationTracker]\nPort=" + FreePort() + "\nConnectionToServerTimeOut=1\n");
             File.WriteAllText(Dat, "1\t\t\t\tPARAMS\tFuelIn\r\n1\t\t\t\tUNITS\tC\r\n" +
                 string.Concat(Enumerable.Range(0, 12061).Select(i => "1\t" + (1600000000 + i) + "\tLog\tT\tDATA\t" + (20 + i % 11) + "\r\n")));
@@ -108,7 +108,7 @@ namespace LabCalc.Tests.Executor
         [TestMethod]
         public void CalcTest_ImportsCalculatesAndExports()
         {
-            int rc = Executor(out string text, "-i", Instance, "-tid", "CalcTest", "-s", Dat, "-n", "Calc1", "-cs", "HDDT_DEMO", "-udb", "none", "-mi", Dat + ".map");
+            int rc = Executor(out string text, "-i", Instance, "-tid", "CalcTest", "-s", Dat, "-n", "Calc1", "-cs", "HDDT_DEMO", "-udb", Udb, "-mi", Dat + ".map");
             Assert.AreEqual(0, rc, text);
             StringAssert.Contains(text, "Sequence 'CalcTest' finished successfully");
             AssertExported(Export("Calc1"), "Calc1");
@@ -127,7 +127,7 @@ namespace LabCalc.Tests.Executor
         public void ReCalc_CalculatesAndExportsTheStoredTest()
         {
             StringAssert.StartsWith(Imported.Value, "0", Imported.Value);
-            Assert.AreEqual(0, Executor(out string text, "-i", Instance, "-tid", "ReCalc", "-n", "Stored", "-p", "1", "-cs", "HDDT_DEMO", "-udb", "none"), text);
+            Assert.AreEqual(0, Executor(out string text, "-i", Instance, "-tid", "ReCalc", "-n", "Stored", "-p", "1", "-cs", "HDDT_DEMO", "-udb", Udb), text);
             AssertExported(Export("Stored"), "Stored");
         }
 
@@ -135,9 +135,9 @@ namespace LabCalc.Tests.Executor
         public void ExportOnly_WritesTheStoredTestToTheTarget()
         {
             StringAssert.StartsWith(Imported.Value, "0", Imported.Value);
-            Assert.AreEqual(0, Executor(out string text, "-i", Instance, "-tid", "ReCalc", "-n", "Stored", "-p", "1", "-cs", "HDDT_DEMO", "-udb", "none"), text);
+            Assert.AreEqual(0, Executor(out string text, "-i", Instance, "-tid", "ReCalc", "-n", "Stored", "-p", "1", "-cs", "HDDT_DEMO", "-udb", Udb), text);
             string target = Path.Combine(Data, "Exported");
-            Assert.AreEqual(0, Executor(out text, "-i", Instance, "-tid", "ExportOnly", "-n", "Stored", "-p", "1", "-cs", "HDDT_DEMO", "-udb", "none", "-t", target), text);
+            Assert.AreEqual(0, Executor(out text, "-i", Instance, "-tid", "ExportOnly", "-n", "Stored", "-p", "1", "-cs", "HDDT_DEMO", "-udb", Udb, "-t", target), text);
             AssertExported(target, "Stored");
         }
 

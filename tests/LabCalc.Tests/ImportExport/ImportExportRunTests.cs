@@ -147,6 +147,21 @@ namespace LabCalc.Tests.ImportExport
         }
 
         [TestMethod]
+        public void ITestImport_FirstRun_TakesTheDefaultSections()
+        {
+            string ini = Path.Combine(Deploy, "Data", s_instance, "Configuration", "Importer", "iTest", "BRARANIX.LabCalc.ImporterITestConfig.ini");
+            string kept = File.ReadAllText(ini);
+            File.Delete(ini); // as before the importer's first run
+            try
+            {
+                Assert.AreEqual(0, Import(ITest, out string text, DatFileSupportTests.Dat(Folder("defaults"), "d.dat", 100, "4.5"), "Defaults"), text);
+            }
+            finally { File.WriteAllText(ini, kept); }
+            CollectionAssert.AreEqual(new[] { 4.5 }, Values<double>(Read("Defaults", "OnlineResults", "Temp"), DataType.Double));
+            CollectionAssert.AreEqual(new[] { "R1" }, Values<string>(Read("Defaults", "Attributes", "Rig"), DataType.String));
+        }
+
+        [TestMethod]
         public void ITestImport_MapFile_GivesSectionNameAndUnit()
         {
             string dat = DatFileSupportTests.Dat(Folder("mapped"), "m.dat", 100, "1.5");
