@@ -1,8 +1,8 @@
 #!/bin/bash
 # Starts a deployed LabCalc program under Mono: ./run.sh <Program> [args...]
 # Program is a key of the table below; windows run under xvfb-run when no DISPLAY is set.
-cd "$(dirname "$0")"
-. ./env.sh
+# It stays in the folder where it was typed, so relative file arguments are found there.
+. "$(dirname "$0")/env.sh"
 prog="$1"; shift
 case "$prog" in
   Calculator)   exe=Calculator/BRARANIX.LabCalc.Calculator.exe ;;
@@ -25,6 +25,6 @@ case "$prog" in
   *) echo "usage: ./run.sh <Program> [args...]; see README.md for the programs"; exit 2 ;;
 esac
 if [ -n "$gui" ] && [ -z "$DISPLAY" ]; then
-  exec xvfb-run -a mono "deploy/Binary/$exe" "$@"
+  exec xvfb-run -a mono "$LABCALC_ROOT/deploy/Binary/$exe" "$@"
 fi
-exec mono "deploy/Binary/$exe" "$@"
+exec mono "$LABCALC_ROOT/deploy/Binary/$exe" "$@"
