@@ -28,8 +28,8 @@ namespace LabCalc.Tests.Executor
         {
             var psi = new ProcessStartInfo("setsid", "mono \"" + exe + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            // The Cache's one-at-a-time lock lives in the temp folder: one of its own keeps other Caches out.
-            psi.EnvironmentVariables["TMPDIR"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Instance)).FullName;
+            // The Cache's one-at-a-time lock lives in the temp folder: one of its own keeps other Caches on this machine out.
+            psi.EnvironmentVariables["TMPDIR"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Instance + Process.GetCurrentProcess().Id)).FullName;
             var text = new System.Text.StringBuilder();
             using (Process p = Process.Start(psi))
             {

@@ -23,12 +23,19 @@ namespace LabCalc.Tests.LaunchPad
         [ClassInitialize]
         public static void Init(TestContext context) => LaunchPadFixture.Init();
 
-        /// <summary>A run leaves its Cache serving the instance: it ends with the test.</summary>
+        /// <summary>A run leaves the Cache that it started, a child of this process, serving the instance: it ends with the test.</summary>
         [TestCleanup]
         public void EndCaches()
         {
-            foreach (var cache in System.Diagnostics.Process.GetProcesses().Where(p => CommandLine(p.Id).Contains("BRARANIX.LabCalc.Cache.exe\0-i\0" + Instance + "\0")))
+            string self = System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+            foreach (var cache in System.Diagnostics.Process.GetProcesses().Where(p => Stat(p.Id).Split(')').Last().Split(' ')[2] == self && CommandLine(p.Id).Contains("BRARANIX.LabCalc.Cache.exe")))
                 cache.Kill();
+        }
+
+        static string Stat(int pid)
+        {
+            try { return File.ReadAllText("/proc/" + pid + "/stat"); }
+            catch (Exception) { return ") ? 0"; }
         }
 
         static string CommandLine(int pid)
