@@ -39,7 +39,7 @@ namespace LabCalc.Tests.Executor
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
                 bool done = p.WaitForExit(120000);
-                foreach (string pid in Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(n => n.All(char.IsDigit) && Group(n) == p.Id))
+                foreach (string pid in Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(n => n.All(char.IsDigit) && Stat(n, 3) == p.Id))
                 {
                     try { Process.GetProcessById(int.Parse(pid)).Kill(); }
                     catch (Exception) { } // ended meanwhile
@@ -51,10 +51,10 @@ namespace LabCalc.Tests.Executor
             }
         }
 
-        /// <summary>The process group of a process: the fifth field of /proc/[pid]/stat, after the name in parentheses.</summary>
-        static int Group(string pid)
+        /// <summary>A number of /proc/[pid]/stat, counted after the name in parentheses (2: the parent, 3: the process group); 0 once the process has ended.</summary>
+        internal static int Stat(string pid, int field)
         {
-            try { return int.Parse(File.ReadAllText("/proc/" + pid + "/stat").Split(')').Last().Split(' ')[3]); }
+            try { return int.Parse(File.ReadAllText("/proc/" + pid + "/stat").Split(')').Last().Split(' ')[field]); }
             catch (Exception) { return 0; }
         }
 

@@ -27,15 +27,9 @@ namespace LabCalc.Tests.LaunchPad
         [TestCleanup]
         public void EndCaches()
         {
-            string self = System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
-            foreach (var cache in System.Diagnostics.Process.GetProcesses().Where(p => Stat(p.Id).Split(')').Last().Split(' ')[2] == self && CommandLine(p.Id).Contains("BRARANIX.LabCalc.Cache.exe")))
+            int self = System.Diagnostics.Process.GetCurrentProcess().Id;
+            foreach (var cache in System.Diagnostics.Process.GetProcesses().Where(p => LabCalc.Tests.Executor.ExecutorTests.Stat(p.Id.ToString(), 2) == self && CommandLine(p.Id).Contains("BRARANIX.LabCalc.Cache.exe")))
                 cache.Kill();
-        }
-
-        static string Stat(int pid)
-        {
-            try { return File.ReadAllText("/proc/" + pid + "/stat"); }
-            catch (Exception) { return ") ? 0"; }
         }
 
         static string CommandLine(int pid)

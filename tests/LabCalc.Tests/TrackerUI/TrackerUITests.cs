@@ -7,7 +7,6 @@ namespace LabCalc.Tests.TrackerUI
     using System.IO;
     using System.Linq;
     using System.Reflection;
-    using System.Threading;
     using System.Windows.Forms;
     using TrackerUI::BRARANIX.LabCalc.Calculation.Tracker.UI;
     using BRARANIX.LabCalc.Environment;
@@ -81,7 +80,7 @@ namespace LabCalc.Tests.TrackerUI
             var home = (Home)Get(main, "homePageControlValue");
             Func<string, int> links = list => Find<LinkLabel>((Control)Get(home, list)).Count(l => l.Text == TrackerFilePath);
             // MainForm's background scan (every 5 s) empties the generated list before it fills it again (two scans at once list a file twice), then refills Home: wait for a whole one.
-            for (int i = 0; i < 600 && links("recentlyGeneratedFiles") != 1; i++) { Thread.Sleep(100); Application.DoEvents(); }
+            LabCalc.Tests.LaunchPad.LaunchPadFixture.Pump(() => links("recentlyGeneratedFiles") == 1, 60);
             Assert.AreEqual(1, links("recentlyGeneratedFiles"), "recently generated");
             Assert.AreEqual(1, links("lastOpenedFiles"), "last opened");
             Assert.AreEqual(Path.GetFileName(TrackerFilePath) + " — Calculation Tracker", main.Text);
