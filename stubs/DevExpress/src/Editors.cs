@@ -339,7 +339,7 @@ namespace DevExpress.XtraEditors
         internal override void ApplyProperties()
         {
             base.ApplyProperties();
-            Combo.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard && !IsReadOnly ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+            Combo.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList; // read-only is Enabled below: a list-only box would hide a value that is not in the list
             Combo.Enabled = !IsReadOnly;
             Combo.MaxDropDownItems = Math.Max(1, Properties.DropDownRows);
         }

@@ -118,12 +118,14 @@ namespace DevExpress.XtraLayout
         internal override void Arrange(LayoutControl control, Rectangle bounds)
         {
             var inner = new Rectangle(bounds.X + Padding.Left, bounds.Y + Padding.Top, bounds.Width - Padding.Left - Padding.Right, bounds.Height - Padding.Top - Padding.Bottom);
+            bool top = false;
             if (TextVisible && !string.IsNullOrEmpty(Text))
             {
                 if (caption == null) control.Controls.Add(caption = new Label { Text = Text, AutoEllipsis = true, TextAlign = ContentAlignment.MiddleLeft });
-                bool top = TextLocation == Locations.Top;
+                top = TextLocation == Locations.Top;
                 var size = TextSize.Width > 0 ? TextSize : TextRenderer.MeasureText(Text, caption.Font);
-                var captionBounds = top ? new Rectangle(inner.X, inner.Y, inner.Width, size.Height) : new Rectangle(inner.X, inner.Y, size.Width, Math.Min(inner.Height, Control?.Height ?? inner.Height));
+                // A caption above its field is at least one line of its font high: a Label draws no line that does not fit.
+                var captionBounds = top ? new Rectangle(inner.X, inner.Y, inner.Width, Math.Max(size.Height, TextRenderer.MeasureText(Text, caption.Font).Height)) : new Rectangle(inner.X, inner.Y, size.Width, Math.Min(inner.Height, Control?.Height ?? inner.Height));
                 base.Arrange(control, captionBounds);
                 inner = top ? new Rectangle(inner.X, captionBounds.Bottom + 2, inner.Width, inner.Height - captionBounds.Height - 2)
                             : new Rectangle(captionBounds.Right + TextToControlDistance, inner.Y, inner.Width - captionBounds.Width - TextToControlDistance, inner.Height);
@@ -132,7 +134,7 @@ namespace DevExpress.XtraLayout
             if (Control == null) return;
             if (Control.Parent != control) control.Controls.Add(Control);
             int height = Control is BaseEdit edit && edit.FixedHeight > 0 ? edit.FixedHeight : inner.Height;
-            if (height > inner.Height) inner.Y = bounds.Y + (bounds.Height - height) / 2; // a one-line editor keeps its height, centred on a smaller item
+            if (height > inner.Height && !top) inner.Y = bounds.Y + (bounds.Height - height) / 2; // a one-line editor keeps its height: centred on a smaller item, or right below a caption above it
             Control.Bounds = new Rectangle(inner.X, inner.Y, Math.Max(inner.Width, 0), Math.Max(height, 0));
             Control.Visible = Shown;
         }
