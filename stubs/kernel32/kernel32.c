@@ -15,6 +15,8 @@
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
+#include <fcntl.h>
+#include <libgen.h>
 #include <pthread.h>
 #include <signal.h>
 #include <stdint.h>
@@ -22,6 +24,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <sys/file.h>
 #include <sys/stat.h>
 #include <sys/types.h>
 #include <unistd.h>
@@ -49,10 +52,8 @@ static int same_name(const char *b, const char *e, const char *name)
 
 /* Writes key=value into [section] of file, deletes the key when value is NULL, deletes the
  * section when key is NULL; creates the file and the section as needed. TRUE on success. */
-EXPORT BOOL WritePrivateProfileStringA(const char *section, const char *key, const char *value, const char *file)
+static BOOL write_profile_string(const char *section, const char *key, const char *value, const char *file)
 {
-    if (section == NULL || file == NULL) { errno = EINVAL; return 0; }
-
     char *text = NULL;
     size_t len = 0;
     FILE *f = fopen(file, "rb");
@@ -128,14 +129,32 @@ EXPORT BOOL WritePrivateProfileStringA(const char *section, const char *key, con
         ins_len = strlen(ins);
     }
 
-    f = fopen(file, "wb");
-    if (f == NULL) { free(ins); free(text); return 0; }
+    char *tmp = malloc(strlen(file) + 32);
+    f = tmp != NULL ? (sprintf(tmp, "%s.%d.tmp", file, (int)getpid()), fopen(tmp, "wb")) : NULL;
+    if (f == NULL) { free(tmp); free(ins); free(text); return 0; }
     size_t head = (size_t)(cut_b - text), tail = (size_t)(text + len - cut_e);
     int ok = fwrite(text, 1, head, f) == head && fwrite(ins, 1, ins_len, f) == ins_len
         && fwrite(cut_e, 1, tail, f) == tail;
     ok = (fclose(f) == 0) && ok;
+    ok = ok ? rename(tmp, file) == 0 : (unlink(tmp), 0);
+    free(tmp);
     free(ins);
     free(text);
+    return ok;
+}
+
+/* As on Windows, another process never reads a half-written file nor loses a write to a
+ * concurrent one: writers take turns on a lock of the file's folder, and the new text
+ * replaces the file in one rename. */
+EXPORT BOOL WritePrivateProfileStringA(const char *section, const char *key, const char *value, const char *file)
+{
+    if (section == NULL || file == NULL) { errno = EINVAL; return 0; }
+    char *dir = strdup(file);
+    int lock = dir != NULL ? open(dirname(dir), O_RDONLY) : -1;
+    free(dir);
+    if (lock >= 0) flock(lock, LOCK_EX);
+    BOOL ok = write_profile_string(section, key, value, file);
+    if (lock >= 0) close(lock);
     return ok;
 }
 
