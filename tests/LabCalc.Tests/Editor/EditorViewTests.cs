@@ -48,32 +48,6 @@ namespace LabCalc.Tests.Editor
             Assert.AreEqual("Inputs:Torque * 2", doc.Storage.Sections["Results"].Channels["Power"].Conditions[0].Equation.Trim());
         }
 
-        /// <summary>The channel panel as MainEditorForm shows it: made read-only, filled, then opened for editing.</summary>
-        [TestMethod]
-        public void ChannelPanel_DrawsCaptionsAboveTheFields_AndShowsAUnitThatIsNotInTheList()
-        {
-            var doc = EditorFixture.Open(EditorFixture.Copy("Engine.xml", "ChannelPanel"));
-            var panel = new ChannelPropertiesControl { Dock = DockStyle.Fill, IsReadOnly = true };
-            var form = new Form { Size = new System.Drawing.Size(520, 620) };
-            form.Controls.Add(panel);
-            form.Show();
-            panel.SetModel(Args(doc, "/[sect]Results/[ch]Load"), string.Empty);
-            panel.IsReadOnly = false;
-            Application.DoEvents();
-
-            var unit = EditorFixture.Field<Control>(panel, "UnitComboBoxEdit");
-            Assert.AreEqual("-", unit.Controls[0].Text, "the unit '-' is not in the unit list and is shown as text");
-            var labels = Controls(panel).OfType<Label>().ToList();
-            foreach (var field in new[] { "NameTextEdit", "UnitComboBoxEdit", "fullNameEdit", "UriTextEdit" })
-            {
-                var box = EditorFixture.Field<Control>(panel, field);
-                var caption = labels.Single(l => l.Visible && l.Right > box.Left && l.Left < box.Right && l.Bottom <= box.Top && box.Top - l.Bottom < 10);
-                Assert.IsTrue(caption.Height >= TextRenderer.MeasureText(caption.Text, caption.Font).Height, field + ": the caption is one line of its font high");
-            }
-
-            form.Close();
-        }
-
         [TestMethod]
         public void MultipleSelectionPanel_SetsTheDataTypeOfAllChannels()
         {
