@@ -1395,7 +1395,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
     }
     private void ShowSectionPropertiesView(EntityNodeEventArgs e)
     {
-      // This view gets no SetModel call here, unlike the other views.
+      sectionPropertiesView.SetModel(e);
       var section = e.Node.Tag as EquationSection;
       sectionPropertiesView.IsReadOnly = section?.EquationStorage.IsCalcSet == true || this.ActiveDocument?.IsReadOnlyMode == true;
       if (currentPropertiesControl != sectionPropertiesView)

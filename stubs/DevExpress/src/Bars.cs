@@ -385,6 +385,13 @@ namespace DevExpress.XtraBars.Docking
     public class ControlContainer : Panel
     {
         public ControlContainer() { Dock = DockStyle.Fill; }
+
+        /// <summary>A child whose window was made before it had a parent (CreateGraphics in its constructor) stays under Mono's parking window; added again, its window joins the container's.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            foreach (var c in Controls.Cast<Control>().Where(c => c.IsHandleCreated).ToList()) { int i = Controls.GetChildIndex(c); Controls.Remove(c); Controls.Add(c); Controls.SetChildIndex(c, i); }
+        }
     }
 
     public class DockManager : Component, ISupportInitialize

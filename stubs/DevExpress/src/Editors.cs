@@ -354,7 +354,7 @@ namespace DevExpress.XtraEditors
         CheckBox Box => (CheckBox)Inner;
         public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
         public bool Checked { get => Box.Checked; set => Box.Checked = value; }
-        public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
+        public override string Text { get => Properties.Caption ?? string.Empty; set => Properties.Caption = value; }
         public event EventHandler CheckedChanged;
         private protected override void ShowValue(object value) => Box.Checked = value is bool b && b;
         internal override void ApplyProperties() { base.ApplyProperties(); Box.Text = Properties.Caption; Box.Enabled = !IsReadOnly; }

@@ -111,7 +111,9 @@ namespace DevExpress.XtraLayout
     /// <summary>An item holding one control, with its caption to the left of (or above) it.</summary>
     public class LayoutControlItem : BaseLayoutItem
     {
-        public Control Control { get; set; }
+        Control item;
+        /// <summary>Setting the control lays the item out again, as Visibility does.</summary>
+        public Control Control { get => item; set { item = value; Owner?.PerformLayout(); } }
         public ContentAlignment ControlAlignment { get; set; }
         public bool TrimClientAreaToControl { get; set; }
 

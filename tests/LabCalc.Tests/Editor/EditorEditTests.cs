@@ -4,8 +4,11 @@ namespace LabCalc.Tests.Editor
     using System.Linq;
     using System.Windows.Forms;
     using BRARANIX.LabCalc.Environment.Settings;
+    using BRARANIX.LabCalc.Environment.Utilities;
     using BRARANIX.LabCalc.Equation.Library.DataModel;
+    using BRARANIX.LabCalc.Equation.Library.Storage;
     using BRARANIX.LabCalc.Equation.Library.UI;
+    using BRARANIX.LabCalc.TestData.DataModel;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
 
     /// <summary>024 Edit menu: new section, channel and conditions, rename, delete, copy and paste, find, tags.</summary>
@@ -36,6 +39,21 @@ namespace LabCalc.Tests.Editor
             EditorFixture.Focus(doc, "/[sect]Results/[ch]Load");
             EditorFixture.Answer(DialogResult.OK, doc.TreeList_DeleteNodes);
             Assert.IsFalse(doc.Storage.Sections["Results"].Channels.Any(c => c.Name == "Load"));
+        }
+
+        [TestMethod]
+        public void RenamedSection_KeepsItsNodeAndChannels()
+        {
+            var doc = EditorFixture.Open(EditorFixture.Copy("Engine.xml", "SectionRename"));
+            var node = EditorFixture.Node(doc, "/[sect]Results");
+            var section = (EquationStorageEntity)node.Tag;
+            var name = new[] { new EquationPropertyValue("Name", false, DataType.String, "Outputs") };
+            ELReusableOperations.UpdateProperties(new Dictionary<EquationStorageEntity, EquationPropertyValue[]> { { section, name } }, out var failed);
+            Assert.AreEqual(0, failed.Count);
+            // The node's cell drawing updates it from its entity, and drops it when the entity is deleted.
+            node.UpdateNodeTagAndImage(section);
+            Assert.AreSame(node, EditorFixture.Node(doc, "/[sect]Outputs"));
+            CollectionAssert.AreEqual(new[] { "Power", "Load" }, node.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Select(n => ((EquationStorageEntity)n.Tag).Name).ToArray());
         }
 
         [TestMethod]

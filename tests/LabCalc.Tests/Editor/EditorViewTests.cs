@@ -4,8 +4,10 @@ namespace LabCalc.Tests.Editor
     using System.Linq;
     using System.Windows.Forms;
     using BRARANIX.LabCalc.Equation.Library.DataModel;
+    using BRARANIX.LabCalc.Equation.Library.Storage;
     using BRARANIX.LabCalc.Equation.Library.UI;
     using BRARANIX.LabCalc.TestData.DataModel;
+    using LabCalc.Tests.Equation;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
 
     /// <summary>024 View panels: properties (storage, section, channel, condition, several nodes), dependencies, output, completion.</summary>
@@ -46,6 +48,20 @@ namespace LabCalc.Tests.Editor
             conditionPanel.SetModel(Args(doc, "/[sect]Results/[ch]Power/[cond]DEFAULT"));
             Edit(conditionPanel, "EquationMemoEdit", "Inputs:Torque * 2");
             Assert.AreEqual("Inputs:Torque * 2", doc.Storage.Sections["Results"].Channels["Power"].Conditions[0].Equation.Trim());
+        }
+
+        [TestMethod]
+        public void MainEditor_SelectingASection_FillsTheSectionPanel()
+        {
+            EditorFixture.Init();
+            var main = new MainEditorForm();
+            var storage = EquationStorage.GetEquationStorage(EquationFixture.Open(EditorFixture.Copy("Engine.xml", "SectionPanel")), EquationFixture.Core);
+            var doc = (DocumentForm)EditorFixture.Call(main, "CreateDocument", storage);
+            EditorFixture.Focus(doc, "/[sect]Results");
+            var panel = EditorFixture.Field<SectionPropertiesControl>(main, "sectionPropertiesView");
+            Assert.AreEqual("Results", EditorFixture.Field<Control>(panel, "NameTextEdit").Text);
+            Assert.AreEqual("Derived values", EditorFixture.Field<Control>(panel, "DescriptionMemoEdit").Text);
+            main.Close();
         }
 
         [TestMethod]

@@ -1037,7 +1037,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                         }
                         else
                         {
-                            UpdateStatus(eventArgsToProcess.Provider, oldUri, SynchronizationStatus.DeletedObject, core);
+                            UpdateStatus(eventArgsToProcess.Provider, oldUri, SynchronizationStatus.OutdatedObjectIdentity, core);
 
                             UriELHandler oldUriHandler = new UriELHandler(oldUri);
                             UriELHandler newUriHandler = new UriELHandler(newUri);
