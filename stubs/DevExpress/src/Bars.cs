@@ -404,8 +404,6 @@ namespace DevExpress.XtraBars.Docking
 
 namespace DevExpress.XtraBars.Docking2010.Customization
 {
-    using System.Text.RegularExpressions;
-
     public class FlyoutProperties
     {
         public bool AllowHtmlDraw { get; set; }
@@ -420,7 +418,7 @@ namespace DevExpress.XtraBars.Docking2010.Customization
 
         public static DialogResult Show(Form owner, string text, Control content, FlyoutProperties properties, MessageBoxButtons buttons, MessageBoxDefaultButton defaultButton)
         {
-            if (properties?.AllowHtmlDraw == true) text = Regex.Replace(Regex.Replace(text, "<\\s*/?\\s*br\\s*/?\\s*>", "\n", RegexOptions.IgnoreCase), "<[^>]*>", string.Empty);
+            if (properties?.AllowHtmlDraw == true) text = HtmlText.Plain(text);
             return MessageBox.Show(owner, text, owner?.Text, buttons, MessageBoxIcon.None, defaultButton);
         }
     }

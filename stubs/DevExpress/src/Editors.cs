@@ -368,17 +368,20 @@ namespace DevExpress.XtraEditors
     }
     public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
 
+    /// <summary>A list box; with AllowHtmlDraw its items' tags format them, and with ItemAutoHeight an item takes the height of its lines.</summary>
     public class ListBoxControl : ListBox, ISupportInitialize
     {
         ToolTipController toolTipController;
+        DefaultBoolean allowHtmlDraw;
+        bool itemAutoHeight;
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public DefaultBoolean AllowHtmlDraw { get; set; }
+        public DefaultBoolean AllowHtmlDraw { get => allowHtmlDraw; set { allowHtmlDraw = value; SetDrawMode(); } }
         public DefaultBoolean AllowHtmlTextInToolTip { get; set; }
         public HighlightStyle HighlightedItemStyle { get; set; }
         public object HtmlImages { get; set; }
-        public bool ItemAutoHeight { get; set; }
+        public bool ItemAutoHeight { get => itemAutoHeight; set { itemAutoHeight = value; SetDrawMode(); } }
         public int ItemCount => Items.Count;
         public object GetItemValue(int index) => Items[index];
         public IStyleController StyleController { get; set; }
@@ -388,7 +391,19 @@ namespace DevExpress.XtraEditors
         ListBoxDrawItemEventHandler drawItem;
 
         /// <summary>Handlers set the appearance of each item before it is drawn.</summary>
-        public new event ListBoxDrawItemEventHandler DrawItem { add { drawItem += value; DrawMode = DrawMode.OwnerDrawFixed; } remove { drawItem -= value; } }
+        public new event ListBoxDrawItemEventHandler DrawItem { add { drawItem += value; SetDrawMode(); } remove { drawItem -= value; } }
+
+        bool Html => allowHtmlDraw == DefaultBoolean.True;
+        void SetDrawMode() => DrawMode = Html && itemAutoHeight ? DrawMode.OwnerDrawVariable : Html || drawItem != null ? DrawMode.OwnerDrawFixed : DrawMode.Normal;
+
+        protected override void OnMeasureItem(MeasureItemEventArgs e)
+        {
+            base.OnMeasureItem(e);
+            if (e.Index < 0 || e.Index >= Items.Count) return;
+            var size = HtmlText.Measure(GetItemText(Items[e.Index]), Font, HtmlImages);
+            e.ItemHeight = size.Height + 2;
+            e.ItemWidth = size.Width;
+        }
 
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
@@ -398,7 +413,8 @@ namespace DevExpress.XtraEditors
             Color back = (e.State & DrawItemState.Selected) != 0 ? SystemColors.Highlight : args.Appearance.BackColor.IsEmpty ? BackColor : args.Appearance.BackColor;
             Color fore = (e.State & DrawItemState.Selected) != 0 ? SystemColors.HighlightText : args.Appearance.ForeColor.IsEmpty ? ForeColor : args.Appearance.ForeColor;
             using (var b = new SolidBrush(back)) e.Graphics.FillRectangle(b, e.Bounds);
-            TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), args.Appearance.Font ?? Font, e.Bounds, fore, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+            if (Html) HtmlText.Draw(e.Graphics, GetItemText(Items[e.Index]), args.Appearance.Font ?? Font, e.Bounds, fore, HtmlImages);
+            else TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), args.Appearance.Font ?? Font, e.Bounds, fore, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
         }
     }
 

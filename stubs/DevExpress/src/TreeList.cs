@@ -1,6 +1,6 @@
 // Stands in for DevExpress.XtraTreeList (.Nodes, .Columns, .ViewInfo, .Menu), written from the project's callers.
 // A TreeList holds TreeListNode objects with a value per column, raises the events the project handles, and shows
-// its nodes by mirroring them into a System.Windows.Forms.TreeView.
+// its nodes by mirroring them into a System.Windows.Forms.TreeView, drawn with a cell per shown column.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -162,7 +162,9 @@ namespace DevExpress.XtraTreeList
     public class TreeList : Control, ISupportInitialize
     {
         readonly TreeView view = new TreeView { Dock = DockStyle.Fill, HideSelection = false, DrawMode = TreeViewDrawMode.OwnerDrawText };
-        TreeListNode focused;
+        readonly Panel header = new Panel { Dock = DockStyle.Top, Visible = false };
+        TreeListNode focused, pressed;
+        bool pressedFocused;
         int lockCount, nextId;
         bool rebuildPosted, syncing;
         object dataSource;
@@ -174,15 +176,23 @@ namespace DevExpress.XtraTreeList
             Nodes = new TreeListNodes(this, null);
             Selection = new TreeListMultiSelection(this);
             Controls.Add(view);
+            Controls.Add(header);
+            header.Paint += DrawHeader;
+            view.SizeChanged += (s, e) => { view.Invalidate(); header.Invalidate(); };
             view.AfterSelect += (s, e) => { if (!syncing) OnUserSelect(e.Node?.Tag as TreeListNode); };
             view.BeforeExpand += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) n.Expanded = true; };
             view.BeforeCollapse += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) n.Expanded = false; };
             view.AfterCheck += (s, e) => { if (!syncing && e.Node.Tag is TreeListNode n) SetCheckedByUser(n, e.Node.Checked); };
             view.DrawNode += DrawNode;
-            view.NodeMouseClick += (s, e) => { if (e.Button == MouseButtons.Left && e.Node.Tag == focused && focused != null && OptionsBehavior.EditorShowMode != TreeListEditorShowMode.DoubleClick) ShowEditor(); };
             view.NodeMouseDoubleClick += (s, e) => { if (OptionsBehavior.EditorShowMode == TreeListEditorShowMode.DoubleClick) ShowEditor(); };
-            view.MouseDown += (s, e) => { State = TreeListState.MouseDown; OnMouseDown(e); };
-            view.MouseUp += (s, e) => { State = ActiveEditor != null ? TreeListState.Editing : TreeListState.Regular; OnMouseUp(e); if (e.Button == MouseButtons.Right) ShowMenu(e.Location); };
+            view.MouseDown += (s, e) => { State = TreeListState.MouseDown; pressed = CalcHitInfo(e.Location).Node; pressedFocused = pressed == focused; OnMouseDown(e); };
+            view.MouseUp += (s, e) =>
+            {
+                State = ActiveEditor != null ? TreeListState.Editing : TreeListState.Regular;
+                OnMouseUp(e);
+                if (e.Button == MouseButtons.Right) ShowMenu(e.Location);
+                else if (e.Button == MouseButtons.Left && e.Clicks == 1) OnCellClick(e.Location);
+            };
             view.MouseMove += (s, e) => OnMouseMove(e);
             view.DoubleClick += (s, e) => OnDoubleClick(e);
             view.KeyDown += (s, e) => OnKeyDown(e);
@@ -409,24 +419,54 @@ namespace DevExpress.XtraTreeList
             var info = new TreeListHitInfo { MousePoint = point };
             var hit = view.HitTest(point);
             info.Node = hit.Node?.Tag as TreeListNode;
-            info.Column = info.Node == null ? null : FocusedColumn ?? ShownColumns().FirstOrDefault();
-            bool onText = hit.Location == TreeViewHitTestLocations.Label || hit.Location == TreeViewHitTestLocations.Image;
-            info.HitInfoType = onText ? HitInfoType.Cell : hit.Location == TreeViewHitTestLocations.Indent && OptionsView.ShowIndicator ? HitInfoType.RowIndicator : HitInfoType.None;
+            info.Column = info.Node == null ? null : ColumnEdges().LastOrDefault(c => c.Left <= point.X).Column ?? ShownColumns().FirstOrDefault();
+            bool onCell = hit.Location == TreeViewHitTestLocations.Label || hit.Location == TreeViewHitTestLocations.Image || hit.Location == TreeViewHitTestLocations.RightOfLabel;
+            info.HitInfoType = onCell ? HitInfoType.Cell : hit.Location == TreeViewHitTestLocations.Indent && OptionsView.ShowIndicator ? HitInfoType.RowIndicator : HitInfoType.None;
             return info;
         }
 
-        /// <summary>Opens a text editor over the focused cell, unless ShowingEditor cancels it.</summary>
+        /// <summary>A click in a cell focuses its node and column (what ShowingEditor handlers read); a check cell then toggles,
+        /// another cell of the node that was focused already opens its editor.</summary>
+        void OnCellClick(Point point)
+        {
+            var hit = CalcHitInfo(point);
+            if (hit.HitInfoType != HitInfoType.Cell || hit.Node == null || hit.Node != pressed) return;
+            if (hit.Column?.OptionsColumn.AllowFocus != false) FocusedColumn = hit.Column;
+            if (hit.Node != focused) OnUserSelect(hit.Node);
+            if (hit.Column?.ColumnEdit is RepositoryItemCheckEdit) ToggleCheck(hit.Column);
+            else if (pressedFocused && OptionsBehavior.EditorShowMode != TreeListEditorShowMode.DoubleClick) ShowEditor();
+        }
+
+        /// <summary>Whether the focused cell in the column may be edited: the tree and column allow it and no ShowingEditor handler cancels.</summary>
+        bool CanEdit(TreeListColumn column)
+        {
+            if (focused == null || !OptionsBehavior.Editable || OptionsBehavior.ReadOnly || (column != null && !column.OptionsColumn.AllowEdit)) return false;
+            var e = new CancelEventArgs();
+            ShowingEditor?.Invoke(this, e);
+            return !e.Cancel;
+        }
+
+        /// <summary>Ticks or clears the focused node's check cell, raising CellValueChanging with the new value before it is set.</summary>
+        void ToggleCheck(TreeListColumn column)
+        {
+            if (!CanEdit(column)) return;
+            var node = focused;
+            bool value = !(node.GetValue(column) is bool b && b);
+            CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(column, node, value));
+            node.SetValue(column, value);
+        }
+
+        /// <summary>Opens a text editor over the focused cell, unless ShowingEditor cancels it; check and hypertext label cells get none.</summary>
         public void ShowEditor()
         {
             var column = FocusedColumn ?? ShownColumns().FirstOrDefault();
-            if (focused == null || ActiveEditor != null || !OptionsBehavior.Editable || OptionsBehavior.ReadOnly || (column != null && !column.OptionsColumn.AllowEdit)) return;
-            var e = new CancelEventArgs();
-            ShowingEditor?.Invoke(this, e);
-            if (e.Cancel) return;
+            if (ActiveEditor != null || column?.ColumnEdit is RepositoryItemCheckEdit || column?.ColumnEdit is RepositoryItemHypertextLabel || !CanEdit(column)) return;
             var editor = new TextEdit { Text = focused.GetDisplayText(column) };
             editor.IsModified = false;
-            var bounds = focused.view?.Bounds ?? new Rectangle(0, 0, Width, 20);
-            editor.Bounds = new Rectangle(bounds.X, bounds.Y, Math.Max(bounds.Width + 40, 120), Math.Max(bounds.Height, editor.Height));
+            var label = focused.view?.Bounds ?? new Rectangle(0, 0, Width, 20);
+            // The tree column's editor starts at the node's text; another column's covers its cell. The view lies below the header.
+            var bounds = column == ShownColumns().FirstOrDefault() ? new Rectangle(label.X, label.Y, Math.Max(label.Width + 40, 120), label.Height) : Cells(label).Find(c => c.Column == column).Bounds;
+            editor.Bounds = new Rectangle(bounds.X + view.Left, bounds.Y + view.Top, bounds.Width, Math.Max(bounds.Height, editor.Height));
             editor.KeyDown += (s, k) =>
             {
                 EditorKeyDown?.Invoke(this, k);
@@ -495,7 +535,30 @@ namespace DevExpress.XtraTreeList
             return shown.Count > 0 || Columns.Count == 0 ? shown : Columns.Take(1);
         }
 
-        internal string TextOf(TreeListNode node) => string.Join("    ", ShownColumns().Select(c => node.GetDisplayText(c)).DefaultIfEmpty(node.GetDisplayText(0)));
+        /// <summary>The text the tree view holds for a node: its tree column's, without tags in a hypertext label column.</summary>
+        internal string TextOf(TreeListNode node)
+        {
+            var column = ShownColumns().FirstOrDefault();
+            return column == null ? node.GetDisplayText(0) : column.ColumnEdit is RepositoryItemHypertextLabel ? HtmlText.Plain(node.GetDisplayText(column)) : node.GetDisplayText(column);
+        }
+
+        /// <summary>The shown columns and their left and right edges in the view: like DevExpress's AutoWidth, they share its width by their Width.</summary>
+        List<(TreeListColumn Column, int Left, int Right)> ColumnEdges()
+        {
+            var shown = ShownColumns().ToList();
+            int width = view.ClientSize.Width - SystemInformation.VerticalScrollBarWidth, sum = Math.Max(1, shown.Sum(c => Math.Max(c.Width, 1))), x = 0;
+            var edges = new List<(TreeListColumn Column, int Left, int Right)>();
+            foreach (var c in shown) edges.Add((c, x, x += Math.Max(c.Width, 1) * width / sum));
+            return edges;
+        }
+
+        /// <summary>A node's cells: the tree column's from the node's text (label) on, the other columns' at their place.</summary>
+        List<(TreeListColumn Column, Rectangle Bounds)> Cells(Rectangle label)
+        {
+            var edges = ColumnEdges();
+            if (edges.Count < 2) return new List<(TreeListColumn, Rectangle)> { (edges.FirstOrDefault().Column, label) };
+            return edges.Select((c, i) => (c.Column, Rectangle.FromLTRB(i == 0 ? label.X : c.Left, label.Y, i == 0 ? Math.Max(label.X, c.Right) : c.Right, label.Bottom))).ToList();
+        }
 
         internal void Changed()
         {
@@ -515,6 +578,9 @@ namespace DevExpress.XtraTreeList
             syncing = true;
             view.BeginUpdate();
             view.CheckBoxes = OptionsView.ShowCheckBoxes;
+            header.Visible = OptionsView.ShowColumns && ShownColumns().Count() > 1;
+            header.Height = view.Font.Height + 6;
+            header.Invalidate();
             var skin = Skins.SkinManager.Default.Skins[LookAndFeel.UserLookAndFeel.Default.SkinName];
             if (skin != null) { view.BackColor = skin.TreeBackColor; view.ForeColor = skin.TreeForeColor; }
             if (!Appearance.Empty.BackColor.IsEmpty) view.BackColor = Appearance.Empty.BackColor;
@@ -552,16 +618,50 @@ namespace DevExpress.XtraTreeList
         {
             if (!(e.Node.Tag is TreeListNode node) || e.Bounds.IsEmpty) { e.DrawDefault = true; return; }
             var appearance = new AppearanceObject { Font = view.Font, ForeColor = view.ForeColor };
-            using (var back = new SolidBrush(view.BackColor)) e.Graphics.FillRectangle(back, e.Bounds);
+            // The tree view clears the node's text bounds in white first; e.Bounds lies 3 px right of and 1 px below them.
+            using (var back = new SolidBrush(view.BackColor)) e.Graphics.FillRectangle(back, Rectangle.Union(e.Bounds, e.Node.Bounds));
+            DrawExpandButton(e);
             if (!Appearance.Row.BackColor.IsEmpty) appearance.BackColor = Appearance.Row.BackColor;
             bool selected = (e.State & TreeNodeStates.Selected) != 0 || Selection.Contains(node);
             if (selected) { appearance.BackColor = SystemColors.Highlight; appearance.ForeColor = SystemColors.HighlightText; }
             NodeCellStyle?.Invoke(this, new GetCustomNodeCellStyleEventArgs(node, appearance));
-            var args = new CustomDrawNodeCellEventArgs(new GraphicsCache(e.Graphics), e.Bounds, node, appearance);
+            var cells = Cells(e.Bounds);
+            var args = new CustomDrawNodeCellEventArgs(new GraphicsCache(e.Graphics), cells[0].Bounds, node, appearance);
             CustomDrawNodeCell?.Invoke(this, args);
-            if (args.Handled) return;
-            if (!appearance.BackColor.IsEmpty) using (var b = new SolidBrush(appearance.BackColor)) e.Graphics.FillRectangle(b, e.Bounds);
-            TextRenderer.DrawText(e.Graphics, e.Node.Text, appearance.Font ?? view.Font, e.Bounds, appearance.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+            foreach (var (column, bounds) in cells.Skip(args.Handled ? 1 : 0))
+            {
+                if (!appearance.BackColor.IsEmpty) using (var b = new SolidBrush(appearance.BackColor)) e.Graphics.FillRectangle(b, bounds);
+                var font = appearance.Font ?? view.Font;
+                if (column?.ColumnEdit is RepositoryItemCheckEdit)
+                    ControlPaint.DrawCheckBox(e.Graphics, bounds.X + (bounds.Width - 13) / 2, bounds.Y + (bounds.Height - 13) / 2, 13, 13, node.GetValue(column) is bool on && on ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
+                else if (column?.ColumnEdit is RepositoryItemHypertextLabel) HtmlText.Draw(e.Graphics, node.GetDisplayText(column), font, bounds, appearance.ForeColor);
+                else TextRenderer.DrawText(e.Graphics, column == null ? node.GetDisplayText(0) : node.GetDisplayText(column), font, bounds, appearance.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+            }
+        }
+
+        /// <summary>Draws a node's expand button over the tree view's, which is in the system's dark grey and does not show on a skin's grey tree.</summary>
+        void DrawExpandButton(DrawTreeNodeEventArgs e)
+        {
+            if (e.Node.Nodes.Count == 0) return;
+            var text = e.Node.Bounds;
+            int x = text.X - view.Indent + 5 - (view.CheckBoxes ? 19 : 0) - (view.ImageList != null ? view.ImageList.ImageSize.Width + 3 : 0), middle = text.Y + text.Height / 2;
+            using (var pen = new Pen(view.ForeColor))
+            {
+                e.Graphics.DrawRectangle(pen, x, middle - 4, 8, 8);
+                e.Graphics.DrawLine(pen, x + 2, middle, x + 6, middle);
+                if (!e.Node.IsExpanded) e.Graphics.DrawLine(pen, x + 4, middle - 2, x + 4, middle + 2);
+            }
+        }
+
+        /// <summary>Shows the captions of the shown columns over their cells.</summary>
+        void DrawHeader(object sender, PaintEventArgs e)
+        {
+            foreach (var (column, left, right) in ColumnEdges())
+            {
+                var r = new Rectangle(left, 0, right - left - 1, header.Height - 1);
+                e.Graphics.DrawRectangle(SystemPens.ControlDark, r);
+                TextRenderer.DrawText(e.Graphics, column.Caption ?? column.FieldName, header.Font, r, header.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            }
         }
 
         void ISupportInitialize.BeginInit() => BeginInit();

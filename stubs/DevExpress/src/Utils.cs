@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
 
@@ -187,6 +188,70 @@ namespace DevExpress.Utils
         }
 
         protected override void Dispose(bool disposing) { if (disposing) tip.Dispose(); base.Dispose(disposing); }
+    }
+
+    /// <summary>Text with DevExpress's HTML-like tags: drawn with b, i, s, u, color, backcolor, image and br applied (size is only
+    /// dropped), or given plain.</summary>
+    internal static class HtmlText
+    {
+        static readonly Regex Tag = new Regex(@"<\s*(/?)\s*(b|i|s|u|color|backcolor|image|br|size)\s*(?:=\s*([^>]*?))?\s*/?\s*>", RegexOptions.IgnoreCase);
+        static readonly Dictionary<string, FontStyle> Styles = new Dictionary<string, FontStyle> { ["b"] = FontStyle.Bold, ["i"] = FontStyle.Italic, ["s"] = FontStyle.Strikeout, ["u"] = FontStyle.Underline };
+
+        /// <summary>The text without its tags, a line break for each br.</summary>
+        internal static string Plain(string text) => Tag.Replace(text ?? string.Empty, m => m.Groups[2].Value.ToLowerInvariant() == "br" ? "\n" : string.Empty);
+
+        internal static Size Measure(string text, Font font, object images = null) => Layout(null, text, font, Point.Empty, Color.Empty, images);
+
+        /// <summary>Draws the text from the left of bounds, centred in its height; images are looked up by key in an ImageCollection or ImageList.</summary>
+        internal static void Draw(Graphics g, string text, Font font, Rectangle bounds, Color fore, object images = null)
+            => Layout(g, text, font, new Point(bounds.X, bounds.Y + Math.Max(0, (bounds.Height - Measure(text, font, images).Height) / 2)), fore, images);
+
+        /// <summary>Lays the text out in runs of one style from origin, drawing them when g is given; returns the size taken.</summary>
+        static Size Layout(Graphics g, string text, Font font, Point origin, Color fore, object images)
+        {
+            const TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix;
+            text = text ?? string.Empty;
+            var open = new List<string>();
+            var colors = new Stack<Color>();
+            var backs = new Stack<Color>();
+            int x = 0, y = 0, width = 0, height = font.Height, pos = 0;
+            void Run(string s, Image image)
+            {
+                using (var f = new Font(font, open.Aggregate(font.Style, (style, tag) => style | Styles[tag])))
+                {
+                    int w = image != null ? height : TextRenderer.MeasureText(s, f, Size.Empty, flags).Width;
+                    if (g != null && backs.Count > 0) using (var b = new SolidBrush(backs.Peek())) g.FillRectangle(b, origin.X + x, origin.Y + y, w, height);
+                    if (g != null && image != null) g.DrawImage(image, new Rectangle(origin.X + x, origin.Y + y, height, height));
+                    else if (g != null)
+                    {
+                        var color = colors.Count > 0 ? colors.Peek() : fore;
+                        TextRenderer.DrawText(g, s, f, new Point(origin.X + x, origin.Y + y), color, flags);
+                        // Mono's text drawing leaves out the strike-through line.
+                        if (f.Strikeout) using (var pen = new Pen(color)) g.DrawLine(pen, origin.X + x, origin.Y + y + height / 2, origin.X + x + w, origin.Y + y + height / 2);
+                    }
+                    width = Math.Max(width, x += w);
+                }
+            }
+            foreach (Match m in Tag.Matches(text))
+            {
+                if (m.Index > pos) Run(text.Substring(pos, m.Index - pos), null);
+                pos = m.Index + m.Length;
+                string name = m.Groups[2].Value.ToLowerInvariant(), value = m.Groups[3].Value;
+                bool close = m.Groups[1].Length > 0;
+                if (name == "br") { x = 0; y += height; }
+                else if (name == "image" && (images is ImageCollection c ? c.Images[value] : (images as ImageList)?.Images[value]) is Image image) Run(null, image);
+                else if (name == "color" || name == "backcolor")
+                {
+                    var stack = name == "color" ? colors : backs;
+                    var color = Color.FromName(value);
+                    if (close) { if (stack.Count > 0) stack.Pop(); }
+                    else stack.Push(color.IsKnownColor ? color : stack.Count > 0 ? stack.Peek() : name == "color" ? fore : Color.Transparent);
+                }
+                else if (Styles.ContainsKey(name)) { if (close) open.Remove(name); else open.Add(name); }
+            }
+            if (pos < text.Length) Run(text.Substring(pos), null);
+            return new Size(width, y + height);
+        }
     }
 
     namespace Text
