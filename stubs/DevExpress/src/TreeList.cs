@@ -317,6 +317,8 @@ namespace DevExpress.XtraTreeList
             if (tag != null) node.Tag = tag;
             owner.Add(node);
             if (nodeData is object[] values) for (int i = 0; i < values.Length; i++) node.SetValue(i, values[i]);
+            // Like DevExpress, a tree with no focused node focuses and selects its first root node.
+            if (focused == null && parentNode == null) { FocusedNode = node; SelectNode(node); }
             Changed();
             return node;
         }
@@ -597,6 +599,10 @@ namespace DevExpress.XtraTreeList
             {
                 if (!n.Visible) continue;
                 var t = new TreeNode(TextOf(n)) { Tag = n, Checked = n.Checked, ImageIndex = n.ImageIndex, SelectedImageIndex = n.SelectImageIndex < 0 ? n.ImageIndex : n.SelectImageIndex };
+                // The tree view sizes the node's text in the font a NodeCellStyle handler draws it with.
+                var style = new AppearanceObject { Font = view.Font };
+                NodeCellStyle?.Invoke(this, new GetCustomNodeCellStyleEventArgs(n, style));
+                if (style.Font != view.Font) t.NodeFont = style.Font;
                 n.view = t;
                 target.Add(t);
                 if (n.Expanded) Fill(t.Nodes, n.Nodes);
@@ -635,7 +641,7 @@ namespace DevExpress.XtraTreeList
                 if (column?.ColumnEdit is RepositoryItemCheckEdit)
                     ControlPaint.DrawCheckBox(e.Graphics, bounds.X + (bounds.Width - 13) / 2, bounds.Y + (bounds.Height - 13) / 2, 13, 13, node.GetValue(column) is bool on && on ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
                 else if (column?.ColumnEdit is RepositoryItemHypertextLabel) HtmlText.Draw(e.Graphics, node.GetDisplayText(column), font, bounds, appearance.ForeColor);
-                else TextRenderer.DrawText(e.Graphics, column == null ? node.GetDisplayText(0) : node.GetDisplayText(column), font, bounds, appearance.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+                else TextRenderer.DrawText(e.Graphics, column == null ? node.GetDisplayText(0) : node.GetDisplayText(column), font, bounds, appearance.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
             }
         }
 
