@@ -308,7 +308,7 @@ namespace DevExpress.XtraEditors
     {
         public ComboBoxEdit() : base(new ComboBox(), new RepositoryItemComboBox())
         {
-            Combo.DropDown += (s, e) => Fill();
+            Combo.DropDown += (s, e) => ShowValue(EditValue); // refilling clears a list-only box's selection: select the value again
             Combo.SelectionChangeCommitted += (s, e) => { EditValue = Combo.SelectedItem; SelectedIndexChanged?.Invoke(this, EventArgs.Empty); };
             Combo.TextChanged += (s, e) => { if (Combo.SelectedIndex < 0 && Properties.TextEditStyle == TextEditStyles.Standard) EditValue = Combo.Text; };
             Height = Combo.PreferredHeight;
@@ -325,6 +325,7 @@ namespace DevExpress.XtraEditors
         }
 
         public object SelectedItem { get => SelectedIndex >= 0 ? EditValue : null; set => SelectedIndex = Properties.Items.IndexOf(value); }
+        internal void ShowPopup() => Combo.DroppedDown = true;
 
         void Fill()
         {

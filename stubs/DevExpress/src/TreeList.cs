@@ -456,12 +456,13 @@ namespace DevExpress.XtraTreeList
             node.SetValue(column, value);
         }
 
-        /// <summary>Opens a text editor over the focused cell, unless ShowingEditor cancels it; check and hypertext label cells get none.</summary>
+        /// <summary>Opens an editor over the focused cell, unless ShowingEditor cancels it: a drop-down in a combo box cell, a text editor
+        /// in another; check and hypertext label cells get none.</summary>
         public void ShowEditor()
         {
             var column = FocusedColumn ?? ShownColumns().FirstOrDefault();
             if (ActiveEditor != null || column?.ColumnEdit is RepositoryItemCheckEdit || column?.ColumnEdit is RepositoryItemHypertextLabel || !CanEdit(column)) return;
-            var editor = new TextEdit { Text = focused.GetDisplayText(column) };
+            BaseEdit editor = column?.ColumnEdit is RepositoryItemComboBox item ? ComboEditor(item, focused.GetValue(column)) : new TextEdit { Text = focused.GetDisplayText(column) };
             editor.IsModified = false;
             var label = focused.view?.Bounds ?? new Rectangle(0, 0, Width, 20);
             // The tree column's editor starts at the node's text; another column's covers its cell. The view lies below the header.
@@ -481,13 +482,28 @@ namespace DevExpress.XtraTreeList
             Controls.Add(editor);
             editor.BringToFront();
             editor.Focus();
-            if (OptionsBehavior.AutoSelectAllInEditor) editor.SelectAll();
+            if (OptionsBehavior.AutoSelectAllInEditor) (editor as TextEdit)?.SelectAll();
+            (editor as ComboBoxEdit)?.ShowPopup();
             ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>A combo box with the item's Items and text style, showing the cell's value; choosing an item posts that item.</summary>
+        ComboBoxEdit ComboEditor(RepositoryItemComboBox item, object value)
+        {
+            var combo = new ComboBoxEdit();
+            combo.Properties.Items.AddRange(item.Items);
+            combo.Properties.TextEditStyle = item.TextEditStyle;
+            combo.Properties.Sorted = item.Sorted;
+            combo.Properties.DropDownRows = item.DropDownRows;
+            combo.EditValue = value;
+            // Closed once the combo box's own event is over: it may not be disposed inside it.
+            combo.SelectedIndexChanged += (s, e) => BeginInvoke((Action)(() => { if (ActiveEditor == combo) CloseEditor(); }));
+            return combo;
         }
 
         TreeListColumn editorColumn;
 
-        /// <summary>Posts the editor's text to the focused cell and closes the editor.</summary>
+        /// <summary>Posts the editor's value (its text, or a combo box's chosen item) to the focused cell and closes the editor.</summary>
         public void CloseEditor()
         {
             var editor = ActiveEditor;
