@@ -1,5 +1,6 @@
 // Stands in for DevExpress.XtraLayout (.Utils), written from the project's callers. A LayoutControl places each
-// item's control (and caption) at the item's designed bounds, scaled to the control's current size.
+// item's control (and caption) at the item's designed bounds, scaled to the control's current size; rows of one-line
+// items keep their height.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -73,6 +74,8 @@ namespace DevExpress.XtraLayout
         public LayoutVisibility Visibility { get => visibility; set { visibility = value; Owner?.PerformLayout(); } }
         internal bool Shown => visibility != LayoutVisibility.Never && (Parent == null || Parent.ShowsChildren(this));
         internal LayoutControl Owner => Parent?.Owner ?? (this as LayoutControlGroup)?.owner;
+        /// <summary>Whether the item keeps its designed height when its group is higher or lower than designed (a one-line item, or one with a maximum height).</summary>
+        internal virtual bool KeepsHeight => MaxSize.Height > 0;
 
         /// <summary>Places the item's controls in the given bounds (control coordinates).</summary>
         internal virtual void Arrange(LayoutControl control, Rectangle bounds)
@@ -92,7 +95,7 @@ namespace DevExpress.XtraLayout
     }
 
     public class EmptySpaceItem : BaseLayoutItem { }
-    public class SimpleLabelItem : BaseLayoutItem { }
+    public class SimpleLabelItem : BaseLayoutItem { internal override bool KeepsHeight => true; }
     public class SplitterItem : BaseLayoutItem
     {
         public SplitterItemFixedStyles FixedStyle { get; set; }
@@ -101,6 +104,7 @@ namespace DevExpress.XtraLayout
 
     public class SimpleSeparator : BaseLayoutItem
     {
+        internal override bool KeepsHeight => true;
         internal override void Arrange(LayoutControl control, Rectangle bounds)
         {
             if (caption == null) control.Controls.Add(caption = new Label { BorderStyle = BorderStyle.Fixed3D });
@@ -116,6 +120,8 @@ namespace DevExpress.XtraLayout
         public Control Control { get => item; set { item = value; Owner?.PerformLayout(); } }
         public ContentAlignment ControlAlignment { get; set; }
         public bool TrimClientAreaToControl { get; set; }
+        /// <summary>A one-line control keeps the item's height: an editor with a fixed height, a one-line text box, a combo box, a button, a check box, a label.</summary>
+        internal override bool KeepsHeight => base.KeepsHeight || (Control is BaseEdit edit ? edit.FixedHeight > 0 : Control is TextBoxBase box ? !box.Multiline : Control is SimpleButton || Control is ButtonBase || Control is ComboBox || Control is Label);
 
         internal override void Arrange(LayoutControl control, Rectangle bounds)
         {
@@ -173,6 +179,8 @@ namespace DevExpress.XtraLayout
         public bool Expanded { get => expanded; set { expanded = value; Owner?.PerformLayout(); } }
         internal virtual bool ShowsChildren(BaseLayoutItem item) => expanded && Shown;
         bool HasHeader => GroupBordersVisible && TextVisible;
+        /// <summary>A group keeps its height when each of its rows holds an item that keeps its height (a collapsed group too, by the items it holds).</summary>
+        internal override bool KeepsHeight => base.KeepsHeight || !Rows(VisibleItems().ToList()).rows.Contains(true);
 
         internal override void Arrange(LayoutControl control, Rectangle bounds)
         {
@@ -195,7 +203,18 @@ namespace DevExpress.XtraLayout
 
         internal virtual IEnumerable<BaseLayoutItem> VisibleItems() => Items;
 
-        /// <summary>Places the items at their designed bounds, scaled from the designed size of the group to the given client area.</summary>
+        /// <summary>The designed row edges of the items and, for each row between two edges, whether it takes spare height (true), keeps its height
+        /// because an item lies across it that keeps its own (false), or has no item that is not hidden (null).</summary>
+        static (List<int> edges, List<bool?> rows) Rows(List<BaseLayoutItem> items)
+        {
+            var edges = items.SelectMany(i => new[] { i.Y, i.Y + i.Height }).Distinct().OrderBy(y => y).ToList();
+            var across = items.Where(i => i.Visibility != LayoutVisibility.Never).Select(i => (item: i, keeps: i.KeepsHeight)).ToList();
+            return (edges, edges.Skip(1).Select((bottom, k) => { var on = across.Where(a => a.item.Y <= edges[k] && a.item.Y + a.item.Height >= bottom).ToList(); return on.Count == 0 ? null : (bool?)!on.Any(a => a.keeps); }).ToList());
+        }
+
+        /// <summary>Places the items at their designed bounds, scaled from the designed size of the group to the given client area: rows that keep
+        /// their height keep it (as the form scaled it), rows of hidden items close, and the others share the rest (all rows scale alike when none
+        /// can, or the kept rows do not fit).</summary>
         internal void ArrangeItems(LayoutControl control, IEnumerable<BaseLayoutItem> items, Rectangle client)
         {
             var list = items.ToList();
@@ -203,13 +222,20 @@ namespace DevExpress.XtraLayout
             int x0 = list.Min(i => i.Location.X), y0 = list.Min(i => i.Location.Y);
             int designW = Math.Max(1, list.Max(i => i.Location.X + i.Size.Width) - x0), designH = Math.Max(1, list.Max(i => i.Location.Y + i.Size.Height) - y0);
             double sx = client.Width / (double)designW, sy = client.Height / (double)designH;
+            var (edges, rows) = Rows(list);
+            int Sum(bool? row) => Enumerable.Range(0, rows.Count).Where(k => rows[k] == row).Sum(k => edges[k + 1] - edges[k]);
+            double sk = control.ScaleHeight, sg = Sum(true) > 0 ? (client.Height - Sum(false) * sk) / Sum(true) : -1, sn = 0;
+            if (sg < 0) sg = sk = sn = sy;
+            var at = new Dictionary<int, int> { [y0] = client.Y };
+            double y = client.Y;
+            for (int k = 0; k < rows.Count; k++) at[edges[k + 1]] = (int)(y += (edges[k + 1] - edges[k]) * (rows[k] == true ? sg : rows[k] == false ? sk : sn));
             foreach (var item in list)
             {
                 if (!item.Shown) { item.Hide(); if (item is LayoutControlGroup g) foreach (var c in g.Items) c.Hide(); continue; }
-                int w = (int)(item.Size.Width * sx), h = (int)(item.Size.Height * sy);
+                int w = (int)(item.Size.Width * sx), h = at[item.Y + item.Height] - at[item.Y];
                 if (item.MaxSize.Width > 0) w = Math.Min(w, item.MaxSize.Width);
                 if (item.MaxSize.Height > 0) h = Math.Min(h, item.MaxSize.Height);
-                item.Arrange(control, new Rectangle(client.X + (int)((item.Location.X - x0) * sx), client.Y + (int)((item.Location.Y - y0) * sy), w, h));
+                item.Arrange(control, new Rectangle(client.X + (int)((item.Location.X - x0) * sx), at[item.Y], w, h));
             }
         }
 
@@ -228,6 +254,8 @@ namespace DevExpress.XtraLayout
         /// <summary>A page hidden with Visibility Never is not shown: the first page that is not hidden is shown instead.</summary>
         public LayoutControlGroup SelectedTabPage { get => selected >= 0 && selected < TabPages.Count && TabPages[selected].Visibility != LayoutVisibility.Never ? TabPages[selected] : TabPages.FirstOrDefault(p => p.Visibility != LayoutVisibility.Never); set => SelectedTabPageIndex = TabPages.IndexOf(value); }
         internal override bool ShowsChildren(BaseLayoutItem item) => Shown && (!(item is LayoutControlGroup g) || !TabPages.Contains(g) || g == SelectedTabPage);
+        /// <summary>Tabs keep their height when every page does.</summary>
+        internal override bool KeepsHeight => MaxSize.Height > 0 || TabPages.Where(p => p.Visibility != LayoutVisibility.Never).All(p => p.KeepsHeight);
 
         internal override void Arrange(LayoutControl control, Rectangle bounds)
         {
@@ -287,6 +315,10 @@ namespace DevExpress.XtraLayout
         public OptionsView OptionsView { get; }
         public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
         public event LayoutGroupCancelEventHandler GroupExpandChanging;
+        /// <summary>How the form's scaling (AutoScaleMode) scaled heights: the designed heights that rows keep are scaled alike.</summary>
+        internal float ScaleHeight { get; private set; } = 1;
+
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified) { ScaleHeight *= factor.Height; base.ScaleControl(factor, specified); }
 
         internal void ToggleExpanded(LayoutControlGroup group)
         {
