@@ -158,9 +158,13 @@ namespace BRARANIX.LabCalc.Environment
                     }
                     else
                     {
-                        // The fourth pass's result is checked again only on the next folder, so a
-                        // match found in the last pass still returns through the loop end with
-                        // that value.
+                        // The fourth pass's result is checked just below, so a match found in the
+                        // last pass also stops the search.
+                        break;
+                    }
+
+                    if (resolvedAssembly != null)
+                    {
                         break;
                     }
                 }
