@@ -21,7 +21,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITestParser
         return;
       }
 
-      // A non-numeric second argument sets repRuns to 0, so no runs happen; a number is clamped to
+      // A non-numeric second argument keeps the default of 50 runs; a number is clamped to
       // 1..1000.
       int repRuns = 50;
       if (args.Length > 1)
@@ -30,6 +30,10 @@ namespace BRARANIX.LabCalc.TestData.Import.ITestParser
         {
           // check parsed value just to be sure
           repRuns = Math.Max(1, Math.Min(repRuns, 1000));
+        }
+        else
+        {
+          repRuns = 50;
         }
       }
 
