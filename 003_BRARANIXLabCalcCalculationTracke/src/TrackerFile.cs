@@ -98,6 +98,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
 
         private bool disposing;
 
+        private string busyMarkerPath;
+
         private string  folderLocation;
 
         /// <summary>
@@ -392,6 +394,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
         public string Close()
         {
             string error = string.Empty;
+            busyMarkerPath = null;
             try
             {
                 var mes = "Start file closing ";
@@ -489,6 +492,21 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                             {
                                 headerx = ByteToFileHeader(headerC);
                             }
+                            // Creating the empty _UNKNOWN file, only where none exists, marks the
+                            // file as busy for other closers in the same folder.
+                            if (headerx.Overallstatus != (byte)ContextResult.Undefined)
+                            {
+                                var markerPath = GetTrackerFileName(ssid, instanceName, testName, pathToTrackerLogFolderTmp, ContextResult.Undefined);
+                                if (TryCreateBusyMarker(markerPath))
+                                {
+                                    busyMarkerPath = markerPath;
+                                }
+                                else
+                                {
+                                    headerx.Overallstatus = (byte)ContextResult.Undefined;
+                                    Thread.Sleep(1000);
+                                }
+                            }
                         }
                     }
                 }
@@ -499,14 +517,6 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                 Core.Instance.Logger.WriteLogMessage(LogMessageType.USER, LogLevel.ATTENTION, mes);
 
 
-                // Creating the empty _UNKNOWN file marks the file as busy for other closers in the
-                // same folder.
-                var trcIN = new System.IO.FileInfo(GetTrackerFileName(ssid,
-                                                                      instanceName,
-                                                                      testName,
-                                                                      pathToTrackerLogFolderTmp,ContextResult.Undefined));
-                var fs = trcIN.Create();
-                fs.Close();
                 var trackerFileIN = new TrackerFile
                 {
                     IsOpened = true,
@@ -521,6 +531,13 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
               Core.Instance.Logger.WriteLogMessage(LogMessageType.USER, LogLevel.ATTENTION, ex.Message); 
                 error = ex.Message;
               }
+            finally
+            {
+                if (busyMarkerPath != null && System.IO.File.Exists(busyMarkerPath))
+                {
+                    System.IO.File.Delete(busyMarkerPath);
+                }
+            }
             return error;
 
 
@@ -543,6 +560,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
 
                 var nodeForNextSection = new TreeNode<Node>(new Node("NodeForNextSection", NodeType.File));
                 error = trackerFileIN.ReadRootTreeFromFile();
+                if (!String.IsNullOrEmpty(error))
+                {
+                    return error;
+                }
                 nodeForNextSection = trackerFileIN.FileNodeRoot;
                 var sectionlocal = FileNodeRoot.Children.FirstOrDefault();
                 var childrenSectionsExists = trackerFileIN.FileNodeRoot.Children;
@@ -789,6 +810,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                 var byteFileHeaderRes = FileHeaderToByte(FileNodeRoot.Data.Fileheader);
 
                 WriteTrackerFileHeader(byteFileHeaderRes);
+                busyMarkerPath = null;
 
 
                 foreach (var section in FileNodeRoot.Children)
@@ -1867,7 +1889,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
             channelHeader.SubVectorLenght = length;
 
             // Faulty channels dump the whole vector.
-            if(faultyFlag)
+            if(faultyFlag && channel.Vector != null)
             {
                 channelHeader.SubVectorStartIndex = 0;
                 channelHeader.SubVectorLenght = channel.Vector.Size;
@@ -2098,6 +2120,19 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
         {
             var nextFullPathName = string.Join("_",new string[] { testName, instanceName ,ssid });
             return Path.Combine(folderLocation, String.Join("_", new string[] {nextFullPathName,currentOverallResult.ToString()}) + ".ltf");
+        }
+
+        private static bool TryCreateBusyMarker(string path)
+        {
+            try
+            {
+                System.IO.File.Open(path, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.ReadWrite).Close();
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
         }
 
 
