@@ -36,6 +36,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File
             ContextSize = 0;
             this.tempFileInfo = tempFileInfo;
             this.sectionPosition = position;
+
+            allRawContexts = new List<TrackerContext>();
         }
 
         #endregion
@@ -162,6 +164,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File
 
                     // Only this section's contexts have their current flag reset here, leaving the
                     // matched one as the current context.
+                    if (TrackerFile.FileNodeRoot != null)
                     foreach (TreeNode<Node> iter in TrackerFile.FileNodeRoot.FindTreeNode(p => p.Data.Sectionheader.Apptype == SectionType).Children)
                     {
                         if (iter.Data.Contextheader.UriName == (string)contextUri)
