@@ -154,7 +154,16 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 {
                     // Each context is handled in its own try block, so one bad URI skips only that
                     // entry.
-                    UriHandler handler = UriHandler.Create(context.ContextUri);
+                    UriHandler handler;
+                    try
+                    {
+                        handler = UriHandler.Create(context.ContextUri);
+                    }
+                    catch
+                    {
+                        // continue.
+                        continue;
+                    }
 
                     if (context.ContextType == ContextType.TestImportExport)
                     {
