@@ -72,10 +72,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 // exporter section or no contexts is therefore not re-scanned on the next call.
                 lastInitializedTrackerFile = Manager.Instance.CurrentlyOpenedTrackerFile;
 
-                // The tree nodes are cleared, but the tests dictionary is not. Tests from a
-                // previously opened file stay in it, and merge with or show beside the new file's
-                // tests.
+                // The tree nodes and the tests dictionary are both cleared, so only the new
+                // file's tests are shown.
                 treeList1.ClearNodes();
+                tests.Clear();
 
                 if (Manager.Instance.CurrentlyOpenedTrackerFile == null)
                     return;
