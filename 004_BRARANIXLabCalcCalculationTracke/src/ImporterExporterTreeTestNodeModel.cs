@@ -394,9 +394,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                             if (specificResult != null && specificResult.Item2 != null)
                             {
                                 PropertyInfo propertyInfo = null;
-                                // A known tag fills its property; any other tag becomes a "tag :
-                                // text" line in the trace.
-                                if (properties.TryGetValue(specificResult.Item1.ToString(), out propertyInfo))
+                                // A known tag of a text property fills it; any other tag becomes a
+                                // "tag : text" line in the trace.
+                                if (properties.TryGetValue(specificResult.Item1.ToString(), out propertyInfo)
+                                    && propertyInfo.PropertyType == typeof(string))
                                 {
                                     //Get the properties and set the values accordingly
                                     propertyInfo.SetValue(this, specificResult.Item2);
@@ -420,11 +421,12 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                             foreach (Tuple<string, string, ContextResult> unknownResult in userMessages)
                             {
                                 // User tags are looked up in the same map, so a user tag spelled
-                                // like a property name or alias fills that property.
+                                // like a text property name or alias fills that property.
                                 if (unknownResult != null && unknownResult.Item1 != null && unknownResult.Item2 != null)
                                 {
                                     PropertyInfo propertyInfo = null;
-                                    if (properties.TryGetValue(unknownResult.Item1.ToString(), out propertyInfo))
+                                    if (properties.TryGetValue(unknownResult.Item1.ToString(), out propertyInfo)
+                                        && propertyInfo.PropertyType == typeof(string))
                                     {
                                         //Get the properties and set the values accordingly
                                         propertyInfo.SetValue(this, unknownResult.Item2);
