@@ -650,7 +650,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 
                                     noDumpMessages.AppendLine();
                                 }
-                                else if (i < context.DumpedChannels.Count - 1 && i != finalDumpIndex)
+                                else if (i != finalDumpIndex)
                                 {
                                     //This is total humilliating, but there is no choice but get the value 
                                     //by passing by a string representation.
