@@ -271,8 +271,10 @@ namespace BRARANIX.LabCalc.Equation.Library.Storage
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                patchedAccessors = null;
+                msg = ex.Message;
             }
             return msg;
         }
