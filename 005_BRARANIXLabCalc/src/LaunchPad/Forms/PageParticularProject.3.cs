@@ -299,7 +299,11 @@ namespace BRARANIX.LabCalc.LaunchPad.Forms
                 // is killed so it does not block the next call through the single-instance check.
                 if (!string.IsNullOrEmpty(res))
                 {
-                    cache.Kill();
+                    try
+                    {
+                        cache.Kill();
+                    }
+                    catch (InvalidOperationException) { }
                     cache.Close();
                     msg += res;
                     launchPadModel.GlobalCore.Logger.WriteLogMessage(LogMessageType.Exception, LogLevel.Error, msg);
@@ -507,7 +511,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Forms
                     }
 
                     Spinner.Show(Strings.SavingProject, Strings.PleaseWait);
-                    // The page is reloaded from the chosen file even if SaveAs reported an error.
+                    // The page is reloaded from the chosen file only if SaveAs reported no error.
                     string errorMessage = currentProject.SaveAs(dlg.FileName, true);
                     Spinner.Hide();
                     if (!string.IsNullOrWhiteSpace(errorMessage))
@@ -515,6 +519,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Forms
                         launchPadModel.GlobalCore.Logger.WriteLogMessage(LogMessageType.LaunchPad, LogLevel.Error,
                             $"{"Save Failed"} : {errorMessage}");
                         ShowMessageDialog(Strings.SaveFileFailed, errorMessage, MessageBoxButtons.OK);
+                        return;
                     }
 
                     launchPadModel.ViewCurrentProject(dlg.FileName);
@@ -578,7 +583,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Forms
 
             try
             {
-                Process.Start(editorPath, calcSetFileURI);
+                Process.Start(editorPath, "\"" + calcSetFileURI + "\"");
             }
             catch (Exception ex)
             {
@@ -623,7 +628,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Forms
 
             try
             {
-                Process.Start(trackerPath, logFileExecutorTracker);
+                Process.Start(trackerPath, "\"" + logFileExecutorTracker + "\"");
             }
             catch (Exception ex)
             {
