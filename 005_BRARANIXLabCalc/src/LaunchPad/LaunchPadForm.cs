@@ -133,7 +133,7 @@ namespace BRARANIX.LabCalc.LaunchPad
                 // paths start at index 2 and each one is started as its own new process.
                 for (int argIndex = 2; argIndex < arg.Length; argIndex++)
                 {
-                    string instance = arg[argIndex];
+                    string instance = "\"" + arg[argIndex] + "\"";
                     // Start as new Instance if there are input files
                     System.Diagnostics.Process.Start(System.Reflection.Assembly.GetExecutingAssembly().Location, instance);
                 }
@@ -361,9 +361,10 @@ namespace BRARANIX.LabCalc.LaunchPad
                         if (!string.IsNullOrEmpty(error))
                         {
                             LaunchPadModel.GlobalCore.Logger.WriteLogMessage(LogMessageType.Error, LogLevel.Critical, "Save Project File Failed" + " : " + error);
-                            // Unlike in OpenLaunchProject, a failed save here does not return, so
-                            // creating a new project continues after the error is shown.
+                            // As in OpenLaunchProject, a failed save returns, so creating a new
+                            // project stops after the error is shown.
                             FlyoutDialog.Show(this, string.Format(BRARANIX.LabCalc.Environment.Localizaton.Strings.LaunchPadTitle0, BRARANIX.LabCalc.Environment.Localizaton.Strings.Error + " - "), string.Format(Strings.LaunchPadCannotSaveProject0Error1, LaunchPadModel.CurrentProject.Name, error), MessageBoxButtons.OK);
+                            return;
                         }
                     }
                     else if (saveAnswer == System.Windows.Forms.DialogResult.Cancel)
