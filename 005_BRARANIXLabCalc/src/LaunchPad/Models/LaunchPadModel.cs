@@ -259,7 +259,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                     // exception is caught below and only logged.
                     ExecutionStateChanged.Invoke(CurrentProject, ProjectExecutionStatusEnum.Executing);
 
-                    executor.RunWorkerAsync();
+                    executor.RunWorkerAsync(CurrentProject);
                 }
                 else
                 {
@@ -651,9 +651,10 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
         /// </summary>
         private void ExecuteImplement(object sender, DoWorkEventArgs e)
         {
+            e.Result = e.Argument;
             try
             {
-                CurrentProject.Run(MainLaunchPadForm.OutputBox.TextBoxWriter);
+                ((LaunchProject)e.Argument).Run(MainLaunchPadForm.OutputBox.TextBoxWriter);
             }
             catch (Exception ex)
             {
@@ -662,19 +663,20 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
         }
 
         /// <summary>
-        /// Raised after DoWork finishes. It clears the running entry for CurrentProject and reports
+        /// Raised after DoWork finishes. It clears the running entry for the project that ran and reports
         /// Idle, which lets Execute start a new run.
         /// </summary>
         private void EndExecutionProcess(object sender, RunWorkerCompletedEventArgs e)
         {
             try
             {
-                if (RunningProjects.ContainsKey(CurrentProject))
+                LaunchProject project = (LaunchProject)e.Result;
+                if (RunningProjects.ContainsKey(project))
                 {
                     ProjectExecutionStatusEnum status;
-                    RunningProjects.TryRemove(CurrentProject, out status);
+                    RunningProjects.TryRemove(project, out status);
                 }
-                ExecutionStateChanged.Invoke(CurrentProject, ProjectExecutionStatusEnum.Idle);
+                ExecutionStateChanged.Invoke(project, ProjectExecutionStatusEnum.Idle);
             }
             catch (Exception ex)
             {
