@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace BRARANIX.LabCalc.TestData.Transformation.UnitProviderITest
 {
@@ -36,7 +37,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProviderITest
 
             try
             {
-                Multiplier = Convert.ToDouble(args[1]);
+                Multiplier = Convert.ToDouble(args[1], CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -50,7 +51,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProviderITest
 
             try
             {
-                Offset = Convert.ToDouble(args[2]);
+                Offset = Convert.ToDouble(args[2], CultureInfo.InvariantCulture);
             }
             catch
             {
