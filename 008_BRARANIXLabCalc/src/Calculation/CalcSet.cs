@@ -19,10 +19,12 @@ namespace BRARANIX.LabCalc.Calculation
         {
             get
             {
-                // Read once and cached; later calls return the same stream, whose position may
-                // already have moved from an earlier read.
+                // Read once and cached; later calls return the same stream, rewound to the start.
                 if (_xmlStream != null)
+                {
+                    _xmlStream.Position = 0;
                     return _xmlStream; // already read from resources
+                }
                 // GetType() picks the derived class's assembly, so each calculation set reads its
                 // own resource.
                 var assembly = GetType().Assembly;
