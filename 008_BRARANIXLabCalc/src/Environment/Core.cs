@@ -66,11 +66,17 @@ namespace BRARANIX.LabCalc.Environment
             get
             {
                 // The first read before Initialize builds a default instance with empty arguments;
-                // after that an explicit Initialize throws. This check is not under the lock, so
-                // two first reads at once can both call Initialize, and one of them will throw.
+                // after that an explicit Initialize throws. The check is repeated under the lock, so
+                // two first reads at once build only one instance.
                 if (instance == null)
                 {
-                    Initialize(new ApplicationSettings(new string[0], true));
+                    lock (s_lock)
+                    {
+                        if (instance == null)
+                        {
+                            Initialize(new ApplicationSettings(new string[0], true));
+                        }
+                    }
                 }
 
                 return instance;
