@@ -343,9 +343,8 @@ namespace BRARANIX.LabCalc.Environment
         /// </summary>
         public static string GetPathToConfiguratonApplicationFolder(string instanceName)
         {
-            // Also reads the field directly. It is null until one of the lazy properties has been
-            // touched.
-            return GetPathToConfiguratonApplicationFolder(instanceName, _relativePathFromBinaryFolder);
+            // Reads the lazy property, so the paths are determined on first use.
+            return GetPathToConfiguratonApplicationFolder(instanceName, RelativePathToExeFromBinaryFolder);
         }
 
         public static string GetPathToConfiguratonApplicationFolder(string instanceName, string relativePathFromBinaryFolder)
