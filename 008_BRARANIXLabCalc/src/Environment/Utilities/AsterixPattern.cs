@@ -139,9 +139,10 @@ namespace BRARANIX.LabCalc.Environment.Utilities
                         valueScanIdx = idx + pat.Length;
                         if (valueScanIdx > valueScanLimit)
                         {
-                            // A middle piece running into the suffix area ends the whole match as
-                            // false, without trying later patterns.
-                            return false;
+                            // A middle piece running into the suffix area rejects this pattern
+                            // but still tries the remaining ones.
+                            returnValue = false;
+                            break;
                         }
                     }
 
