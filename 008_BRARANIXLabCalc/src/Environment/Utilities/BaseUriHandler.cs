@@ -501,6 +501,11 @@ namespace BRARANIX.LabCalc.Environment.Utilities
             return CurrentUri.Equals(other.CurrentUri, StringComparison.OrdinalIgnoreCase);
         }
 
+        public override int GetHashCode()
+        {
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(CurrentUri ?? string.Empty);
+        }
+
         public static bool operator ==(BaseUriHandler<E> p1, BaseUriHandler<E> p2)
         {
             if (((object)p1 == null) && ((object)p2 == null))
