@@ -862,13 +862,13 @@ namespace BRARANIX.LabCalc.Environment.Utilities
                                     // failed, including Name and Description, which were already
                                     // applied above.
                                     default:
-                                        failed.Add(entity, string.Format(Strings.EntityDoesNotHaveProp, entity.EntityType, property.Name));
+                                        failed[entity] = string.Format(Strings.EntityDoesNotHaveProp, entity.EntityType, property.Name);
                                         break;
                                 }
                             }
                             catch (Exception ex)
                             {
-                                failed.Add(entity, ex.Message);
+                                failed[entity] = ex.Message;
                             }
                         }
                     }
