@@ -20,15 +20,14 @@ namespace BRARANIX.LabCalc.Environment.Utilities
                 if (patternChannels == null || patternChannels.Count < 1)
                     return null;
 
-                string retVal = channelName;
+                string retVal = Regex.Escape(channelName);
 
                 foreach (var patternChannel in patternChannels)
-                    retVal = retVal.Replace("{" + patternChannel + "}", "[^{}\\s.]+");
+                    retVal = retVal.Replace(Regex.Escape("{" + patternChannel + "}"), "[^{}\\s.]+");
 
-                // Escaping runs after substitution, so the dot inside the inserted class is
-                // escaped too, which in a class still means a literal dot. For example, "Temp.{n}"
-                // with pattern "n" gives ^Temp\.[^{}\s\.]+$, matched ignoring case.
-                retVal = retVal.Replace(".", "\\.");
+                // Escaping runs before substitution, so the dot inside the inserted class is
+                // left as is, which in a class means a literal dot. For example, "Temp.{n}"
+                // with pattern "n" gives ^Temp\.[^{}\s.]+$, matched ignoring case.
                 retVal = "^" + retVal + "$";
 
                 return new Regex(retVal, RegexOptions.IgnoreCase);
