@@ -342,7 +342,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Ini
             }
             else
             {
-               return resultHigh + result;
+               return resultHigh + result.PadLeft(32, '0');
             }
          }
          catch (Exception)
@@ -400,8 +400,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Ini
 
       /// <summary>
       /// This uses the same right-to-left bit order as the UInt16 variant. Because the shift is
-      /// done on an int, Convert.ToUInt32 throws on a set bit at position 31, so that case ends in
-      /// the fallback path.
+      /// done on an unsigned value, a set bit at position 31 is read without overflow.
       /// </summary>
       private static UInt32 UInt32FromBitmask(ref string binaryString, ref string errorReturnValue)
       {
@@ -419,7 +418,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Ini
             {
                if (charList[i] != '0')
                {
-                  valueToReturn = Convert.ToUInt32(valueToReturn | Convert.ToUInt32(1 << bitPosition));
+                  valueToReturn = Convert.ToUInt32(valueToReturn | Convert.ToUInt32(1u << bitPosition));
                }
 
                bitPosition++;
