@@ -38,11 +38,11 @@ namespace BRARANIX.LabCalc.Environment.Utilities
                         mergedWithCurrent = true;
 
                         // if we are not last and neighbor can be merged too, merging the neighbor
-                        if (result.Count - i > 1 && CanBeMerged(result[i], result[i + 1]))
+                        while (result.Count - i > 1 && CanBeMerged(result[i], result[i + 1]))
                         {
                             // One merge can bridge two neighbours, for example [1,3] and [6,8]
-                            // with [4,5] joined become [1,8]. Only one neighbour is absorbed each
-                            // pass.
+                            // with [4,5] joined become [1,8]. Neighbours are absorbed until none
+                            // overlaps.
                             result[i] = Merge(result[i], result[i + 1]);
 
                             // .. and now we have duplications
