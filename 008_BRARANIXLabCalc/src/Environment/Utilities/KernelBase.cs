@@ -98,7 +98,7 @@ Application is running under instance: {1}
 			}
 
 			// Any path separator rejects the value, unlike -s, which allows one.
-			if (valueCS.IndexOf(Path.PathSeparator) >= 0)
+			if (valueCS.IndexOfAny(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar, Path.PathSeparator }) >= 0 || valueCS.Trim('.', ' ').Length == 0)
 			{
 				var message = string.Format(Strings.RelativePathNotAllowedForParameter0, "-cs");
 				OutputToConsole(message);
