@@ -13,7 +13,10 @@ namespace BRARANIX.LabCalc.Environment.Utilities
 				var fromUri = new System.Uri(relativeTo);
 				// The Uri form escapes spaces and uses '/', so the result is unescaped and its
 				// separators are switched back to Windows ones.
-				rezult = System.Uri.UnescapeDataString(fromUri.MakeRelativeUri(new System.Uri(path)).ToString()).Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
+				var relUri = fromUri.MakeRelativeUri(new System.Uri(path));
+				if (relUri.IsAbsoluteUri)
+					return path;
+				rezult = System.Uri.UnescapeDataString(relUri.ToString()).Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
 				// A bare file name gets a ".\" prefix so it reads as relative, e.g. "data.txt"
 				// becomes ".\data.txt". On any error the input path is returned unchanged.
 				if (!rezult.Contains(Path.DirectorySeparatorChar.ToString()))
