@@ -77,9 +77,9 @@ namespace BRARANIX.LabCalc.Environment.Utilities
 
 		public override int GetHashCode()
 		{
-			// FileName is never null after construction, since the constructor replaces null with
-			// an empty string.
-			return FileName.GetHashCode();
+			// Equals compares only the paths (a collection's name holds the time it was opened), so
+			// the name takes no part in the hash either.
+			return FilesPaths == null ? 0 : FilesPaths.Count;
 		}
 	}
 }
