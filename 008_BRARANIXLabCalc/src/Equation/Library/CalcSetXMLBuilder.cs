@@ -486,10 +486,10 @@ namespace BRARANIX.LabCalc.Equation.Library
                     string shortFullyQualified = string.IsNullOrEmpty(shortNamespace) ? function.Name : (shortNamespace + ParserConstants.DotSeparator + function.Name);
 
                     // The short name must follow the start of the string or a character that is
-                    // not a dot, and be followed by "(". So "X.f(" already qualified is not
+                    // neither a dot nor a word character, and be followed by "(". So "X.f(" already qualified is not
                     // touched again. The name goes in unescaped, so any regex characters in it act
                     // as pattern.
-                    string searchRegex = $@"(^|[^\.])(?<funGroup>{shortFullyQualified})[(]";
+                    string searchRegex = $@"(^|[^\.\w])(?<funGroup>{shortFullyQualified})[(]";
 
                     // IsMatch is case-insensitive. Now we now if we got a match and will try to find the long name.
                     if (Regex.IsMatch(reWorked, searchRegex, RegexOptions.IgnoreCase))
