@@ -466,7 +466,13 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                     {
                         Refresh();
                         // If the stored properties held no "Tags" entry, or the entity was already
-                        // in sync, usedTags is still null at this point.
+                        // in sync, usedTags is still null at this point, so the hashtags are parsed
+                        // from Description.
+                        if (usedTags == null)
+                        {
+                            HashtagParser.Parse(this.Description, out string[] parsedHashTags, out Tuple<int, int>[] parsedLocations);
+                            usedTags = new HashSet<string>(parsedHashTags);
+                        }
                         return usedTags.ToList();
                     }
                     else
@@ -514,7 +520,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                 var eqConnection = Provider.Connection;
             }
 
-            return ("[" + EntityType.ToString() + "] " + Section.Name + ":" + this.Name);
+            return ("[" + EntityType.ToString() + "] " + Section?.Name + ":" + this.Name);
         }
 
         #endregion
