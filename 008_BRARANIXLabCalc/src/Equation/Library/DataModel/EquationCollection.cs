@@ -206,6 +206,33 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
       {
         throw new LabCalcException(string.Format(Strings.CollectionAlreadyContainsEntity_, (fatherEntity != null) ? fatherEntity.ToString() : "NULL", entity.Name), ConsoleExitCode.UnknownException);
       }
+      // Default-condition rule: a condition whose expression equals the default one, ignoring
+      // case, may not sit under another condition, and a channel may hold only one. It runs
+      // before the storage step, so a refusal here leaves storage untouched.
+      if (entity.EntityType == EquationEntity.Condition)
+      {
+        EquationCondition equationCondition = entity as EquationCondition;
+        if (equationCondition != null && !string.IsNullOrWhiteSpace(equationCondition.LogicalExpression) && equationCondition.LogicalExpression.Equals(Constants.EL.ExpressionDefault, StringComparison.OrdinalIgnoreCase))
+        {
+          if (fatherEntity.EntityType == EquationEntity.Condition)
+          {
+            throw new LabCalcException(Strings.EquationLibrary_DefaultCondition_Nested, ConsoleExitCode.UnknownException);
+          }
+          // Only channel parents are checked for an existing default; other parents get no
+          // duplicate check.
+          EquationCollection<EquationCondition> conditions = (fatherEntity as EquationChannel)?.Conditions;
+          if (conditions != null)
+          {
+            foreach (EquationCondition item in conditions)
+            {
+              if (!string.IsNullOrWhiteSpace(item.LogicalExpression) && item.LogicalExpression.Equals(Constants.EL.ExpressionDefault, StringComparison.OrdinalIgnoreCase))
+              {
+                throw new LabCalcException(Strings.EquationLibrary_DefaultCondition_Exists, ConsoleExitCode.UnknownException);
+              }
+            }
+          }
+        }
+      }
       // A parent not bound to storage accepts only unbound children; mixing bound and unbound is
       // refused.
       if (fatherEntity.Provider == null)
@@ -237,6 +264,12 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
           {
             throw new LabCalcException(string.Format(Strings.EquationCollectionAddFailedReason, text), ConsoleExitCode.UnknownException);
           }
+          // The default-condition rule read the condition while it was unbound, which marked it in
+          // sync; it is marked outdated so that its next read loads and parses what was stored.
+          if (entity.EntityType == EquationEntity.Condition)
+          {
+            EquationStorageEntity.UpdateStatus(fatherEntity.Provider, entity.Uri, SynchronizationStatus.OutdatedObjectProperties, fatherEntity.Core);
+          }
         }
         else if (entity.Provider == fatherEntity.Provider)
         {
@@ -252,38 +285,11 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
           throw new LabCalcException(Strings.EntityIsBoundToAnotherDb, ConsoleExitCode.UnknownException);
         }
       }
-      // Default-condition rule: a condition whose expression equals the default one, ignoring
-      // case, may not sit under another condition, and a channel may hold only one. When the
-      // storage step above ran first, a refusal here comes after the entity was already written.
-      if (entity.EntityType == EquationEntity.Condition)
+      if (entity.EntityType == EquationEntity.Condition && !(entity is EquationCondition))
       {
-        EquationCondition equationCondition = entity as EquationCondition;
-        if (equationCondition == null)
-        {
-          // A child typed as Condition that is not an EquationCondition skips the rule and is not
-          // added to the list.
-          return;
-        }
-        if (!string.IsNullOrWhiteSpace(equationCondition.LogicalExpression) && equationCondition.LogicalExpression.Equals(Constants.EL.ExpressionDefault, StringComparison.OrdinalIgnoreCase))
-        {
-          if (fatherEntity.EntityType == EquationEntity.Condition)
-          {
-            throw new LabCalcException(Strings.EquationLibrary_DefaultCondition_Nested, ConsoleExitCode.UnknownException);
-          }
-          // Only channel parents are checked for an existing default; other parents get no
-          // duplicate check.
-          EquationCollection<EquationCondition> conditions = (fatherEntity as EquationChannel)?.Conditions;
-          if (conditions != null)
-          {
-            foreach (EquationCondition item in conditions)
-            {
-              if (!string.IsNullOrWhiteSpace(item.LogicalExpression) && item.LogicalExpression.Equals(Constants.EL.ExpressionDefault, StringComparison.OrdinalIgnoreCase))
-              {
-                throw new LabCalcException(Strings.EquationLibrary_DefaultCondition_Exists, ConsoleExitCode.UnknownException);
-              }
-            }
-          }
-        }
+        // A child typed as Condition that is not an EquationCondition skips the rule and is not
+        // added to the list.
+        return;
       }
       if (entity.Father == null || entity.Father != fatherEntity)
       {
@@ -335,12 +341,16 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
       string text = provider.SetFathers(uris, fatherUri, out invalidUris, out notProcessedUris, out changedUris);
       EquationStorageEntity.ProcessURIStatuses(changedUris, fatherEntity.Core);
       // A returned text counts as failure as well as any rejected Uri; the message sent back is
-      // the first not-processed entry.
+      // that text, else the first not-processed entry, else the requested Uri.
       if (string.IsNullOrEmpty(text) && invalidUris.Length == 0 && notProcessedUris.Length == 0)
       {
         return string.Empty;
       }
-      return notProcessedUris[0];
+      if (!string.IsNullOrEmpty(text))
+      {
+        return text;
+      }
+      return notProcessedUris.Length > 0 ? notProcessedUris[0] : entityUri;
     }
 
     /// <summary>
