@@ -114,6 +114,9 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                     this.Refresh(propertyValues);
                     foreach (EquationPropertyValue propertyValue in propertyValues)
                     {
+                        if (propertyValue.Value == null)
+                            continue;
+
                         switch (propertyValue.Name)
                         {
                             case "Expression":
@@ -317,7 +320,8 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                         this.EquationChildrenFunctions.Add(function);
                 }
             }
-            FillPatternChannelsIdentifier();
+            if (expressionParser.UsedPatternChannels.Count > 0)
+                FillPatternChannelsIdentifier();
 
             if (expressionParser.UsedFunctions.Count > 0)
             {
@@ -340,9 +344,8 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
 
         /// <summary>
         /// Pattern channel identifiers are added to the list and never replaced while channels are
-        /// present, and duplicates are skipped. The list is emptied only when the last parsed text
-        /// uses no pattern channels. That also drops the identifiers the logical expression
-        /// contributed just before.
+        /// present, and duplicates are skipped. The list is emptied only when the logical expression
+        /// uses no pattern channels; the equation calls this only when it uses pattern channels.
         /// </summary>
         private void FillPatternChannelsIdentifier()
         {
@@ -382,9 +385,9 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                 error = base.Save();
                 this.SavePropertyToProvider("Expression", false, DataType.String, logicalExpression);
                 this.SavePropertyToProvider("Condition", false, DataType.String, Equation);
-                // The Link property is always saved as an empty string here. Only the LinkedTo
-                // setter stores a linked condition's name.
-                this.SavePropertyToProvider("Link", false, DataType.String, "");
+                // The Link property stores the linked condition's name, or an empty string when
+                // there is no link.
+                this.SavePropertyToProvider("Link", false, DataType.String, LinkedTo == null ? string.Empty : LinkedTo.Name);
             }
             catch (Exception ee)
             {
