@@ -76,7 +76,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
         /// <summary>
         /// Flag indicating if equation calculation was finished successfully in DataStorageManager (Complies with section in CLDT)
         /// </summary>
-        public bool IsCalcSet => (bool)this.isCalcSet;
+        public bool IsCalcSet => this.isCalcSet ?? false;
 
         /// <summary>
         /// Entity type of current instance
@@ -466,8 +466,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                         break;
 
                     // FlagCalcSet is optional. If it is missing or unparsable, isCalcSet stays
-                    // null and reading IsCalcSet throws InvalidOperationException from the
-                    // nullable cast.
+                    // null and reading IsCalcSet returns false.
                     case "FlagCalcSet":
                         if (bool.TryParse(value.Value.ToString(), out var isCalcSetResult))
                         {
