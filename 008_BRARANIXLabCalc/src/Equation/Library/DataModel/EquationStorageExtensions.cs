@@ -42,6 +42,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                 else if (imports.Count == 1 && string.Equals(imports[0].Value, "0", StringComparison.OrdinalIgnoreCase))
                 {
                     //no import of other then math native DLLs.
+                    dllNames.Add("BRARANIX.LabCalc.Equation.Math.Native.dll");
                 }
                 else
                 {
