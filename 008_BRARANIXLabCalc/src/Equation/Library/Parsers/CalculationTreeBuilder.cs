@@ -49,8 +49,8 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
                     foreach (string nSCQualifier in channels) {
                         // Each entry is expected as "section:channel", split at the first colon
                         // only, so "A:b:c" gives the section "A" and the channel "b:c". An entry
-                        // without a colon yields one item, and BuildCalcTree would then read past
-                        // the end of the array as soon as a section name matches.
+                        // without a colon yields one item, and BuildCalcTree then matches no
+                        // channel for it.
                         string[] items = nSCQualifier.Split(new[] { ':' }, 2);
                         result = aTree.BuildCalcTree(where, aTree.Tree, items);
                         if (!string.IsNullOrEmpty(result)) {
@@ -387,7 +387,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
             foreach (EquationSection section in equationStorage.Sections) {
                 if (items == null || items[0].Equals(section.Name, StringComparison.OrdinalIgnoreCase)) {
                     foreach (EquationChannel channel in section.Channels) {
-                        if (items == null || items[1].Equals(channel.Name, StringComparison.OrdinalIgnoreCase)) {
+                        if (items == null || (items.Length > 1 && items[1].Equals(channel.Name, StringComparison.OrdinalIgnoreCase))) {
                             result = treeModel.AddParents(channel);
                             if (!string.IsNullOrEmpty(result)) {
                                 return result;
