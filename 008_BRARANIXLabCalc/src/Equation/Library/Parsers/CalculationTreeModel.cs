@@ -242,18 +242,27 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         #region Helpers
 
         /// <summary>
-        /// Follows ChildrenChannels with no visited set, so a shared child is walked once for each
-        /// path and a cycle recurses with no end.
+        /// Follows ChildrenChannels with a visited set, so a shared child is walked once and a
+        /// cycle ends when it reaches a channel already seen.
         /// </summary>
         private void CollectItemsRecursively(EquationChannel startPoint, ISet<Function> gatheredItems)
         {
+            this.CollectItemsRecursively(startPoint, gatheredItems, new HashSet<EquationChannel>());
+        }
+
+        private void CollectItemsRecursively(EquationChannel startPoint, ISet<Function> gatheredItems, ISet<EquationChannel> visited)
+        {
+            if (!visited.Add(startPoint))
+            {
+                return;
+            }
             if (startPoint.ChildrenFunctions != null)
             {
                 gatheredItems.UnionWith(startPoint.ChildrenFunctions);
             }
             foreach (var ch in startPoint.ChildrenChannels)
             {
-                this.CollectItemsRecursively(ch, gatheredItems);
+                this.CollectItemsRecursively(ch, gatheredItems, visited);
             }
         }
 
