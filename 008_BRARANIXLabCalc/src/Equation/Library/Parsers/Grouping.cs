@@ -13,20 +13,20 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
         #region Fields
 
         private TKey _key;
-        private IEnumerator<TElement> _enumerator;
+        private IEnumerable<TElement> _values;
         #endregion Fields
 
 
         #region Constructors
 
         /// <summary>
-        /// The enumerator is taken once and handed out each time, so the group can be enumerated
-        /// only once. A second foreach gets the spent enumerator and yields nothing.
+        /// The values are kept and a new enumerator is handed out each time, so the group can be
+        /// enumerated more than once.
         /// </summary>
         public Grouping(TKey key, IEnumerable<TElement> values)
         {
             this._key = key;
-            this._enumerator = values.GetEnumerator();
+            this._values = values;
         }
         #endregion Constructors
 
@@ -46,12 +46,12 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
 
         public IEnumerator<TElement> GetEnumerator()
         {
-            return _enumerator;
+            return _values.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return _enumerator;
+            return GetEnumerator();
         }
         #endregion Public Methods
     }

@@ -90,8 +90,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
             /// </summary>
             private IGrouping<int, EquationChannel> GetCurrentLayer()
             {
-                // Each access of Current builds a new grouping, and each grouping has a single-use
-                // enumerator.
+                // Each access of Current builds a new grouping.
                 return new Grouping<int, EquationChannel>(this._currentLevel, this._calcTree[_currentLevel]);
             }
             #endregion Helpers
