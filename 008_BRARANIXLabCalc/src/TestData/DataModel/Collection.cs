@@ -167,10 +167,13 @@ namespace BRARANIX.LabCalc.TestData.DataModel
         /// </summary>
         public void Clear()
         {
-            // This calls Remove on the parent node, not on each child, so the parent is deleted
-            // from the database, removed from its own father and left without a URI. Only after
+            // This calls Remove on each child, working over a copy of the list, so every child is
+            // deleted from the database, removed from its father and left without a URI. Only after
             // that is the local list emptied.
-            _fatherEntity.Remove();
+            foreach (T child in new List<T>(_childrenEntities))
+            {
+                child.Remove();
+            }
             _childrenEntities.Clear();
         }
 
