@@ -674,7 +674,8 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                 }
 
                 // Clearing the URI makes the next Uri read build the path under the new father.
-                // That new path is what SetFathers receives.
+                // SetFathers receives the path held before the change.
+                string oldUri = Uri;
                 _uri = null;
                 _father = value;
 
@@ -684,7 +685,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     {
                         throw new LabCalcException(string.Format(Strings.WithoutConnection_, "ITestDataAccessor"), ConsoleExitCode.UnknownException);
                     }
-                    string[] pUri = new string[] { Uri };
+                    string[] pUri = new string[] { oldUri };
 
                     #region Set father uri of database
 
@@ -692,8 +693,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     string[] andErrorMessages;
                     try
                     {
-                        // Sends the URI already built under the new father, not the old database
-                        // path.
+                        // Sends the old database path, not the URI built under the new father.
                         TestDBAccessor.SetFathers(pUri, value.Uri, out andIndex, out andErrorMessages);
                     }
                     catch (Exception ex)
