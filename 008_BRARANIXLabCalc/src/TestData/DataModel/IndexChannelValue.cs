@@ -714,7 +714,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             if (value is string || other.value is string)
             {
                 // Strings compare without regard to case, so "ABC" equals "abc".
-                return string.Equals((string)value, (string)other.value, StringComparison.OrdinalIgnoreCase);
+                return string.Equals(value as string, other.value as string, StringComparison.OrdinalIgnoreCase);
             }
 
             // Non-string values compare as numbers, so int 1, double 1.0 and true are all equal.
