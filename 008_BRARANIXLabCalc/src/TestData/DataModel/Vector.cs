@@ -229,6 +229,10 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             {
                 internalArrayToUpdateWith = vec.m_array;
             }
+            else
+            {
+                return "Vector.Update() fails due to vectorToUpdateWith having a different element type.";
+            }
 
             var currentInternalArray = this.m_array;
             // If the update runs past the end, the array grows. For example, Size 10 with offset 8
