@@ -264,8 +264,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
 
         /// <summary>
         /// Array counterpart of Convert, with the same message convention. On a parse failure it
-        /// returns an empty message with outVal null, so callers must check outVal as well as the
-        /// message.
+        /// returns an error message with outVal null.
         /// </summary>
         private static string ConvertArray(object inVal, DataType inType, out object outVal, DataType outType, CultureInfo regionalSettings, string format)
         {
@@ -458,7 +457,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
                                            )
                                         {
                                             outVal = null;
-                                            return String.Empty;
+                                            return String.Format(Strings.TransformationFailed_, stringArrayIn[i]);
                                         }
                                         else
                                         {
@@ -480,7 +479,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
                                         if (!Int32.TryParse(stringArrayIn[i], NumberStyles.Any, regionalSettings, out intTempValue))
                                         {
                                             outVal = null;
-                                            return String.Empty;
+                                            return String.Format(Strings.TransformationFailed_, stringArrayIn[i]);
                                         }
                                         else
                                         {
@@ -501,7 +500,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
                                         if (!Boolean.TryParse(stringArrayIn[i], out tempValueBool))
                                         {
                                             outVal = null;
-                                            return String.Empty;
+                                            return String.Format(Strings.TransformationFailed_, stringArrayIn[i]);
                                         }
                                         else
                                             boolArray[i] = tempValueBool;
