@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Utilities;
 using BRARANIX.LabCalc.TestData.DataModel;
@@ -223,9 +224,9 @@ namespace BRARANIX.LabCalc.TestData.Transformation
         }
         catch (OverflowException)
         {
-          // NaN and values outside the Int32 range make Convert throw OverflowException. This
-          // catch falls back to a plain cast, so the loop never stops on such an element.
-          result[i] = (int)current;
+          // NaN and values outside the Int32 range make Convert throw OverflowException. Such an
+          // element aborts the whole cast. No partial result is returned.
+          throw new ArgumentOutOfRangeException("Cannot convert '" + current + "' to Int32.");
         }
       }
 
@@ -244,9 +245,9 @@ namespace BRARANIX.LabCalc.TestData.Transformation
       for (int i = 0; i < result.Size; i++)
       {
         double current = doubleVector[i];
-        // This uses the current culture, so the decimal separator can differ from the
+        // This uses the invariant culture, so the decimal separator matches the
         // culture-invariant parsing in CastStringIntoDouble.
-        result[i] = current.ToString();
+        result[i] = current.ToString(CultureInfo.InvariantCulture);
       }
 
       return result;

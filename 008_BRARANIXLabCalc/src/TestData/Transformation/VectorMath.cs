@@ -432,9 +432,18 @@ namespace BRARANIX.LabCalc.TestData.Transformation
       if (VectorBase.IsNull(source))
         throw new ArgumentNullException(nameof(source), Strings.InputVectorToCastIsNull);
 
-      var intVector = source.Cast<int>();
-      // A value survives the round trip only if it was already whole. NaN or out-of-range values
-      // fail the check and keep the vector double.
+      TypedVectorBase<int> intVector;
+      try
+      {
+        intVector = source.Cast<int>();
+      }
+      catch (ArgumentOutOfRangeException)
+      {
+        // NaN or out-of-range values cannot be cast, so they fail the check and keep the vector
+        // double.
+        return false;
+      }
+      // A value survives the round trip only if it was already whole.
       return Equals(source.Cast<double>(), intVector.Cast<double>());
     }
   }
