@@ -1105,8 +1105,8 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
                                     while (headerTabsCount > channels.Count + 1)
                                     {
                                         str2 = ReadString(FileStreamValue, currentEncodingValue,
-                                            currentLineOffset + tabsOffsets[channels.Count - 2],
-                                            tabsOffsets[channels.Count - 1] - tabsOffsets[channels.Count - 2] - 1);
+                                            currentLineOffset + tabsOffsets[channels.Count],
+                                            tabsOffsets[channels.Count + 1] - tabsOffsets[channels.Count] - 1);
                                         channels.Add(str2 == null ? string.Empty : str2);
                                     }
 
