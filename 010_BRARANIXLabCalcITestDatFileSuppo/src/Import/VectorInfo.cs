@@ -187,12 +187,10 @@ namespace BRARANIX.LabCalc.ITest.DatFileSupport.Import
         /// <returns>hashcode for this occurance</returns>
         public override int GetHashCode()
         {
-            // The hash uses name, unit and column id, but equality uses name and section ignoring
-            // case. Two equal vectors whose names differ only in case or whose units or ids differ
-            // can hash apart, so dictionary lookups may miss them. A null name or unit throws
-            // here.
-            return ((((17 * 23) + nameValue.GetHashCode()) * 23 + this.unitValue.GetHashCode()) * 23) +
-                columnIdValue.GetHashCode();
+            // The hash uses name and section ignoring case, the same fields that equality uses.
+            // A null name or section hashes as zero.
+            return (((17 * 23) + (nameValue == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(nameValue))) * 23) +
+                (sectionNameValue == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(sectionNameValue));
         }
     }
 }
