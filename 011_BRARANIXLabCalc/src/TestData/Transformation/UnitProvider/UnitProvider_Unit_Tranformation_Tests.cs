@@ -205,7 +205,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProvider
 			Assert.IsTrue( string.IsNullOrWhiteSpace( UnitConversionDirective.Convert( InChannel, out OutChannel ) ) );
 
 			// Check the value
-			Assert.IsTrue( (double) OutChannel[0] == 12227 );
+			Assert.AreEqual( 12773.15, (double) OutChannel[0], 1e-6 );
 		}
 
 		[TestMethod()]
@@ -232,7 +232,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProvider
 			Assert.IsTrue( string.IsNullOrWhiteSpace( UnitConversionDirective.Convert( InChannel, out OutChannel ) ) );
 
 			// Check the value
-			Assert.IsTrue( (double) OutChannel[0] == 285.5 );
+			Assert.AreEqual( -260.65, (double) OutChannel[0], 1e-6 );
 		}
 
 		[TestMethod()]
@@ -388,7 +388,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProvider
 			Array OutData = ( Array ) OutVectorBase.GetSubArrayAsObject( 0, 1 );
 			
 			// Check the value
-			Assert.IsTrue( ( double ) OutData.GetValue( 0 ) == 12227 );
+			Assert.AreEqual( 12773.15, ( double ) OutData.GetValue( 0 ), 1e-6 );
 		}
 
 		[TestMethod()]
@@ -414,7 +414,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProvider
 			Array OutData = ( Array ) OutVectorBase.GetSubArrayAsObject( 0, 1 );
 			
 			// Check the value
-			Assert.IsTrue( ( double ) OutData.GetValue( 0 ) == 285.5 );
+			Assert.AreEqual( -260.65, ( double ) OutData.GetValue( 0 ), 1e-6 );
 		}
 		
 		[TestMethod()]
@@ -554,7 +554,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProvider
 			Assert.IsTrue( string.IsNullOrEmpty( UnitConversionDirective.Convert( InData, out OutData ) ) );
 			
 			// Check the value
-			Assert.IsTrue( ( double ) OutData.GetValue( 0 ) == 12227 );
+			Assert.AreEqual( 12773.15, ( double ) OutData.GetValue( 0 ), 1e-6 );
 		}
 
 		[TestMethod()]
@@ -577,7 +577,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProvider
 			Assert.IsTrue( string.IsNullOrEmpty( UnitConversionDirective.Convert( InData, out OutData ) ) );
 			
 			// Check the value
-			Assert.IsTrue( ( double ) OutData.GetValue( 0 ) == 285.5 );
+			Assert.AreEqual( -260.65, ( double ) OutData.GetValue( 0 ), 1e-6 );
 		}
 
 		[TestMethod()]
