@@ -109,6 +109,10 @@ namespace BRARANIX.LabCalc.Environment {
                     } else {
                         return resolvedAssembly;
                     }
+
+                    if (resolvedAssembly != null) {
+                        return resolvedAssembly;
+                    }
                 }
             }
 
