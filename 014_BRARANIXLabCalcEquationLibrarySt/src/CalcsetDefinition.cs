@@ -86,7 +86,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
       {
         // FileMode.Open fails if the file was removed after the existence check; the catch turns
         // that into a returned message rather than an exception.
-        using(FileStream stream = new FileStream(connectionString, FileMode.Open))
+        using(FileStream stream = new FileStream(connectionString, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
         {
           this.ParseContent(stream);
         }
@@ -779,9 +779,13 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
     /// <postconditions>-</postconditions>
     string IEquationAccessor.GetMostRecentStorages(string[] channelUris, out string[] connectionStrings, out int[] failedIndices, out string[] errorMessagesForFailedIndices)
     {
-      // One connection is returned whatever the number of channel URIs, even though the documented
-      // contract asks for one per URI.
-      connectionStrings = new string[] { ((IEquationAccessor)this).Connection };
+      // The same connection is returned once for each channel URI.
+      connectionStrings = new string[channelUris?.Length ?? 0];
+      for(int i = 0; i < connectionStrings.Length; i++)
+      {
+        connectionStrings[i] = ((IEquationAccessor)this).Connection;
+      }
+
       failedIndices = new int[] { };
       errorMessagesForFailedIndices = new string[] { };
       return string.Empty;
