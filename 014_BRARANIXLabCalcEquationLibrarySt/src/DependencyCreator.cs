@@ -405,6 +405,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
             (nameSection.Contains(Constants.EL.Symbols.ClosingSquareBracket)))
       {
         errorText = Strings.ParserNotValidExpression;
+        return false;
       }
 
       // With brackets, the opening and closing counts must be equal and the separator count must
