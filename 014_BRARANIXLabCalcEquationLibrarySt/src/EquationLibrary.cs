@@ -2024,6 +2024,12 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
         string IEquationAccessor.Flatten(string targetConnectionString, bool overWrite)
         {
+            var validationResult = this.ValidateXML();
+            if (!string.IsNullOrWhiteSpace(validationResult))
+            {
+                return validationResult;
+            }
+
             // An existing target is deleted only with overWrite. A failed delete stops before any
             // new content is written.
             if (File.Exists(targetConnectionString))
@@ -2082,11 +2088,10 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                     return allMessages + Strings.Unable_to_save_EquationLibrary_because_file_name_is_empty;
                 }
 
-                // The old file is deleted before the new text is made. If CreateXML or the write
-                // then fails, the file is gone.
-                if (File.Exists(this.Connection))
+                var validationResult = this.ValidateXML();
+                if (!string.IsNullOrWhiteSpace(validationResult))
                 {
-                    File.Delete(this.Connection);
+                    return allMessages + validationResult;
                 }
 
                 var textToWrite = CreateXML();
@@ -2095,7 +2100,16 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                     textToWrite = StringEncryptor.EncryptStringToBase64(textToWrite);
                 }
 
-                File.WriteAllText(this.Connection, textToWrite);
+                // The new text is written to a temporary file first, and the old file is replaced
+                // only after that write succeeds.
+                var tempFile = this.Connection + ".tmp";
+                File.WriteAllText(tempFile, textToWrite);
+                if (File.Exists(this.Connection))
+                {
+                    File.Delete(this.Connection);
+                }
+
+                File.Move(tempFile, this.Connection);
             }
             catch (Exception ex)
             {
@@ -2287,8 +2301,8 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
             string stmp;
 
-            // Section renames use plain text replacement. Any occurrence of the "name:" prefix,
-            // including inside longer names, is replaced.
+            // Section renames of names and SCVs use plain text replacement. Any occurrence of the
+            // "name:" prefix, including inside longer names, is replaced.
             if (tag.Name.Contains(replacedText))
             {
                 var bef = tag.Uri.ToString();
@@ -2309,17 +2323,18 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                 return;
             }
 
+            var sectionRefPattern = @"(?<![\w\.\$@])" + Regex.Escape(replacedText);
             stmp = tag["Exp"];
-            if (stmp.Contains(replacedText))
+            if (Regex.IsMatch(stmp, sectionRefPattern))
             {
                 OnRenameFeedback("Exp", tag.Uri, null);
-                tag.attr["Exp"] = stmp.Replace(replacedText, newText);
+                tag.attr["Exp"] = Regex.Replace(stmp, sectionRefPattern, m => newText);
             }
 
-            if (tag.Value.Contains(replacedText))
+            if (Regex.IsMatch(tag.Value, sectionRefPattern))
             {
                 OnRenameFeedback("Expression", tag.Uri, null);
-                tag.Value = tag.Value.Replace(replacedText, newText);   
+                tag.Value = Regex.Replace(tag.Value, sectionRefPattern, m => newText);   
             }
 
             foreach (var item in tag.Children())
@@ -2395,6 +2410,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
         private void Initialize()
         {
             this.dependency = null;
+            this.lastRevision = null;
             this.root = new XmlTag(Constants.EL.ROOT, -1);
             this.root.ChildrenAdd(new XmlTag("elf", 0));
         }
@@ -2588,7 +2604,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
 
         /// <summary>
         /// lastRevision wins over the stored history while the placeholder or an edited revision
-        /// exists. Otherwise the last child of the revision block is used.
+        /// exists. Otherwise the first child of the revision block, the newest one, is used.
         /// </summary>
         private XmlTag GetActualRevision()
         {
@@ -2601,7 +2617,7 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
             }
             else if (revs.ChildrenCount() > 0)
             {
-                rev = revs.Children().Last();
+                rev = revs.Children().First();
             }
 
             return rev;

@@ -997,10 +997,9 @@ namespace BRARANIX.LabCalc.Equation
 
             DateTime t1 = XmlContentCorrector.doubleInt2time((int)timel.Value, (int)timeh.Value);
 
-            // 2011-09-22 is the time on the second fixture rev (major 2), not the first, which is
-            // dated 2012. So the scalar time follows the last rev in file order, not the newest
-            // date.
-            Assert.AreEqual<int>(t1.Year, 2011);
+            // 2012-09-22 is the time on the first fixture rev, the newest one, which is inserted
+            // first. So the scalar time follows the first rev in file order.
+            Assert.AreEqual<int>(t1.Year, 2012);
             Assert.AreEqual<int>(t1.Day, 22);
             Assert.AreEqual<int>(t1.Month, 9);
         }

@@ -863,7 +863,7 @@ namespace BRARANIX.LabCalc.Equation.Library
 
             var equationStorage = EquationStorage.GetEquationStorage(accessor, thisTestCore);
 
-            Assert.IsTrue(String.Equals(equationStorage.Author, "Alex Sample", StringComparison.Ordinal));
+            Assert.IsTrue(String.Equals(equationStorage.Author, "Jordan Example", StringComparison.Ordinal));
             Assert.IsTrue(equationStorage.Children.Count == equationStorage.Sections.Count);
             Assert.IsTrue(String.Equals(equationStorage.Description, "This calculation is restricted analogue of real CS.xml. Designed for testing.", StringComparison.Ordinal));
             Assert.IsTrue(equationStorage.EntityType == Storage.EquationEntity.Storage);
@@ -871,13 +871,13 @@ namespace BRARANIX.LabCalc.Equation.Library
             Assert.IsTrue(equationStorage.Name != String.Empty);
             Assert.IsTrue(equationStorage.OutputChannels.Count == 0);
             Assert.AreSame(accessor, equationStorage.Provider);
-            Assert.IsTrue(String.Equals(equationStorage.Revision, "Product owner create this content.", StringComparison.Ordinal));
-            // The storage time, version, revision and author match the last history entry,
-            // History[3].
-            Assert.IsTrue(equationStorage.Time == new DateTime(2017, 8, 12, 9, 35, 12));
+            Assert.IsTrue(String.Equals(equationStorage.Revision, "Created everything anew.", StringComparison.Ordinal));
+            // The storage time, version, revision and author match the first history entry,
+            // History[0], the newest one.
+            Assert.IsTrue(equationStorage.Time == new DateTime(2017, 10, 22, 9, 35, 12));
             Assert.IsTrue(equationStorage.UsedTags.Count != 0);
             Assert.IsTrue(equationStorage.Version.Major == 1);
-            Assert.IsTrue(equationStorage.Version.Minor == 0);
+            Assert.IsTrue(equationStorage.Version.Minor == 3);
             Assert.IsTrue(equationStorage.History.Count == 4, "Equation storage history has unexpected items count");
             // History is kept in the order of the file, with the highest version first (1.3 down
             // to 1.0).
