@@ -406,6 +406,10 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
                             {
                                 chield._patched = existSameCh._patched;
                                 chield._feedBack = existSameCh;
+                                if (chield._patched != null)
+                                {
+                                    chield._patched._feedBack = chield;
+                                }
 
                                 existSameCh._patched = chield;
 
@@ -463,19 +467,19 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
             else
             if (chield.ELType == EquationEntity.Section)
             {
-                XmlTag last = chield.LastPatched();
-                if (!last.Parent._children.Contains(chield))
+                XmlTag last = chield.Parent;
+                if (!last._children.Contains(chield))
                 {
                     throw new Exception(info);
                 }
-                last.Parent._children.Remove(chield);
-                last.RemovePathAndFeedback();
+                last._children.Remove(chield);
+                chield.RemovePathAndFeedback();
 
-                foreach (XmlTag ch in last._children)
+                foreach (XmlTag ch in chield._children)
                 {
                     ch.RemovePathAndFeedback();
                 }
-                last._children.Clear();
+                chield._children.Clear();
             }
             else
             if (chield.Uri.ELType == EquationEntity.Storage)
@@ -657,6 +661,31 @@ namespace BRARANIX.LabCalc.Equation.Library.StorageXML
             if (Uri.ELType != EquationEntity.Storage || storage.Uri.ELType != EquationEntity.Storage)
             {
                 return $"This node {Uri} or pathed nod is not a storage {storage.Uri}";
+            }
+
+            if (!allowOverride)
+            {
+                foreach (XmlTag section1 in storage.Children().ToArray())
+                {
+                    if (section1.ELType != EquationEntity.Section)
+                    {
+                        continue;
+                    }
+                    XmlTag targSection = GetChildByName(section1.Name);
+                    if (targSection == null)
+                    {
+                        continue;
+                    }
+                    foreach (XmlTag channel1 in section1.Children().ToArray())
+                    {
+                        XmlTag targChannel = targSection.GetChildByName(channel1.Name);
+                        if (targChannel != null)
+                        {
+                            IsFlat = false;
+                            return $"Channel {targChannel.Uri} cannot be overwrited in path.";
+                        }
+                    }
+                }
             }
 
             // Check chanell conflict
