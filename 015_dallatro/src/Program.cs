@@ -84,11 +84,17 @@ namespace dallatro
 
 			string sFilePath1 = args[iArgBase + 0];
 			string sListing1 = "";
-			GetZipListing(sFilePath1, ref sListing1);
+			if( !GetZipListing(sFilePath1, ref sListing1) ) {
+				Console.WriteLine("ERROR: could not list " + sFilePath1 + " with 7z.exe");
+				return -1;
+			}
 
 			string sFilePath2 = args[iArgBase + 1];
 			string sListing2 = "";
-			GetZipListing(sFilePath2, ref sListing2);
+			if( !GetZipListing(sFilePath2, ref sListing2) ) {
+				Console.WriteLine("ERROR: could not list " + sFilePath2 + " with 7z.exe");
+				return -1;
+			}
 			
 			ParseZipListing(sListing1, ref mapFileItems, 0);
 			ParseZipListing(sListing2, ref mapFileItems, 1);
@@ -116,8 +122,8 @@ namespace dallatro
 		}
 
 		/// <summary>
-		/// Returns false only when the process can't be started; callers ignore the result, so a
-		/// failed listing parses as empty.
+		/// Returns false only when the process can't be started; callers then report an error and
+		/// exit with a failure code.
 		/// </summary>
 		static bool GetZipListing(string sFilePath, ref string sListing)
 		{
@@ -134,6 +140,7 @@ namespace dallatro
 					// Output is read to the end before the exit code, so a failing 7-Zip run still
 					// yields whatever it listed.
 					sListing = process.StandardOutput.ReadToEnd();
+					process.WaitForExit();
 					int iResult7Z = process.ExitCode;
 				}
 				else
