@@ -351,11 +351,6 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                     return exitCode;
                 }
             }
-            else
-            {
-                return CommandLineHelpers.LogAndReturnCodeRequiredOptionIsMissing(this, "-n");
-            }
-
             if (saveParameters.ContainsKey(Constants.Uri.KeyL))
             {
                 int result;
