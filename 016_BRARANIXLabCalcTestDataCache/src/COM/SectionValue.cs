@@ -256,6 +256,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                             // A rename is done as copy and delete: a new section is created, every
                             // channel's vector is copied into it, then the old section is deleted.
                             var newSection = theTest.GetOrCreateSection(_context, newUri);
+                            newSection.Description = currentSection.Description;
 
                             foreach (var channel in currentSection._channels)
                             {
