@@ -102,7 +102,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                     if (ArrayValue != null && ArrayValue.LongLength == 1)
                     {
                         // retrieve the single item from the array
-                        ScalarValue = ArrayValue.GetValue(0);
+                        foreach (object item in ArrayValue) ScalarValue = item;
                     }
                 }
                 return true;
