@@ -813,6 +813,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                             // Выбираем набор каналов для текущей секции - если их не выбрать, то перечислять 
                             // будет нечего после того, как мы подчистим список
+                            bool channelMoveFailed = false;
                             foreach (ChannelValue childChannel in new List<ChannelValue>(childUri1_Section._channels))
                             {
                                 UriHandler childChannelUri1 = UriHandler.Create(childChannel.Uri);
@@ -826,13 +827,17 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                                 {
                                     indicesFailed.Add(i);
                                     errorsForIndices.Add(Error(erMsg));
+                                    channelMoveFailed = true;
                                     break;
                                 }
                             }
 
-                            // This runs even when the loop above broke on a failed channel, so any
-                            // channels left in the source section are deleted along with it.
-                            childUri1_Test.DeleteSection(_context, (string)sectionUri1_2);
+                            // The source section is deleted only when all of its channels were
+                            // moved, so channels left behind after a failed move are kept.
+                            if (!channelMoveFailed)
+                            {
+                                childUri1_Test.DeleteSection(_context, (string)sectionUri1_2);
+                            }
                             continue;
                         }
 
@@ -937,7 +942,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
             InstanceMustBePresent();
 
             // The out arrays start out empty, so that a failure caught below still hands back
-            // valid arrays. That means a failed call looks to the client as if nothing failed.
+            // valid arrays. A failure caught below marks every property as failed.
             failedIndices = new int[0];
             errorMessagesForFailedIndices = new string[0];
 
@@ -1024,6 +1029,13 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                     catch (Exception exc)
                     {
                         Error(exc.ToString());
+                        failedIndices = new int[newPropertyValues.Length];
+                        errorMessagesForFailedIndices = new string[newPropertyValues.Length];
+                        for (int i = 0; i < newPropertyValues.Length; i++)
+                        {
+                            failedIndices[i] = i;
+                            errorMessagesForFailedIndices[i] = exc.Message;
+                        }
                     }
                 }
 
