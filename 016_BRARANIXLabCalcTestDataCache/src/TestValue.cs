@@ -399,8 +399,9 @@ namespace BRARANIX.LabCalc.TestData.Cache
           }
         }
       }
-      catch (Exception)
+      catch (Exception e)
       {
+        throw new ApplicationException(SsidHelper.SafeError(context, string.Format(Strings.Cache_LoadFromFile_failed_because, e.Message)));
       }
 
       return test;
