@@ -416,6 +416,11 @@ namespace BRARANIX.LabCalc.TestData.Cache
       FileStream stream = null;
       try
       {
+        if (Data == null)
+        {
+          File.Delete(_dataFilePath);
+          return;
+        }
         stream = new FileStream(_dataFilePath, System.IO.FileMode.Create, FileAccess.Write);
         BinaryFormatter serializer = new BinaryFormatter();
 
