@@ -115,6 +115,11 @@ namespace BRARANIX.LabCalc.Environment
                         {
                             return assembly;
                         }
+
+                        if (assembly != null)
+                        {
+                            return assembly;
+                        }
                     }
                 }
 
