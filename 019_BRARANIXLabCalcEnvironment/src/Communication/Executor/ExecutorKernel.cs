@@ -126,16 +126,22 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
             {
                 // Any failure, including one during Core initialization, maps to
                 // LabCalc_UnknownError. If Core is uninitialized, the logger call below can throw
-                // as well.
+                // as well, and that failure is ignored.
                 var exitCode = ConsoleExitCode.LabCalc_UnknownError;
                 string errorMessage = ex.GetAllMessages();
                 string logMessage = string.Format(Localizaton.Strings.UnknownErrorOccurredGetStackTrace, errorMessage, ex.StackTrace);
                 OutputToConsole(logMessage);
 
-                Core.Instance.Logger.WriteLogMessage(
-                    Logging.LogMessageType.Exception,
-                    Logging.LogLevel.Basic,
-                    logMessage);
+                try
+                {
+                    Core.Instance.Logger.WriteLogMessage(
+                        Logging.LogMessageType.Exception,
+                        Logging.LogLevel.Basic,
+                        logMessage);
+                }
+                catch (Exception)
+                {
+                }
                 return exitCode;
             }
         }       
