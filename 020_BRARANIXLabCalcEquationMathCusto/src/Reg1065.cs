@@ -487,11 +487,11 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 								data_xH2ONOMeasAsArray[ii] = data_xH2OExhInitialAsArray[ii];
 							}
 							F_NO[ii] = data_xNOMeasAsArray[ii] / (1 - data_xH2ONOMeasAsArray[ii] / 1000);
-							if (!xH2ONO2MeasIsDryReference[ii]) {
+							if (xH2ONO2MeasIsDryReference[ii]) {
 								data_xH2ONO2MeasAsArray[ii] = data_xH2OExhInitialAsArray[ii];
 							}
 							F_NO2[ii] = data_xNO2MeasAsArray[ii] / (1 - data_xH2ONO2MeasAsArray[ii] / 1000);
-							if (!xH2OTHCMeasIsDryReference[ii]) {
+							if (xH2OTHCMeasIsDryReference[ii]) {
 								data_xH2OTHCMeasAsArray[ii] = data_xH2OExhInitialAsArray[ii];
 							}
 							F_THC[ii] = data_xTHCMeasAsArray[ii] / (1 - data_xH2OTHCMeasAsArray[ii] / 1000);
