@@ -363,9 +363,8 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                 for (int i = 0; i <= TimeStrArr.Length - 1; i+= 1)
                 {
                 // This is a small state machine. The first 102 or 101 tag sets the start, later
-                // 101 tags move the end, and the next 102 stops the scan. If a 102 opens the
-                // phase, the same row also hits the stop test, so the loop ends right away with
-                // PhaseEnd left at 0.
+                // 101 tags move the end, and the next 102 stops the scan. The row that opens the
+                // phase is not tested for the stop.
                 if (status == 0 & (DataTagArr[i] == 102 | DataTagArr[i] == 101))
                     {
                         PhaseStart = TimeStrArr[i];
@@ -375,7 +374,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                     {
                         PhaseEnd = TimeStrArr[i];
                     }
-                    if (status == 1 & DataTagArr[i] == 102)
+                    else if (status == 1 & DataTagArr[i] == 102)
                     {
                         status = 0;
                         break;
@@ -462,8 +461,8 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 
             for (int i = 0; i <= TimeStrArr.Length - 1; i+= 1)
             {
-            // This uses the same start/stop scan as PhaseTimes mode 1. A 102 that opens the phase
-            // also ends the loop on the same row.
+            // This uses the same start/stop scan as PhaseTimes mode 1. The row that opens the
+            // phase is not tested for the stop.
             if (status == 0 & (DataTagArr[i] == 102 | DataTagArr[i] == 101))
                 {
                     PhaseStart = TimeStrArr[i];
@@ -473,7 +472,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                 {
                     PhaseEnd = TimeStrArr[i];
                 }
-                if (status == 1 & DataTagArr[i] == 102)
+                else if (status == 1 & DataTagArr[i] == 102)
                 {
                     status = 0;
                     break;
