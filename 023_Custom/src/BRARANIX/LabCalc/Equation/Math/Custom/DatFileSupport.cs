@@ -86,7 +86,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                     
 
                     // Gives the date only with '/' separators, e.g. 86400 gives "1970/01/02".
-                    C[idx] = initialDateTime.ToString("yyyy/MM/dd");
+                    C[idx] = initialDateTime.ToString("yyyy'/'MM'/'dd");
                     idx++;
                 }
                 returnChannel = new TD.DataModel.Channel(new TD.DataModel.Vector<string>(C.ToArray()));
