@@ -244,8 +244,11 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                }
             }
          }
-         catch (Exception)
+         catch (Exception ex)
          {
+            patchedAccessors = null;
+            errorMessage = ex.Message;
+            Core.Instance.Logger.WriteStdException(errorMessage);
          }
          return errorMessage;
       }
