@@ -93,12 +93,15 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         }
 
         /// <summary>
-        /// The hash comes from object identity, so rows that compare equal can still hash
-        /// differently and will not collapse together in a hash set or dictionary key.
+        /// The hash comes from Section and Name, so rows that compare equal hash the same
+        /// and collapse together in a hash set or dictionary key.
         /// </summary>
         public override Int32 GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                return ((this.Section?.GetHashCode() ?? 0) * 397) ^ (this.Name?.GetHashCode() ?? 0);
+            }
         }
     }
 }
