@@ -172,8 +172,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                     eqSection);
                 var sectionNode = calcSetSpecChTree.AppendNode(null, null, sectionModel);
 
-                // Sections start checked and are cleared below unless every channel is marked.
-                NodeSetValue(sectionNode, section.Key, true, true);
+                // Sections start unchecked and are checked below only when every channel is marked.
+                NodeSetValue(sectionNode, section.Key, false, false);
                 int calculateStatus = 0;
                 int exportStatus = 0;
 
@@ -190,9 +190,9 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 // Every section in treeModel holds at least one channel, so an empty section
                 // cannot pass this test by having 0 == 0.
                 if (sectionNode.Nodes.Count == calculateStatus)
-                    sectionNode.SetValue(CalcSetChannelType.CalculationRoot, true);
+                    sectionNode.SetValue((int)CalcSetChannelType.CalculationRoot, true);
                 if (sectionNode.Nodes.Count == exportStatus)
-                    sectionNode.SetValue(CalcSetChannelType.Export, true);
+                    sectionNode.SetValue((int)CalcSetChannelType.Export, true);
             }
             calcSetSpecChTree.OptionsCustomization.AllowSort = false;
             calcSetSpecChTree.OptionsCustomization.AllowFilter = false;
