@@ -56,5 +56,10 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
             return false;
         }
+
+        public override Int32 GetHashCode()
+        {
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(this.FullPath);
+        }
     }
 }
