@@ -71,7 +71,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         public DocumentForm(IEquationAccessor accessor)
         {
             this.accessor = accessor;
-            // The core is not set by this constructor.
+            // The core is the application-wide instance, which is also given to the storage.
+            this.core = Environment.Core.Instance;
             this.storage = EquationStorage.GetEquationStorage(this.accessor, Environment.Core.Instance);
             InitializeComponents();
             treeList.NodeCellStyle += TreeList_NodeCellStyle;
@@ -738,11 +739,14 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                         // connection is returned as the file name, with an empty result.
                         if ((saveLibraryForm.ShowDialog(this) == DialogResult.OK) && !string.IsNullOrWhiteSpace(saveLibraryForm.File))
                         {
-                            // The dirty flag is cleared before flattening. The flatten result is
-                            // not checked here.
-                            treeList.IsChanged = false;
-                            FlattenAll(saveLibraryForm.File);
-                            newFileName = saveLibraryForm.File;
+                            // The dirty flag and the new name change only when flattening
+                            // succeeds.
+                            saveResults = FlattenAll(saveLibraryForm.File);
+                            if (string.IsNullOrWhiteSpace(saveResults))
+                            {
+                                treeList.IsChanged = false;
+                                newFileName = saveLibraryForm.File;
+                            }
                         }
                         else
                         {
@@ -781,9 +785,12 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             }
 
             string result = EquationAccessor.Flatten(path, allowOverride);
-            // SavedAs is set whatever Flatten returns. After that, closing the form never asks to
-            // save.
-            SavedAs = true;
+            // SavedAs is set only when Flatten succeeds. After that, closing the form never asks
+            // to save.
+            if (string.IsNullOrWhiteSpace(result))
+            {
+                SavedAs = true;
+            }
 
             return result;
         }
@@ -1688,11 +1695,21 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
                     string saveResult = string.Empty;
                     // A temporary document has to be saved to a new path chosen by the user.
-                    // Afterwards the temp file is removed.
+                    // The temp file is removed only after a successful save.
                     if (IsTempFile)
                     {
                         saveResult = SaveDocument(out newPath, ask: true);
-                        RemoveTempFile();
+                        if (string.IsNullOrWhiteSpace(saveResult) && newPath == EquationAccessor.Connection)
+                        {
+                            // The save dialog was cancelled, so the form stays open.
+                            e.Cancel = true;
+                            break;
+                        }
+
+                        if (string.IsNullOrWhiteSpace(saveResult))
+                        {
+                            RemoveTempFile();
+                        }
                     }
                     else
                     {
@@ -1817,8 +1834,9 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                             return;
                         }
 
-                        // Delete is ignored for mixed selections.
-                        if (EntityOfSameType)
+                        // Delete follows the same rules as the Delete menu item.
+                        EnableMenuItems();
+                        if (MenuDeleteEnabled)
                         {
                             TreeList_DeleteNodes();
                         }
@@ -2276,8 +2294,10 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // Marking the editor as modified makes validation run on close even when the text was
             // not changed.
             tl.ActiveEditor.IsModified = true;
-            // These handlers are attached each time an editor is shown. Each ActiveEditor instance
-            // gets its own Validating and Validated subscriptions.
+            // These handlers are attached each time an editor is shown. Any earlier subscription
+            // is removed first, so a reused editor holds one of each.
+            tl.ActiveEditor.Validating -= (ValidatingEditor);
+            tl.ActiveEditor.Validated -= (CellValueChanged);
             tl.ActiveEditor.Validating += (ValidatingEditor);
             tl.ActiveEditor.Validated += (CellValueChanged);
         }
