@@ -33,17 +33,18 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
         public EquationStorage SourceLibrary{get;}
 
         /// <summary>
-        /// Null or empty input leaves the selection as it is. Anything else is appended, so
-        /// duplicates build up across calls.
+        /// Replaces the selection with the given IDs, without duplicates. Null or empty input
+        /// clears the selection.
         /// </summary>
         public void SyncMarkedChannels(List<String> channelIds)
         {
+            this.selectedChannelIDs.Clear();
             if (channelIds == null || channelIds.Count == 0)
             {
                 return;
             }
 
-            this.selectedChannelIDs.AddRange(channelIds);
+            this.selectedChannelIDs.AddRange(channelIds.Distinct());
         }
 
         /// <summary>
