@@ -217,7 +217,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
                     // The data is shared as Unicode text built from the StringBuilder, and only
                     // Copy is allowed.
-                    dragDataToShare = new DataObject(DataFormats.UnicodeText, dragTextToShare);
+                    dragDataToShare = new DataObject(DataFormats.UnicodeText, dragTextToShare.ToString());
 
                     this.DoDragDrop(dragDataToShare, DragDropEffects.Copy);
                 }
