@@ -68,9 +68,10 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
             if (intelliSenseProvider == null)
             {
-                // A provider created here has no ParentTextUpgradeReqired handler attached, unlike
-                // one passed through the constructor or the setter.
+                // A provider created here gets the same ParentTextUpgradeReqired handler as one
+                // passed through the constructor or the setter.
                 intelliSenseProvider = new IntelliSenseProvider();
+                intelliSenseProvider.ParentTextUpgradeReqired += new IntelliSenseProvider.ParentTextUpgradeReqiredEventHandler(IntelliSenseProvider_ParentTextUpgradeRequired);
             }
             else
             {
