@@ -262,7 +262,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 if (!editorState.Equals(value))
                 {
                     editorState = value;
-                    OnEditorStateChanged(this, new EventArgs());
+                    OnEditorStateChanged?.Invoke(this, new EventArgs());
                 }
             }
         }
