@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 
 namespace BRARANIX.LabCalc.Equation.Library.UI
 {
     /// <summary> Представляет модель данных типа <see cref="MappingEditorPatternArgumentDialog"/> </summary>
-    internal class MappingEditorPatternArgumentModel : IDataErrorInfo
+    internal class MappingEditorPatternArgumentModel : IDataErrorInfo, INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -35,6 +36,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 // error is reported alongside it and the value is not rejected.
                 ValidateValue(value, nameof(Argument));
                 argumentValue = value;
+                OnPropertyChanged(nameof(Argument));
+                OnPropertyChanged(nameof(Error));
             }
             get { return argumentValue; }
         }
@@ -46,6 +49,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             {
                 ValidateValue(value, nameof(Values));
                 valuesValue = value;
+                OnPropertyChanged(nameof(Values));
+                OnPropertyChanged(nameof(Error));
             }
             get { return valuesValue; }
         }
@@ -89,10 +94,10 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             {
                 propertyErrors.Remove(propertyName);
 
-                // Error is cleared only when no property has an error left. Otherwise it keeps the
-                // last message set, which may belong to a different property than the one just
-                // validated.
+                // Error is cleared only when no property has an error left. Otherwise it shows the
+                // message of a property that is still in error.
                 if (propertyErrors.Count == 0) errorValue = string.Empty;
+                else errorValue = propertyErrors.Values.First();
                 return;
             }
             else
