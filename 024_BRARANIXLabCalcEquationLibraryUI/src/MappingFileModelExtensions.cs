@@ -132,8 +132,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
         public static string[] ReadLastSavedValues(this MappingFileModel model, string channelId)
         {
-            // If no key matches, the default pair has a null Value, and ToArray then throws.
-            return model.MappingPermutationValues.Where(v => string.Equals(v.Key, channelId)).FirstOrDefault().Value.ToArray();
+            // If no key matches, the default pair has a null Value, and an empty array is returned.
+            return model.MappingPermutationValues.Where(v => string.Equals(v.Key, channelId)).FirstOrDefault().Value?.ToArray() ?? new string[] { };
         }
 
         /// <summary>
@@ -148,7 +148,9 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             var channel = ELReusableOperations.GetChannelByName(channelId, model.EquationStorage);
             if (channel == null)
             {
-                string.Format(Strings.NoChannel0InStorage1, channelId, model.EquationStorage.Name);
+                returnedErrorMessage = string.Format(Strings.NoChannel0InStorage1, channelId, model.EquationStorage.Name);
+                Core.Instance.Logger.WriteLogMessage(LogMessageType.General, LogLevel.Error, returnedErrorMessage);
+                return new string[] { };
             }
 
             // The channel name is built as "Section:Channel" from the entity found, not taken from
