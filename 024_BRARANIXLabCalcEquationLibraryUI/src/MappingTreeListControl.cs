@@ -106,7 +106,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             // editor on the name column.
             var mapNameCol = this.Columns["name"];
             var hypertextLabel = new RepositoryItemHypertextLabel();
-            hypertextLabel.AllowHtmlDraw = DevExpress.Utils.DefaultBoolean.False;
+            hypertextLabel.AllowHtmlDraw = DevExpress.Utils.DefaultBoolean.True;
             RepositoryItems.Add(hypertextLabel);
             mapNameCol.ColumnEdit = hypertextLabel;
 
@@ -304,7 +304,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
                         var perErrors = UpdatePermutedNodes(chnlNode, patternItemsArguments);
 
-                        if (!string.IsNullOrEmpty(errPattern))
+                        if (perErrors.Length != 0)
                         {
                             errorsAccum.AddRange(perErrors);
                         }
@@ -1121,7 +1121,10 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                             {
                                 List<string> constValues;
                                 this.GetConstValues(name, out constValues);
-                                argumentsToPassDict.Add(name, constValues.ToArray());
+                                if (constValues.Count > 0)
+                                {
+                                    argumentsToPassDict.Add(name, constValues.ToArray());
+                                }
                                 // Fill in dictionary for patterned channel  
                             }
                         }
