@@ -74,20 +74,28 @@ namespace BRARANIX.LabCalc.Equation.Library.UI.Models
                         // forward slashes match none of them and are dropped from the list.
                         if (path.Contains(StandardTypeIdentifier))
                         {
-                            // GetModel can return null, and that null is added to the list as it
-                            // is.
+                            // GetModel can return null, and a null model is not added to the list.
                             var model = GetModel(path, Standard);
-                            layerModel.Add(model);
+                            if (model != null)
+                            {
+                                layerModel.Add(model);
+                            }
                         }
                         else if (path.Contains(PatchesTypeIdentifier))
                         {
                             var model = GetModel(path, Patches);
-                            layerModel.Add(model);
+                            if (model != null)
+                            {
+                                layerModel.Add(model);
+                            }
                         }
                         else if (path.Contains(CustomTypeIdentifier))
                         {
                             var model = GetModel(path, Custom);
-                            layerModel.Add(model);
+                            if (model != null)
+                            {
+                                layerModel.Add(model);
+                            }
                         }
                     }
                     else
