@@ -839,6 +839,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 // 25 rows, or 625 px; 3 results give 75 px.
                 var lineCount = this.allResultsListBox.ItemCount < 25 ? this.allResultsListBox.ItemCount : 25;
                 this.allResultsListBox.Height = lineCount * 25;
+                resultsHeight = this.allResultsListBox.Height;
 
                 // Expanding the group raises GroupExpandChanging, which enlarges the form if the
                 // group was collapsed.
