@@ -384,7 +384,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 {
                     // DevExpress editors revert to their own OldEditValue. The TextBox branch
                     // below uses the snapshots taken in SetModel.
-                    editControl.Text = editControl.OldEditValue.ToString();
+                    editControl.Text = editControl.OldEditValue?.ToString() ?? string.Empty;
                     if (sender is TextEdit)
                     {
                         (sender as TextEdit).SelectionStart = (sender as TextEdit).Text.Length;
