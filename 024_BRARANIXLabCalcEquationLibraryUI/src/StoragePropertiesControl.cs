@@ -89,9 +89,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 return;
             }
             SwitchFormControls();
-            // This makes the description editable on every selection, even when IsReadOnly was set
-            // to true earlier.
-            DescriptionMemoEdit.ReadOnly = false;
+            // The description follows IsReadOnly on every selection.
+            DescriptionMemoEdit.ReadOnly = isReadOnly;
             FillControls();
         }
 
