@@ -268,8 +268,8 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 
 		/// <summary>
 		/// When the owning form closes with ticks in its tree, the user must confirm. Answering No
-		/// cancels that form's close. Answering Yes clears the reference first, so this dialog's
-		/// own closing handler neither asks again nor unhooks the tree.
+		/// cancels that form's close. Answering Yes, or having nothing ticked, clears the reference
+		/// first, so this dialog's own closing handler neither asks again nor unhooks the tree.
 		/// </summary>
 		private void AssignedEquationLibraryFormFormClosing(object sender, FormClosingEventArgs e)
 		{
@@ -281,10 +281,10 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 					e.Cancel = true;
 					return;
 				}
-
-				assignedEquationLibraryForm = null;
-				Close();
 			}
+
+			assignedEquationLibraryForm = null;
+			Close();
 		}
 
 		private void OkClick(object sender, EventArgs e)
@@ -357,6 +357,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
 				assignedEquationLibraryForm.TreeList.OptionsView.ShowCheckBoxes = false;
 				assignedEquationLibraryForm.TreeList.CustomRowFilter -= DocumentFormTreeListOnCustomRowFilter;
 				assignedEquationLibraryForm.TreeList.BeforeExpand -= TreeList_BeforeExpand;
+				assignedEquationLibraryForm.TreeList.AfterCheckNode -= TreeListAfterCheckNode;
 				assignedEquationLibraryForm.TreeList.FilterNodes();
 				assignedEquationLibraryForm.TreeList.UncheckAll();
 				assignedEquationLibraryForm.FormClosing -= AssignedEquationLibraryFormFormClosing;
