@@ -1146,7 +1146,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
 			if (exp != null) {
 				// Used channels processing
 				if (exp.UsedChannels.Count > 0) {
-					foreach (var usedChannel in exp.UsedChannels) {
+					foreach (var usedChannel in exp.UsedChannels.OrderByDescending(c => this.BuildNameEquation(c).Length)) {
 						string keyString = this.BuildNameEquation(usedChannel);
 						string keyStingSubst = this.NormalizeChannelIdentifierForVB(keyString, out error);
 						if (!string.IsNullOrEmpty(error)) {
@@ -1414,10 +1414,9 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers {
 							return match.Value;
 						}
 
-						// resValues.Add throws on a duplicate key. A wildcard that appears twice
-						// in the name, such as "{x}_{x}", would therefore throw on its second
-						// match.
-						resValues.Add(usedChannel, patternChannelValues[iteration - 1]);
+						// A wildcard that appears twice in the name, such as "{x}_{x}", sets the
+						// same key again with the same value.
+						resValues[usedChannel] = patternChannelValues[iteration - 1];
 						return patternChannelValues[iteration - 1];
 					});
 
