@@ -310,7 +310,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
 
         /// <summary>
         /// Returns the assembly names that define a function with this exact, case-sensitive name,
-        /// or null if none does. Custom functions are searched only when the native list is null.
+        /// or null if none does. Custom functions are searched when no native function matches.
         /// </summary>
         public IList<string> LookUp(string name)
         {
@@ -329,7 +329,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
                     }
                 }
             }
-            else if (this.cusMathMethods != null)
+            if (this.cusMathMethods != null)
             {
                 foreach (var function in this.cusMathMethods)
                 {
