@@ -802,9 +802,9 @@ namespace BRARANIX.LabCalc
             Directory.Move(Constants_IT.relativePath + @"Binary\Shared\NativeMath", Constants_IT.relativePath + @"Binary\Shared\NativeMathTMP");
             /*Calculate*/
             Tools_IT.KillCache();
-            Assert.IsTrue(Process.Start(Constants_IT.Executor_FileName, "-i IntegrationTest_ChassisDynoEU_WithoutStandardMath -tid CalcTest -s ChassisDynoEU  -p 1" +
+            bool calcExited = Process.Start(Constants_IT.Executor_FileName, "-i IntegrationTest_ChassisDynoEU_WithoutStandardMath -tid CalcTest -s ChassisDynoEU  -p 1" +
                                         " -n MVEG_Demo -cs ChassisDynoEU_CalcSet -m  " + Constants_IT.dataPath + @"IntegrationTest_ChassisDynoEU_WithoutStandardMath\Import\iTest\ChassisDynoEU\Mapping.map" + " -l 2").
-                                        WaitForExit(300000), "CalcTest failed: Executor was closed due to time-out");
+                                        WaitForExit(300000);
             checkFile = Constants_IT.dataPath + @"IntegrationTest_ChassisDynoEU_WithoutStandardMath\Export\iTest\MVEG_Demo_ChassisDynoEU_CalcSet\MVEG_Demo_TestResults.dat";
             String referenceFile = Constants_IT.dataPath + @"IntegrationTest_ChassisDynoEU_WithoutStandardMath\Export\iTest\MVEG_Demo_ChassisDynoEU_CalcSet\MVEG_Demo_TestResults_REFERENCE.dat";
             String checkFile1 = Constants_IT.dataPath + @"IntegrationTest_ChassisDynoEU_WithoutStandardMath\Export\iTest\MVEG_Demo_ChassisDynoEU_CalcSet\MVEG_Demo_PhaseResultsFromCycleResults.dat";
@@ -829,6 +829,7 @@ namespace BRARANIX.LabCalc
             // The original folder is restored before the asserts below, so a failed file assert
             // does not leave NativeMath moved away.
             Directory.Move(Constants_IT.relativePath + @"Binary\Shared\NativeMathTMP", Constants_IT.relativePath + @"Binary\Shared\NativeMath");
+            Assert.IsTrue(calcExited, "CalcTest failed: Executor was closed due to time-out");
             Assert.IsTrue(File.Exists(checkFile), "CalcTest failed: Cannot find file " + checkFile);
             Assert.IsTrue(File.Exists(checkFile), "CalcTest failed: Cannot find file " + checkFile1);
             Assert.IsTrue(File.Exists(checkFile), "CalcTest failed: Cannot find file " + checkFile2);
