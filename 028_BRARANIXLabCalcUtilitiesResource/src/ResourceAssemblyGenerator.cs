@@ -343,17 +343,21 @@ namespace BRARANIX.LabCalc.Utilities.ResourceSatelliteAssemblyGenerator
                     process.StartInfo.Arguments = "-target:lib -embed:" + QuoteArgument(sourceResource) + " -culture:" + QuoteArgument(targetCulture) + " -out:" + QuoteArgument(targetAssembly);
                     process.StartInfo.CreateNoWindow = true;
                     process.StartInfo.RedirectStandardError = true;
+                    process.StartInfo.RedirectStandardOutput = true;
 
 
                     process.Start();
+                    var outputTask = process.StandardOutput.ReadToEndAsync();
                     var errorMsg = process.StandardError.ReadToEnd();
+                    var outputMsg = outputTask.Result;
+                    process.WaitForExit();
 
-                    if (string.IsNullOrEmpty(errorMsg))
+                    if (string.IsNullOrEmpty(errorMsg) && process.ExitCode == 0)
                     {
                         return true;
                     }
 
-                    error = @"Error (Al.exe): " + errorMsg;
+                    error = @"Error (Al.exe): " + (string.IsNullOrEmpty(errorMsg) ? outputMsg : errorMsg) + " (exit code " + process.ExitCode + ")";
                     return false;
                 }
             }
