@@ -703,6 +703,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPServer
                     }
                     catch (Exception)
                     {
+                        // Drop the failed handler and wake again, so the rest of the queue and the abort check still run.
+                        listItem = null;
+                        this.clientDisconnectedEventsProcessorBarrierValue.Set();
                     }
                 }
             }
