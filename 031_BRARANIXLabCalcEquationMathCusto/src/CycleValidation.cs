@@ -376,9 +376,21 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
             double dblCycleTag_End_Value = GetScalorOfDouble(_CycleTag_End_Value);
             double[] adblEnhanced_Idle_Speed = GetArrayOfDoubles(_Enhanced_Idle_Speed);
             double dblUse_Enhanced_Idle = GetScalorOfDouble(_Use_Enhanced_Idle);
-            // This prefix and the mode label below appear only in the error message raised when no
-            // lag passes.
+            // This prefix and the mode label below appear only in error messages.
             string strName = string.Format("{0} :", "CycleValidation()");
+
+            // The speed, torque and throttle arrays are required only by the options and the enhanced
+            // idle step that read them.
+            bool bPointDeletion = iOption == (int)RLA_OPTION.StdPointDeletion || iOption == (int)RLA_OPTION.PointRetention;
+            bool bEnhancedIdle = dblUse_Enhanced_Idle == 1;
+            if (adblSetpointAnalyze == null || adblFeedbackAnalyze == null || adblCycleTag == null ||
+                ((bPointDeletion || bEnhancedIdle || iOption == (int)RLA_OPTION.NoIdlePoints) && (adblSpeedRef == null || adblTorqueRef == null)) ||
+                ((bPointDeletion || bEnhancedIdle) && (adblSpeedFbk == null || adblThrotFbk == null)) ||
+                (bPointDeletion && adblTorqueFbk == null) || (bEnhancedIdle && adblEnhanced_Idle_Speed == null))
+            {
+                Core.Tracker.MessageError(string.Format("{0} Required array input is null or missing", strName), ContextResult.Failed);
+                return (Channel)(-1);
+            }
 
             string strActiveMode = " ";
             // Set up NMode string
