@@ -108,6 +108,10 @@ namespace BRARANIX.LabCalc.Environment
                     {
                         return asm;
                     }
+                    if (asm != null)
+                    {
+                        return asm;
+                    }
                 }
 
             }
