@@ -103,6 +103,9 @@ namespace BRARANIX.LabCalc.Environment
                         resolvedAssembly = GetResolvedAssembly(path, searchPattern, true, false, asmName);
                     else
                         return resolvedAssembly;
+
+                    if (resolvedAssembly != null)
+                        return resolvedAssembly;
                 }
             }
 
