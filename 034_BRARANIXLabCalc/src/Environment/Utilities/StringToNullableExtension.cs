@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace BRARANIX.LabCalc.Environment.Utilities
 {
@@ -12,10 +13,10 @@ namespace BRARANIX.LabCalc.Environment.Utilities
         /// <returns>Converted double or 0.</returns>
         public static double ToDoubleNullable(this string s)
         {
-            // Parsing uses the current culture, so "1,5" and "1.5" read differently by machine
-            // locale.
+            // Parsing uses the invariant culture, so "." is the decimal separator whatever the
+            // machine locale.
             double result;
-            if (Double.TryParse(s, out result))
+            if (Double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
             {
                 return result;
             }
