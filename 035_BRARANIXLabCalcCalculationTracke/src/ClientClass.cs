@@ -405,6 +405,18 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 				};
 				PostLog(string.Format("Connect(): Resolved host name:{0} into IPv4:{1}", hostNameValue, serverIPv4.ToString()), LogEventArgs.MessageType.Trace);
 				// Allocate the client socket:
+				lock (socketAccessSynchronizationObjectValue)
+				{
+					if (null != clientSocketValue)
+					{
+						try
+						{
+							clientSocketValue.Close();
+						}
+						catch (System.Exception) { }
+						clientSocketValue = null;
+					}
+				}
 				clientSocketValue = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 				clientSocketValue.SendTimeout = timeoutValue;
 				clientSocketValue.ReceiveTimeout = timeoutValue;
@@ -523,6 +535,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 						// An already-registered response still leaves the connection usable. The
 						// state becomes Online, but the distinct code is returned so the caller
 						// can tell it apart from NoError.
+						lastKeepAliveReceptionTime = System.DateTime.Now.Ticks;
 						this.ServerConnectionState = ServerConnectionState.Online;
 						PostLog("Connection request response signaled that registration was already successfully done!: " + connectionRequestResponse.ErrorDescription, LogEventArgs.MessageType.Warning);
 						errorDescription = "Connection request response signaled that registration was already successfully done!: " + connectionRequestResponse.ErrorDescription;
@@ -869,7 +882,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 												{
 													// Close with a timeout lets queued data, such as the
 													// shutdown indication, be sent for up to
-													// timeoutValue seconds.
+													// timeoutValue milliseconds.
 													clientSocketValue.Close(timeoutValue);
 												}
 												catch (System.Exception ex)
@@ -883,6 +896,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 												// The reference is cleared even when the socket was
 												// not connected, so the next Connect always
 												// allocates a fresh socket.
+												clientSocketValue.Close();
 												clientSocketValue = null;
 											}
 											catch (System.Exception ex)
