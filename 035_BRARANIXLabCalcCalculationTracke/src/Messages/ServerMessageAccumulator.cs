@@ -220,6 +220,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient.Messages
                             return;
                         }
                         Int32 messageLen = BitConverter.ToInt32(receptionBufferValue, 0);
+                        if (messageLen < 0 || messageLen > Int32.MaxValue - 5)
+                        {
+                            throw new InvalidOperationException("Invalid message length announced by the server.");
+                        }
                         currentMessageBytesRemainValue = 4 + messageLen + 1;
                         // Must be validated, because the server might provide an invalid message
                         // counter.
