@@ -149,8 +149,9 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                     Sum = Sum + values[i];
                 }
             }
-            else if (startElement <= 0 & System.Math.Abs(startElement) > values.Length)
+            else if (startElement < 0)
             {
+                numElements = values.Length;
                 for (int i = 0; i <= values.Length - 1; i++)
                 {
                     Sum = Sum + values[i];
@@ -772,8 +773,8 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
                 {
                     // Between the clamps the table is read at 10-degree steps from -50, with
                     // linear interpolation. Example: t_ref 23 gives 0.1*73 = 7.3, so index 7 and
-                    // 30% of the way to index 8. Convert.ToInt32 rounds rather than truncates.
-                    int n = Convert.ToInt32(0.1 * (t_ref + 50));
+                    // 30% of the way to index 8. The index is rounded down.
+                    int n = (int)System.Math.Floor(0.1 * (t_ref + 50));
                     return GlobalVariables.tcS_ref[n] + (GlobalVariables.tcS_ref[n + 1] - GlobalVariables.tcS_ref[n]) * ( 0.1 * (t_ref + 50) - n);
                 }
             }
