@@ -397,7 +397,7 @@ namespace BRARANIX.LabCalc.Environment.IntelliSenseProvider
                         }
                         while (idx2 >= 0 && idx2 <= currentCaretPos);
 
-                        if (idx1 >= fullItemStartIndexValue) fullItemStartIndexValue = idx1 + 1;
+                        if (idx1 >= fullItemStartIndexValue) fullItemStartIndexValue = idx1 + itemSeparator.Length;
                     }
 
                     initialText = initialText.Substring(fullItemStartIndexValue, initialText.Length - fullItemStartIndexValue);
@@ -467,9 +467,12 @@ namespace BRARANIX.LabCalc.Environment.IntelliSenseProvider
                     }
                 }
 
-                // This runs after every branch, so the list is closed even when the NonTerminal
-                // branch has just reopened it.
-                ResetTextTrace();
+                else
+                {
+                    // The branches above close or reopen the list themselves; this only runs when
+                    // the list is not shown.
+                    ResetTextTrace();
+                }
             }
             catch (Exception) { }
         }
