@@ -70,7 +70,7 @@ namespace BRARANIX.LabCalc.Environment.IntelliSenseProvider
 
                 int tokenizerIndex = newItem.IndexOf(tokenizationValue);
 
-                bool isTerminal = tokenizerIndex < 0;
+                bool isTerminal = tokenizerIndex < 0 || tokenizationValue.Length == 0;
 
                 string item = isTerminal ? newItem : newItem.Substring(0, tokenizerIndex);
 
@@ -161,9 +161,9 @@ namespace BRARANIX.LabCalc.Environment.IntelliSenseProvider
                 {
                     foreach (string terminalItem in terminalItemsValue)
                     {
-                        // The label is lower-cased before the compare, so in case-sensitive mode a
-                        // token with capitals never matches.
-                        if (terminalItem.ToLower().StartsWith(token, isCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase))
+                        // The label is compared as stored, so in case-sensitive mode the token's
+                        // capitals must match the label's.
+                        if (terminalItem.StartsWith(token, isCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase))
                             result.Add(new IntelliSenseListItem(IntelliSenseListItemType.Terminal, terminalItem, this));
                     }
                 }
@@ -173,7 +173,7 @@ namespace BRARANIX.LabCalc.Environment.IntelliSenseProvider
                 {
                     foreach (ItemDictionary child in childrenValue)
                     {
-                        if (child.Name.ToLower().StartsWith(token, isCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase))
+                        if (child.Name.StartsWith(token, isCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase))
                             result.Add(new IntelliSenseListItem(IntelliSenseListItemType.NonTerminal, child.Name, child));
                     }
                 }

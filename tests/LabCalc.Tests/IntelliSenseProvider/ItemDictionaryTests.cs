@@ -26,7 +26,7 @@ namespace LabCalc.Tests.IntelliSenseProvider
         {
             Assert.AreEqual("Terminal:Fan,NonTerminal:Fuel", Labels(Tree().GetListItems("f", false)));
             Assert.AreEqual("Terminal:Fan,Terminal:Torque,NonTerminal:Fuel", Labels(Tree().GetListItems("", false)));
-            Assert.AreEqual("", Labels(Tree().GetListItems("F", true))); // labels are lower-cased before a case-sensitive compare
+            Assert.AreEqual("Terminal:Fan,NonTerminal:Fuel", Labels(Tree().GetListItems("F", true)));
         }
 
         [TestMethod]
