@@ -149,9 +149,17 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 
                 foreach (var context in max)
                 {
-                    // The handler is created outside the per-type try blocks. If one context URI
-                    // fails here, the outer catch ends the whole build and logs the error.
-                    UriHandler resource = UriHandler.Create(context.ContextUri);
+                    // The handler is created in its own try block, so one bad URI skips only that
+                    // entry.
+                    UriHandler resource;
+                    try
+                    {
+                        resource = UriHandler.Create(context.ContextUri);
+                    }
+                    catch
+                    {
+                        continue;
+                    }
 
                     if (context.ContextType == ContextType.TestImportExport)
                     {
