@@ -323,9 +323,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                             if (specificResult != null && specificResult.Item2 != null)
                             {
                                 PropertyInfo propertyInfo = null;
-                                // A tag that maps to a property sets it through the accumulating
-                                // setter; any other tag is kept as a "tag : text" trace line.
-                                if (properties.TryGetValue(specificResult.Item1.ToString(), out propertyInfo))
+                                // A tag that maps to a text property sets it through the
+                                // accumulating setter; any other tag is kept as a "tag : text" trace line.
+                                if (properties.TryGetValue(specificResult.Item1.ToString(), out propertyInfo)
+                                    && propertyInfo.PropertyType == typeof(string))
                                 {
                                     //Get the properties and set the values accordingly
                                     propertyInfo.SetValue(this, specificResult.Item2);
@@ -349,11 +350,12 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                             foreach (Tuple<string, string, ContextResult> unknownResult in userMessages)
                             {
                                 // User tags are matched against the same map, so a user tag
-                                // spelled like a property name fills that property.
+                                // spelled like a text property name fills that property.
                                 if (unknownResult != null && unknownResult.Item1 != null && unknownResult.Item2 != null)
                                 {
                                     PropertyInfo propertyInfo = null;
-                                    if (properties.TryGetValue(unknownResult.Item1.ToString(), out propertyInfo))
+                                    if (properties.TryGetValue(unknownResult.Item1.ToString(), out propertyInfo)
+                                        && propertyInfo.PropertyType == typeof(string))
                                     {
                                         //Get the properties and set the values accordingly
                                         propertyInfo.SetValue(this, unknownResult.Item2);
