@@ -681,9 +681,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                             if (item != null && item.Item2 != null)
                             {
                                 PropertyInfo pInfo = null;
-                                if (properties.TryGetValue(item.Item1.ToString(), out pInfo))
+                                if (properties.TryGetValue(item.Item1.ToString(), out pInfo)
+                                    && pInfo.PropertyType == typeof(string))
                                 {
-                                    // Every mapped property is a string, so the message text can
+                                    // Only text properties are filled, so the message text can
                                     // be passed straight to SetValue; a message with a null text
                                     // is skipped.
                                     pInfo.SetValue(this, item.Item2, null);
@@ -704,7 +705,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                                 if (item != null && item.Item1 != null && item.Item2 != null)
                                 {
                                     PropertyInfo propertyInfo = null;
-                                    if (properties.TryGetValue(item.Item1.ToString(), out propertyInfo))
+                                    if (properties.TryGetValue(item.Item1.ToString(), out propertyInfo)
+                                        && propertyInfo.PropertyType == typeof(string))
                                     {
                                         propertyInfo.SetValue(this, item.Item2, null);
                                     }
