@@ -309,9 +309,11 @@ namespace BRARANIX.LabCalc.Equation.Library.Storage
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // connect and patch use connect as try without exception, so here only in error from outside sourse
+                patchedAccessors = null;
+                result = ex.Message;
             }
 
             return result;
