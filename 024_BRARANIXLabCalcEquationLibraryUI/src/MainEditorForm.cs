@@ -69,7 +69,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
           for (int i = 2; i < args.Length; i++)
           {
             string flag = args[i];
-            _ = System.Diagnostics.Process.Start(Assembly.GetExecutingAssembly().Location, flag);
+            _ = System.Diagnostics.Process.Start(Assembly.GetExecutingAssembly().Location, "\"" + flag + "\"");
           }
           // the first argument is the path to the library.
           var path = args[1];
