@@ -125,6 +125,51 @@ namespace LabCalc.Tests.Cache
             }
         }
 
+        [TestMethod]
+        public void SectionMove_ThatFailsOnAChannel_KeepsTheSourceSection()
+        {
+            using (CacheProcess.Start("-p 0"))
+            {
+                ITestDataAccessor accessor = Connected();
+                var from = new Test("MoveFrom");
+                from.Sections.Add(new Section("S"));
+                from.Sections[0].Channels.Add(new Channel("m", "kg", DataType.Double, "mass"));
+                from.Sections[0].Channels.Add(new Channel("n", "kg", DataType.Double, "mass"));
+                Assert.AreEqual(string.Empty, from.Attach("", accessor));
+                var to = new Test("MoveTo");
+                to.Sections.Add(new Section("S"));
+                to.Sections[0].Channels.Add(new Channel("n", "kg", DataType.Double, "mass"));
+                Assert.AreEqual(string.Empty, to.Attach("", accessor));
+                accessor.SetFathers(new[] { "/[Test]MoveFrom/[Section]S" }, "/[Test]MoveTo", out int[] failed, out _);
+                CollectionAssert.AreEqual(new[] { 0 }, failed); // MoveTo's S already has a channel n
+                accessor.ListChildren("/[Test]MoveFrom/[Section]S", string.Empty, Entity.Channel, out string[] left);
+                CollectionAssert.AreEqual(new[] { "/[Test]MoveFrom/[Section]S/[Channel]n" }, left); // n was not moved and stays
+                accessor.Disconnect();
+            }
+        }
+
+        [TestMethod]
+        public void CorruptStructureFile_IsNotOverwritten()
+        {
+            string structure = Path.Combine(s_deploy, "Data", s_instance, "CalculationResults", "Corrupt", "TestData", "Structure.dat");
+            using (CacheProcess.Start("-p 1"))
+            {
+                ITestDataAccessor writer = Connected();
+                WriteTest(writer, "Corrupt");
+                writer.Disconnect();
+            }
+            File.WriteAllText(structure, "not a structure");
+            using (CacheProcess.Start("-p 1"))
+            {
+                ITestDataAccessor writer = Connected();
+                var test = new Test("Corrupt");
+                test.Sections.Add(new Section("Other"));
+                try { test.Attach("", writer); } catch (LabCalcException) { } // refused: the stored test cannot be read
+                writer.Disconnect();
+            }
+            Assert.AreEqual("not a structure", File.ReadAllText(structure));
+        }
+
         private static ITestDataAccessor Connected()
         {
             ITestDataAccessor accessor = new TestDataAccessorCOMobject();
