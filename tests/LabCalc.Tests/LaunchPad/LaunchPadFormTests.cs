@@ -166,6 +166,21 @@ namespace LabCalc.Tests.LaunchPad
         }
 
         [TestMethod]
+        public void RunEndingWhileAnotherProjectIsShown_LeavesNoProjectRunning()
+        {
+            using (LaunchPadForm form = NewForm())
+            {
+                Open(form, Launch("RunFirst"));
+                LaunchPadModel model = Model(form);
+                Assert.AreEqual(string.Empty, model.Execute());
+                Open(form, Launch("ShownLater"));
+                var executor = (System.ComponentModel.BackgroundWorker)Get(model, "executor");
+                Assert.IsTrue(Pump(() => !executor.IsBusy, 300));
+                Assert.AreEqual(0, model.CurrentExecutorProcesses.Count); // else the window refuses to close
+            }
+        }
+
+        [TestMethod]
         public void LogMenu_OpensTheLogInNotepad()
         {
             string log = Path.Combine(Data, "Executor.log"), bin = Directory.CreateDirectory(Path.Combine(Data, "bin")).FullName, opened = Path.Combine(bin, "opened");
