@@ -155,6 +155,11 @@ namespace BRARANIX.LabCalc.Environment
                     {
                         return result;
                     }
+
+                    if (result != null)
+                    {
+                        return result;
+                    }
                 }
             }
 
