@@ -116,6 +116,11 @@ namespace BRARANIX.LabCalc.Environment
                     {
                         return resolvedAssembly;
                     }
+
+                    if (resolvedAssembly != null)
+                    {
+                        return resolvedAssembly;
+                    }
                 }
             }
             return resolvedAssembly;
