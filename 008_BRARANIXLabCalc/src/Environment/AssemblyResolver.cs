@@ -148,6 +148,11 @@ namespace BRARANIX.LabCalc.Environment
                     {
                         return resolvedAssembly;
                     }
+
+                    if (resolvedAssembly != null)
+                    {
+                        return resolvedAssembly;
+                    }
                 }
             }
 
