@@ -110,6 +110,11 @@ namespace BRARANIX.LabCalc.Environment
                 {
                     return resolved;
                 }
+
+                if (resolved != null)
+                {
+                    return resolved;
+                }
             }
 
             return resolved;
