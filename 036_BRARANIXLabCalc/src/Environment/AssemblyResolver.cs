@@ -104,6 +104,8 @@ namespace BRARANIX.LabCalc.Environment
           {
             return asm;
           }
+          if (asm != null)
+            return asm;
         }
 
       }
