@@ -143,6 +143,10 @@ namespace BRARANIX.LabCalc.Environment
 					{
 						return asm;
 					}
+					if (asm != null)
+					{
+						return asm;
+					}
 				}
 			}
 			return asm;
