@@ -722,9 +722,8 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
 
                 string partOne, partTwo;
 
-                // Path.PathSeparator is the list separator, not a folder separator. So only names
-                // containing that character are rejected here.
-                if (valueCS.IndexOf(Path.PathSeparator) >= 0)
+                // Any path separator, or a name made only of dots, rejects the value.
+                if (valueCS.IndexOfAny(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar, Path.PathSeparator }) >= 0 || valueCS.Trim('.', ' ').Length == 0)
                 {
                     string message = string.Format(Localizaton.Strings.RelativePathNotAllowedForParameter0, Constants.CommandLineSwitches.CSFile);
                     LocalCore.Logger.WriteLogMessage(Logging.LogMessageType.Error, Logging.LogLevel.Debug, message);
