@@ -88,6 +88,14 @@ namespace LabCalc.Tests.Equation
         }
 
         [TestMethod]
+        public void Slice_IntervalSpanningSeveralOthers_TakesEachValueOnce()
+        {
+            var v = new Vector<double>(new[] { 0.0, 1, 2, 3, 4, 5, 6, 7 });
+            var slice = v.Slice(new[] { new Interval(0, 0), new Interval(2, 2), new Interval(4, 4), new Interval(0, 7) });
+            CollectionAssert.AreEqual(new[] { 0.0, 1, 2, 3, 4, 5, 6, 7 }, slice.ToArray());
+        }
+
+        [TestMethod]
         public void Native_String()
         {
             var s = new Channel(new Vector<string>(new[] { " Alpha ", "beta" }));
