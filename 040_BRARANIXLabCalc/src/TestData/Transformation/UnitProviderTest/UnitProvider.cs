@@ -53,8 +53,8 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProviderTest
 		}
 
 		/// <summary>
-		/// Each pair is listed in both directions; C to K adds -273 as the first argument and K to
-		/// C adds 273.
+		/// Each pair is listed in both directions; C to K adds 273.15 as the first argument and K to
+		/// C adds -273.15.
 		/// </summary>
 		Dictionary<ConversionUnit, UnitConversionDirective> unitConvertion = new Dictionary<ConversionUnit, UnitConversionDirective>
 		{
@@ -62,8 +62,8 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProviderTest
 			{ new ConversionUnit("g","kg","Mass"), new UnitConversionDirective(0, 0.001, "g","kg")},
 			{ new ConversionUnit("km","m","Distance"), new UnitConversionDirective(0, 1000, "km","m")},
 			{ new ConversionUnit("m","km","Distance"), new UnitConversionDirective(0, 0.001, "m", "km")},
-			{ new ConversionUnit("C","K","Temperature"), new UnitConversionDirective(-273, 1, "C", "K")},
-			{ new ConversionUnit("K","C","Temperature"), new UnitConversionDirective(273, 1, "K", "C")},
+			{ new ConversionUnit("C","K","Temperature"), new UnitConversionDirective(273.15, 1, "C", "K")},
+			{ new ConversionUnit("K","C","Temperature"), new UnitConversionDirective(-273.15, 1, "K", "C")},
 		};
 
 		public UnitProvider(string udb)
