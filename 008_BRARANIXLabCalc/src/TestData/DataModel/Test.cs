@@ -162,9 +162,8 @@ namespace BRARANIX.LabCalc.TestData.DataModel
         /// </returns>
         public override int GetHashCode()
         {
-            // The hash comes from the base class rather than from the URI and accessor that Equals
-            // compares.
-            return base.GetHashCode();
+            // The hash comes from the URI without regard to case, matching what Equals compares.
+            return this.Uri == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(this.Uri);
         }
 
         #endregion
@@ -280,6 +279,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     {
                         if (string.IsNullOrWhiteSpace(this.Connection))
                         {
+                            this._sections = null;
                             throw new LabCalcException(string.Format(Strings.WithoutConnection_, "ITestDataAccessor"), ConsoleExitCode.UnknownException);
                         }
 
