@@ -37,6 +37,8 @@ namespace LabCalc.Tests.Equation
         {
             CollectionAssert.AreEqual(new[] { 1.0, 1, 0 }, D(Call(Ns + "Reg1065PassFail", "PassFailCorrectPct", Ch(-2, 2, 2.5), Ch(0), Ch(2))));
             CollectionAssert.AreEqual(new[] { 1.0, -1, -1 }, D(Call(Ns + "Reg1065PassFail", "ChannelHighLimit", Ch(1, 5, 6), Ch(5), Ch(-1))));
+            // A 102 tag opens the phase, 101 tags move its end, the next 102 stops it.
+            CollectionAssert.AreEqual(new[] { 20.0 }, D(Call(Ns + "Reg1065PassFail", "PhaseTimes", Ch(10, 20, 30, 40), Ch(102, 101, 101, 102), Ch(1))));
         }
 
         [TestMethod]
@@ -74,6 +76,8 @@ namespace LabCalc.Tests.Equation
             CollectionAssert.AreEqual(new[] { 1.0, -1, 0.5 }, D(Call(Ns + "iTESTFunctions", "mod", Ch(7, -7, 2.5), Ch(3, 3, 1))));
             CollectionAssert.AreEqual(new[] { 2.0, 5 }, D(Call(Ns + "iTESTFunctions", "max", Ch(1, 5), Ch(2, 4))));
             Assert.AreEqual(Math.PI / 4, D(Call(Ns + "iTESTFunctions", "atan", Ch(1)))[0], 1e-12);
+            // A 0.05 s window (5 samples) is longer than the 4-sample series: the mean of the data.
+            CollectionAssert.AreEqual(new[] { 2.5 }, D(Call(Ns + "iTESTFunctions", "boxcar", Ch(1, 2, 3, 4), Ch(0.05))));
         }
     }
 }

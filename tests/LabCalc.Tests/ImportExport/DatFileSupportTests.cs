@@ -70,6 +70,17 @@ namespace LabCalc.Tests.ImportExport
         }
 
         [TestMethod]
+        public void Reader_NamesEachExtraMarkerColumnFromItsOwnField()
+        {
+            string path = Path.Combine(s_dir, "markers.dat");
+            File.WriteAllText(path, "TestName=markers\r\n\t\tLog\tKind\tShift\tDriver\tPARAMS\tTemp\r\n\t\t\t\t\t\tUNITS\tC\r\n" +
+                "1\t100\tl\tk\ts\td\tDATA\t20.5\r\n");
+            var reader = new DatFileReader(path, null);
+            CollectionAssert.AreEqual(new[] { "DataSetNum", "EpochTime", "Log", "Kind", "Shift", "Driver", "Keywords", "Temp" }, reader.VectorInfos.Select(v => v.Name).ToArray());
+            reader.Terminate();
+        }
+
+        [TestMethod]
         public void Reader_DropsRowsWithoutDataMarkerOrEpochTime()
         {
             string path = Dat(s_dir, "rows.dat", 100, "1", "2");
