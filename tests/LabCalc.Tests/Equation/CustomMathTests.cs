@@ -2,6 +2,7 @@ namespace LabCalc.Tests.Equation
 {
     using System;
     using System.Linq;
+    using BRARANIX.LabCalc.TestData.DataModel;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
     using static MathLibraryTests;
 
@@ -67,6 +68,9 @@ namespace LabCalc.Tests.Equation
             Assert.IsTrue(r2.Take(20).Concat(r2.Skip(21)).All(x => x < 1.0));
             Assert.AreEqual(1.0, D(Call(Ns + "CycleValidation", "CalculateRLAShift", Args(2)))[0], 1e-9);
             Assert.AreEqual(0.0, D(Call(Ns + "CycleValidation", "CalculateRLAShift", Args(3)))[0], 1e-9);
+            object[] textSetpoint = Args(2);
+            textSetpoint[11] = new Channel(new Vector<string>("x"));
+            Assert.AreEqual(-1.0, D(Call(Ns + "CycleValidation", "CalculateRLAShift", textSetpoint))[0], "a setpoint that is not numeric gives the error result");
         }
 
         [TestMethod]
