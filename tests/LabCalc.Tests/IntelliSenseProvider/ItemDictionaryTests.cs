@@ -30,6 +30,14 @@ namespace LabCalc.Tests.IntelliSenseProvider
         }
 
         [TestMethod]
+        public void AddItems_WithAnEmptyTokenizer_StoresWholeWords()
+        {
+            var root = new ItemDictionary(string.Empty, string.Empty, null);
+            root.AddItems(new List<string> { "Fan", "Fuel.Mass" }, string.Empty);
+            Assert.AreEqual("Terminal:Fan,Terminal:Fuel.Mass", Labels(root.GetListItems("", false)));
+        }
+
+        [TestMethod]
         public void DeTokenize_WalksIntoTheChildAndKeepsTheTail()
         {
             List<IntelliSenseListItem> items = Tree().DeTokenize("fuel.m", false, out string tail);
