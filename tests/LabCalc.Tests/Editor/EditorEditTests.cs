@@ -42,6 +42,16 @@ namespace LabCalc.Tests.Editor
         }
 
         [TestMethod]
+        public void DeleteKey_OnALockedNodeInReadOnlyMode_KeepsTheChannel()
+        {
+            var doc = EditorFixture.Open(EditorFixture.Copy("Engine.xml", "DeleteLocked"));
+            EditorFixture.Call(doc, "SetReadOnlyMode", true);
+            EditorFixture.Focus(doc, "/[sect]Results/[ch]Load");
+            EditorFixture.Answer(DialogResult.OK, () => EditorFixture.Call(doc, "TreeList_KeyDown", doc.TreeList, new KeyEventArgs(Keys.Delete)));
+            Assert.IsTrue(doc.Storage.Sections["Results"].Channels.Any(c => c.Name == "Load"));
+        }
+
+        [TestMethod]
         public void RenamedSection_KeepsItsNodeAndChannels()
         {
             var doc = EditorFixture.Open(EditorFixture.Copy("Engine.xml", "SectionRename"));

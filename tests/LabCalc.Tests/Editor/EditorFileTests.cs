@@ -91,6 +91,25 @@ namespace LabCalc.Tests.Editor
         }
 
         [TestMethod]
+        public void Close_ChangedTempDocument_SaveDialogCancelled_KeepsTheDocumentAndItsFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "LabCalcEditorTempClose");
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "Engine.xml");
+            File.Copy(Path.Combine(EditorFixture.DataDir, "Engine.xml"), path, true);
+            var doc = EditorFixture.Open(path);
+            EditorFixture.CreateNode(doc, string.Empty, "Extra");
+            Assert.IsTrue(doc.IsTempFile && doc.IsChanged);
+
+            // "Save changes?" Yes, then the save dialog is cancelled.
+            var closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+            EditorFixture.Answer(form => form is SaveLibraryForm ? DialogResult.Cancel : DialogResult.Yes, () => EditorFixture.Call(doc, "XtraTreeListFormFormClosing", doc, closing));
+            Assert.IsTrue(closing.Cancel);
+            Assert.IsTrue(File.Exists(path));
+            Directory.Delete(dir, true);
+        }
+
+        [TestMethod]
         public void RecentFilesAndUnitDatabase_AreKeptInTheEditorSettings()
         {
             EditorFixture.Init();

@@ -99,6 +99,12 @@ namespace LabCalc.Tests.Editor
         /// <summary>Runs act and answers each modal window it opens (message boxes included); returns their texts.</summary>
         internal static List<string> Answer(DialogResult result, Action act)
         {
+            return Answer(form => result, act);
+        }
+
+        /// <summary>As above, with the answer chosen for each window.</summary>
+        internal static List<string> Answer(Func<Form, DialogResult> result, Action act)
+        {
             var texts = new List<string>();
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -106,7 +112,7 @@ namespace LabCalc.Tests.Editor
                 foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
                     texts.Add(form.Text + ": " + Texts(form));
-                    form.DialogResult = result;
+                    form.DialogResult = result(form);
                 }
             };
             timer.Start();
