@@ -95,5 +95,40 @@ namespace LabCalc.Tests.Equation
             Assert.AreEqual(0, back.StackOfPatches.Length);
             Assert.AreEqual(3, Children(back, "/[sect]Trans", EquationEntity.Channel).Length);
         }
+
+        [TestMethod]
+        public void Save_WithAnInvalidName_KeepsTheFile()
+        {
+            string file = Path.Combine(EquationFixture.Scratch("SaveInvalid"), "Bad.xml");
+            string text = "<?xml version=\"1.0\" encoding=\"utf-8\"?><elf><desc/><sect name=\"9Bad\" scv=\"\"><desc/></sect></elf>";
+            File.WriteAllText(file, text);
+            Assert.AreNotEqual(string.Empty, EquationFixture.Open(file).Save());
+            Assert.AreEqual(text, File.ReadAllText(file));
+        }
+
+        [TestMethod]
+        public void Revision_OfALoadedFile_IsTheNewest()
+        {
+            var el = EquationFixture.LoadText("<?xml version=\"1.0\" encoding=\"utf-8\"?><elf><desc/><revs>" +
+                "<rev major=\"1\" minor=\"1\" rev=\"Second\" auth=\"New\" time=\"2020-01-02T00:00:00\" />" +
+                "<rev major=\"1\" minor=\"0\" rev=\"First\" auth=\"Old\" time=\"2020-01-01T00:00:00\" /></revs></elf>");
+            Assert.AreEqual(string.Empty, el.GetProperties("", BRARANIX.LabCalc.TestData.Cache.PropertyKind.Scalar, out var props));
+            Assert.AreEqual("New", props.First(p => p.Name == "Author").Value);
+            Assert.AreEqual("Second", props.First(p => p.Name == "RevisionString").Value);
+        }
+
+        [TestMethod]
+        public void RenameSection_LeavesALongerSectionNameAlone()
+        {
+            var el = EquationFixture.LoadText("<?xml version=\"1.0\" encoding=\"utf-8\"?><elf><desc/>" +
+                "<sect name=\"A\" scv=\"\"><desc/><ch name=\"x\" dtype=\"Double\" unit=\"-\"><desc/></ch></sect>" +
+                "<sect name=\"BA\" scv=\"\"><desc/><ch name=\"x\" dtype=\"Double\" unit=\"-\"><desc/></ch></sect>" +
+                "<sect name=\"R\" scv=\"\"><desc/><ch name=\"s\" dtype=\"Double\" unit=\"-\"><desc/>" +
+                "<cond exp=\"DEFAULT\" name=\"DEFAULT\" link=\"\">A:x + BA:x</cond></ch></sect></elf>");
+            Assert.AreEqual(string.Empty, el.SetProperties("/[sect]A", new[] { new EquationPropertyValue("Name", false, BRARANIX.LabCalc.TestData.DataModel.DataType.String, "C") }, out _, out string[] errors, out _));
+            Assert.AreEqual(0, errors.Length, string.Join(";", errors));
+            Assert.AreEqual(string.Empty, el.GetProperties("/[sect]R/[ch]s/[cond]DEFAULT", BRARANIX.LabCalc.TestData.Cache.PropertyKind.All, out var props));
+            Assert.AreEqual("C:x + BA:x", props.First(p => p.Name == "Condition").Value.ToString().Trim());
+        }
     }
 }
