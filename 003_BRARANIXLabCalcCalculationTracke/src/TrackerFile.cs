@@ -875,7 +875,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                     IList<TrackerContext> traceSlice = null;
                     if (context != null)
                     {
-                        context.GetContextSlice(0, (int)context.ContextSize, out traceSlice);
+                        context.GetContextSlice(0, context.ContextSize, out traceSlice);
 
 
                         foreach (TrackerContext trackerContext in traceSlice)
@@ -891,7 +891,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
                 IList<TrackerContext> traceSlice2 = null;
                 if (trackerSection != null)
                 {
-                        trackerSection.GetContextSlice(0, (int)trackerSection.ContextSize, out traceSlice2);
+                        trackerSection.GetContextSlice(0, trackerSection.ContextSize, out traceSlice2);
 
 
                     foreach (TrackerContext trackerContext in traceSlice2)
@@ -3244,7 +3244,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
             IList<TrackerContext> traceSlice = null;
             if (tr != null)
             {
-                tr.GetContextSlice(0, (int)tr.ContextSize, out traceSlice);
+                tr.GetContextSlice(0, tr.ContextSize, out traceSlice);
 
                 foreach (TrackerContext trackerContext in traceSlice)
                 {
