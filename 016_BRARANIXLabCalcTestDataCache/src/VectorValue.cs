@@ -187,7 +187,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
       {
         if (this.Data == null)
           return 0;
-        return (long) this.Data.LongLength;
+        return this.Data.LongLength;
       }
     }
 
