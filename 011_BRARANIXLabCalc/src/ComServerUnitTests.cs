@@ -15,7 +15,7 @@ namespace BRARANIX.LabCalc
         {
             // For n = 5, "{0:X}" gives "5" and "{0:X2}" gives "05". Parsing "05" in base 16 gives
             // the byte 5 again, so the value round-trips for 0 to 255.
-            int n =(int)5;
+            int n =5;
             string color = string.Format("{0:X}", n);
             int backtoint = Convert.ToByte(string.Format("{0:X2}",n), 16);
         }
