@@ -43,7 +43,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
         /// </summary>
         private TrackerFile()
         {
-            sectionsTmp = new List<TrackerSection>();
+            sectionList = new List<TrackerSection>();
             string error = string.Empty;
             string errorLocal = LicenseSupport.VerifyLabCalcLicense(3200, 3200, out bool result1);
             if (!String.IsNullOrEmpty(errorLocal))
@@ -90,9 +90,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
 
         #endregion
 
-        public IList<TrackerSection> Sections => sectionsTmp;
+        public IList<TrackerSection> Sections => sectionList;
 
-        private IList<TrackerSection> sectionsTmp;
+        private IList<TrackerSection> sectionList;
 
         private FileInfo tempFileName;
 
@@ -910,8 +910,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
             ClearTree(FileNodeRoot);
             FileNodeRoot = null;
             trackerFileIN.FileNodeRoot = null;
-            trackerFileIN.sectionsTmp?.Clear();
-            sectionsTmp?.Clear();
+            trackerFileIN.sectionList?.Clear();
+            sectionList?.Clear();
 
             trackerFileIN = null;
             return error;
@@ -949,7 +949,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File {
             if (!disposing)
             {
                 disposing = true;
-                sectionsTmp.Clear();
+                sectionList.Clear();
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }

@@ -154,7 +154,7 @@ namespace LabCalc.Tests.Tracker
         private static TrackerFile Behind(string folder, string path, bool opened)
         {
             var tf = (TrackerFile)FormatterServices.GetUninitializedObject(typeof(TrackerFile));
-            typeof(TrackerFile).GetField("sectionsTmp", Any).SetValue(tf, new List<TrackerSection>());
+            typeof(TrackerFile).GetField("sectionList", Any).SetValue(tf, new List<TrackerSection>());
             typeof(TrackerFile).GetField("magicKey", Any).SetValue(tf, 123u);
             typeof(TrackerFile).GetProperty("IsOpened").SetValue(tf, opened);
             typeof(TrackerFile).GetField("folderLocation", Any).SetValue(tf, folder);
