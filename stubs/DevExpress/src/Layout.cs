@@ -224,11 +224,11 @@ namespace DevExpress.XtraLayout
             double sx = client.Width / (double)designW, sy = client.Height / (double)designH;
             var (edges, rows) = Rows(list);
             int Sum(bool? row) => Enumerable.Range(0, rows.Count).Where(k => rows[k] == row).Sum(k => edges[k + 1] - edges[k]);
-            double sk = control.ScaleHeight, sg = Sum(true) > 0 ? (client.Height - Sum(false) * sk) / Sum(true) : -1, sn = 0;
-            if (sg < 0) sg = sk = sn = sy;
+            double keptScale = control.ScaleHeight, spareScale = Sum(true) > 0 ? (client.Height - Sum(false) * keptScale) / Sum(true) : -1, hiddenScale = 0;
+            if (spareScale < 0) spareScale = keptScale = hiddenScale = sy;
             var at = new Dictionary<int, int> { [y0] = client.Y };
             double y = client.Y;
-            for (int k = 0; k < rows.Count; k++) at[edges[k + 1]] = (int)(y += (edges[k + 1] - edges[k]) * (rows[k] == true ? sg : rows[k] == false ? sk : sn));
+            for (int k = 0; k < rows.Count; k++) at[edges[k + 1]] = (int)(y += (edges[k + 1] - edges[k]) * (rows[k] == true ? spareScale : rows[k] == false ? keptScale : hiddenScale));
             foreach (var item in list)
             {
                 if (!item.Shown) { item.Hide(); if (item is LayoutControlGroup g) foreach (var c in g.Items) c.Hide(); continue; }
