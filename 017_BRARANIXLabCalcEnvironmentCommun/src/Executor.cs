@@ -2004,7 +2004,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                     catch { ; }
                     try { proc.Kill(); }
                     catch { ; }
-                    exitCode = -200;
+                    exitCode = (int)ConsoleExitCode.ProcessKilledAfterTimeout;
                     return exitCode;
                 }
 
@@ -2021,7 +2021,7 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                     outStream.WriteLine(string.Format("{0} didn't shut down within maximum timeout, killing process...", appName));
                     try { proc.Kill(); }
                     catch { ; }
-                    exitCode = -200;
+                    exitCode = (int)ConsoleExitCode.ProcessKilledAfterTimeout;
                 }
                 return exitCode;
             }
@@ -2036,9 +2036,8 @@ namespace BRARANIX.LabCalc.Environment.Communication.Executor
                     catch { ; }
                     proc = null;
                 }
-                // Any exception while terminating gives -65566. When cast to ConsoleExitCode, this
-                // is a value that matches none of the codes used elsewhere here.
-                exitCode = -65566;
+                // Any exception while terminating gives UnknownException (-65566).
+                exitCode = (int)ConsoleExitCode.UnknownException;
                 return exitCode;
             }
         }
