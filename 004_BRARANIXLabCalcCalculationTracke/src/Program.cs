@@ -7,6 +7,7 @@ using BRARANIX.LabCalc.Environment.Licensing;
 using BRARANIX.LabCalc.Environment.Localizaton;
 using BRARANIX.LabCalc.Environment.Logging;
 using BRARANIX.LabCalc.Environment.Settings;
+using BRARANIX.LabCalc.Environment.Utilities;
 using DevExpress.Skins;
 using DevExpress.UserSkins;
 
@@ -47,7 +48,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 MessageBox.Show(@"Unexpected exception occurred. The application will shut down. Please see the log for more details.", @"Fatal Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 WriteExceptionMessageToLog(ex);
                 // Fixed exit code used for any unhandled exception at startup.
-                iReturnValue = -65566;
+                iReturnValue = (int)ConsoleExitCode.UnknownException;
             }
             return iReturnValue;
         }
