@@ -147,7 +147,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
     {
       if (sourceCollection != null)
       {
-        sourceCollection.Add((EquationStorageEntity)entity);
+        sourceCollection.Add(entity);
         return;
       }
       if (entity == null)
@@ -186,7 +186,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
     {
       if (sourceCollection != null)
       {
-        sourceCollection.Add((EquationStorageEntity)entity);
+        sourceCollection.Add(entity);
         return;
       }
 
