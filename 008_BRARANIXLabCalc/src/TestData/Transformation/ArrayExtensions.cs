@@ -259,7 +259,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation
             var target = new double[length];
             for (long i = startIndex, last = startIndex + length - 1; i <= last; i++)
             {
-                target[i] = (double)(source[i]);
+                target[i] = source[i];
             }
             return target;
         }
