@@ -321,7 +321,7 @@ namespace BRARANIX.LabCalc.TestData.Transformation.UnitProvider
             for (var i = 0; i < sourceArray.Length; i++)
             {
                 // ReSharper disable once PossibleInvalidCastException
-                doubleArray[i] = ((double) doubleArray[i]) * Factor + Offset;
+                doubleArray[i] = doubleArray[i] * Factor + Offset;
             }
 
             object dataArray = null;
