@@ -141,7 +141,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                     if (!int.TryParse(value, out debugLevel))
                     {
                         _debugLevel = 0;
-                        SsidHelper.SafeError(this, string.Format(Strings.Config_contains_an_incorrect_value_for_key_used__efault_size, (object)value, (object)Constants.Uri.CacheDebugLevel, (object)_debugLevel));
+                        SsidHelper.SafeError(this, string.Format(Strings.Config_contains_an_incorrect_value_for_key_used__efault_size, value, Constants.Uri.CacheDebugLevel, _debugLevel));
                         // An unparsable value is replaced in the settings file with 0 so later
                         // reads parse cleanly.
                         _instance._core.ApplicationSettings.LocalIniFileAccessor.WriteKey(Constants.Uri.CacheDebugLevel, "0");
@@ -151,7 +151,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 }
                 catch (Exception ex)
                 {
-                    SsidHelper.SafeError(this, string.Format(Strings.Reading_value_for_key_caused_an_exception, (object)Constants.Uri.CacheDebugLevel, (object)ex.Message));
+                    SsidHelper.SafeError(this, string.Format(Strings.Reading_value_for_key_caused_an_exception, Constants.Uri.CacheDebugLevel, ex.Message));
                     _debugLevel = 0;
                 }
                 // The level is clamped to 0 or 1, so every check for DebugLevel > 1 in this file
@@ -160,7 +160,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 {
                     _debugLevel = 1;
                 }
-                SsidHelper.SafeInfo(this, string.Format(Strings.Cache_DebugLevel, (object)_debugLevel.ToString()));
+                SsidHelper.SafeInfo(this, string.Format(Strings.Cache_DebugLevel, _debugLevel.ToString()));
                 return _debugLevel;
             }
         }
@@ -183,7 +183,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                     if (!long.TryParse(value, out result))
                     {
                         _maximumChunkSize = 100000L;
-                        SsidHelper.SafeError(this, string.Format(Strings.Config_contains_an_incorrect_value_for_key_used__efault_size, (object)value, (object)Constants.Uri.CacheChunkSize, (object)_maximumChunkSize));
+                        SsidHelper.SafeError(this, string.Format(Strings.Config_contains_an_incorrect_value_for_key_used__efault_size, value, Constants.Uri.CacheChunkSize, _maximumChunkSize));
                         IniFileAccessor localIniFileAccessor = _instance._core.ApplicationSettings.LocalIniFileAccessor;
                         string key = Constants.Uri.CacheChunkSize;
                         // The default is written back in the same thousands unit, so 100000 is
@@ -202,10 +202,10 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 }
                 catch (Exception ex)
                 {
-                    SsidHelper.SafeError(this, string.Format(Strings.Reading_value_for_key_caused_an_exception, (object)Constants.Uri.CacheChunkSize, (object)ex.Message));
+                    SsidHelper.SafeError(this, string.Format(Strings.Reading_value_for_key_caused_an_exception, Constants.Uri.CacheChunkSize, ex.Message));
                     _maximumChunkSize = 100000L;
                 }
-                SsidHelper.SafeInfo(this, string.Format(Strings.Cache_Cache_uses_MaxChunkSizeInItems, (object)_maximumChunkSize.ToString()));
+                SsidHelper.SafeInfo(this, string.Format(Strings.Cache_Cache_uses_MaxChunkSizeInItems, _maximumChunkSize.ToString()));
                 return _maximumChunkSize;
             }
         }
@@ -235,7 +235,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
 
                 if (_instance == null)
                 {
-                    _error = string.Format(Strings.Could_not_get_Instance_with_name, (object)instanceName, string.Empty);
+                    _error = string.Format(Strings.Could_not_get_Instance_with_name, instanceName, string.Empty);
                     return;
                 }
 
@@ -381,7 +381,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 {
                     return "size[0] {}";
                 }
-                StringBuilder stringBuilder = new StringBuilder(string.Format("Array[{0}] {{", (object)array.Length));
+                StringBuilder stringBuilder = new StringBuilder(string.Format("Array[{0}] {{", array.Length));
                 int num = array.Length;
                 if (num > 15)
                 {
@@ -415,7 +415,7 @@ namespace BRARANIX.LabCalc.TestData.Cache.COM
                 {
                     return "NULL";
                 }
-                return PutArray((object)vector.Data);
+                return PutArray(vector.Data);
             }
             catch (Exception ex)
             {
