@@ -454,7 +454,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
       {
         try
         {
-          if (!setter.PrepareProperty((int)ipv))
+          if (!setter.PrepareProperty(ipv))
           {
             continue;
           }
