@@ -382,7 +382,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
       {
         Array strectedArray = Array.CreateInstance(typeof(TData), new[] { totalRequiredSize });
 
-        Array.Copy((Array)this.Data, 0, strectedArray, 0, this.Size);
+        Array.Copy(this.Data, 0, strectedArray, 0, this.Size);
         this.Data = strectedArray;
         result = (TData[])(object)strectedArray;
       }
