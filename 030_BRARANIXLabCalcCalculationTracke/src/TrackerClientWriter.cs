@@ -514,7 +514,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
                 // Start a new context, the parent context is one before the last one
                 var previousSection = this.writer.Sections[this.writer.Sections.Count - 1];
                 TrackerContext writtenContext = null;
-                currentSection.CreateContext(contextType, contextAsamPath, (ContextResult)initTrackerResultCode, (long)(previousSection.ContextSize+1), out writtenContext);
+                currentSection.CreateContext(contextType, contextAsamPath, (ContextResult)initTrackerResultCode, previousSection.ContextSize+1, out writtenContext);
                 currentContext = writtenContext;
             }
             return TransactionErrorCode.NoError;
