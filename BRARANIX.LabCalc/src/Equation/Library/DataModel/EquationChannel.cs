@@ -467,22 +467,17 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                         Refresh();
                         // If the stored properties held no "Tags" entry, or the entity was already
                         // in sync, usedTags is still null at this point, so the hashtags are parsed
-                        // from Description.
-                        if (usedTags == null)
+                        // from Description below, as without a provider.
+                        if (usedTags != null)
                         {
-                            HashtagParser.Parse(this.Description, out string[] parsedHashTags, out Tuple<int, int>[] parsedLocations);
-                            usedTags = new HashSet<string>(parsedHashTags);
+                            return usedTags.ToList();
                         }
-                        return usedTags.ToList();
                     }
-                    else
-                    {
-                        string[] usedHashTagsTemp;
-                        Tuple<int, int>[] locationsTemp;
-                        HashtagParser.Parse(this.Description, out usedHashTagsTemp, out locationsTemp);
-                        usedTags = new HashSet<string>(usedHashTagsTemp);
-                        return usedTags.ToList();
-                    }
+                    string[] usedHashTagsTemp;
+                    Tuple<int, int>[] locationsTemp;
+                    HashtagParser.Parse(this.Description, out usedHashTagsTemp, out locationsTemp);
+                    usedTags = new HashSet<string>(usedHashTagsTemp);
+                    return usedTags.ToList();
                 }
             }
         }
