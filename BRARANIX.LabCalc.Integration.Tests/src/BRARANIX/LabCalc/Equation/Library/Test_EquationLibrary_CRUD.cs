@@ -1669,10 +1669,6 @@ namespace BRARANIX.LabCalc.Equation.Library
         {
             String FL_nameWithPath = Constants_IT.dataPath + "IntegrationTest_CalculationLibrary_CRUD\\CheckNames\\EL_CheckNames.xml";
 
-            IEquationAccessor accessor = new EquationLibrary();
-            BehindLicenceCheck.Connect(accessor, FL_nameWithPath, true);
-            EquationStorage equationStorage = EquationStorage.GetEquationStorage(accessor, thisTestCore);
-
             Tools_IT.DirectoryCopy($"{Constants_IT.dataPath}IntegrationTest\\IntegrationTestsData\\InputFiles\\CalculationLibrary_CRUD\\CheckNames",
                 $"{Constants_IT.dataPath}IntegrationTest_CalculationLibrary_CRUD\\CheckNames",
                 true);
@@ -1680,6 +1676,10 @@ namespace BRARANIX.LabCalc.Equation.Library
             Tools_IT.FileCopy($"{Constants_IT.dataPath}IntegrationTest\\IntegrationTestsData\\ReferenceFiles\\Reference_TC_CalculationLibrary_CRUD\\CheckNames",
                 $"{Constants_IT.dataPath}IntegrationTest_CalculationLibrary_CRUD\\CheckNames",
                 "EL_CheckNames_REFERENCE.xml");
+
+            IEquationAccessor accessor = new EquationLibrary();
+            BehindLicenceCheck.Connect(accessor, FL_nameWithPath, true);
+            EquationStorage equationStorage = EquationStorage.GetEquationStorage(accessor, thisTestCore);
 
 
             // Create test sections
