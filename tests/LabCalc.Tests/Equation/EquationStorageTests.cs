@@ -30,6 +30,31 @@ namespace LabCalc.Tests.Equation
             Assert.AreNotEqual(string.Empty, storage.Find("", false, out uris));
         }
 
+        /// <summary>Demo with stored links: Attributes' control vector is Trans:tFuel, Sum's ELSE links to High.</summary>
+        static EquationStorage Linked()
+        {
+            string xml = System.IO.File.ReadAllText(System.IO.Path.Combine(EquationFixture.DataDir, "Demo.xml"))
+                .Replace("<sect name=\"Attributes\" scv=\"\">", "<sect name=\"Attributes\" scv=\"Trans:tFuel\">")
+                .Replace("name=\"ELSE\" link=\"\"", "name=\"ELSE\" link=\"High\"");
+            return EquationStorage.GetEquationStorage(EquationFixture.LoadText(xml), EquationFixture.Core);
+        }
+
+        [TestMethod]
+        public void StoredLinks_SetBeforeTheirFirstRead_AreKept()
+        {
+            var storage = Linked();
+            var pFuel = storage.Sections["Trans"].Channels["pFuel"];
+            storage.Sections["Attributes"].SectionControlVector = pFuel;
+            Assert.AreSame(pFuel, storage.Sections["Attributes"].SectionControlVector);
+
+            storage = Linked();
+            storage.Sections["Attributes"].SectionControlVector = null;
+            Assert.IsNull(storage.Sections["Attributes"].SectionControlVector);
+            var condition = storage.Sections["Results"].Channels["Sum"].Conditions["ELSE"];
+            condition.LinkedTo = null;
+            Assert.IsNull(condition.LinkedTo);
+        }
+
         [TestMethod]
         public void Hashtags_AreReadRenamedAndDeleted()
         {

@@ -607,6 +607,8 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                     string linkedToCondition = value == null ? string.Empty : value.Name;
                     this.SavePropertyToProvider("Link", false, DataType.String, linkedToCondition);
                 }
+                // A stored link name not yet resolved is dropped, so the next read returns this value.
+                linkedToConditionIdentifier = string.Empty;
                 this._linkedTo = value;
             }
         }

@@ -135,6 +135,8 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                     SavePropertyToProvider("Scv", false, DataType.String, valueAsString);
                 }
 
+                // A stored identifier not yet resolved is dropped, so the next read returns this value.
+                scvIdentifier = null;
                 sectionControlVector = value;
             }
         }
