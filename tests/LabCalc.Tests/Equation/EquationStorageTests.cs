@@ -5,6 +5,7 @@ namespace LabCalc.Tests.Equation
     using BRARANIX.LabCalc.Equation.Library;
     using BRARANIX.LabCalc.Equation.Library.DataModel;
     using BRARANIX.LabCalc.Equation.Library.Parsers;
+    using BRARANIX.LabCalc.TestData.Cache;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
 
     /// <summary>008's equation data model over a 014 library: find, hashtags, clipboard.</summary>
@@ -53,6 +54,19 @@ namespace LabCalc.Tests.Equation
             var condition = storage.Sections["Results"].Channels["Sum"].Conditions["ELSE"];
             condition.LinkedTo = null;
             Assert.IsNull(condition.LinkedTo);
+        }
+
+        /// <summary>A section moved to another library takes its stored control vector along, though it was never read.</summary>
+        [TestMethod]
+        public void UnreadControlVector_IsSavedWithTheSection()
+        {
+            var section = Linked().Sections["Attributes"];
+            section.Detach();
+            section.Name = "Moved";
+            var target = Demo();
+            target.Sections.Add(section);
+            Assert.AreEqual(string.Empty, target.Provider.GetProperties("/[sect]Moved", PropertyKind.All, out var props));
+            Assert.AreEqual("Trans:tFuel", props.First(p => p.Name == "Scv").Value);
         }
 
         [TestMethod]

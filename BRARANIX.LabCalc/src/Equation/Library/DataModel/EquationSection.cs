@@ -316,9 +316,9 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                 // messages are added to that error text.
                 result = base.Save();
 
-                // Only the resolved object is saved; an identifier that was bound but never read
-                // is written back as empty.
-                string wcValueAsText = sectionControlVector == null ? string.Empty : sectionControlVector.Section.Name +
+                // The resolved object is saved; an identifier that was bound but never read is
+                // written back as it was stored.
+                string wcValueAsText = sectionControlVector == null ? scvIdentifier ?? string.Empty : sectionControlVector.Section.Name +
                                                                                      Constants.EL.Separators
                                                                                          .SectionAndChannel +
                                                                                      sectionControlVector.Name;
