@@ -96,6 +96,22 @@ namespace LabCalc.Tests.Cache
             Assert.AreEqual((int)ConsoleExitCode.Warning_NotFoundTest, CacheProcess.Run("-cleanUpTest -n Kept -ssid t -tdb Cache -l 0"));
         }
 
+        /// <summary>Moving a bound channel's window reads the values from the new offset on.</summary>
+        [TestMethod]
+        public void MovedWindow_IsReadFromItsOffset()
+        {
+            using (CacheProcess.Start("-p 0"))
+            {
+                ITestDataAccessor accessor = Connected();
+                WriteTest(accessor, "Window");
+                var channel = (Channel)DataModelBase.GetInstanceByUri("/[Test]Window/[Section]S/[Channel]m", accessor);
+                channel.CurrentOffset = 1;
+                CollectionAssert.AreEqual(new[] { 2.5 }, ((TypedVectorBase<double>)channel.Vector).ToArray());
+                Assert.AreEqual(1L, channel.CurrentOffset);
+                accessor.Disconnect();
+            }
+        }
+
         [TestMethod]
         public void SecondCache_Refuses()
         {

@@ -321,14 +321,15 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     return this._vector;
                 }
                 // When bound to a cache, the old chunk is dropped first so a failed read leaves no
-                // stale data behind.
+                // stale data behind. The offset is then taken from the field, as CurrentOffset
+                // reads 0 while nothing is loaded.
                 if (this.TestDBAccessor != null)
                 {
                     this._vector = null;
                 }
                 VectorBase vector;
                 bool more;
-                string error = this.VectorRead(this.CurrentOffset,
+                string error = this.VectorRead(this._currentOffset,
                                                 this.ContextUnit,
                                                 this.ContextDataType,
                                                 out vector,
