@@ -188,7 +188,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.File
                 args.Add(System.Text.Encoding.UTF8.GetBytes(currentNode.Data.Contextheader.UriName));
                 args.Add(System.Text.Encoding.UTF8.GetBytes(dependencyExpression));
                 args.Add(System.Text.Encoding.UTF8.GetBytes(childId));
-                Section.TrackerFile.CreateFrameHeader(args, ContextResult.Ok, transactionId, out frame);
+                Section.TrackerFile.CreateFrameHeader(args, result, transactionId, out frame);
                 // add frame id for later object serialization
                 frame.FrameID = (UInt16)NodeType.Dependency;
                 node.Frameheader = frame;

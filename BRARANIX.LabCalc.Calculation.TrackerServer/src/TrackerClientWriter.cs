@@ -364,7 +364,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.ServerUI
                                 return TransactionErrorCode.NumOfArgsNotValid;
                             }
                             byte prevTrackerResultCode = 0;
-                            byte initTrackerResultCode = 0;
+                            byte initTrackerResultCode = (byte)ContextResult.Ok;
                             string dependencyExpression = Encoding.UTF8.GetString(args[0]);
                             string [] uris = new string[args.Count - 1]; 
                             for (int i = 1; i < args.Count; i++)

@@ -72,6 +72,21 @@ namespace LabCalc.Tests.Tracker
         }
 
         [TestMethod]
+        public void Dependency_KeepsItsResult()
+        {
+            string folder = NewTest("T3");
+            TrackerFile tf = CreateBehindCheck(folder, "T3");
+            tf.CreateSection(ApplicationType.CalculatorGeneric, 1, out TrackerSection section);
+            section.CreateContext(ContextType.ChannelCalculation, "/[Section]S/[Channel]B", ContextResult.Ok, 1, out TrackerContext ch);
+            Assert.AreEqual(string.Empty, ch.Add("B = 2 * A", ContextResult.Failed, 2, "/[Section]S"));
+            Close(tf, folder);
+
+            TrackerFile back = OpenBehindCheck(Directory.GetFiles(folder, "*.ltf").Single());
+            back.Sections.Single().GetContextSlice(0, 9, out IList<TrackerContext> contexts);
+            Assert.AreEqual(ContextResult.Failed, contexts.Single().TrackerContextResult);
+        }
+
+        [TestMethod]
         public void SecondWriter_IsMergedIntoTheExistingFile()
         {
             string folder = NewTest("T2");
