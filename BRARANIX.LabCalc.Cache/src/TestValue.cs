@@ -562,7 +562,14 @@ namespace BRARANIX.LabCalc.TestData.Cache
         {
           return typeof(ChannelValue);
         }
-        return Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+        // Only the types that Save writes are read back.
+        Type type = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+        if (type == typeof(TestValue) || type == typeof(SectionValue) || type == typeof(ChannelValue) ||
+            type == typeof(List<SectionValue>) || type == typeof(List<ChannelValue>))
+        {
+          return type;
+        }
+        throw new SerializationException(String.Format("{0}, {1}", typeName, assemblyName));
       }
     }
     #endregion

@@ -55,6 +55,7 @@ namespace BRARANIX.LabCalc.TestData.Cache
         {
           stream = new FileStream(_dataFilePath, System.IO.FileMode.Open, FileAccess.Read, FileShare.Read);
           BinaryFormatter deserializer = new BinaryFormatter();
+          deserializer.Binder = new TestValue.LoadingBinder();
           data = (Array)deserializer.Deserialize(stream);
           itWasChanged = false;
         }

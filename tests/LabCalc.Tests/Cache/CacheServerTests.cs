@@ -6,6 +6,8 @@ namespace LabCalc.Tests.Cache
     using System.Linq;
     using System.Net;
     using System.Net.Sockets;
+    using System.Reflection;
+    using System.Runtime.Serialization;
     using System.Threading;
     using BRARANIX.LabCalc.Environment;
     using BRARANIX.LabCalc.Environment.Localizaton;
@@ -184,6 +186,15 @@ namespace LabCalc.Tests.Cache
                 writer.Disconnect();
             }
             Assert.AreEqual("not a structure", File.ReadAllText(structure));
+        }
+
+        [TestMethod]
+        public void StoredFileBinder_TakesOnlyTheCacheOwnTypes()
+        {
+            var binder = (SerializationBinder)Activator.CreateInstance(Assembly.LoadFrom(Path.Combine(s_deploy, "Binary", "Cache", "BRARANIX.LabCalc.Cache.exe"))
+                .GetType("BRARANIX.LabCalc.TestData.Cache.TestValue+LoadingBinder"));
+            Assert.AreEqual("TestValue", binder.BindToType("BRARANIX.LabCalc.Cache", "BRARANIX.LabCalc.TestData.Cache.TestValue").Name);
+            Assert.ThrowsException<SerializationException>(() => binder.BindToType(typeof(Version).Assembly.FullName, typeof(Version).FullName));
         }
 
         private static ITestDataAccessor Connected()
