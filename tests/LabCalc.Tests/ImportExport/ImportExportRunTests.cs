@@ -7,6 +7,7 @@ namespace LabCalc.Tests.ImportExport
     using System.Linq;
     using System.Net;
     using System.Net.Sockets;
+    using System.Text;
     using System.Threading;
     using BRARANIX.LabCalc.Environment;
     using BRARANIX.LabCalc.Environment.Localizaton;
@@ -182,6 +183,15 @@ namespace LabCalc.Tests.ImportExport
             Assert.AreEqual(0, Import(ITest, out string text, dat, "BadMap", "-m", map), text);
             StringAssert.Contains(LastLog(Path.Combine("Importer", "iTest")), string.Format(Strings.InvalidLCName0, "TempOil"));
             CollectionAssert.AreEqual(new[] { 2.5 }, Values<double>(Read("BadMap", "Results", "Temp"), DataType.Double));
+        }
+
+        [TestMethod]
+        public void ITestImport_EncodingParameter_IsTheDatFilesEncoding()
+        {
+            string dat = Path.Combine(Folder("encoded"), "e.dat");
+            File.WriteAllText(dat, "TestName=e.dat\r\n\t\tPARAMS\tTemp\r\n\t\tUNITS\t°C\r\n1\t100\tDATA\t1.5\r\n", Encoding.GetEncoding(1252));
+            Assert.AreEqual(0, Import(ITest, out string text, dat, "Encoded", "-e", "Windows-1252"), text);
+            Assert.AreEqual("°C", Read("Encoded", "Results", "Temp").Unit);
         }
 
         [TestMethod]

@@ -800,7 +800,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
             }
 
             Core.Instance.Tracker.ReportItemProperty(sliceSect, SectionPropertyType.File, fileName, ContextResult.Ok);
-            var sliceReader = new DatFileReader(fileName, null, 1000);
+            var sliceReader = new DatFileReader(fileName, encoding, 1000);
             // The reader returns the current values of the range as a row-by-column table. Only
             // the columns of matched channels are overwritten before it is written back.
             errmessage = sliceReader.GetValueSliceOfVectors(sliceStart, sliceEnd, out var vectors);

@@ -206,7 +206,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 					// Report dat-File directory into File-mapping (*.ini)
 					Deployment.ReportFileName(this.instName, this.datFiles[numInputFiles]);
 
-					DatFileReader datFileReader = new DatFileReader(this.datFiles[numInputFiles], encoding: null, maxVecLenForInitialDataRead: numValuesForDataTypeCheck)
+					DatFileReader datFileReader = new DatFileReader(this.datFiles[numInputFiles], encoding: this.encoding, maxVecLenForInitialDataRead: numValuesForDataTypeCheck)
 					{
 						CurrentCulture = this.currentCultureValue
 					};
@@ -1548,7 +1548,7 @@ namespace BRARANIX.LabCalc.TestData.Import.ITest
 			// Report dat-File directory into File-mapping (*.ini)
 			Deployment.ReportFileName(instName, this.datFiles[0]);
 
-			var reader = new DatFileReader(this.datFiles[0], encoding: null, maxVecLenForInitialDataRead: 1);
+			var reader = new DatFileReader(this.datFiles[0], encoding: this.encoding, maxVecLenForInitialDataRead: 1);
 
 			if (reader.VectorInfos == null)
 			{
