@@ -286,6 +286,20 @@ namespace LabCalc.Tests.ImportExport
         }
 
         [TestMethod]
+        public void Export_ValueThatDoesNotConvert_KeepsTheLinesWrittenBefore()
+        {
+            var t = new Test("NotConverted");
+            t.Sections.Add(new Section("PhaseResults"));
+            var min = new Channel("Temp_Fuel_Min", "°C", DataType.String, "minimum");
+            t.Sections[0].Channels.Add(min);
+            min.Vector = new Vector<string>(new[] { "n/a" });
+            Assert.AreEqual(string.Empty, t.Attach("", s_accessor));
+            string folder = Folder("notconverted");
+            Assert.AreEqual(Status(ConsoleExitCode.ExportDatGeneralDataError), ExportTo(folder, "NotConverted"));
+            CollectionAssert.AreEqual(new[] { "Temp_Fuel_Min", "°C" }, File.ReadAllLines(Path.Combine(folder, "NotConverted_PhaseResults.dat")));
+        }
+
+        [TestMethod]
         public void Export_AllChannels_WritesEverySectionOfTheTest()
         {
             Calculated("ExportedAll");

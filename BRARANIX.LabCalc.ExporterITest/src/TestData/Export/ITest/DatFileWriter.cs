@@ -58,6 +58,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
         /// </summary>
         internal string Export(string instName, string directory, string header, Test testValue, Encoding encoding, out ConsoleExitCode exitCode)
         {
+            StreamWriter outFileStream = null;
             try
             {
                 // The constructor's test name is replaced by the Test object's name, and this name
@@ -78,7 +79,6 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 // A null result means the column configuration was invalid. It is later treated as
                 // "no predefined columns", so the export still runs without them.
                 List<PredefinedColumnInfo> predefinedColumns = GetPredefinedColumns(testName);
-                StreamWriter outFileStream;
                 int maxLength;
                 int numOfValuesInCycle;
                 string vectorValue, value, str;
@@ -159,6 +159,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                     {
                         str = String.Format(Strings.ExportErrorNoValuesInSection, section, testName);
                         Core.Instance.Logger.WriteLogMessage(Logging.LogMessageType.THROW_EXCEPTION, Logging.LogLevel.LOG_LEVEL_DETAIL, str);
+                        outFileStream.Close();
                     }
                     else
                     {
@@ -612,8 +613,8 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                             // closed below.
                             if (exitSignal) break;
                         }
-                        // The file is flushed and closed only on this normal path. An early return
-                        // or an exception leaves the StreamWriter open.
+                        // An early return or an exception leaves the file to the finally below,
+                        // which closes it with what was written so far.
                         outFileStream.Flush();
                         outFileStream.Close();
 
@@ -675,6 +676,11 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                 Core.Instance.Tracker.ReportItemResult(testValue, st, Calculation.Tracker.ContextResult.Failed);
                 exitCode = ConsoleExitCode.GeneralError;
                 return st;
+            }
+            finally
+            {
+                if (outFileStream != null)
+                    outFileStream.Close();
             }
         }
 
