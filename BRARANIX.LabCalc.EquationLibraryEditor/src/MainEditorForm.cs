@@ -1808,11 +1808,12 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
           }
         }
         // The saved file is opened before the old tab closes. After OpenFile the new tab is the
-        // active document, so the close applies to whichever tab is active at that point.
+        // active document, so the old tab is taken before OpenFile and closed after it.
         Deployment.GetInstanceNameFromFilePath(saveLibForm.File, out var instance);
         waitFormDescription = Strings.LoadingLibrary;
+        var oldDoc = ActiveDocument;
         var newDoc = OpenFile(new[] { saveLibForm.File }, instance);
-        ((Form)ActiveDocument).Close();
+        ((Form)oldDoc).Close();
         barMenuFileToOrigin.Enabled = newDoc.IsChanged;
         barButtonSaveToOrigin.Enabled = newDoc.IsChanged;
       }
