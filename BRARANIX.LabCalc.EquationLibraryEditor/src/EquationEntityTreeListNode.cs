@@ -167,7 +167,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI {
 
             SolidBrush brush = Selected ? instanceManager.SelectedSolidBrush : instanceManager.FocusedSolidBrush;
             Font defaultfont = e.Appearance.Font;
-            Font customPatternedFont = new Font(defaultfont, FontStyle.Italic);
+            using Font customPatternedFont = new Font(defaultfont, FontStyle.Italic);
             switch (nodeEntity.EntityType) {
                 case Storage.EquationEntity.Storage:
                     DrawStorageNodeText(e, brush);
