@@ -264,6 +264,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 				propertyGridControl1.SelectedObject = null;
 				LastInitialized = Manager.Instance.CurrentlyOpenedTrackerFile;
 				treeList1.ClearNodes();
+				this.tests.Clear();
 				// These handlers are added on every rebuild, so after n different files each
 				// expand event runs them n times.
 				treeList1.BeforeExpand += TreeList1_BeforeExpand;
@@ -271,8 +272,6 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 				if (Manager.Instance.CurrentlyOpenedTrackerFile == null)
 					return;
 				ConvertTrackerToTree();
-				// The tests dictionary is not cleared here, so nodes built from an earlier file
-				// stay in the tree next to those of the new one.
 				foreach (var test in this.tests)
 				{
 					var node = treeList1.AppendNode(null, null);

@@ -3,11 +3,13 @@ extern alias TrackerUI;
 namespace LabCalc.Tests.TrackerUI
 {
     using System;
+    using System.Collections.Generic;
     using System.ComponentModel;
     using System.IO;
     using System.Linq;
     using System.Reflection;
     using System.Windows.Forms;
+    using BRARANIX.LabCalc.Calculation.Tracker.File;
     using TrackerUI::BRARANIX.LabCalc.Calculation.Tracker.UI;
     using BRARANIX.LabCalc.Environment;
     using BRARANIX.LabCalc.Environment.Localizaton;
@@ -152,6 +154,29 @@ namespace LabCalc.Tests.TrackerUI
             CollectionAssert.AreEqual(new[] { "3", "5", "7" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToArray());
             Assert.AreEqual(string.Format(Strings.ValuesViewerTitle, "S1:B [K]"), Manager.Instance.ValuesViewer.Text);
             Manager.Instance.ValuesViewer.CloseForm(false);
+        }
+
+        [TestMethod]
+        public void GenericCalculatorPage_ShowsOnlyTheFileOpenedLast()
+        {
+            TrackerFile shown = Manager.Instance.CurrentlyOpenedTrackerFile;
+            try
+            {
+                Manager.Instance.CurrentlyOpenedTrackerFile = Open();
+                var calculator = new GenericCalculator();
+                calculator.InitializeTree();
+                var tree = (TreeList)Get(calculator, "treeList1");
+                Assert.AreEqual("T1", string.Join(" ", tree.Nodes.Cast<TreeListNode>().Select(Name)));
+                TrackerFile second = Open(); // a file with no calculator section
+                ((List<TrackerSection>)second.Sections).RemoveAll(s => s.SectionType == SectionType.GenericCalculator);
+                Manager.Instance.CurrentlyOpenedTrackerFile = second;
+                calculator.InitializeTree();
+                Assert.AreEqual(0, tree.Nodes.Count, "the first file's tests are gone");
+            }
+            finally
+            {
+                Manager.Instance.CurrentlyOpenedTrackerFile = shown;
+            }
         }
 
         [TestMethod]
