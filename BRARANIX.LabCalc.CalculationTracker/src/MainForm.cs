@@ -36,7 +36,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         private bool altButtonPressed;
         private BrowseCalculation browseCalculationPageControlValue;
         private BackgroundWorker ltfFileListUpdater;
-        private bool dataIsLoading;
+        private volatile bool dataIsLoading;
         private TrackerFile trackerFile;
         private bool openFileSessionEnded;
         private NativeMethods keyboardListener;
