@@ -43,11 +43,13 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         }
 
         /// <summary>
-        /// Reads a copy of the list, which MainForm's background updater refills every few seconds.
+        /// Reads the list under the lock on Manager that MainForm's background updater holds while
+        /// it refills the list every few seconds.
         /// </summary>
         public void FillRecentlyGeneratedFilesNames()
         {
             recentlyGeneratedFiles.Controls.Clear();
+            lock (Manager.Instance)
             foreach (Tuple<string, GeneratedFileState> file in Manager.Instance.ListRecentlyGeneratedFiles?.ToArray() ?? new Tuple<string, GeneratedFileState>[0])
             {
                 recentlyGeneratedFiles.Controls.Add(file.Item2 == GeneratedFileState.InProgress ? new Label { Text = file.Item1, AutoSize = true } : NewLink(file.Item1));

@@ -529,10 +529,12 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
         }
 
         /// <summary>
-        /// Updates the recently generated .ltf files list.
+        /// Updates the recently generated .ltf files list. The UI thread and the background
+        /// updater both run it, so the list is replaced and refilled under a lock on Manager.
         /// </summary>
         private void UpdateRecentlyGeneratedFiles()
         {
+            lock (Manager.Instance)
             try
             {
                 if (Manager.Instance.ListRecentlyGeneratedFiles.Count > 0)

@@ -81,7 +81,7 @@ namespace LabCalc.Tests.TrackerUI
             MainForm main = Form;
             var home = (Home)Get(main, "homePageControlValue");
             Func<string, int> links = list => Find<LinkLabel>((Control)Get(home, list)).Count(l => l.Text == TrackerFilePath);
-            // MainForm's background scan (every 5 s) empties the generated list before it fills it again (two scans at once list a file twice), then refills Home: wait for a whole one.
+            // MainForm's background scan (every 5 s) empties the generated list before it fills it again, then refills Home: wait for a whole one.
             LabCalc.Tests.LaunchPad.LaunchPadFixture.Pump(() => links("recentlyGeneratedFiles") == 1, 60);
             Assert.AreEqual(1, links("recentlyGeneratedFiles"), "recently generated");
             Assert.AreEqual(1, links("lastOpenedFiles"), "last opened");
