@@ -1293,7 +1293,12 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
 
             IsNew = false;
             // The dirty flag is cleared only after every key was written; on failure the project
-            // stays dirty.
+            // stays dirty. The command line is rebuilt first, as a clean project returns it cached.
+            if (IsDirty)
+            {
+                BuildCommandLine();
+            }
+
             IsDirty = false;
 
             return string.Empty;
@@ -1327,6 +1332,11 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
             }
 
             IsNew = false;
+            if (IsDirty)
+            {
+                BuildCommandLine();
+            }
+
             IsDirty = false;
 
             // this explicit call support editor to be correct after overriding another project file
