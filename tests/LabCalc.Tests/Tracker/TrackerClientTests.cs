@@ -132,6 +132,23 @@ namespace LabCalc.Tests.Tracker
             }
         }
 
+        [TestMethod]
+        public void ResetContextResult_ToOk_LowersARaisedConditionAndChannel_UndefinedLeavesThem()
+        {
+            var channel = new ChannelRamModel { Uri = BRARANIX.LabCalc.Environment.Utilities.UriHandler.Create("/[Section]S/[Channel]B") };
+            ConditionRamModel condition = channel.GetCondition("C");
+            condition.ContextResult = ContextResult.Warning; // raises the channel too
+            condition.ResetContextResult(ContextResult.Ok);
+            channel.ResetContextResult(ContextResult.Ok);
+            Assert.AreEqual(ContextResult.Ok, condition.ContextResult);
+            Assert.AreEqual(ContextResult.Ok, channel.ContextResult);
+            condition.ContextResult = ContextResult.Failed;
+            condition.ResetContextResult(ContextResult.Undefined);
+            channel.ResetContextResult(ContextResult.Undefined);
+            Assert.AreEqual(ContextResult.Failed, condition.ContextResult, "Undefined resets nothing");
+            Assert.AreEqual(ContextResult.Failed, channel.ContextResult);
+        }
+
         /// <summary>The tracker the Calculator's Core builds from the shared settings (035 by reflection).</summary>
         private static CalculationTrackerBase CalculatorTracker(int port)
         {

@@ -1181,8 +1181,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
                     currentCondition.Equations.Add(Environment.Utilities.SpecialSymbols.FromSpecialSymbols(equation));
                     // Default equations also reset the condition's result and the channel's
                     // result, and the tracker result is then copied from the channel. When
-                    // resetContextResult is Undefined, the CurrentContextResult setter leaves the
-                    // tracker result unchanged.
+                    // resetContextResult is Undefined, neither result is reset, and the tracker
+                    // takes the channel's result as it stands.
                     currentCondition.ResetContextResult(resetContextResult);
                     if (!string.IsNullOrWhiteSpace(scvUri)) { currentCondition.ScvUri = scvUri; }
                 }

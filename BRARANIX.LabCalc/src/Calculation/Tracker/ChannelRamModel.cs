@@ -320,10 +320,9 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         /// <param name="resetContextResult">The <i>Value</i> to reset to.</param>
         public void ResetContextResult(ContextResult resetContextResult)
         {
-            // Resetting to Ok is ignored, so this can only set a different non-Ok value, which may
-            // be lower than the current one. To go back to Ok, call Clear, which sets the field
-            // directly.
-            if (resetContextResult != ContextResult.Ok)
+            // Resetting to Undefined is ignored, so Undefined means "no reset"; any other value is
+            // set, even one lower than the current one, Ok included.
+            if (resetContextResult != ContextResult.Undefined)
             {
                 this.contextResultValue = resetContextResult;
             }
@@ -486,8 +485,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
                 // throws, and the catch logs it and leaves the context result as it was.
                 this.conditionsValue.Clear();
                 this.equationDependencyUrisValue?.Clear();
-                // Setting the field directly is the only way to bring the context result back to
-                // Ok, because the setter only raises it and ResetContextResult ignores Ok.
+                // The field is set directly, because the setter only raises the context result.
                 this.contextResultValue = ContextResult.Ok;
             }
             catch (Exception e)

@@ -272,10 +272,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker
         /// <param name="resetContextResult">The <i>Value</i> to reset to.</param>
         public void ResetContextResult(ContextResult resetContextResult)
         {
-            if (resetContextResult != ContextResult.Ok)
+            if (resetContextResult != ContextResult.Undefined)
             {
-                // As with the channel, Ok is ignored, and this does not pass anything up to the
-                // parent.
+                // As with the channel, Undefined is ignored, and this does not pass anything up to
+                // the parent.
                 this.contextResultValue = resetContextResult;
             }
         }
