@@ -41,6 +41,15 @@ namespace LabCalc.Tests.Equation
         }
 
         [TestMethod]
+        public void ToNullableType_GivesTypesThatHoldNull()
+        {
+            Assert.AreEqual(typeof(bool?), BRARANIX.LabCalc.Environment.Utilities.TypeExtensions.ToNullableType(DataType.Boolean));
+            Assert.AreEqual(typeof(double?), BRARANIX.LabCalc.Environment.Utilities.TypeExtensions.ToNullableType(DataType.Double));
+            Assert.AreEqual(typeof(int?), BRARANIX.LabCalc.Environment.Utilities.TypeExtensions.ToNullableType(DataType.Int32));
+            Assert.AreEqual(typeof(string), BRARANIX.LabCalc.Environment.Utilities.TypeExtensions.ToNullableType(DataType.String));
+        }
+
+        [TestMethod]
         public void CalcSetXml_ForChosenChannels_IsReadByCalcsetDefinition()
         {
             string file = Path.Combine(EquationFixture.Scratch("CalcSet"), "CS.xml");

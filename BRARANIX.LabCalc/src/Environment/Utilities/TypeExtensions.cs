@@ -66,18 +66,18 @@ namespace BRARANIX.LabCalc.Environment.Utilities
         }
 
         /// <summary>
-        /// Returns the same plain value types as ToType, not Nullable forms.
+        /// Returns the Nullable forms of the value types that ToType returns; String stays string.
         /// </summary>
         public static Type ToNullableType(this DataType dType) {
             switch (dType) {
                 case DataType.Null:
                     throw new ArgumentException($"{nameof(DataType.Null)} cannot be converted into System.Type.", nameof(dType));
                 case DataType.Boolean:
-                    return typeof(bool);
+                    return typeof(bool?);
                 case DataType.Double:
-                    return typeof(double);
+                    return typeof(double?);
                 case DataType.Int32:
-                    return typeof(int);
+                    return typeof(int?);
                 case DataType.String:
                     return typeof(string);
 
