@@ -197,6 +197,16 @@ namespace LabCalc.Tests.Executor
         }
 
         [TestMethod]
+        public void Preset_ValueHoldingAnEqualsSign_IsShownByDefaults()
+        {
+            string data = Path.Combine(Binary, "..", "Data", "ExecutorPresetEq");
+            if (Directory.Exists(data)) Directory.Delete(data, true);
+            Assert.AreEqual(0, Executor(out string text, "-i", "ExecutorPresetEq", "-preset", "-n", "Run=7"), text);
+            Assert.AreEqual(0, Executor(out text, "-i", "ExecutorPresetEq", "-d"), text);
+            StringAssert.Contains(text, "-n Run=7");
+        }
+
+        [TestMethod]
         public void UnknownTask_EndsWithExecutorTaskNotFound()
         {
             Assert.AreEqual(Status(ConsoleExitCode.ExecutorTaskNotFound), Executor(out string text, "-i", Instance, "-tid", "Bogus"));

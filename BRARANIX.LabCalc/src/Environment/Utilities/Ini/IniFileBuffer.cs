@@ -631,8 +631,9 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Ini
                 var keyname = (string)null;
                 var keyvalue = (string)null;
 
-                // The line is split into a maximum of two parts. 'key=value'
-                var parts = line.Split(new string[] { IniFileBuffer.IniControlChars.KeyValueSeparator }, StringSplitOptions.RemoveEmptyEntries);
+                // The line is split into a maximum of two parts. 'key=value', where the value may
+                // hold '='; an empty key or value gives one part only, and the line is skipped.
+                var parts = line.Split(new string[] { IniFileBuffer.IniControlChars.KeyValueSeparator }, 2, StringSplitOptions.RemoveEmptyEntries);
                 if (parts.Length != 2)
                 {
                     return (null);
