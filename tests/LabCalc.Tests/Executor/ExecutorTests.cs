@@ -176,6 +176,18 @@ namespace LabCalc.Tests.Executor
         }
 
         [TestMethod]
+        public void ImporterFromAnIniWithCrLfLineEnds_IsTaken()
+        {
+            Assert.AreEqual(0, Executor(out string text, "-i", Instance, "-d"), text); // writes the local ini
+            string ini = Path.Combine(Data, "Configuration", "CalculationExecutor", "BRARANIX.LabCalc.ExecutorConfig.ini");
+            string stored = File.ReadAllText(ini);
+            File.WriteAllText(ini, stored.Replace("\n", "\r\n") + "\r\n[General]\r\nImport=BRARANIX.LabCalc.ImporterASCII\r\n"); // as written on Windows
+            try { Executor(out text, "-i", Instance, "-tid", "CalcTest", "-s", Dat, "-n", "AsciiCrLf", "-cs", "HDDT_DEMO", "-udb", "none"); }
+            finally { File.WriteAllText(ini, stored); }
+            StringAssert.Contains(text, "Importer        : " + Path.Combine(Binary, "Importer", "ASCII", "BRARANIX.LabCalc.ImporterASCII.exe"));
+        }
+
+        [TestMethod]
         public void Help_ListsTheTasks()
         {
             Assert.AreEqual(0, Executor(out string text, "-h"));

@@ -596,7 +596,7 @@ namespace BRARANIX.LabCalc.Environment.Utilities.Ini
                         {
                             if (s.Substring(i + 1, 1) == "\n")
                             {
-                                return (System.Environment.NewLine);
+                                return ("\r\n");
                             }
                             return ("\r");
                         }
