@@ -1,3 +1,5 @@
+extern alias CompilerLibrary;
+
 namespace LabCalc.Tests.Compiler
 {
     using System;
@@ -7,6 +9,7 @@ namespace LabCalc.Tests.Compiler
     using System.Reflection;
     using BRARANIX.LabCalc.Calculation;
     using BRARANIX.LabCalc.Environment.Utilities;
+    using CompilerLibrary::BRARANIX.LabCalc.Calculation.Compiler;
     using LabCalc.Tests.Equation;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -80,6 +83,15 @@ namespace LabCalc.Tests.Compiler
             StringAssert.Contains(errors, "BC30451");
             StringAssert.Contains(errors, "MainDoCalculation.vb(line=");
             Assert.IsFalse(File.Exists(Path.Combine(folder, "Binary", "Faulty.dll")));
+        }
+
+        [TestMethod]
+        public void Compile_ErrorsInAFolderWithABracket_AndErrorsWithoutAPosition_AreReported()
+        {
+            string folder = CompilerFixture.CalcSetFolder(Instance, "Faulty (2)", "Error.xml");
+            StringAssert.Contains(CompilerFixture.Build(folder, "Faulty (2)", false), "MainDoCalculation.vb(line=");
+            string missing = "error VBNC_CRASH: vbc : error BC2017: could not find library '/lib/Math (1).dll'"; // as Mono reports it
+            Assert.AreEqual(missing, typeof(CalcSetBuilder).GetMethod("AddLineAndColumnInErrorString", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { missing }));
         }
 
         [TestMethod]

@@ -167,11 +167,15 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
         }
         private static string AddLineAndColumnInErrorString(string errorMessage)
         {
-            // Splits a compiler error string at the first '(' and the first ',' after it, turning
-            // "file(12,5) : error" into "file(line=12,column=5) : error ". The line number it
-            // keeps still carries the trailing comma. A message with no '(' gives IndexOf -1, so
-            // Substring throws, and a message with no comma after the bracket throws as well.
-            int firstIndexOfBrecket = errorMessage.IndexOf('(');
+            // Splits a compiler error string at the '(' that opens the position before ") : " and
+            // the first ',' after it, turning "file(12,5) : error" into
+            // "file(line=12,column=5) : error ". The line number it keeps still carries the
+            // trailing comma. A message without a position, such as a missing library, is
+            // returned as it is.
+            int endOfPosition = errorMessage.IndexOf(") : ");
+            if (endOfPosition < 0)
+                return errorMessage;
+            int firstIndexOfBrecket = errorMessage.LastIndexOf('(', endOfPosition);
             var error = errorMessage.Substring(0, firstIndexOfBrecket);
             var firstIndexOfComa = errorMessage.IndexOf(',', firstIndexOfBrecket);
             var lineNumber = errorMessage.Substring(firstIndexOfBrecket + 1, firstIndexOfComa - firstIndexOfBrecket);
