@@ -1811,10 +1811,10 @@ namespace BRARANIX.LabCalc.Calculation.Compiler
                             ? CodeStencils.StencilNames.ConditionSetConditionVector
                             : CodeStencils.StencilNames.ConditionSetCondition);
 
-                        // The child prefix uses the raw condition name, not the normalised one, so
-                        // nested variable names are built from raw text. subLevel++ passes the old
-                        // value and increments only this frame's copy.
-                        childConditionBody = GenerateConditionIfBlock(identiferPrefix + "_" + cond.Name, stencil, cond.Conditions, level, subLevel++,
+                        // The child prefix is this condition's variable name, built from the
+                        // normalised name. subLevel++ passes the old value and increments only
+                        // this frame's copy.
+                        childConditionBody = GenerateConditionIfBlock(varNameChildConditionKey, stencil, cond.Conditions, level, subLevel++,
                             hasVectorCondition,
                             ref sbConditionHitToTracker,
                             ref sbConditionHitToTracker0,
