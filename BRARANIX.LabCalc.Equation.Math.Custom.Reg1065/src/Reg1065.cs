@@ -166,9 +166,8 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 					MathBase.Core.Tracker.MessageWarning(string.Format("The initial value for the amount of carbon from fuel in the exhaust per mole of dry exhaust was not specified. The initial value will be calculated as 'sum of measured CO2, CO, and THC values' according (c)(2) '1065.655 Chemical balances of fuel, intake air, and exhaust' (e-CFR update: April 1, 2019).", new object[0]), ContextResult.Failed);
 				}
 				// Cache key with 24 entries. The convergence ratio and iteration limit are wrapped
-				// in new Channel objects on every call. GetOutputSet matches by reference, so
-				// these fresh objects never equal a stored key, and calls through this overload
-				// are computed every time.
+				// in new Channel objects on every call, so GetOutputSet compares these last two
+				// entries by value.
 				List<Channel> inputSet = new List<Channel>(new Channel[]{
 					xCOMeas,
 					xH2OCOMeas,
@@ -582,7 +581,8 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 		}
 		/// <summary>
 		/// Linear scan over the cached keys. A key matches only if it has the same count and the
-		/// same channel object in every position.
+		/// same channel object in every position, but for the convergence ratio and iteration
+		/// limit of the long overload (positions 22 and 23), which match by value.
 		/// </summary>
 		private static List<Channel> GetOutputSet(List<Channel> inputSet)
 		{
@@ -595,7 +595,7 @@ namespace BRARANIX.LabCalc.Equation.Math.Custom
 					if (Equals(inputSet.Count, inputs.Count)) {
 						int i = unchecked(inputSet.Count - 1);
 						for (int ii = 0; ii <= i; ii++) {
-							if (!ReferenceEquals(inputSet[ii], inputs[ii])) {
+							if (!ReferenceEquals(inputSet[ii], inputs[ii]) && !(ii >= 22 && inputSet[ii].Equals(inputs[ii]))) {
 								match = false;
 							}
 							if (!match) {

@@ -34,6 +34,16 @@ namespace LabCalc.Tests.Equation
         }
 
         [TestMethod]
+        public void Reg1065_ChemicalBalanceWithItsSettings_IsTakenFromTheCacheForTheSameInputs()
+        {
+            var args = new object[] { Ch(0), Ch(30, 60), Ch(0, 0), Ch(10, 14), Ch(0, 0), Ch(12, 20), Ch(0, 0), Ch(8, 9), Ch(0, 0), Ch(2, 3), Ch(0, 0),
+                Ch(0.000375), Ch(10, 12), Ch(0.375), Ch(10, 12), Ch(1.8), Ch(0.05), Ch(0), Ch(0), Ch(3.5), Ch(0.8), Ch(0.02), Ch(0.001), 0.01, 10 };
+            Channel first = Call(Ns + "Reg1065", "ChemicalBalance", args);
+            Assert.IsNotNull(first);
+            Assert.AreSame(first, Call(Ns + "Reg1065", "ChemicalBalance", args), "the second call found the first one's result");
+        }
+
+        [TestMethod]
         public void Reg1065PassFail_LimitsAndPassFail()
         {
             CollectionAssert.AreEqual(new[] { 1.0, 1, 0 }, D(Call(Ns + "Reg1065PassFail", "PassFailCorrectPct", Ch(-2, 2, 2.5), Ch(0), Ch(2))));
