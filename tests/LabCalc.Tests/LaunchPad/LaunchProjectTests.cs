@@ -93,6 +93,13 @@ namespace LabCalc.Tests.LaunchPad
         }
 
         [TestMethod]
+        public void Validation_RefusesAnEmptyTarget()
+        {
+            LaunchProject.ValidateProject(LaunchPadFixture.Launch("NoTarget", "TargetLocation="), out Dictionary<string, string> errors);
+            CollectionAssert.AreEquivalent(new[] { "DllName", "TargetLocation" }, errors.Keys.ToArray());
+        }
+
+        [TestMethod]
         public void CommandLine_IsNotBuilt_WhileTheCalcSetDoesNotValidate()
         {
             LaunchProject.ReadProject(LaunchPadFixture.Launch("Line"), out LaunchProject project);

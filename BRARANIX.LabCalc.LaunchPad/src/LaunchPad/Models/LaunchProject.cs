@@ -431,7 +431,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                 }
 
                 // verify target location
-                if (string.IsNullOrWhiteSpace(project.targetLocation) && project.targetLocation != "*Auto" && project.targetLocation.IndexOfAny(Path.GetInvalidPathChars()) != -1)
+                if (string.IsNullOrWhiteSpace(project.targetLocation) || project.targetLocation != "*Auto" && project.targetLocation.IndexOfAny(Path.GetInvalidPathChars()) != -1)
                 {
                     errors.Add("TargetLocation", "Target location is not valid.");
                 }
