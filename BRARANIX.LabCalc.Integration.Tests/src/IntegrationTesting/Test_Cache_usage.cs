@@ -1120,8 +1120,10 @@ namespace IntegrationTesting
          server.Connect("-i IntegrationTest -ssid \"SSID-3\" ");
 
          // verify if exists in new place
-         server.GetProperties(@"\[ Test]Channel_SetFathers\[Section]sec2\[Channel]k1", PropertyKind.All, out properties);
+         server.GetProperties(@"\[Test]Channel_SetFathers\[Section]sec2\[Channel]k1", PropertyKind.All, out properties);
+         prop_Vector = properties[0];
          prop_Vector.GetValue(DataType.Int32, string.Empty, ref val_Vector);
+         result = val_Vector as int[];
          Assert.AreEqual(5, result.Length, "Lenth of the new Channel is not 5");
          Assert.AreEqual(1, result[0], " 1 element not equal 1");
          Assert.AreEqual(2, result[1], " 2 element not equal 2");
