@@ -878,15 +878,14 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                         return;
                     }
                 }
-                // The previous file is released before the new one is read, so a failed open
-                // leaves no file loaded in this form.
-                trackerFile?.Dispose();
-                trackerFile = null;
+                // The previous file stays loaded until the new one is read, so a failed open
+                // leaves this form on the file it showed.
+                TrackerFile previousFile = trackerFile;
                 errorMessage = TrackerFile.Open(filePath, out trackerFile);
                 if (!string.IsNullOrWhiteSpace(errorMessage))
                 {
                     dataIsLoading = false;
-                    trackerFile = null;
+                    trackerFile = previousFile;
                     var openFileErrorMessage = string.Format(Strings.Tracker_file_0_could_not_be_opened, filePath);
                     XtraMessageBox.Show(openFileErrorMessage, Strings.Error, MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
@@ -923,6 +922,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
                 }
                 // Manager's previous file is released before the new one is stored. Any page
                 // created after this point reads the new file.
+                previousFile?.Dispose();
                 Manager.Instance.CurrentlyOpenedTrackerFile?.Dispose();
                 Manager.Instance.ListOfTrackerContexts?.Clear();
                 Manager.Instance.ListOfTrackerContexts = null;

@@ -99,7 +99,8 @@ namespace LabCalc.Tests.TrackerUI
             string refused = string.Join("\n", Answer(DialogResult.OK, () => Call(main, "OpenNewTrackerFileHandler", main, new OpenTrackerFileEventArgs(copy))));
             StringAssert.Contains(refused, string.Format(Strings.Tracker_file_0_could_not_be_opened, copy), "TrackerFile.Open refuses without a licence");
             Assert.AreSame(properties, Get(main, "selectedPage"));
-            Load(main); // the refused open has released the file shown
+            Assert.AreSame(Manager.Instance.CurrentlyOpenedTrackerFile, Get(main, "trackerFile"), "the file shown stays loaded");
+            Assert.AreEqual(4, Manager.Instance.CurrentlyOpenedTrackerFile.Sections.Count());
 
             StringAssert.Contains(string.Join("\n", Answer(DialogResult.OK, () => Call(main, "ButtonOpenHelpFolder", main, EventArgs.Empty))), Strings.CalculationTracker_AboutLabCalc);
 
