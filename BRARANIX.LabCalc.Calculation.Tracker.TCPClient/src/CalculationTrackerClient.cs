@@ -100,9 +100,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
             {
                 base.DumpDefaultLength = -1;
             }
-            // A missing or non-positive timeout gives 0 seconds, so InitConnection skips the
-            // connect loop and goes straight to the failure path.
-            this.serverTimeout = t > 0 ? t : 0;
+            // A missing, unparsable or non-positive timeout keeps the default of 10 seconds.
+            this.serverTimeout = t > 0 ? t : this.serverTimeout;
 
             this.ssid = string.IsNullOrEmpty(ssid) ? string.Empty : ssid;
             this.instance = string.IsNullOrEmpty(instanceName) ? string.Empty : instanceName;

@@ -81,6 +81,25 @@ namespace LabCalc.Tests.Tracker
         }
 
         [TestMethod]
+        public void EmptyTimeoutSetting_KeepsTheDefault_AndConnects()
+        {
+            var server = new ServerClass();
+            server.ClientConnected += (s, e) => { e.TrackerFileLocation = "T2.ltf"; e.HandlerResult = TransactionErrorCode.NoError; };
+            int port = FreePort();
+            Assert.IsNull(server.Start(port, 2));
+            try
+            {
+                CalculatorTracker(port, string.Empty);
+                Assert.AreEqual(Client.ServerConnectionState.Online, Gateway().ConnectionStateValue);
+            }
+            finally
+            {
+                Reset();
+                server.Stop();
+            }
+        }
+
+        [TestMethod]
         public void UnknownMessageType_IsRefused()
         {
             var server = new ServerClass();
@@ -150,7 +169,7 @@ namespace LabCalc.Tests.Tracker
         }
 
         /// <summary>The tracker the Calculator's Core builds from the shared settings (035 by reflection).</summary>
-        private static CalculationTrackerBase CalculatorTracker(int port)
+        private static CalculationTrackerBase CalculatorTracker(int port, string timeout = null)
         {
             Reset();
             TrackerFileTests.InitCore();
@@ -160,6 +179,7 @@ namespace LabCalc.Tests.Tracker
             {
                 var settings = new ApplicationSettings(new[] { "-i", TrackerFileTests.Instance, "-ssid", "S1", "-l", "2" }, true);
                 settings.SharedOptions[Constants.Uri.CalculationTrackerPortKey] = port.ToString();
+                if (timeout != null) settings.SharedOptions[Constants.Uri.CalculationTrackerTimeoutKey] = timeout;
                 return Core.Instance.ConstructCalculationTracker(settings).Value;
             }
             finally { Deployment.EntryAssemblyName = previous; }
