@@ -299,6 +299,40 @@ namespace LabCalc.Tests.ImportExport
             CollectionAssert.AreEqual(new[] { "Temp_Fuel_Min", "°C" }, File.ReadAllLines(Path.Combine(folder, "NotConverted_PhaseResults.dat")));
         }
 
+        /// <summary>A test whose sections each hold a Temp_Fuel_Min: 1.5 °C in the first, 2.5 °C in the second...</summary>
+        private static void Attached(string test, params string[] sections)
+        {
+            var t = new Test(test);
+            for (int i = 0; i < sections.Length; i++)
+            {
+                t.Sections.Add(new Section(sections[i]));
+                var min = new Channel("Temp_Fuel_Min", "°C", DataType.Double, "minimum");
+                t.Sections[i].Channels.Add(min);
+                min.Vector = new Vector<double>(new[] { 1.5 + i });
+            }
+            Assert.AreEqual(string.Empty, t.Attach("", s_accessor));
+        }
+
+        /// <summary>Exports the test with the exporter's ini holding these predefined columns; the folder of its files.</summary>
+        private static string ExportWithColumns(string test, string columns, params string[] more)
+        {
+            string ini = Path.Combine(Deploy, "Data", s_instance, "Configuration", "Exporter", "ITest", "BRARANIX.LabCalc.ExporterITestConfig.ini");
+            File.WriteAllText(ini, columns);
+            string folder = Folder(test);
+            try { Assert.AreEqual(0, ExportTo(folder, test, more)); }
+            finally { File.Delete(ini); }
+            return folder;
+        }
+
+        [TestMethod]
+        public void Export_ChannelColumnsNamedInOtherCase_TakeTheChannelOfTheirSection()
+        {
+            Attached("CasedColumns", "PhaseResults", "Other");
+            string folder = ExportWithColumns("CasedColumns", "[General]\nNumberOfPreDefinedColumns=2\n[Column0]\nType=2\nName=Min\nValue=PhaseResults:temp_fuel_min\n" +
+                "[Column1]\nType=2\nName=Other\nValue=Other:temp_fuel_min\n", "-allchannels");
+            CollectionAssert.AreEqual(new[] { "Min\tOther\tTemp_Fuel_Min", "\t\t°C", "1.5\t2.5\t1.5" }, File.ReadAllLines(Path.Combine(folder, "CasedColumns_PhaseResults.dat")));
+        }
+
         [TestMethod]
         public void Export_AllChannels_WritesEverySectionOfTheTest()
         {

@@ -306,12 +306,11 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                         if (createdChannelsFromOutputs == null)
                                             createdChannelsFromOutputs = new Dictionary<string, ChannelInfo>();
 
-                                        // Lookups are cached by the configured channel name. A
-                                        // channel found by case-insensitive match is cached under
-                                        // its real name, so a differently cased config name will
-                                        // repeat the search each time.
-                                        if (createdChannelsFromOutputs.ContainsKey(predefinedColumn.ChannelName))
-                                            chnlInfo = createdChannelsFromOutputs[predefinedColumn.ChannelName];
+                                        // Lookups are cached by the configured section and
+                                        // channel name. A channel found by case-insensitive match
+                                        // is cached under that name too.
+                                        if (createdChannelsFromOutputs.ContainsKey(sectionName + ":" + predefinedColumn.ChannelName))
+                                            chnlInfo = createdChannelsFromOutputs[sectionName + ":" + predefinedColumn.ChannelName];
                                         else
                                         {
                                             if (channelBySectionsCollection == null)
@@ -327,7 +326,7 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                                 if (string.Equals(chln.Name, predefinedColumn.ChannelName, StringComparison.OrdinalIgnoreCase))
                                                 {
                                                     chnlInfo = new ChannelInfo(chln.Name, chln.Unit, chln, null);
-                                                    createdChannelsFromOutputs.Add(chln.Name, chnlInfo);
+                                                    createdChannelsFromOutputs.Add(sectionName + ":" + predefinedColumn.ChannelName, chnlInfo);
                                                     break;
                                                 }
                                             }
