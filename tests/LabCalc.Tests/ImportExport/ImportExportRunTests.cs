@@ -334,6 +334,16 @@ namespace LabCalc.Tests.ImportExport
         }
 
         [TestMethod]
+        public void Export_ChannelColumnOfAMappedSection_TakesItsDefault()
+        {
+            Attached("MappedColumn", "PhaseResults");
+            string map = Path.Combine(Folder("MappedColumn"), "m.map");
+            File.WriteAllText(map, "<labcalcmaps><map><lcname>PhaseResults:Temp_Fuel_Min</lcname><datname>Mapped:Min</datname></map></labcalcmaps>");
+            string folder = ExportWithColumns("MappedColumn", "[General]\nNumberOfPreDefinedColumns=1\n[Column0]\nType=2\nName=Serial\nValue=%SectionName%:Serial\nDefault=none\n", "-m", map);
+            CollectionAssert.AreEqual(new[] { "Serial\tMin", "\t°C", "none\t1.5" }, File.ReadAllLines(Path.Combine(folder, "MappedColumn_Mapped.dat")));
+        }
+
+        [TestMethod]
         public void Export_AllChannels_WritesEverySectionOfTheTest()
         {
             Calculated("ExportedAll");

@@ -316,11 +316,11 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                             if (channelBySectionsCollection == null)
                                                 channelBySectionsCollection = new Dictionary<string, ICollection<Channel>>();
 
-                                            // The indexer throws KeyNotFoundException when
-                                            // channelBySectionsCollection has no entry for
-                                            // sectionName. The outer catch then ends the whole
-                                            // export with GeneralError.
-                                            ICollection<Channel> chnlBySectionValue = channelBySectionsCollection[sectionName];
+                                            // A section with no entry in
+                                            // channelBySectionsCollection, such as one named only by
+                                            // the map file, has no channels to search, so the
+                                            // column falls back to its default value.
+                                            ICollection<Channel> chnlBySectionValue = channelBySectionsCollection.ContainsKey(sectionName) ? channelBySectionsCollection[sectionName] : new List<Channel>();
                                             foreach (Channel chln in chnlBySectionValue)
                                             {
                                                 if (string.Equals(chln.Name, predefinedColumn.ChannelName, StringComparison.OrdinalIgnoreCase))
