@@ -524,6 +524,9 @@ namespace BRARANIX.LabCalc.TestData.Export.ITest
                                 }
                                 catch (Exception ex1)
                                 {
+                                    // A channel whose vector cannot be read keeps its place in the
+                                    // same way, so the later columns stay under their headers.
+                                    currentValuePortions.Add(new int[] { });
                                     continue;
                                 }
                             }
