@@ -114,6 +114,25 @@ namespace LabCalc.Tests.Cache
             }
         }
 
+        /// <summary>A bound channel's indexer takes the element at its index, whichever window is loaded, and writes it back there.</summary>
+        [TestMethod]
+        public void Indexer_TakesTheIndexRelativeToTheWindow()
+        {
+            using (CacheProcess.Start("-p 0"))
+            {
+                ITestDataAccessor accessor = Connected();
+                WriteTest(accessor, "Indexed");
+                var channel = (Channel)DataModelBase.GetInstanceByUri("/[Test]Indexed/[Section]S/[Channel]m", accessor);
+                channel.CurrentOffset = 1;
+                Assert.AreEqual(2.5, (double)channel[1]);
+                channel[1] = 3.5;
+                Assert.AreEqual(1.5, (double)channel[0]); // the window moves back to 0
+                Assert.AreEqual(string.Empty, channel.VectorRead(0, "kg", DataType.Double, out VectorBase values, out bool more));
+                CollectionAssert.AreEqual(new[] { 1.5, 3.5 }, ((TypedVectorBase<double>)values).ToArray());
+                accessor.Disconnect();
+            }
+        }
+
         [TestMethod]
         public void SecondCache_Refuses()
         {

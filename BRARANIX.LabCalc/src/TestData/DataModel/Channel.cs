@@ -513,7 +513,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
 
                 var property = this.CreatePropertyValue("Vector");
 
-                object value = vectorBase.GetSubArrayAsObject(index, 1);
+                object value = vectorBase.GetSubArrayAsObject(index - this._currentOffset, 1);
 
                 property.Unit = this.ContextUnit;
 
@@ -903,7 +903,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                  TypedVectorBase<int> vect = this.Vector as TypedVectorBase<int>;
                  if (vect != null)
                  {
-                     return vect[index];
+                     return vect[index - (int)this._currentOffset];
                  }
                  return 0;
             }
@@ -912,7 +912,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                 TypedVectorBase<int> vect = this.Vector as TypedVectorBase<int>;
                 if (vect != null)
                 {
-                    vect[index] = value;
+                    vect[index - (int)this._currentOffset] = value;
                     this.UpdateValueByIndexToCacheDb(vect, index);
                 }
             }
@@ -922,14 +922,14 @@ namespace BRARANIX.LabCalc.TestData.DataModel
             get
             {
                 TypedVectorBase<bool> vect = this.Vector as TypedVectorBase<bool>;
-                return vect == null ? false : vect[index];
+                return vect == null ? false : vect[index - (int)this._currentOffset];
             }
             set
             {
                 TypedVectorBase<bool> vect = this.Vector as TypedVectorBase<bool>;
                 if (vect != null)
                 {
-                    vect[index] = value;
+                    vect[index - (int)this._currentOffset] = value;
                     this.UpdateValueByIndexToCacheDb(vect, index);
                 }
             }
@@ -942,7 +942,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                 TypedVectorBase<double> vect = this.Vector as TypedVectorBase<double>;
                 if (vect != null)
                 {
-                    return vect[index];
+                    return vect[index - (int)this._currentOffset];
                 }
                 return double.NaN;
             }
@@ -951,7 +951,7 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                 TypedVectorBase<double> vect = this.Vector as TypedVectorBase<double>;
                 if (vect != null)
                 {
-                    vect[index] = value;
+                    vect[index - (int)this._currentOffset] = value;
                     this.UpdateValueByIndexToCacheDb(vect, index);
                 }
             }
@@ -980,12 +980,13 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     return null;
                 }
 
-                // The window is moved when the index lies more than one chunk past the current
-                // offset; the vector is then read again.
-                if(this.CurrentOffset + this.MaximumChunkSize < index)
+                // A bound channel's window is moved to the index when the index lies outside it;
+                // the vector is then read again, and the index is taken relative to the window.
+                if (this.TestDBAccessor != null && (index < this.CurrentOffset || this.CurrentOffset + this.MaximumChunkSize <= index))
                 {
                     this.CurrentOffset = index;
                 }
+                int local = index - (int)this._currentOffset;
                 
                 switch (this.Vector.ElementType)
                 {
@@ -996,21 +997,21 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                             ContextResult.Failed);
                         return null;
                     case DataType.Boolean:
-                        return new IndexChannelValue(((TypedVectorBase<bool>)this.Vector)[index], this, index);
+                        return new IndexChannelValue(((TypedVectorBase<bool>)this.Vector)[local], this, index);
                     case DataType.Int32:
-                        return new IndexChannelValue(((TypedVectorBase<int>)this.Vector)[index], this, index);
+                        return new IndexChannelValue(((TypedVectorBase<int>)this.Vector)[local], this, index);
                     case DataType.Double:
                         var vectorInDouble = ((TypedVectorBase<double>)this.Vector);
-                        return new IndexChannelValue(vectorInDouble[index], this, index);
+                        return new IndexChannelValue(vectorInDouble[local], this, index);
                     case DataType.String:
                         // String channels whose values all convert to double are indexed as
                         // doubles.
                         var doubleVector = Utilities.InputChannelToDouble(this, false);
                         if (doubleVector != null)
                         {
-                            return new IndexChannelValue(doubleVector[index], this, index);
+                            return new IndexChannelValue(doubleVector[local], this, index);
                         }
-                        return new IndexChannelValue(((TypedVectorBase<string>)this.Vector)[index], this, index);
+                        return new IndexChannelValue(((TypedVectorBase<string>)this.Vector)[local], this, index);
 
                     default:
                         string err = string.Format(Strings.ElementTypeIsNotSupported, this.Vector.ElementType);
@@ -1036,10 +1037,11 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                     return;
                 }
 
-                if (this.CurrentOffset + this.MaximumChunkSize < index)
+                if (this.TestDBAccessor != null && (index < this.CurrentOffset || this.CurrentOffset + this.MaximumChunkSize <= index))
                 {
                     this.CurrentOffset = index;
                 }
+                int local = index - (int)this._currentOffset;
     
                 switch (this.Vector.ElementType)
                 {
@@ -1050,16 +1052,16 @@ namespace BRARANIX.LabCalc.TestData.DataModel
                             ContextResult.Failed);
                         break;
                     case DataType.Boolean:
-                        ((TypedVectorBase<bool>)this.Vector)[index] = (bool)value;
+                        ((TypedVectorBase<bool>)this.Vector)[local] = (bool)value;
                         break;
                     case DataType.Int32:
-                        ((TypedVectorBase<int>)this.Vector)[index] = (int)value;
+                        ((TypedVectorBase<int>)this.Vector)[local] = (int)value;
                         break;
                     case DataType.Double:
-                        ((TypedVectorBase<double>)this.Vector)[index] = (double)value;
+                        ((TypedVectorBase<double>)this.Vector)[local] = (double)value;
                         break;
                     case DataType.String:
-                        ((TypedVectorBase<string>)this.Vector)[index] = (string)value;
+                        ((TypedVectorBase<string>)this.Vector)[local] = (string)value;
                         break;
                     default:
                         string err =string.Format(Strings.ElementTypeIsNotSupported, this.Vector.ElementType);
