@@ -69,6 +69,20 @@ namespace LabCalc.Tests.Equation
             Assert.AreEqual("Trans:tFuel", props.First(p => p.Name == "Scv").Value);
         }
 
+        /// <summary>A channel that the store reports moved to another section is listed under that section.</summary>
+        [TestMethod]
+        public void ReportedMove_ListsTheEntityUnderItsNewFather()
+        {
+            var storage = Demo();
+            var pFuel = storage.Sections["Trans"].Channels["pFuel"];
+            var results = storage.Sections["Results"];
+            Assert.IsFalse(results.Channels.Contains(pFuel));
+            Assert.AreEqual(string.Empty, storage.Provider.SetFathers(new[] { pFuel.Uri }, results.Uri, out _, out _, out var changed));
+            EquationStorageEntity.ProcessURIStatuses(changed, EquationFixture.Core);
+            Assert.AreSame(results, pFuel.Father);
+            CollectionAssert.Contains(results.Channels.ToList(), pFuel);
+        }
+
         [TestMethod]
         public void Hashtags_AreReadRenamedAndDeleted()
         {

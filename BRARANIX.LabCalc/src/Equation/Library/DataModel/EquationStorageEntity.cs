@@ -1062,6 +1062,13 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                                         }
 
                                         existingEntity.SetFatherInternal(newUriParent);
+
+                                        // Only children already read are joined here: a list read
+                                        // later comes from the store and holds the entity anyway.
+                                        if (newUriParent != null && newUriParent.children != null)
+                                        {
+                                            newUriParent.children.AddInternal(existingEntity);
+                                        }
                                     }
 
                                     // The cache is re-keyed under the new URI for this entity and,
