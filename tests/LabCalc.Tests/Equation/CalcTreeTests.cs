@@ -40,6 +40,15 @@ namespace LabCalc.Tests.Equation
             Assert.AreEqual(0, layers.Count, "an unknown channel adds nothing");
         }
 
+        /// <summary>Functions equal by name, namespace, types and arguments are one element of a set, whatever their Uri.</summary>
+        [TestMethod]
+        public void EqualFunctions_AreOneElementOfASet()
+        {
+            var set = new HashSet<Function> { new Function("MAX", "a.dll", "", "N", "/[Fun]MAX/[Asm]a.dll", FunctionType.Native, "Channel") };
+            Assert.IsTrue(set.Contains(new Function("MAX", "b.dll", "", "N", "/[Fun]MAX/[Asm]b.dll", FunctionType.Native, "Channel")));
+            Assert.IsTrue(set.Add(new Function("MIN", "a.dll", "", "N", null, FunctionType.Native, "Channel")));
+        }
+
         [TestMethod]
         public void ToNullableType_GivesTypesThatHoldNull()
         {

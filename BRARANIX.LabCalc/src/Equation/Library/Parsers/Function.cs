@@ -6,9 +6,8 @@ using BRARANIX.LabCalc.Equation.Library.DataModel;
 namespace BRARANIX.LabCalc.Equation.Library.Parsers
 {
     /// <summary>
-    /// Equality compares name, namespace, return type, type and arguments, but the hash uses only
-    /// Uri. Two equal functions with different Uris may therefore be missed by HashSet and
-    /// Dictionary. A null Uri throws in GetHashCode.
+    /// Equality compares name, namespace, return type, type and arguments; the hash uses name and
+    /// namespace, so equal functions hash alike whatever their Uri.
     /// </summary>
     public class Function : IEquatable<Function>
     {
@@ -148,7 +147,7 @@ namespace BRARANIX.LabCalc.Equation.Library.Parsers
 
         public override int GetHashCode()
         {
-            return this.Uri.GetHashCode();
+            return (this.Name ?? string.Empty).GetHashCode() ^ (this.Namespace ?? string.Empty).GetHashCode();
         }
 
         public override string ToString()
