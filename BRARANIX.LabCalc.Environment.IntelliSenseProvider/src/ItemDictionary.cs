@@ -329,12 +329,13 @@ namespace BRARANIX.LabCalc.Environment.IntelliSenseProvider
         }
 
         /// <summary>
-        /// Assumes at least one child was added; on a node with no children this throws.
+        /// Removes the terminal words and the children, either of which may not exist yet.
         /// </summary>
         public void ClearDictionary()
         {
             currentTokenizersValue.Clear();
-            childrenValue.Clear();
+            if (terminalItemsValue != null) terminalItemsValue.Clear();
+            if (childrenValue != null) childrenValue.Clear();
         }
 
         private void UpdateTokenizers()

@@ -38,6 +38,17 @@ namespace LabCalc.Tests.IntelliSenseProvider
         }
 
         [TestMethod]
+        public void ClearDictionary_EmptiesTerminalsAndChildren()
+        {
+            var root = new ItemDictionary(string.Empty, string.Empty, null);
+            root.AddItem("Fan", ".");
+            root.ClearDictionary(); // terminals but no child yet
+            root = Tree();
+            root.ClearDictionary();
+            Assert.AreEqual(string.Empty, Labels(root.GetListItems("", false)));
+        }
+
+        [TestMethod]
         public void DeTokenize_WalksIntoTheChildAndKeepsTheTail()
         {
             List<IntelliSenseListItem> items = Tree().DeTokenize("fuel.m", false, out string tail);
