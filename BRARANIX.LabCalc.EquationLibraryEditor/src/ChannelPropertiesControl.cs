@@ -198,6 +198,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
             {
                 return string.CompareOrdinal(a.Item1, b.Item1);
             });
+            UnitComboBoxEdit.Properties.Items.Clear();
             // sort the Values array of each Tuple into alphabetical order.
             for (int index = 0; index < tempList.Count; index++)
             {

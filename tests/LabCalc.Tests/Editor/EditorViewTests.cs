@@ -3,10 +3,13 @@ namespace LabCalc.Tests.Editor
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
+    using BRARANIX.LabCalc.Environment.Logging;
     using BRARANIX.LabCalc.Equation.Library.DataModel;
     using BRARANIX.LabCalc.Equation.Library.Storage;
     using BRARANIX.LabCalc.Equation.Library.UI;
     using BRARANIX.LabCalc.TestData.DataModel;
+    using BRARANIX.LabCalc.TestData.Transformation.UnitProvider;
+    using DevExpress.XtraEditors;
     using LabCalc.Tests.Equation;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -48,6 +51,33 @@ namespace LabCalc.Tests.Editor
             conditionPanel.SetModel(Args(doc, "/[sect]Results/[ch]Power/[cond]DEFAULT"));
             Edit(conditionPanel, "EquationMemoEdit", "Inputs:Torque * 2");
             Assert.AreEqual("Inputs:Torque * 2", doc.Storage.Sections["Results"].Channels["Power"].Conditions[0].Equation.Trim());
+        }
+
+        [TestMethod]
+        public void ChannelPanel_ShowingAnotherChannel_KeepsOneUnitList()
+        {
+            var doc = EditorFixture.Open(EditorFixture.Copy("Engine.xml", "Units"));
+            var provider = doc.Storage.Core.UnitProvider;
+            doc.Storage.Core.UnitProvider = new UnitList();
+            try
+            {
+                var panel = new ChannelPropertiesControl();
+                panel.SetModel(Args(doc, "/[sect]Inputs/[ch]Speed"), string.Empty);
+                panel.SetModel(Args(doc, "/[sect]Inputs/[ch]Torque"), string.Empty);
+                var units = EditorFixture.Field<ComboBoxEdit>(panel, "UnitComboBoxEdit").Properties.Items;
+                CollectionAssert.AreEqual(new[] { "rpm", "Nm" }, units);
+            }
+            finally { doc.Storage.Core.UnitProvider = provider; }
+        }
+
+        /// <summary>A unit provider that lists two units.</summary>
+        sealed class UnitList : IUnitProvider
+        {
+            public IEnumerable<System.Tuple<LogMessageType, string>> InitializationLog => null;
+            public string UDB => null;
+            public string GetDirective(string source, string target, out UnitConversionDirective directive) { directive = null; return string.Empty; }
+            public string ContainsUnits(string start, string[] units, out int[] failed) { failed = new int[0]; return string.Empty; }
+            public string GetInitialUnitList(string start, out System.Tuple<string, string[]>[] groups) { groups = new[] { System.Tuple.Create("Torque", new[] { "Nm" }), System.Tuple.Create("Speed", new[] { "rpm" }) }; return string.Empty; }
         }
 
         [TestMethod]
