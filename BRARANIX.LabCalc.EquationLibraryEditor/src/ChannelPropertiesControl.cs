@@ -226,6 +226,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 PermutationTypeComboBoxEdit.Properties.Items.Add(PatternPermutationType.OneToOne);
                 PermutationTypeComboBoxEdit.Properties.Items.Add(PatternPermutationType.All);
                 PermutationTypeComboBoxEdit.Properties.Items.EndUpdate();
+                PermutationTypeComboBoxEdit.ReadOnly = isReadOnly;
             }
             else
             {

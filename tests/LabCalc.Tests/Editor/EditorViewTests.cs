@@ -4,6 +4,7 @@ namespace LabCalc.Tests.Editor
     using System.Linq;
     using System.Windows.Forms;
     using BRARANIX.LabCalc.Environment.Logging;
+    using BRARANIX.LabCalc.Environment.Utilities;
     using BRARANIX.LabCalc.Equation.Library.DataModel;
     using BRARANIX.LabCalc.Equation.Library.Storage;
     using BRARANIX.LabCalc.Equation.Library.UI;
@@ -78,6 +79,21 @@ namespace LabCalc.Tests.Editor
             public string GetDirective(string source, string target, out UnitConversionDirective directive) { directive = null; return string.Empty; }
             public string ContainsUnits(string start, string[] units, out int[] failed) { failed = new int[0]; return string.Empty; }
             public string GetInitialUnitList(string start, out System.Tuple<string, string[]>[] groups) { groups = new[] { System.Tuple.Create("Torque", new[] { "Nm" }), System.Tuple.Create("Speed", new[] { "rpm" }) }; return string.Empty; }
+        }
+
+        [TestMethod]
+        public void ChannelPanel_PatternedChannelAfterAPlainOne_UnlocksThePermutationBox()
+        {
+            var doc = EditorFixture.Open(EditorFixture.Copy("Engine.xml", "Permutation"));
+            var torque = Args(doc, "/[sect]Inputs/[ch]Torque");
+            var channel = (EquationChannel)torque.Node.Tag;
+            var name = new[] { new EquationPropertyValue("Name", false, DataType.String, "Torque_{Inputs:Speed}") };
+            ELReusableOperations.UpdateProperties(new Dictionary<EquationStorageEntity, EquationPropertyValue[]> { { channel, name } }, out var failed);
+            Assert.IsTrue(channel.IsPatterned);
+            var panel = new ChannelPropertiesControl();
+            panel.SetModel(Args(doc, "/[sect]Inputs/[ch]Speed"), string.Empty);
+            panel.SetModel(torque, string.Empty);
+            Assert.IsFalse(EditorFixture.Field<ComboBoxEdit>(panel, "PermutationTypeComboBoxEdit").ReadOnly);
         }
 
         [TestMethod]
