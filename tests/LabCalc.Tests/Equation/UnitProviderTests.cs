@@ -39,7 +39,8 @@ namespace LabCalc.Tests.Equation
         public void ITest_DirectivesFromTheUnitFile()
         {
             var provider = Provider("ITest", "-udb", Path.Combine(EquationFixture.DataDir, "Units.dat"));
-            StringAssert.StartsWith(provider.GetType().Assembly.Location, Path.Combine(EquationFixture.Deploy, "Binary", "Shared"));
+            // The test folder holds a copy of this assembly too (DatFileSupport references it); whichever loads first serves both.
+            Assert.AreEqual("BRARANIX.LabCalc.TestData.Transformation.UnitProviderITest", provider.GetType().Assembly.GetName().Name);
             Assert.AreEqual(string.Empty, provider.GetDirective("degC", "K", out var directive));
             Assert.AreEqual(373.15, Convert(directive, 100), 1e-9);
             Assert.AreEqual(string.Empty, provider.GetDirective("degF", "degC", out directive));
