@@ -2,6 +2,7 @@ namespace LabCalc.Tests.Equation
 {
     using System.Collections.Generic;
     using System.Linq;
+    using BRARANIX.LabCalc.Environment.Utilities;
     using BRARANIX.LabCalc.Equation.Library;
     using BRARANIX.LabCalc.Equation.Library.DataModel;
     using BRARANIX.LabCalc.Equation.Library.Parsers;
@@ -81,6 +82,26 @@ namespace LabCalc.Tests.Equation
             EquationStorageEntity.ProcessURIStatuses(changed, EquationFixture.Core);
             Assert.AreSame(results, pFuel.Father);
             CollectionAssert.Contains(results.Channels.ToList(), pFuel);
+        }
+
+        /// <summary>A channel whose attach fails is left unbound, so that it can be attached again.</summary>
+        [TestMethod]
+        public void FailedAttach_LeavesTheEntityUnbound()
+        {
+            var storage = Demo();
+            var channel = new EquationChannel("tNew", EquationFixture.Core);
+            Assert.AreNotEqual(string.Empty, channel.Attach("/[sect]Missing", storage.Provider));
+            Assert.IsNull(channel.Provider);
+            Assert.AreEqual(string.Empty, channel.Attach("/[sect]Trans", storage.Provider));
+            CollectionAssert.Contains(storage.Sections["Trans"].Channels.Select(c => c.Name).ToList(), "tNew");
+        }
+
+        /// <summary>An entity that the store neither holds nor can create is refused, not bound.</summary>
+        [TestMethod]
+        public void Bind_ThatCannotCreateTheEntity_Throws()
+        {
+            var library = EquationFixture.LoadDemo();
+            Assert.ThrowsException<LabCalcException>(() => new EquationCondition("/[sect]Results/[ch]Missing/[cond]High", library, EquationFixture.Core));
         }
 
         [TestMethod]

@@ -1209,13 +1209,18 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                 string[] messCre;
 
                 ChangedURICollection changedURIsCreate;
-                provider.CreateChildren(parserCi.ParentUri, this.EntityType, new string[] { parserCi.Name }, out indexCre, out messCre, out changedURIsCreate);
+                string errorCre = provider.CreateChildren(parserCi.ParentUri, this.EntityType, new string[] { parserCi.Name }, out indexCre, out messCre, out changedURIsCreate);
 
                 EquationStorageEntity.ProcessURIStatuses(changedURIsCreate, Core);
 
                 if (messCre != null && messCre.Length != 0)
                 {
                     throw new LabCalcException(messCre[0], ConsoleExitCode.UnknownException);
+                }
+
+                if (!string.IsNullOrEmpty(errorCre))
+                {
+                    throw new LabCalcException(errorCre, ConsoleExitCode.UnknownException);
                 }
             }
 
@@ -1285,6 +1290,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                 string error = this.CreateChildren(fatherUriInDb, equationAccessor, this.name);
                 if (!string.IsNullOrEmpty(error))
                 {
+                    this.Provider = null;
                     return string.Format(Strings.AttachFailedReason, error);
                 }
 
@@ -1305,6 +1311,7 @@ namespace BRARANIX.LabCalc.Equation.Library.DataModel
                     string[] errorsToRollback;
                     ChangedURICollection eventArgs;
                     this.Provider.Delete(urisToRollback, out index, out errorsToRollback, out eventArgs);
+                    this.Provider = null;
                     return string.Format(Strings.AttachFailedReason, error);
                 }
 
