@@ -647,7 +647,7 @@ namespace BRARANIX.LabCalc.Equation.Library.UI
                 {
                     case Keys.Escape:
                         {
-                            ctrl.Text = ctrl.OldEditValue.ToString();
+                            ctrl.Text = ctrl.OldEditValue?.ToString();
                             ctrl.SelectionStart = ctrl.Text.Length;
                             break;
                         }

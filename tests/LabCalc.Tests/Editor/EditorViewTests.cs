@@ -97,6 +97,18 @@ namespace LabCalc.Tests.Editor
         }
 
         [TestMethod]
+        public void ChannelPanel_EscapeInABoxWithNoOldValue_EmptiesTheBox()
+        {
+            var doc = EditorFixture.Open(EditorFixture.Copy("Engine.xml", "Escape"));
+            var panel = new ChannelPropertiesControl();
+            panel.SetModel(Args(doc, "/[sect]Inputs/[ch]Speed"), string.Empty);
+            // The DevExpress combo boxes are TextEdits. This one shows its first value, so its OldEditValue is null.
+            var box = new TextEdit { EditValue = "rpm" };
+            EditorFixture.Call(panel, "Edit_KeyDown", box, new KeyEventArgs(Keys.Escape));
+            Assert.AreEqual(string.Empty, box.Text);
+        }
+
+        [TestMethod]
         public void MainEditor_SelectingASection_FillsTheSectionPanel()
         {
             EditorFixture.Init();
