@@ -1579,7 +1579,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                 return string.Format(Strings.CouldNotBuildExecutorCommandLine0, errors["InstanceName"]);
             }
 
-            cmdLine.Append(" " + string.Format(" {0} {1}", "-i", instanceName));
+            cmdLine.Append(" " + string.Format(" {0} \"{1}\"", "-i", instanceName));
 
             // calcSet
             if (errors.ContainsKey("DllName"))
@@ -1587,7 +1587,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                 return string.Format(Strings.CouldNotBuildExecutorCommandLine0, errors["DllName"]);
             }
 
-            cmdLine.Append(" " + string.Format(" {0} {1}", "-cs", DllName));
+            cmdLine.Append(" " + string.Format(" {0} \"{1}\"", "-cs", DllName));
 
             // test name
             if (errors.ContainsKey("TestName"))
@@ -1595,7 +1595,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                 return string.Format(Strings.CouldNotBuildExecutorCommandLine0, errors["TestName"]);
             }
 
-            cmdLine.Append(" " + string.Format(" {0} {1}", "-n", testName));
+            cmdLine.Append(" " + string.Format(" {0} \"{1}\"", "-n", testName));
 
             // test database
             if (errors.ContainsKey("TestDb"))
@@ -1613,7 +1613,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                     return string.Format(Strings.CouldNotBuildExecutorCommandLine0, errors["SourceLocation"]);
                 }
 
-                cmdLine.Append(" " + string.Format(" {0} {1}", "-s", sourceLocation));
+                cmdLine.Append(" " + string.Format(" {0} \"{1}\"", "-s", sourceLocation));
             }
 
             if (errors.ContainsKey("TargetLocation"))
@@ -1621,7 +1621,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                 return string.Format(Strings.CouldNotBuildExecutorCommandLine0, errors["TargetLocation"]);
             }
 
-            cmdLine.Append(" " + string.Format(" {0} {1}", "-t", targetLocation));
+            cmdLine.Append(" " + string.Format(" {0} \"{1}\"", "-t", targetLocation));
             if (!string.IsNullOrWhiteSpace(MapInput))
             {
                 if (errors.ContainsKey("MapInput"))
@@ -1629,7 +1629,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                     return string.Format(Strings.CouldNotBuildExecutorCommandLine0, errors["MapInput"]);
                 }
 
-                cmdLine.Append(" " + string.Format(" {0} {1}", "-mi", mapInput));
+                cmdLine.Append(" " + string.Format(" {0} \"{1}\"", "-mi", mapInput));
             }
 
             if (!string.IsNullOrWhiteSpace(MapOutput))
@@ -1639,7 +1639,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                     return string.Format(Strings.CouldNotBuildExecutorCommandLine0, errors["MapOutput"]);
                 }
 
-                cmdLine.Append(" " + string.Format(" {0} {1}", "-mo", mapOutput));
+                cmdLine.Append(" " + string.Format(" {0} \"{1}\"", "-mo", mapOutput));
             }
 
             if (errors.ContainsKey("Persistance"))
@@ -1663,7 +1663,7 @@ namespace BRARANIX.LabCalc.LaunchPad.Models
                 return string.Format(Strings.CouldNotBuildExecutorCommandLine0, errors["UnitDb"]);
             }
 
-            cmdLine.Append(" " + string.Format(" {0} {1}", "-udb", unitDb));
+            cmdLine.Append(" " + string.Format(" {0} \"{1}\"", "-udb", unitDb));
 
             // log level
             cmdLine.Append(" " + string.Format(" {0} {1}", "-l", (int)LogLevel));
