@@ -87,6 +87,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 		/// </summary>
 		private AutoResetEvent messageReceivedTriggerValue;
 		/// <summary>
+		/// The number of method invocation requests sent on the current connection whose response has not been received yet.
+		/// </summary>
+		private int pendingMethodResponseCount;
+		/// <summary>
 		/// The current timeout [ms] to be applied on interface disruption.
 		/// </summary>
 		private int timeoutValue;
@@ -442,6 +446,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 				// Now we have a sending socket but no reception engine:
 				// Allocate the message accumulator:
 				messageAccumulatorValue = new ServerMessageAccumulator();
+				pendingMethodResponseCount = 0;
 				// Subscribe to item received events:
 				messageAccumulatorValue.ItemAccumulated += ItemReceived;
 				// Now hook the reception engine onto the socket to get fetched the next stream of messages from server.
@@ -636,6 +641,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 				this.waitingForMessageValue = MessageType.MethodInvocation;
 				// Assume the message to be outsanding.
 				this.messageReceivedTriggerValue.Reset();
+				Interlocked.Increment(ref pendingMethodResponseCount);
 				// Send it to the server:
 				try
 				{
@@ -643,6 +649,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 				}
 				catch (System.Exception sendException)
 				{
+					Interlocked.Decrement(ref pendingMethodResponseCount);
 					PostLog("Exception on sending the method invocation request message!: " + sendException.ToString(), LogEventArgs.MessageType.Error);
 					errorDescription = "Exception on sending the method invocation request message!: " + sendException.ToString();
 					return TransactionErrorCode.General_SocketError;
@@ -1133,8 +1140,10 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 				{
 					messageType = (MessageType)e.AccumulatedItem[4];
 				}
-				// Check, whether we are waiting for a message:
-				if (messageType == waitingForMessageValue)
+				// Check, whether we are waiting for a message. The server answers the method invocations in
+				// order, so while an earlier (timed out) request is still pending this response is its late answer:
+				if ((messageType == waitingForMessageValue) &&
+					((messageType != MessageType.MethodInvocation) || (0 == Interlocked.Decrement(ref pendingMethodResponseCount))))
 				{
 					awaitedMessageValue = e.AccumulatedItem;
 					messageReceivedTriggerValue.Set();
@@ -1158,7 +1167,7 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.TCPClient
 							break;
 						case MessageType.MethodInvocation:
 							{
-								PostLog("ItemReceived(): A non awaited MethodInvocation response has been received from server! Seems that interface became de-synchronized!", LogEventArgs.MessageType.Warning);
+								PostLog("ItemReceived(): A non awaited MethodInvocation response (the late answer of a timed out call) has been received from server and is dropped!", LogEventArgs.MessageType.Warning);
 							}
 							break;
 						case MessageType.KeepAlive:

@@ -124,6 +124,50 @@ namespace LabCalc.Tests.Tracker
         }
 
         [TestMethod]
+        public void TimedOutCall_ItsLateAnswer_IsNotTheNextCallsResult()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            // a server that answers the first call only once the second call has come, right before answering that
+            var server = new Thread(() =>
+            {
+                using (TcpClient peer = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = peer.GetStream();
+                    stream.ReadTimeout = 10000;
+                    ReadFrame(stream);
+                    byte[] reply = new ConnectionRequestResponseMessage(ServerClass.MaximumSupportedProtocol, "Fake", "T3.ltf").ToTcpMessage();
+                    stream.Write(reply, 0, reply.Length);
+                    ReadFrame(stream);
+                    ReadFrame(stream);
+                    foreach (string result in new[] { "first", "second" })
+                    {
+                        reply = new MethodInvocationResponseMessage(new List<byte[]> { Encoding.UTF8.GetBytes(result) }).ToTcpMessage();
+                        stream.Write(reply, 0, reply.Length);
+                    }
+                    try { while (true) ReadFrame(stream); } catch (IOException) { }
+                }
+            }) { IsBackground = true };
+            server.Start();
+            var client = new Client.ClientClass(BRARANIX.LabCalc.Calculation.Tracker.ApplicationType.CalculatorGeneric, "Calculator", "S1", TrackerFileTests.Instance, "T3", Client.Messages.TrackerFileLogLevel.All);
+            try
+            {
+                Assert.AreEqual(Client.Messages.TransactionErrorCode.NoError, client.Connect("127.0.0.1", (ushort)port, 500, out string error), error);
+                var arguments = new List<byte[]> { new byte[] { 0 } };
+                Assert.AreEqual(Client.Messages.TransactionErrorCode.General_ReceiveTimeout, client.InvokeMethod(Client.Messages.MethodIndex.Message, 0, arguments, out List<byte[]> results, out error));
+                Assert.AreEqual(Client.Messages.TransactionErrorCode.NoError, client.InvokeMethod(Client.Messages.MethodIndex.Message, 0, arguments, out results, out error), error);
+                Assert.AreEqual("second", Encoding.UTF8.GetString(results.Single()), "the first call's late answer is not the second call's result");
+            }
+            finally
+            {
+                client.Close();
+                server.Join(10000);
+                listener.Stop();
+            }
+        }
+
+        [TestMethod]
         public void WithoutLicence_TheServerRefusesToRecord()
         {
             var server = new ServerClass();
