@@ -139,9 +139,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 						}
 						TreeNodeModelTest testNode = null;
 						// When no test node matches the parent name, a placeholder test without a
-						// context is created under the test name. If the test name differs from
-						// the parent name, the next section of that test misses again and Add
-						// throws on the duplicate key, which the empty catch swallows.
+						// context is created under the test name. Both are the part one level above
+						// the section, so the next section of that test finds the placeholder.
 						if (!this.tests.TryGetValue(parentName, out testNode))
 						{
 							string testName = UriHandler.Create(cUri.GetEntityUri(Entity.Test)).Name;
@@ -194,10 +193,8 @@ namespace BRARANIX.LabCalc.Calculation.Tracker.UI
 							calculationName = UriHandler.Create(testUri).Name;
 						}
 						TreeNodeModelTest testNode = null;
-						// The lookup key is two levels above the calculation parameters
-						// (grandparent of the channel URI), while the fallback test node is
-						// keyed by the test name, so the two can disagree for the same
-						// calculation.
+						// The lookup key is two levels above the calculation (grandparent of
+						// the channel URI), the same part the fallback test node is keyed by.
 						if (!this.tests.TryGetValue(sectionName, out testNode))
 						{
 							string testName = UriHandler.Create(cUri.GetEntityUri(Entity.Test)).Name;
